@@ -1,0 +1,7 @@
+using InterfaceFactoryNS.Enums;
+using InterfaceFactoryNS;
+using InterfaceFactoryNS.QuickSetSettings;
+using HardWareSettings;
+namespace xxxDataStore
+{
+}
