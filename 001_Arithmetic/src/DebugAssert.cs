@@ -1,4 +1,4 @@
-using EdaqCommon;
+using RalvivoCommon;
 
 namespace Arithmetic
 {

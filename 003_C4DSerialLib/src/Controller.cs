@@ -117,7 +117,7 @@ namespace C4DSerialLib
                     // device cannot keep the caller blocked forever.
                     if (!mSerialThread.PortOpen() || loopCount > maxLoopCount)
                     {
-                        EdaqCommon.DebugLogging.DebugWriteLine(EdaqCommon.IssueLevelE.Error,
+                        RalvivoCommon.DebugLogging.DebugWriteLine(RalvivoCommon.IssueLevelE.Error,
                             "DEBUG:Time Out - " +
                             (setCommand ? newCommand.SetCommand() : newCommand.GetCommand()) +
                             "\n");

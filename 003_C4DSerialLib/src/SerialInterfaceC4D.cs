@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Windows.Forms;
-using EdaqCommon;
+using RalvivoCommon;
 
 namespace C4DSerialLib
 {
@@ -61,7 +61,7 @@ namespace C4DSerialLib
             if (chanList != null)
             {
                 for (int cc = 0; cc < chanList.SerialChannelCount; cc++)
-                if (chanList.GetChanViaIndex(cc).ChannelType == HeadType.ET010)
+                if (chanList.GetChanViaIndex(cc).ChannelType == HeadType.EA010)
                 {
                     DebugLogging.DebugWriteLine(EventE.SpectraMissing, IssueLevelE.Status,
                         "Found EA010 on Channel: " + cc + " Removing from list");
@@ -85,14 +85,14 @@ namespace C4DSerialLib
 
         /// <summary>
         /// True only after SetUpComPort has read head info from the first channel and found ET128.
-        /// DeviceSelected sets the mode back to C4D.
+        /// DeviceSelected sets the mode back to Normal.
         /// </summary>
         private bool ET128Mode => DeviceMode == HeadType.ET128;
 
         public void DeviceSelected(C4DSharedStruct dev)
         {
             mDevice = dev;
-            DeviceMode = HeadType.C4D;
+            DeviceMode = HeadType.Normal;
         }
 
         public bool IsThereAc4D(int channel)

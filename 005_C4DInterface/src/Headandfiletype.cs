@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using EdaqCommon;
+using RalvivoCommon;
 using InterfaceFactoryNS;
 using InterfaceFactoryNS.HardWare;
 

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using EdaqCommon;
+using RalvivoCommon;
 using InterfaceFactoryNS.HardWare;
 
 namespace C4DInterface

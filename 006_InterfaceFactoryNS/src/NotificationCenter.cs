@@ -283,8 +283,8 @@ namespace InterfaceFactoryNS
 
          var classIdIndex = (int)newEvent.Receiver;
 
-        // Messages addressed to Notifien are broadcast to every registered handler.
-        if (classIdIndex == ((int)ClassId.Notifien))
+        // Messages addressed to EveryOneE are broadcast to every registered handler.
+        if (classIdIndex == ((int)ClassId.EveryOneE))
         {
           foreach (var eventHandler in _mEventHandlers) // for main thread
           {

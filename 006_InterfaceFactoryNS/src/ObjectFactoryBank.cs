@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using EdaqCommon;
+using RalvivoCommon;
 using InterfaceFactoryNS.QuickSetSettings;
 using static InterfaceFactoryNS.QuickSetSettings.GUID_ID;
 
@@ -47,7 +47,7 @@ namespace InterfaceFactoryNS
                 byte[] bytes = guid.ToByteArray();
                 int length = bytes.Length;
                 var bytesArr = BitConverter.GetBytes(objectID); //  int32
-                EdaqCommon.DebugAssertError.Assert(bytesArr.Length == 4); //  int32
+                RalvivoCommon.DebugAssertError.Assert(bytesArr.Length == 4); //  int32
                 // Bytes are added, not assigned, so the result can only be reversed when those
                 // four bytes of the class GUID are zero. A byte that passes 255 wraps with no
                 // carry.
@@ -69,7 +69,7 @@ namespace InterfaceFactoryNS
             byte[] bytes = guid.ToByteArray();
             int length = bytes.Length;
             var bytesArr = BitConverter.GetBytes(objectID); //  int32
-            EdaqCommon.DebugAssertError.Assert(bytesArr.Length == 4); //  int32
+            RalvivoCommon.DebugAssertError.Assert(bytesArr.Length == 4); //  int32
             for (int i = 0; i < bytesArr.Length; i++)
             {
                 // Bytes are copied in reverse so BitConverter rebuilds the same int that GetGuidId
@@ -95,7 +95,7 @@ namespace InterfaceFactoryNS
         /// Returns the object already stored under this class and ID, so later arguments are
         /// ignored once an entry exists. Otherwise it builds one through Factory and stores it.
         /// </summary>
-        public static IQuickSetBaseInterface CreateInstance(MyGuid classID, int id, params Object[] arg)
+        public static IQuickSetBaseInterface CreateInstance(MyGuid classID, int id = ObjectValueNotUsed, params Object[] arg)
         {
             Guid guidei = GetGuidId(classID.Guid, id); // we just add it in reverse order
             if (_dict.ContainsKey(guidei))
@@ -114,10 +114,10 @@ namespace InterfaceFactoryNS
                 // On failure every registered key is logged to help match the missing class GUID.
                 foreach (var kvp in _dict)
                 {
-                    EdaqCommon.DebugAssertError.LogEvent(EventE.Linux_VendorIssue,
+                    RalvivoCommon.DebugAssertError.LogEvent(EventE.Linux_VendorIssue,
                         IssueLevelE.RetryAction, "IQuickSetBaseInterface::CreateInstance key:" + kvp.Key.ToString());
                 }
-                EdaqCommon.DebugAssertError.Assert0EventMessage(EventE.Failtoinitiatehardware, IssueLevelE.RetryAction, "No type registered for this id:" + guidei.ToString());
+                RalvivoCommon.DebugAssertError.Assert0EventMessage(EventE.Failtoinitiatehardware, IssueLevelE.RetryAction, "No type registered for this id:" + guidei.ToString());
                 return null;
             }
             return _dict[guidei];
@@ -126,7 +126,7 @@ namespace InterfaceFactoryNS
         /// <summary>
         /// loadClass is not used. This overload only forwards to the one above.
         /// </summary>
-        public static IQuickSetBaseInterface CreateInstance(bool loadClass, MyGuid classID, int id, params Object[] arg)
+        public static IQuickSetBaseInterface CreateInstance(bool loadClass, MyGuid classID, int id = ObjectValueNotUsed, params Object[] arg)
         {
             return CreateInstance(classID, id, arg);
         }
@@ -171,7 +171,7 @@ namespace InterfaceFactoryNS
                     {
                         miscSaved++;
                     }
-                    EdaqCommon.DebugAssertError.AssertAndLog(ret, "Failed to save for " + kvp.Key.ToString());
+                    RalvivoCommon.DebugAssertError.AssertAndLog(ret, "Failed to save for " + kvp.Key.ToString());
                 }
                 // Blocks read earlier for classes that had no live object are written back, so
                 // their settings survive a save.

@@ -17,7 +17,7 @@ namespace HardWareSettings
         /// </summary>
         public virtual GUID_ID.MyGuid GuidForClass()
         {
-            return GetGuid(FrontEndType.EC_FrontEndE);
+            return GetGuid(FrontEndType.eCorderInput);
         }
 
         public static GUID_ID.MyGuid GetGuid(FrontEndType type)
@@ -25,19 +25,19 @@ namespace HardWareSettings
             switch (type)
             {
                 // ECorder
-                case FrontEndType.EC_FrontEndE:
+                case FrontEndType.eCorderInput:
                     return GUID_ID.Guid_ECorderInputChannelSettings;
 
                 // C4D
-                case FrontEndType.C4D_FrontEndE:
+                case FrontEndType.C4DDevice:
                     return GUID_ID.Guid_C4DFrontEndKeySettings;
 
                 // Biological Amplifer
-                case FrontEndType.BiologicalAmplifierE:
+                case FrontEndType.Potentiostat_In:
                     return GUID_ID.Guid_PotentiostatEndKeySettings;
 
                 // Isolated pod input (no gain) 
-                case FrontEndType.IsolatedPodInputE:
+                case FrontEndType.IsoPod:
                     return GUID_ID.Guid_PodInputFrontEndsSettings;
 
                 // Unknown Settings
@@ -51,23 +51,23 @@ namespace HardWareSettings
 
         public static ChannelSettings GetEcorderSettings()
         {
-            return Settings(FrontEndType.EC_FrontEndE);
+            return Settings(FrontEndType.eCorderInput);
         }
 
         public static C4DSettings GetC4DSettings()
         {
             // The cast succeeds because Settings builds a C4DSettings for this type.
-            return (C4DSettings) Settings(FrontEndType.C4D_FrontEndE);
+            return (C4DSettings) Settings(FrontEndType.C4DDevice);
         }
 
         public static IsoPodsSettings GetIsoPodsSettings()
         {
-            return (IsoPodsSettings) Settings(FrontEndType.IsolatedPodInputE);
+            return (IsoPodsSettings) Settings(FrontEndType.IsoPod);
         }
 
 		public static Potentiostat GetPotentiostatSettings()
 		{
-			return (Potentiostat)Settings(FrontEndType.BiologicalAmplifierE);
+			return (Potentiostat)Settings(FrontEndType.Potentiostat_In);
 		}
 
         /// <summary>
@@ -79,18 +79,18 @@ namespace HardWareSettings
             switch (type)
             {
                 // C4D
-                case FrontEndType.C4D_FrontEndE:
+                case FrontEndType.C4DDevice:
                     return new C4DSettings();
 
                 // Biological Amplifier
-                case FrontEndType.BiologicalAmplifierE:
+                case FrontEndType.Potentiostat_In:
                     return new Potentiostat();
 
                 // Isolated pod input (no gain)
-                case FrontEndType.IsolatedPodInputE:
+                case FrontEndType.IsoPod:
                     return new IsoPodsSettings();
 
-                case FrontEndType.EC_FrontEndE:
+                case FrontEndType.eCorderInput:
                     return new ChannelSettings();
 
                 // Unknown Settings
@@ -121,27 +121,27 @@ namespace HardWareSettings
 
         public void SetChannelEnabled(HardwareClientChannelIndex channel, bool enabled)
         {
-            GetSettings(channel).SetParameters(QuickSetHardWareKey.enable, enabled);
+            GetSettings(channel).SetParameters(QuickSetHardWareKey.HardWareChannelEnabled, enabled);
         }
 
         public bool GetChannelEnabled(HardwareClientChannelIndex channel)
         {
-            return (bool) (GetSettings(channel).GetParameters(QuickSetHardWareKey.enable, false));
+            return (bool) (GetSettings(channel).GetParameters(QuickSetHardWareKey.HardWareChannelEnabled, false));
         }
 
         public void SetChannelEnterSamplingDialog(HardwareClientChannelIndex channel, bool enabled)
         {
-            GetSettings(channel).SetParameters(QuickSetHardWareKey.BrainSampling, enabled);
+            GetSettings(channel).SetParameters(QuickSetHardWareKey.UI_EnterSamplingDialog, enabled);
         }
 
         public bool GetChannelEnterSamplingDialog(HardwareClientChannelIndex channel)
         {
-            return (bool) (GetSettings(channel).GetParameters(QuickSetHardWareKey.BrainSampling, false));
+            return (bool) (GetSettings(channel).GetParameters(QuickSetHardWareKey.UI_EnterSamplingDialog, false));
         }
 
         public void SetGainIndexViaStringIndex4Pods(HardwareClientChannelIndex channel, int index)
         {
-            GetSettings(channel).SetParameters(QuickSetHardWareKey.setGainIndex4Pods, index);
+            GetSettings(channel).SetParameters(QuickSetHardWareKey.IsoPod_GainStringIndex, index);
         }
 
         // Setter/Getter: GAINS
@@ -163,69 +163,69 @@ namespace HardWareSettings
             // The filter is stored as a UInt32 in Hz, so the cast must match the type registered
             // in SetUpDefaults.
             return (uint) GetSettings(channel)
-                .GetParameters(new QuickSetCode<QuickSetHardWareKey>(QuickSetHardWareKey.filter, null));
+                .GetParameters(new QuickSetCode<QuickSetHardWareKey>(QuickSetHardWareKey.FilterFreqValue, null));
         }
 
         public void SetFilterFreq(HardwareClientChannelIndex channel, uint filterValueHz)
         {
             GetSettings(channel)
-                .SetParameters(new QuickSetCode<QuickSetHardWareKey>(QuickSetHardWareKey.filter, filterValueHz), false);
+                .SetParameters(new QuickSetCode<QuickSetHardWareKey>(QuickSetHardWareKey.FilterFreqValue, filterValueHz), false);
         }
 
         public void SetDiffInputMode(HardwareClientChannelIndex channel, CouplingModeE diffInputMode)
         {
-            GetSettings(channel).SetParameters(QuickSetHardWareKey.coupling,  diffInputMode);
+            GetSettings(channel).SetParameters(QuickSetHardWareKey.InputCoupling,  diffInputMode);
         }
 
         public CouplingModeE GetDiffInputMode(HardwareClientChannelIndex channel)
         {
             // Coupling is stored as CouplingModeE, so it is read back through GetENUM and then
             // cast.
-            return (CouplingModeE)GetSettings(channel).GetParameters(QuickSetHardWareKey.coupling, false).GetENUM();
+            return (CouplingModeE)GetSettings(channel).GetParameters(QuickSetHardWareKey.InputCoupling, false).GetENUM();
         }
 
         // mains filter
         public void SetMainsFilter(HardwareClientChannelIndex channel, bool filterChecked)
         {
-            GetSettings(channel).SetParameters(QuickSetHardWareKey.mainsFilter, filterChecked);
+            GetSettings(channel).SetParameters(QuickSetHardWareKey.MainsFilterEnabled, filterChecked);
         }
 
         public bool MainsFilterEnabled(HardwareClientChannelIndex channel)
         {
-            return (bool) (GetSettings(channel).GetParameters(QuickSetHardWareKey.mainsFilter, false));
+            return (bool) (GetSettings(channel).GetParameters(QuickSetHardWareKey.MainsFilterEnabled, false));
         }
 
         // Setter/Getter: Invert
         public void SetInvert(HardwareClientChannelIndex channel, bool invertChecked)
         {
-            GetSettings(channel).SetParameters(QuickSetHardWareKey.invert, invertChecked);
+            GetSettings(channel).SetParameters(QuickSetHardWareKey.DataInvertEnabled, invertChecked);
         }
 
         public bool InvertEnabled(HardwareClientChannelIndex channel)
         {
-            return (bool) (GetSettings(channel).GetParameters(QuickSetHardWareKey.invert, false));
+            return (bool) (GetSettings(channel).GetParameters(QuickSetHardWareKey.DataInvertEnabled, false));
         }
 
         // Setter/Getter: Antialias
         public void SetAntiAliasEnabled(HardwareClientChannelIndex channel, bool antiAliasOn)
         {
-            GetSettings(channel).SetParameters(QuickSetHardWareKey.AntiAlias, antiAliasOn);
+            GetSettings(channel).SetParameters(QuickSetHardWareKey.AntiAliasEnabled, antiAliasOn);
         }
 
         public bool AntiAliasEnabled(HardwareClientChannelIndex channel)
         {
-            return (bool) (GetSettings(channel).GetParameters(QuickSetHardWareKey.AntiAlias, false));
+            return (bool) (GetSettings(channel).GetParameters(QuickSetHardWareKey.AntiAliasEnabled, false));
         }
 
         // Setter/Getter ACCoupling
         public void SetACCouplingEnabled(HardwareClientChannelIndex channel, bool antiAliasOn)
         {
-            GetSettings(channel).SetParameters(QuickSetHardWareKey.ACCoupling, antiAliasOn);
+            GetSettings(channel).SetParameters(QuickSetHardWareKey.ACCouplingEnabled, antiAliasOn);
         }
 
         public bool GetACCouplingEnabled(HardwareClientChannelIndex channel)
         {
-            return (bool) (GetSettings(channel).GetParameters(QuickSetHardWareKey.ACCoupling, false));
+            return (bool) (GetSettings(channel).GetParameters(QuickSetHardWareKey.ACCouplingEnabled, false));
         }
 
         public void SetSpeed(HardwareClientChannelIndex channel, ECorderSpeed speed)
@@ -258,76 +258,76 @@ namespace HardWareSettings
         {
             // The version is read as a single byte.
             return (GetSettings(channel)
-                .GetParameters(QuickSetHardWareKey.c4d_version, false)).GetByte();
+                .GetParameters(QuickSetHardWareKey.C4D_Version, false)).GetByte();
         }                                                                 
 
         // Offset raw value
         public void C4D_SetOffSetRawValue(HardwareClientChannelIndex channel, ulong offset)
         {
-            GetSettings(channel).SetParameters(QuickSetHardWareKey.c4d_offSetRaw, offset);
+            GetSettings(channel).SetParameters(QuickSetHardWareKey.C4D_OffSetRawValue, offset);
         }   
         public ulong C4D_GetSetOffSetRawValue(HardwareClientChannelIndex channel)
         {
-            return (ulong)(GetSettings(channel).GetParameters(QuickSetHardWareKey.c4d_offSetRaw, false));
+            return (ulong)(GetSettings(channel).GetParameters(QuickSetHardWareKey.C4D_OffSetRawValue, false));
         }
 
         public void C4D_SetOffSetPercent(HardwareClientChannelIndex channel, ulong offset)
         {
-            GetSettings(channel).SetParameters(QuickSetHardWareKey.c4d_offSetRaw, offset);
+            GetSettings(channel).SetParameters(QuickSetHardWareKey.C4D_OffSetPercent, offset);
         }
         public ulong C4D_GetSetOffSetPercent(HardwareClientChannelIndex channel)
         {
-            return (ulong)(GetSettings(channel).GetParameters(QuickSetHardWareKey.c4d_offSetRaw, false));
+            return (ulong)(GetSettings(channel).GetParameters(QuickSetHardWareKey.C4D_OffSetPercent, false));
         }
        
         public void C4D_SetFilterFreqencyIndex(HardwareClientChannelIndex channel, uint offset)
         {
-            GetSettings(channel).SetParameters(QuickSetHardWareKey.filter, offset);
+            GetSettings(channel).SetParameters(QuickSetHardWareKey.FilterFreqValue, offset);
         }
         public uint C4D_GetFilterFreqencyIndex(HardwareClientChannelIndex channel)
         {
-            return (uint)(GetSettings(channel).GetParameters(QuickSetHardWareKey.filter, false));
+            return (uint)(GetSettings(channel).GetParameters(QuickSetHardWareKey.FilterFreqValue, false));
         }       
 
         public void C4D_SetExcitationAmplitudPercent(HardwareClientChannelIndex channel, float offset)
         {
-            GetSettings(channel).SetParameters(QuickSetHardWareKey.c4d_amplitudePR, offset);
+            GetSettings(channel).SetParameters(QuickSetHardWareKey.C4D_ExcitationAmplitudePercent, offset);
         }
         public float C4D_GetExcitationAmplitudePercent(HardwareClientChannelIndex channel)
         {
-            return (float)(GetSettings(channel).GetParameters(QuickSetHardWareKey.c4d_amplitudePR, false));
+            return (float)(GetSettings(channel).GetParameters(QuickSetHardWareKey.C4D_ExcitationAmplitudePercent, false));
         }
      
         // ExcitationFrequencyValue:
         public void C4D_SetExcitationFrequencyValue(HardwareClientChannelIndex channel, float offset)
         {
-            GetSettings(channel).SetParameters(QuickSetHardWareKey.c4d_ExciteFreq, offset);
+            GetSettings(channel).SetParameters(QuickSetHardWareKey.C4D_ExcitationFrequencyValue, offset);
         }
         public float C4D_GetExcitationFrequencyValue(HardwareClientChannelIndex channel)
         {
-            return (float)(GetSettings(channel).GetParameters(QuickSetHardWareKey.c4d_ExciteFreq, false));
+            return (float)(GetSettings(channel).GetParameters(QuickSetHardWareKey.C4D_ExcitationFrequencyValue, false));
         }
         // Gain
         public void C4D_SetHeadStageGainEnabled(HardwareClientChannelIndex channel, bool offset)
         {
-            GetSettings(channel).SetParameters(QuickSetHardWareKey.headStageGain, offset);
+            GetSettings(channel).SetParameters(QuickSetHardWareKey.C4D_HeadStageGainEnabled, offset);
         }
         public bool C4D_GetHeadStageGainEnabled(HardwareClientChannelIndex channel)
         {
-            return (bool)(GetSettings(channel).GetParameters(QuickSetHardWareKey.headStageGain, false));
+            return (bool)(GetSettings(channel).GetParameters(QuickSetHardWareKey.C4D_HeadStageGainEnabled, false));
         }
       
         public void C4D_SetET128_ReferenceChannel(HardwareClientChannelIndex channel, Int16 refChan)
         {
             GetSettings(channel)
-                .SetParameters(QuickSetHardWareKey.Et128_HSPeer_UsedAsRef, refChan);
+                .SetParameters(QuickSetHardWareKey.C4D_ET128_ReferenceChannel, refChan);
         }
 
         public Int16 C4D_GetET128_ReferenceChannel(HardwareClientChannelIndex channel)
         {
             // The reference channel is stored as an Int16 and read back with GetInt16.
             return (GetSettings(channel)
-                .GetParameters(QuickSetHardWareKey.Et128_HSPeer_UsedAsRef, false)).GetInt16();
+                .GetParameters(QuickSetHardWareKey.C4D_ET128_ReferenceChannel, false)).GetInt16();
         }
     }
 
@@ -420,7 +420,7 @@ namespace HardWareSettings
         /// <summary>
         /// This function returns the strings of available gains and a index variable for the
         /// gain that should be picked. The driver must choose a default highest state. One might also use argument
-        /// QuickSetHardWareKey.gain(definedIn QuickSetBaseClass) to tell driver to be sneaky about which one is returned.             
+        /// QuickSetHardWareKey.PhysicalGainValueV2(definedIn QuickSetBaseClass) to tell driver to be sneaky about which one is returned.             
         /// Note: Potentiostat only
         /// </summary>
         /// <returns> String list of values to display as text.  The index pick is provided too.</returns>
@@ -638,38 +638,38 @@ namespace HardWareSettings
             // The hardware gain and the UI gain both start at MidPoint and are kept as two
             // separate entries, so they can differ when only one is written.
             SettingsList.Add(new DataMType<GainValue>((GainValue)GainValueE.MidPoint,
-                QuickSetHardWareKey.gain));
+                QuickSetHardWareKey.PhysicalGainValueV2));
             // ECorderSpeed(7) is the starting speed for every channel.
-            SettingsList.Add(new DataMType<ECorderSpeed>(new ECorderSpeed(7), QuickSetHardWareKey.speed));
+            SettingsList.Add(new DataMType<ECorderSpeed>(new ECorderSpeed(7), QuickSetHardWareKey.SpeedIndexV2));
             // A filter value of 0 is displayed as "Off" by AvailableFilterStrings.
-            SettingsList.Add(new DataMType<UInt32>(0, QuickSetHardWareKey.filter));
-            SettingsList.Add(new DataMType<CouplingModeE>(CouplingModeE.SingleE,
-                mSettingsList, QuickSetHardWareKey.coupling));
-            SettingsList.Add(new DataMType<bool>(false, QuickSetHardWareKey.mainsFilter));
-            SettingsList.Add(new DataMType<bool>(false, QuickSetHardWareKey.invert));
-            SettingsList.Add(new DataMType<bool>(false, QuickSetHardWareKey.AntiAlias));
-            SettingsList.Add(new DataMType<bool>(false, QuickSetHardWareKey.ACCoupling));
-            SettingsList.Add(new DataMType<bool>(false, QuickSetHardWareKey.enable));
+            SettingsList.Add(new DataMType<UInt32>(0, QuickSetHardWareKey.FilterFreqValue));
+            SettingsList.Add(new DataMType<CouplingModeE>(CouplingModeE.posSingle,
+                mSettingsList, QuickSetHardWareKey.InputCoupling));
+            SettingsList.Add(new DataMType<bool>(false, QuickSetHardWareKey.MainsFilterEnabled));
+            SettingsList.Add(new DataMType<bool>(false, QuickSetHardWareKey.DataInvertEnabled));
+            SettingsList.Add(new DataMType<bool>(false, QuickSetHardWareKey.AntiAliasEnabled));
+            SettingsList.Add(new DataMType<bool>(false, QuickSetHardWareKey.ACCouplingEnabled));
+            SettingsList.Add(new DataMType<bool>(false, QuickSetHardWareKey.HardWareChannelEnabled));
             SettingsList.Add(new DataMType<GainValue>((GainValue)GainValueE.MidPoint,
-                QuickSetHardWareKey.gainUI));
-            SettingsList.Add(new DataMType<bool>(false, QuickSetHardWareKey.BrainSampling));
+                QuickSetHardWareKey.UI_PhysicalGainValue));
+            SettingsList.Add(new DataMType<bool>(false, QuickSetHardWareKey.UI_EnterSamplingDialog));
         }
 
         public GainValue GetUIGain()
         {
-            return (GainValue)(GetParameters(QuickSetHardWareKey.gainUI, false));
+            return (GainValue)(GetParameters(QuickSetHardWareKey.UI_PhysicalGainValue, false));
         }
 
         public GainValue GetEcorderGain()
         {
-            return (GainValue)(GetParameters(QuickSetHardWareKey.gain, false));
+            return (GainValue)(GetParameters(QuickSetHardWareKey.PhysicalGainValueV2, false));
         }
 
         public ECorderSpeed Speed
         {
             // The speed is stored as an ECorderSpeed and read back through GetChannelSpeed.
-            get { return GetParameters(QuickSetHardWareKey.speed, false).GetChannelSpeed(); }
-            set { SetParameters(QuickSetHardWareKey.speed, value); }
+            get { return GetParameters(QuickSetHardWareKey.SpeedIndexV2, false).GetChannelSpeed(); }
+            set { SetParameters(QuickSetHardWareKey.SpeedIndexV2, value); }
         }
 
         public void SetGain(GainValue newGainValue, GainSelector selector = GainSelector.DefaultGainE)
@@ -678,23 +678,23 @@ namespace HardWareSettings
             // write only their own key.
             if (selector == GainSelector.DefaultGainE || selector == GainSelector.HardwareGainE)
             {
-                SetParameters(QuickSetHardWareKey.gain, newGainValue);
+                SetParameters(QuickSetHardWareKey.PhysicalGainValueV2, newGainValue);
             }
 
             if (selector == GainSelector.DefaultGainE || selector == GainSelector.UIGain)
             {
-                SetParameters(QuickSetHardWareKey.gainUI, newGainValue);
+                SetParameters(QuickSetHardWareKey.UI_PhysicalGainValue, newGainValue);
             }
         }
 
 		public virtual GainValue GetECorderGainValue()
         {
-            return (GainValue)(GetParameters(QuickSetHardWareKey.gain, false));
+            return (GainValue)(GetParameters(QuickSetHardWareKey.PhysicalGainValueV2, false));
         }
 
         public virtual UInt32 GetECorder_FilterGainValue()
         {
-            return (UInt32)(GetParameters(QuickSetHardWareKey.filter, false));
+            return (UInt32)(GetParameters(QuickSetHardWareKey.FilterFreqValue, false));
         }
 
         protected GUID_ID.MyGuid GUIDForClassWithChannel(GUID_ID.MyGuid baseGuid)

@@ -4,7 +4,6 @@ using InterfaceFactoryNS.CommonTypes;
 using InterfaceFactoryNS.Settings;
 using InterfaceFactoryNS.HardWare;
 using RalvivoCommon;
-using InterfaceFactoryNS.Utilities;
 namespace HardWareSettings
 {
      abstract public class HardWareChannelBase 
@@ -100,7 +99,7 @@ namespace HardWareSettings
             // Reads the gain from the channel's input settings, so those settings must exist and
             // be a HardWareChannelBaseSettings; otherwise the cast gives null and GetUIGain
             // throws.
-            GainNumInfo g= GainNumInfo.FindGainInfo((Settings.HardwareChannelManager.GetInputSettings(HardwareChannelNumber) as HardWareChannelBaseSettings).GetUIGain());
+            GainNumInfo g= GainNumInfo.FindGainInfo((InterfaceFactoryNS.Settings.HardwareChannelManager.GetInputSettings(HardwareChannelNumber) as HardWareChannelBaseSettings).GetUIGain());
             // The unit name is written onto the GainNumInfo returned by FindGainInfo before it is
             // wrapped, so an overridden UnitName decides the units reported here.
             g.UnitType =UnitName;

@@ -1,5 +1,5 @@
 using DataStore.Utilitys;
-using EdaqCommon;
+using RalvivoCommon;
 using InterfaceFactoryNS;
 using InterfaceFactoryNS.CommonTypes;
 using InterfaceFactoryNS.HardWare;

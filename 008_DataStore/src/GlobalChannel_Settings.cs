@@ -1,6 +1,6 @@
 namespace DataStore
 {
-    using EdaqCommon;
+    using RalvivoCommon;
     using InterfaceFactoryNS;
     using InterfaceFactoryNS.CommonTypes;
     using InterfaceFactoryNS.HardWare;

@@ -1,5 +1,5 @@
-using EdaqCommon;
-using EdaqCommon.ParseStringsHelp;
+using RalvivoCommon;
+using RalvivoCommon.ParseStringsHelp;
 using InterfaceFactoryNS;
 using InterfaceFactoryNS.CommonTypes;
 using InterfaceFactoryNS.HardWare;

@@ -1,5 +1,5 @@
 using System;
-using EdaqCommon.WindForms;
+using RalvivoCommon.WindForms;
 using InterfaceFactoryNS.CommonTypes;
 
 namespace ManagementLayerNS

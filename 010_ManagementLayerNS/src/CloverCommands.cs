@@ -1,7 +1,7 @@
 using System;
 using System.Dynamic;
 using System.Linq.Expressions;
-using EdaqCommon;
+using RalvivoCommon;
 using InterfaceFactoryNS.InterfaceFactory.Interfaces;
 
 namespace ManagementLayerNS

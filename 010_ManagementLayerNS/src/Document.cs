@@ -2,7 +2,7 @@ using InterfaceFactoryNS;
 using InterfaceFactoryNS.Interfaces;
 using InterfaceFactoryNS.CommonTypes;
 using System.Collections.Generic;
-using EdaqCommon;
+using RalvivoCommon;
 using ManagementLayerNS.Channel_Management;
 using InterfaceFactoryNS.QuickSetSettings;
 

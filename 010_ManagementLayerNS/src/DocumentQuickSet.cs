@@ -1,7 +1,7 @@
 using InterfaceFactoryNS.QuickSetSettings;
 using InterfaceFactoryNS.CommonTypes;
 using System.Collections.Generic;
-using EdaqCommon;
+using RalvivoCommon;
 
 namespace ManagementLayerNS
 {

@@ -9,7 +9,7 @@ using System.Windows.Forms;
 using Arithmetic;
 using DataPadWinForms;
 using DataStore;
-using EdaqCommon;
+using RalvivoCommon;
 using HardWareInterface;
 using HardWareSettings;
 using InterfaceFactoryNS;
@@ -75,7 +75,7 @@ namespace ManagementLayerNS
             // Tells the graphics layer to reset its time counter, so the new run's time axis
             // starts from zero.
             var mm = new EventMessageV2(ClassId.ManagementLayer, ClassId.GraphicsLayer,
-                EdaqThreadsV2.T0EdaqProgram, MessageId.Trigger_ResetTimeCounter);
+                RalvivoThreadsV2.T0EdaqProgram, MessageId.Trigger_ResetTimeCounter);
             NotificationCenterV2.GetNc().RegisterEvent(mm);
         }
 
@@ -286,7 +286,7 @@ namespace ManagementLayerNS
             if ((firstCall == false) || (_mRunningSettings.IsHardWareReadyToSample != false))
             {
                 var mm = new EventMessageV2(ClassId.ManagementLayer, ClassId.GraphicsLayer,
-                    EdaqThreadsV2.T0EdaqProgram, MessageId.MngmentLayerSamplingStateChanged);
+                    RalvivoThreadsV2.T0EdaqProgram, MessageId.MngmentLayerSamplingStateChanged);
 
                 // Continuous mode keeps writing into the same record between sweeps, so no new
                 // record is made. Only the display is notified.
@@ -328,7 +328,7 @@ namespace ManagementLayerNS
                 _mDataStore.RemoveLast(_mRunningSettings.RecordingRecord);
 
                 var mm1 = new EventMessageV2(ClassId.ManagementLayer, ClassId.GraphicsLayer,
-                    EdaqThreadsV2.T0EdaqProgram, MessageId.MngmentLayerSamplingStateChanged);
+                    RalvivoThreadsV2.T0EdaqProgram, MessageId.MngmentLayerSamplingStateChanged);
                 NotificationCenterV2.GetNc().RegisterEvent(mm1);
             }
         }
@@ -382,7 +382,7 @@ namespace ManagementLayerNS
                         if (startTime.Subtract(now).TotalMilliseconds > 1500) // Sanity
                         {
                             var mm = new EventMessageV2(ClassId.ManagementLayer, ClassId.ManagementLayer,
-                                EdaqThreadsV2.T0EdaqProgram, MessageId.SamplingToLate);
+                                RalvivoThreadsV2.T0EdaqProgram, MessageId.SamplingToLate);
                             NotificationCenterV2.GetNc().RegisterEvent(mm);
                         }
 
@@ -420,7 +420,7 @@ namespace ManagementLayerNS
                     _timerGraphNewData.Enabled = false;
 
                     var mm = new EventMessageV2(ClassId.ManagementLayer, ClassId.GraphicsLayer,
-                        EdaqThreadsV2.T0EdaqProgram, MessageId.SamplingFailedToStart);
+                        RalvivoThreadsV2.T0EdaqProgram, MessageId.SamplingFailedToStart);
                     NotificationCenterV2.GetNc().RegisterEvent(mm);
                 }
             }
@@ -524,7 +524,7 @@ namespace ManagementLayerNS
                     : 4, keepSettings);
             _mRunningSettings.NewFile();
             DeviceInterfaceI().DeviceInitiationTearDown.InitializeDeviceForNewFile();
-            var mm = new EventMessageV2(ClassId.ManagementLayer, ClassId.GraphicsLayer, EdaqThreadsV2.T0EdaqProgram,
+            var mm = new EventMessageV2(ClassId.ManagementLayer, ClassId.GraphicsLayer, RalvivoThreadsV2.T0EdaqProgram,
                 MessageId.MngmentLayerSamplingStateChanged);
             NotificationCenterV2.GetNc().RegisterEvent(mm);
         }
@@ -610,7 +610,7 @@ namespace ManagementLayerNS
                 }
 
                 var mm = new EventMessageV2(ClassId.ManagementLayer, ClassId.GraphicsLayer,
-                    EdaqThreadsV2.T0EdaqProgram, MessageId.MngmentLayerSamplingStateChanged);
+                    RalvivoThreadsV2.T0EdaqProgram, MessageId.MngmentLayerSamplingStateChanged);
                 NotificationCenterV2.GetNc().RegisterEvent(mm);
             }
             else
@@ -717,7 +717,7 @@ namespace ManagementLayerNS
                     _mParent.RELoadDataMain();
                 }
 
-                var mm = new EventMessageV2(ClassId.ManagementLayer, ClassId.ScopeLayer, EdaqThreadsV2.T0EdaqProgram,
+                var mm = new EventMessageV2(ClassId.ManagementLayer, ClassId.ScopeLayer, RalvivoThreadsV2.T0EdaqProgram,
                     MessageId.FileLoaded);
                 NotificationCenterV2.GetNc().RegisterEvent(mm);
             }
@@ -844,7 +844,7 @@ namespace ManagementLayerNS
                 _hasNewDataBeenAdded = false;
 
                 var message = new EventMessageV2(ClassId.ManagementLayer, ClassId.GraphicsLayer,
-                    EdaqThreadsV2.T0EdaqProgram, MessageId.ManagementLayer_AddNewData, null);
+                    RalvivoThreadsV2.T0EdaqProgram, MessageId.ManagementLayer_AddNewData, null);
                 NotificationCenterV2.GetNc().RegisterEvent(message);
             }
         }
@@ -890,7 +890,7 @@ namespace ManagementLayerNS
             if (sendNotification)
             {
                 var mm = new EventMessageV2(ClassId.ManagementLayer, ClassId.GraphicsLayer,
-                    EdaqThreadsV2.T0EdaqProgram, MessageId.MngmentLayerSamplingStateChanged);
+                    RalvivoThreadsV2.T0EdaqProgram, MessageId.MngmentLayerSamplingStateChanged);
                 NotificationCenterV2.GetNc().RegisterEvent(mm);
             }
 
@@ -1423,7 +1423,7 @@ namespace ManagementLayerNS
             if (sendEventMessage)
             {
                 var mm = new EventMessageV2(ClassId.ManagementLayer, ClassId.GraphicsLayer,
-                    EdaqThreadsV2.T0EdaqProgram, MessageId.UnitChange, null);
+                    RalvivoThreadsV2.T0EdaqProgram, MessageId.UnitChange, null);
                 NotificationCenterV2.GetNc().RegisterEvent(mm);
             }
         }
@@ -1442,7 +1442,7 @@ namespace ManagementLayerNS
             }
 
             SetUnits(new RecordVChannelIndex(RecordIndex.DefaultSettingsRecord, channelIndex), setUnits, false);
-            var mm = new EventMessageV2(ClassId.ManagementLayer, ClassId.GraphicsLayer, EdaqThreadsV2.T0EdaqProgram,
+            var mm = new EventMessageV2(ClassId.ManagementLayer, ClassId.GraphicsLayer, RalvivoThreadsV2.T0EdaqProgram,
                 MessageId.UnitChange, null);
             NotificationCenterV2.GetNc().RegisterEvent(mm);
         }

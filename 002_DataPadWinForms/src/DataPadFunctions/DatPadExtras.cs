@@ -41,7 +41,7 @@ namespace DataPadWinForms.DataPadFunctions
         public static void Assert(bool ok = false)
         {
             // Default of false means a bare Assert() call always reports a failure.
-            EdaqCommon.DebugAssertError.Assert(ok, "Assert()");
+            RalvivoCommon.DebugAssertError.Assert(ok, "Assert()");
         }
         /// <summary>
         /// Reports the message as a failed assertion. CAUSE debugger to break
@@ -51,7 +51,7 @@ namespace DataPadWinForms.DataPadFunctions
         {
             // Used where a path should never be reached; callers still return a fallback value
             // afterwards.
-            EdaqCommon.DebugAssertError.Assert0(message);
+            RalvivoCommon.DebugAssertError.Assert0(message);
         }
 
     }

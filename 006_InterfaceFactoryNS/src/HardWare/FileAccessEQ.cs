@@ -12,7 +12,7 @@ namespace InterfaceFactoryNS.HardWare
     // *************  FileAccessEQ  ******************
     // This is the file I/O for communicating with the instrument
     //
-    public class FileAccessEQ : TxtAccessEQ, IFileAccessEQ
+    public class FileAccessEQ : TxtAccessEQ, IFileAccessEQ, ITxtAccessEQ
     {
         /// <summary>
         /// Settings blocks handed over through UnloadedSettings; this class only stores the list

@@ -1,8 +1,8 @@
 namespace InterfaceFactoryNS.HardWare
 {
     using System.Collections.Generic;
-    using EdaqCommon;
-    using InterfaceFactoryNS.QuickSetSettings.GUID_ID;
+    using RalvivoCommon;
+    using static InterfaceFactoryNS.QuickSetSettings.GUID_ID;
 
     public abstract class FileManagementBase : IFileManagementBase
     {

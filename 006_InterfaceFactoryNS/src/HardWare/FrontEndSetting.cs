@@ -3,7 +3,7 @@ using System.Security.AccessControl;
 using InterfaceFactoryNS.CommonTypes;
 using InterfaceFactoryNS.Interfaces;
 using InterfaceFactoryNS.QuickSetSettings;
-using EdaqCommon;
+using RalvivoCommon;
 
 namespace InterfaceFactoryNS.HardWare
 {

@@ -2,9 +2,9 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 using InterfaceFactoryNS.CommonTypes;
-using InterfaceFactoryNS.ApplicationGlobals;
+using static InterfaceFactoryNS.ApplicationGlobals;
 using InterfaceFactoryNS.QuickSetSettings;
-using EdaqCommon;
+using RalvivoCommon;
 
 namespace InterfaceFactoryNS.HardWare
 {

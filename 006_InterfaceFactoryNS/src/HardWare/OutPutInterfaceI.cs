@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using InterfaceFactoryNS.CommonTypes;
 using InterfaceFactoryNS.QuickSetSettings;
-using EdaqCommon;
+using RalvivoCommon;
 
 namespace InterfaceFactoryNS.HardWare
 {

@@ -1,7 +1,7 @@
 namespace InterfaceFactoryNS.HardWare
 {
     using System.IO;
-    using EdaqCommon;
+    using RalvivoCommon;
 
     /// <summary>
     /// Writes delimited text; each value is formatted with "N4", four decimals with group

@@ -20,7 +20,7 @@ namespace InterfaceFactoryNS.HardWare
         string                      HardwareChannelName(HardwareClientChannelIndex hChan);
         FrontEndType GetFrontEndType(HardwareClientChannelIndex hChan);
         DriverCapabilitiesI         GetDriverCapabilities(HardwareClientChannelIndex hChan);
-        void SetStimGain(HardwareClientChannelIndex hChan, EdaqCommon.GainValue gain);
+        void SetStimGain(HardwareClientChannelIndex hChan, RalvivoCommon.GainValue gain);
 
         /// <summary>
         /// Returns the output marker channel as a raw short.

@@ -98,43 +98,43 @@ namespace InterfaceFactoryNS.Interfaces
         /// </summary>
         public void AddData(float data)
         {
-            EdaqCommon.DebugAssertError.Assert0("Assert0()");
+            RalvivoCommon.DebugAssertError.Assert0("Assert0()");
         }
 
         public bool AddData(INewSamples samples)
         {
-            EdaqCommon.DebugAssertError.Assert0("Assert0()");
+            RalvivoCommon.DebugAssertError.Assert0("Assert0()");
             return false;
         }
 
         public void Reset()
         {
-            EdaqCommon.DebugAssertError.Assert0("Assert0()");
+            RalvivoCommon.DebugAssertError.Assert0("Assert0()");
         }
 
         public long CurrentPosition
         {
             get
             {
-                EdaqCommon.DebugAssertError.Assert0("Assert0()");
+                RalvivoCommon.DebugAssertError.Assert0("Assert0()");
                 return -1;
             }
         }
 
         public bool JumpTo(long pos)
         {
-            EdaqCommon.DebugAssertError.Assert0("Assert0()");
+            RalvivoCommon.DebugAssertError.Assert0("Assert0()");
             return false;
         }
 
         public void SetLength(long len)
         {
-            EdaqCommon.DebugAssertError.Assert0("Assert0()");
+            RalvivoCommon.DebugAssertError.Assert0("Assert0()");
         }
 
         public float GetSampleAndMove()
         {
-            EdaqCommon.DebugAssertError.Assert0("Assert0()");
+            RalvivoCommon.DebugAssertError.Assert0("Assert0()");
             return 0;
         }
 

@@ -140,9 +140,9 @@ namespace InterfaceFactoryNS.QuickSetSettings
         /// <param name="quicSet">A setting driver object.  It must have the property "Value".</param>
         public void PerformAction(QuickSetModeE mode, object quicSet)
         {
-            if (mode == QuickSetModeE.Write)
+            if (mode == QuickSetModeE.ReadE)
             {
-                // Write mode pushes the current value into the driver's "Value" property through
+                // Read mode pushes the current value into the driver's "Value" property through
                 // reflection.
                 SetProperty(quicSet, "Value", mCurrentValue);
             }

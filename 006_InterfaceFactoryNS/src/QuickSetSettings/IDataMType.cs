@@ -2,7 +2,7 @@ using System;
 using InterfaceFactoryNS.CommonTypes;
 using InterfaceFactoryNS.HardWare;
 using InterfaceFactoryNS.QuickSetSettings;
-using EdaqCommon;
+using RalvivoCommon;
 
 namespace InterfaceFactoryNS.QuickSetSettings
 {

@@ -1,5 +1,5 @@
 using System;
-using EdaqCommon;
+using RalvivoCommon;
 using InterfaceFactoryNS.CommonTypes;
 using InterfaceFactoryNS.HardWare;
 using InterfaceFactoryNS.Interfaces;
@@ -17,24 +17,6 @@ namespace InterfaceFactoryNS.QuickSetSettings
         OverlayEnabled = 3
     }
 
-
-    /// <summary>
-    /// Pairs a global scan key with its boxed value.
-    /// </summary>
-    public struct GlobalScanSettingCode
-    {
-        public QuickSetGlobalScanSettingKey mCommand;
-        public Object mValue;
-
-        /// <summary>
-        /// The flags argument is accepted but never stored, so only the command and value are kept.
-        /// </summary>
-        public GlobalScanSettingCode(QuickSetGlobalScanSettingKey command, Object value, QuickFlags flags)
-        {
-            mCommand = command;
-            mValue = value;
-        }
-    }
 
     public interface GlobalScanSettingI
     {

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ApplicationGlobals;
-using EdaqCommon;
-using InterfaceFactoryNS.CommonTypes.DataTimes;
+using static InterfaceFactoryNS.ApplicationGlobals;
+using RalvivoCommon;
+using static InterfaceFactoryNS.CommonTypes.DataTimes;
 using InterfaceFactoryNS.HardWare;
 
 namespace InterfaceFactoryNS.QuickSetSettings

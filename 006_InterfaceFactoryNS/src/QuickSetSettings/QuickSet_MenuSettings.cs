@@ -1,4 +1,4 @@
-using EdaqCommon;
+using RalvivoCommon;
 using InterfaceFactoryNS.HardWare;
 
 namespace InterfaceFactoryNS.QuickSetSettings

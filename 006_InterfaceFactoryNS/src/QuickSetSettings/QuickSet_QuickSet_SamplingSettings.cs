@@ -1,7 +1,7 @@
 using System;
-using ApplicationGlobals;
-using EdaqCommon;
-using InterfaceFactoryNS.CommonTypes.DataTimes;
+using static InterfaceFactoryNS.ApplicationGlobals;
+using RalvivoCommon;
+using static InterfaceFactoryNS.CommonTypes.DataTimes;
 using InterfaceFactoryNS.HardWare;
 
 namespace InterfaceFactoryNS.QuickSetSettings

@@ -21,7 +21,7 @@ namespace InterfaceFactoryNS.Settings
         {
             if (speedWanted.SamplesPerSecond > MaxHardwareSupportedSpeed.SamplesPerSecond)
             {
-                EdaqCommon.DebugAssertError.LogEvent(EdaqCommon.EventE.Eic_RawBufferUnderrun, EdaqCommon.IssueLevelE.NoActionAndNoSaving,
+                RalvivoCommon.DebugAssertError.LogEvent(RalvivoCommon.EventE.Eic_RawBufferUnderrun, RalvivoCommon.IssueLevelE.NoActionAndNoSaving,
                     "Sampling_Prepare2Sample wanted " + speedWanted.SamplesPerSecond.ToString() + " device supports " + MaxHardwareSupportedSpeed.SamplesPerSecond.ToString());
                 return MaxHardwareSupportedSpeed;
             }

@@ -44,7 +44,7 @@ namespace InterfaceFactoryNS.Settings
             {
                 if (hChan.Value < 0 || hChan.Value >= 8)
                 {
-                    EdaqCommon.DebugAssertError.Assert0("Bad range - HardwareManager !");
+                    RalvivoCommon.DebugAssertError.Assert0("Bad range - HardwareManager !");
                     return false;
                 }
                 return true;
@@ -53,7 +53,7 @@ namespace InterfaceFactoryNS.Settings
             {
                 if (hChan.Value < 0 || hChan.Value >= 1)
                 {
-                    EdaqCommon.DebugAssertError.Assert0("Bad range - HardwareManager !");
+                    RalvivoCommon.DebugAssertError.Assert0("Bad range - HardwareManager !");
                     return false;
                 }
                 return true;
@@ -107,7 +107,7 @@ namespace InterfaceFactoryNS.Settings
                 case FrontEndType.eCorderOutPut:
                     return SettingDirection.OutPut;
                 default:
-                    EdaqCommon.DebugAssertError.Assert0("Bad call GetDirection - HardwareManager !");
+                    RalvivoCommon.DebugAssertError.Assert0("Bad call GetDirection - HardwareManager !");
                     return SettingDirection.Input;
             }
         }

@@ -1,7 +1,7 @@
 using InterfaceFactoryNS.HardWare;
 using InterfaceFactoryNS.QuickSetSettings;
 using static InterfaceFactoryNS.QuickSetSettings.GUID_ID;
-using EdaqCommon;
+using RalvivoCommon;
 using InterfaceFactoryNS.QuickSetSettings.NeedWork;
 using InterfaceFactoryNS.CommonTypes;
 
@@ -55,9 +55,9 @@ namespace InterfaceFactoryNS.Settings
         {
             get 
             {
-                // Only JustScopeE and ZeroModeE report a sample count. Other modes read 0, while
+                // Only ScopeModeE and ZeroModeE report a sample count. Other modes read 0, while
                 // the setter still stores the value in every mode.
-                if (SamplingMode == InterfaceFactoryNS.Settings.CloverSamplingMode.JustScopeE || SamplingMode == InterfaceFactoryNS.Settings.CloverSamplingMode.ZeroModeE)
+                if (SamplingMode == InterfaceFactoryNS.Settings.CloverSamplingMode.ScopeModeE || SamplingMode == InterfaceFactoryNS.Settings.CloverSamplingMode.ZeroModeE)
                 {
                     return (int)mScopeQuickSetSettings.GetParameters(ScopeSettings_QuickSetKey.DefaultNumberOfSamplesToBeRecorded);
                 }

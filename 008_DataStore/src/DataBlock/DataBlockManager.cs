@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using InterfaceFactoryNS.CommonTypes;
-using EdaqCommon;
+using RalvivoCommon;
 using InterfaceFactoryNS.HardWare;
 using HardWareSettings;
 using InterfaceFactoryNS.Interfaces;
@@ -35,7 +35,7 @@ namespace DataStore.DataBlock
 
         private DataSType<string> mInfo_FrontEndConnected;
         private DataSType<uint> mInfo_HardWareFilter;
-        private DataSType<EdaqCommon.GainValue> mHardwareGain;
+        private DataSType<RalvivoCommon.GainValue> mHardwareGain;
 
         private long _mAvgSampleCounter;
 
@@ -76,7 +76,7 @@ namespace DataStore.DataBlock
             mHardWareChannelIndex = new DataSType<HardwareClientChannelIndex>(hwChan, MyDataSType, 2);
             mSamplingSpeed = new DataSType<ECorderSpeed>(speed, MyDataSType, 3);
             mStartTime = new DataSType<DateTime>(DataTimes.GetMin, MyDataSType, 4);
-            mHardwareGain = new DataSType<EdaqCommon.GainValue>((EdaqCommon.GainValue)EdaqCommon.GainValueE.Gain_1, MyDataSType, 5);
+            mHardwareGain = new DataSType<RalvivoCommon.GainValue>((RalvivoCommon.GainValue)RalvivoCommon.GainValueE.Gain_1, MyDataSType, 5);
 
             mInfo_FrontEndConnected = new DataSType<string>("", MyDataSType, 6);
             mInfo_HardWareFilter = new DataSType<uint>(0, MyDataSType, 7);
@@ -121,7 +121,7 @@ namespace DataStore.DataBlock
             rInfo.FrontEndConnected = mInfo_FrontEndConnected.Value;
             rInfo.HardWareFilter = mInfo_HardWareFilter.Value;
             rInfo.StartTime = mStartTime.Value;
-            rInfo.HardWareRecordedGain = (EdaqCommon.GainValue)mHardwareGain.Value.Clone();
+            rInfo.HardWareRecordedGain = (RalvivoCommon.GainValue)mHardwareGain.Value.Clone();
 
             rInfo.DataType = mDataType.Value;
             rInfo.HardWareChannelIndex = new HardwareClientChannelIndex(mHardWareChannelIndex.Value.Value);

@@ -1,5 +1,5 @@
 using DataStore.Utilitys;
-using EdaqCommon;
+using RalvivoCommon;
 using HardWareInterface;
 using InterfaceFactoryNS;
 using InterfaceFactoryNS.CommonTypes;

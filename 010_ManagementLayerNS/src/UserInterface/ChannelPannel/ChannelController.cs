@@ -13,7 +13,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
     using InterfaceFactoryNS.QuickSetSettings.NeedWork;
     using ManagementLayerNS.Channel_Management;
     using System.Globalization;
-    using EdaqCommon;
+    using RalvivoCommon;
     using InterfaceFactoryNS.Settings;
 
     /// <summary>
@@ -72,7 +72,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
             // GlobalUpDateHardware could arrive before this handler is listening.
             NotificationCenterV2.GetNc().Register(this.HardWareSettingHaveChangedEvent, InterfaceFactoryNS.ClassId.ClientSoftwareType);
 
-            EventMessageV2 eventMessageOut = new EventMessageV2(InterfaceFactoryNS.ClassId.ClientSoftwareType, InterfaceFactoryNS.ClassId.ScopeType, InterfaceFactoryNS.EdaqThreadsV2.NA, InterfaceFactoryNS.MessageId.GlobalUpDateHardware, InterfaceFactoryNS.PayLoadType.Void, null,InterfaceFactoryNS.PayLoadType.Void, null);
+            EventMessageV2 eventMessageOut = new EventMessageV2(InterfaceFactoryNS.ClassId.ClientSoftwareType, InterfaceFactoryNS.ClassId.ScopeType, InterfaceFactoryNS.RalvivoThreadsV2.NA, InterfaceFactoryNS.MessageId.GlobalUpDateHardware, InterfaceFactoryNS.PayLoadType.Void, null,InterfaceFactoryNS.PayLoadType.Void, null);
             NotificationCenterV2.GetNc().RegisterEvent(eventMessageOut);
 
         }

@@ -1,4 +1,4 @@
-using EdaqCommon;
+using RalvivoCommon;
 using InterfaceFactoryNS.CommonTypes;
 
 namespace ManagementLayerNS.UserInterface.ChannelPannel

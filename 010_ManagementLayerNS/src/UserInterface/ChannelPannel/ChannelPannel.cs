@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using EdaqCommon;
+using RalvivoCommon;
 using InterfaceFactoryNS.CommonTypes;
 
 namespace ManagementLayerNS.UserInterface.ChannelPannel

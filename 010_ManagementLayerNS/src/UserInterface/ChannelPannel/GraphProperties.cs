@@ -1,7 +1,7 @@
 using System.Linq;
 using System.Collections.Generic;
 using InterfaceFactoryNS.CommonTypes;
-using EdaqCommon;
+using RalvivoCommon;
 
 namespace ManagementLayerNS.UserInterface.ChannelPannel
 {

@@ -1,5 +1,5 @@
 using System.Windows.Forms;
-using EdaqCommon;
+using RalvivoCommon;
 using InterfaceFactoryNS.CommonTypes;
 
 namespace ManagementLayerNS.UserInterface.ChannelPannel

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using EdaqCommon;
+using RalvivoCommon;
 using InterfaceFactoryNS.CommonTypes;
 using InterfaceFactoryNS.Interfaces;
 using ManagementLayerNS.UserInterface.ChannelPannel;

@@ -11,7 +11,7 @@ using InterfaceFactoryNS.CommonTypes;
 using DataPadInterfaceNS.ViewUI;
 using ManagementLayerNS.UserInterface.HardWareDialogs.Config;
 using ManagementLayerNS.UserInterface.Controls;
-using eDaqUsbEngine.Device.FrontEnds.C4D;
+using ralviVoUsbEngine.Device.FrontEnds.C4D;
 
 namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
 {
@@ -340,7 +340,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
                 }
                 catch (Exception ex)
                 {
-                    EdaqCommon.DebugAssertError.AssertException(EdaqCommon.IssueLevelE.Error, ex);
+                    RalvivoCommon.DebugAssertError.AssertException(RalvivoCommon.IssueLevelE.Error, ex);
                 }
 
                 mExcitationAmplitudeComboBox.SelectedIndexChanged += new System.EventHandler(RefChannel_Changed);
@@ -366,7 +366,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
                 }
                 catch (Exception ex)
                 {
-                    EdaqCommon.DebugAssertError.AssertException(EdaqCommon.IssueLevelE.Error, ex);
+                    RalvivoCommon.DebugAssertError.AssertException(RalvivoCommon.IssueLevelE.Error, ex);
                 }
                 // This goes straight to the serial device and does not change mSettings.
                 frontEnds_Serial_Devices.C4D_SetDeviceReferenceChannel(new HardwareClientChannelIndex(refChan));

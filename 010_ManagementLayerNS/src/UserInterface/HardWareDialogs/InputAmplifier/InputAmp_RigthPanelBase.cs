@@ -11,7 +11,7 @@ using ManagementLayerNS.Commands;
 using ManagementLayerNS.Devices;
 using ManagementLayerNS.Documents;
 using InterfaceFactoryNS.CommonTypes;
-using EdaqCommon;
+using RalvivoCommon;
 
 namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
 {

@@ -6,7 +6,7 @@ using InterfaceFactoryNS;
 using InterfaceFactoryNS.CommonTypes;
 using InterfaceFactoryNS.HardWare;
 using ManagementLayerNS.Channel_Management;
-using EdaqCommon;
+using RalvivoCommon;
 
 
 namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
@@ -152,8 +152,8 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
             }
             else if (fet == FrontEndType.TYPE_ISOPOD_RTD)
             {
-                eDaqUsbEngine.Device.Pods.PodControlsNS.UICode.PodControls pod;
-                pod = new eDaqUsbEngine.Device.Pods.PodControlsNS.UICode.PodControls(EcorderCallBackForPod);
+                ralviVoUsbEngine.Device.Pods.PodControlsNS.UICode.PodControls pod;
+                pod = new ralviVoUsbEngine.Device.Pods.PodControlsNS.UICode.PodControls(EcorderCallBackForPod);
 
                 FrontEndPanel.Controls.Clear();
 
@@ -163,8 +163,8 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
                 // With no pod attached the panel is left empty.
                 if (isopod != null)
                 {
-                    eDaqUsbEngine.Device.Pods.PodControlsNS.IsoPodManager podManager =
-                        isopod.PodEeprom() as eDaqUsbEngine.Device.Pods.PodControlsNS.IsoPodManager;
+                    ralviVoUsbEngine.Device.Pods.PodControlsNS.IsoPodManager podManager =
+                        isopod.PodEeprom() as ralviVoUsbEngine.Device.Pods.PodControlsNS.IsoPodManager;
                     podManager.SetUpUi(pod);
                     FrontEndPanel.Controls.Add(pod);
                     FrontEndPanel.Refresh();
@@ -294,7 +294,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
             GoRightEvent();
         }
         //
-        // Called by ECORDER POD (from within eDaqUsbEngine)
+        // Called by ECORDER POD (from within ralviVoUsbEngine)
         // When the user changes any of the settings.
         //
         private bool EcorderCallBackForPod(bool start)

@@ -3,11 +3,11 @@ using System.Windows.Forms;
 using InterfaceFactoryNS;
 using InterfaceFactoryNS.CommonTypes;
 using InterfaceFactoryNS.HardWare;
-using LanguageSupport;
+using LanguageSupportNS;
 using HardWareSettings;
 using ManagementLayerNS.Channel_Management;
-using eDaqUsbEngine.Sampling;
-using EdaqCommon;
+using ralviVoUsbEngine.Sampling;
+using RalvivoCommon;
 using DataStore.Utilitys;
 
 namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
@@ -194,7 +194,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
                     this.mManagementObject.GetDocumentQuickSet.SetUnitsForVirtualChannel(chan, this.GetChannelUnits());
                     EventMessageV2 msg = new EventMessageV2(ClassId.Frontend, // send to the frontend
                                            ClassId.HW,
-                                           EdaqThreadsV2.HardWare,
+                                           RalvivoThreadsV2.HardWare,
                                            MessageId.UpdateUnits,
                                            PayLoadType.VChannelIndex,
                                            chan, PayLoadType.Nothing, null);

@@ -8,7 +8,7 @@ using HardWareSettings;
 using InterfaceFactoryNS.CommonTypes;
 using System.Drawing;
 using System.Windows.Forms;
-using EdaqCommon;
+using RalvivoCommon;
 
 namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
 {
