@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing.Imaging;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace RalvivoCommon.WindForms
+{
+    /// <summary>Base form of the application windows, with the version helpers they share.</summary>
+    public class CommonFormHelpers : Form
+    {
+        /// <summary>Major.Minor.Build, with the revision added when it is not zero.</summary>
+        public static string VersionString(Version version)
+        {
+            return version.Revision > 0 ? version.ToString(4) : version.ToString(3);
+        }
+
+        /// <summary>A release has revision 0; any other revision is a beta build.</summary>
+        public static bool IsReleaseVersion(Version version)
+        {
+            return version.Revision == 0;
+        }
+    }
+
+    /// <summary>The most recently used files, newest first.</summary>
+    public class RecentsToolStripMenuItem : ToolStripMenuItem
+    {
+        public const int MaxItems = 8;
+        public static readonly List<string> RecentFiles = new List<string>();
+
+        public static void AddRecentItem(string file)
+        {
+            RecentFiles.Remove(file);
+            RecentFiles.Insert(0, file);
+            if (RecentFiles.Count > MaxItems)
+                RecentFiles.RemoveAt(MaxItems);
+        }
+    }
+}
+
+namespace RalvivoCommon.PrintPreview
+{
+    public class AppPrintPreviewDialog : PrintPreviewDialog
+    {
+        public AppPrintPreviewDialog()
+        {
+            WindowState = FormWindowState.Maximized;
+        }
+    }
+}
+
+namespace RalvivoCommon
+{
+    public class XY
+    {
+        public double X { get; set; }
+        public double Y { get; set; }
+    }
+
+    /// <summary>Runs the last action handed in once no other call has come for the given delay.</summary>
+    public class DelayedMethodCaller
+    {
+        private readonly int mDelayMs;
+        private System.Threading.Timer mTimer;
+
+        public DelayedMethodCaller(int delayMs)
+        {
+            mDelayMs = delayMs;
+        }
+
+        public void CallMethod(Action action)
+        {
+            lock (this)
+            {
+                mTimer?.Dispose();
+                mTimer = new System.Threading.Timer(_ => action(), null, mDelayMs, Timeout.Infinite);
+            }
+        }
+    }
+
+    public class ThreadSafeQueue<T>
+    {
+        private readonly Queue<T> mQueue = new Queue<T>();
+
+        public bool IsEmpty { get { lock (mQueue) return mQueue.Count == 0; } }
+
+        public void Enqueue(T item) { lock (mQueue) mQueue.Enqueue(item); }
+
+        public T Dequeue() { lock (mQueue) return mQueue.Dequeue(); }
+
+        public T Peak() { lock (mQueue) return mQueue.Peek(); }
+    }
+
+    public static class ClipboardMetafileHelper
+    {
+        public static bool PutEnhMetafileOnClipboard(IntPtr hWnd, Metafile metafile)
+        {
+            Clipboard.SetData(DataFormats.EnhancedMetafile, metafile);
+            return true;
+        }
+    }
+}
