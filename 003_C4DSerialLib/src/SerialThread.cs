@@ -361,7 +361,25 @@ namespace C4DSerialLib
             // The handler is attached only after the buffers are cleared, so stale bytes do not
             // trigger a reply.
             mEcorderSerial.DataReceived += new SerialDataReceivedEventHandler(spSerial_DataReceived);
+            // Mono never raises DataReceived, so there a background thread raises it as .NET does.
+            if (Type.GetType("Mono.Runtime") != null)
+                new Thread(RaiseDataReceived) { IsBackground = true }.Start(mEcorderSerial);
             return true;
+        }
+
+        private void RaiseDataReceived(object port)
+        {
+            SerialPort serial = (SerialPort)port;
+            try
+            {
+                while (serial.IsOpen)
+                {
+                    if (serial.BytesToRead > 0)
+                        spSerial_DataReceived(serial, null);
+                    Thread.Sleep(5);
+                }
+            }
+            catch (InvalidOperationException) { }
         }
 
         private void ClearBuffers2()

@@ -3,7 +3,7 @@
 # protocol (003 C4DSerialLib) on stdin/stdout; start.sh puts it behind a pseudo-terminal.
 import math, random, sys, time
 
-MODEL, VERSION, CH = "ER825", 20, (1, 2)
+MODEL, VERSION, CH, FS = "ER825", 20, (1, 2), 5.0
 ch = {c: dict(excite="50", offset="0.000", range="5.0", filter="1", headgain="off") for c in CH}
 dev = dict(frequency="300", fsoutput="1", reference="off")
 OK = dict(range={"5.0", "0.5", "0.05", "10.0", "1.0", "0.10"}, filter={"1", "10", "off"}, headgain={"on", "off"})
@@ -16,20 +16,20 @@ def signal(c):  # detector input in V: baseline, slow drift and noise, scaled by
     return (0.6 + 0.2 * c + 0.02 * math.sin(t / 30 + c) + 1e-4 * t + random.gauss(0, noise)) * float(s["excite"]) / 50
 
 
-def reading(c):  # what the detector reports: input minus the offset (% of range), clipped to the range
+def reading(c):  # what the detector reports: input minus the offset (% of 5 V), clipped to the range
     r = float(ch[c]["range"])
-    return max(-r, min(r, signal(c) - float(ch[c]["offset"]) * r / 100))
+    return max(-r, min(r, signal(c) - float(ch[c]["offset"]) * FS / 100))
 
 
-def num(v, fmt):
-    return fmt % float(v)
+def row(label, f):  # "<label> <value for channel 1> <value for channel 2>"
+    return label + " " + " ".join(f(c) for c in CH)
 
 
 def setval(name, v, c=None):
     if c is not None:
         s = ch[c]
         if name == "offset":
-            v = num(max(-100, min(100, signal(c) / float(s["range"]) * 100)) if v == "auto" else max(-100, min(100, float(v))), "%.3f")
+            v = "%.3f" % max(-100, min(100, signal(c) / FS * 100 if v == "auto" else float(v)))
         elif name == "excite":
             v = "%d" % round(max(0, min(100, float(v))))
         elif v.lower() not in OK[name]:
@@ -38,7 +38,7 @@ def setval(name, v, c=None):
     elif name == "reference":
         dev[name] = "off" if v.lower() in ("off", "-1") else "%d" % int(v)
     else:
-        dev[name] = num(v, "%g")
+        dev[name] = "%g" % float(v)
 
 
 def answer(line):
@@ -50,15 +50,15 @@ def answer(line):
     if t == ["r"]:
         return [" ".join("%.6f" % reading(c) for c in CH)]
     if t[0] == "_hidump" and len(t) == 2 and int(t[1]) in CH:
-        b = ("%s head %s" % ("Normal", t[1])).encode().ljust(144, b"\xff")
+        b = ("Normal head " + t[1]).encode().ljust(144, b"\xff")
         return ["hidump " + t[1]] + ["%02X: " % i + " ".join("%02X" % x for x in b[i:i + 8]) for i in range(0, 144, 8)]
     if t == ["get", "info"]:
-        row = lambda k, f: k + " " + " ".join(f(c) for c in CH)
         return ["Info %s %d" % (MODEL, VERSION), "Frequency " + dev["frequency"], row("Overload", lambda c: "no"),
                 row("Channel", str)] + [row(k.capitalize(), lambda c: ch[c][k]) for k in ("headgain", "range", "filter", "offset", "excite")] + [
                 row("Reading", lambda c: "%.6f" % reading(c)), row("Status", lambda c: "ok")]
     if t == ["get", "hinfo"]:
-        return ["Hinfo %s %d" % (MODEL, VERSION), "Channel " + " ".join(map(str, CH)), "Type Normal Normal", "Sysgain no no", "Headgain yes yes"]
+        return ["Hinfo %s %d" % (MODEL, VERSION), row("Channel", str), row("Type", lambda c: "Normal"), row("Sysgain", lambda c: "no"),
+                row("Headgain", lambda c: "yes")]
     if t[0] in ("get", "set"):
         c = None
         if len(t) > 2 and t[1] == "channel":
