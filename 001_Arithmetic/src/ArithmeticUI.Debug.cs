@@ -8,8 +8,6 @@ using System.Globalization;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
-using Common;
-using DataStore.NetworkIO;
 
 namespace Arithmetic
 {

@@ -1,6 +1,4 @@
 using DataStore;
-using EdaqGraphRecord.DiskRecord;
-using EdaqGraphRecord;
 using InterfaceFactoryNS.Interfaces;
 using InterfaceFactoryNS;
 using InterfaceFactoryNS.CommonTypes;
@@ -37,27 +35,10 @@ namespace Arithmetic
             }
 
             // create a data store
-            var settings = new SettingsFactoryV2();
-            var share = settings.CreateNewRecordingShare();
-            var file = settings.CreateNewFileSystemSettings(share);
-            var conPoint = settings.CreateNewConnectionPointSettings();
-            var record = settings.CreateNewRecordingSettings(file);
-            var reustleSett = settings.CreateNewResultSettings();
-            var reustleShai = settings.CreateNewRecordingShare();
-            record.ResultSettings = reustleSett;
-            record.ResultShare = reustleShai;
-            record.SetConnectionPointSettings(conPoint);
-            record.MaxOnlineDataStorageTime = DataStorageTime.Unlimited;
-            record.RecordingMode = RecordingModesV2.ByPassRawDataConditioning;
-            var parent = new DeviceInterfaceV2();
-            var devI = new DeviceInterfaceV2I(parent);
-
-            // The store is built from the recording settings assembled above, with raw data
-            // conditioning bypassed and online storage time unlimited.
-            mDataStore = new EntryDataStore(devI, record);
+            mDataStore = new EntryDataStore(null, new RecordingSettings(null));
 
             RecordIndex recId = new RecordIndex(); // start a record 
-            var record1 = mDataStore.CreateNewRecord(out recId, RecordCreateMode.Normal);
+            var record1 = mDataStore.CreateNewRecord(out recId, RecordCreateMode.NormalE);
 
             // The samples go into the record that was just created, which GetEnumerator later
             // finds as the last record.
@@ -92,14 +73,14 @@ namespace Arithmetic
             // Pairs virtual channel 0 with hardware channel 0 in the record before its data
             // manager is fetched.
             record.CreateNewChannel(null, vData, hData);
-            var dataManager = record.GetHardWareChannelData(hData, ObjectCreationE.CreateIfNew);
+            var dataManager = record.GetHardWareChannelData(hData, ObjectCreationE.Open_CreateE);
 
             // for each loop many data points, add the loop to the data store to simulate normal situation
             for (int j=0; j< loop; j++)
             {
                 // The same 25 values are added 4 times, 100 samples in all, with the pattern
                 // repeating every 25.
-                DataBlock.NewSamples data = new DataBlock.NewSamples(hData, testValues);
+                DataStore.DataBlock.NewSamples data = new DataStore.DataBlock.NewSamples(hData, testValues);
                 dataManager.AddData(data);
             }
             return 0;
@@ -121,7 +102,7 @@ namespace Arithmetic
                 if (record == null)
                     return null;
 
-                var dataManager = record.GetHardWareChannelData(hData, ObjectCreationE.CreateIfNew);
+                var dataManager = record.GetHardWareChannelData(hData, ObjectCreationE.Open_CreateE);
 
                 var dataEnum = dataManager.GetFloatEnumerator(null, 0, RecordVChannelIndex.Default);
                 return dataEnum;
@@ -139,7 +120,7 @@ namespace Arithmetic
             // A null record gives -1; otherwise the result is always 0.
             if (record == null)
                 return -1;
-            IDataBlockManager dataManager = record.GetHardWareChannelData(hData, ObjectCreationE.CreateIfNew);
+            IDataBlockManager dataManager = record.GetHardWareChannelData(hData, ObjectCreationE.Open_CreateE);
             var dataEnum = dataManager.GetFloatEnumerator(null, 0, RecordVChannelIndex.Default);
 
             return 0;

@@ -345,7 +345,7 @@ namespace Arithmetic
                 var d = ArithmeticFactory.Instance.CurrentDataSources.GetEnumerator(VChannel);
                 if (d != null)
                 {
-                    mDataEnumeratorTemplateV2 = d;
+                    mDataEnumeratorTemplateV2 = (IDataEnumeratorTemplateV2<T>)d;
                     mDataEnumeratorTemplateV2.Reset();
 
                 }

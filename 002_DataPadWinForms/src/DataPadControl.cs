@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using DataPadWinForms.DataPadFunctions;
 using InterfaceFactoryNS.CommonTypes;
 using InterfaceFactoryNS.Interfaces;
-using RENRODEXCommon.CommonTypes;
 
 namespace DataPadWinForms
 {

@@ -18,6 +18,7 @@ namespace DataPadWinForms
         DataPadHeaders HeadersData { get; }
         DataPadFunctions.DataPadFunctions DataPadFunctions { get; }
         void GetResultsTable(System.Windows.Forms.DataGridView d);
+        string HeaderLetter(int col);
         /// <summary>
         /// Call back each time a graph is updated, if not need NULL
         /// </summary>

@@ -1,11 +1,8 @@
 using HardWareSettings;
 using InterfaceFactoryNS;
 using InterfaceFactoryNS.CommonTypes;
-using InterfaceFactoryNS.Enums;
 using InterfaceFactoryNS.HardWare;
 using InterfaceFactoryNS.Interfaces;
-using InterfaceFactoryNS.Menu;
-using MyHelpSystem;
 using System;
 
 namespace DataStore

@@ -1,5 +1,4 @@
 using InterfaceFactoryNS;
-using InterfaceFactoryNS.CalcuationsV2;
 using InterfaceFactoryNS.CommonTypes;
 using InterfaceFactoryNS.HardWare;
 using InterfaceFactoryNS.Interfaces;
@@ -91,11 +90,11 @@ namespace DataStore
                     {
                         i.ToString()
                     };
-                    IVirtualChannelData vdata = record.GetChannelInfo(new VirtualChannelIndex(i));
+                    IVirtualChannelData vdata = record.GetChannelInfo(new VirtualChannelIndex(i), ObjectCreationE.Open_ExistingE);
                     if (vdata != null)
                     {
                         HardwareClientChannelIndex hcIndex = vdata.HardWareChannelNumber;
-                        IDataBlockManager dblock = record.GetHardWareChannelData(hcIndex);
+                        IDataBlockManager dblock = record.GetHardWareChannelData(hcIndex, ObjectCreationE.Open_ExistingE);
                         // Rate and count show 0 when the hardware channel has no data block.
                         double samplingSpeed = 0;
                         long smp = 0;
@@ -199,7 +198,7 @@ namespace DataStore
             {
                 return;
             }
-            IDataBlockManager block = record.GetHardWareChannelData(channel);
+            IDataBlockManager block = record.GetHardWareChannelData(channel, ObjectCreationE.Open_ExistingE);
 
             DataPointsGridView.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCells;
 
@@ -255,7 +254,7 @@ namespace DataStore
             {
                 return;
             }
-            IDataBlockManager block = record.GetHardWareChannelData(channel);
+            IDataBlockManager block = record.GetHardWareChannelData(channel, ObjectCreationE.Open_ExistingE);
 
             DataPointsGridView.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCells;
             DateTime startDataTime = block.RecordStartTime;

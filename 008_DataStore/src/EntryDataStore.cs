@@ -200,13 +200,13 @@ namespace DataStore
                     speed = new ECorderSpeed(-1);
                     return null;
                 }
-                IVirtualChannelData chanInfo = record.GetChannelInfo(rChan.Channel, ObjectCreationE.GetFailureResult_Null);
+                IVirtualChannelData chanInfo = record.GetChannelInfo(rChan.Channel, ObjectCreationE.Open_ExistingE);
                 IDataBlockManager channel = null;
                 if (chanInfo != null)
                 {
                     if (chanInfo.HardWareChannelNumber.Valid())
                     {
-                        channel = (record.GetHardWareChannelData(chanInfo.HardWareChannelNumber, ObjectCreationE.GetFailureResult_Null));
+                        channel = (record.GetHardWareChannelData(chanInfo.HardWareChannelNumber, ObjectCreationE.Open_ExistingE));
                     }
                 }
                 if (channel == null)
@@ -219,7 +219,7 @@ namespace DataStore
                 IVirtualUnits units = null;
                 if (rawData == DataReturnType.DataPlusUnits)
                 {
-                    IVirtualChannelData recordChan = record.GetChannelInfo(rChan.Channel, ObjectCreationE.GetFailureResult_Null);
+                    IVirtualChannelData recordChan = record.GetChannelInfo(rChan.Channel, ObjectCreationE.Open_ExistingE);
                     if (recordChan == null)
                     {
                         return null;
@@ -264,13 +264,13 @@ namespace DataStore
             private DateTime StartTime(RecordVChannelIndex rChan)
             {
                 IRecord record = mEntry.GetRecord(rChan.Record);
-                IVirtualChannelData chanInfo = record.GetChannelInfo(rChan.Channel, ObjectCreationE.GetFailureResult_Null);
+                IVirtualChannelData chanInfo = record.GetChannelInfo(rChan.Channel, ObjectCreationE.Open_ExistingE);
                 IDataBlockManager channel = null;
                 if (chanInfo != null)
                 {
                     if (chanInfo.HardWareChannelNumber.Valid())
                     {
-                        channel = record.GetHardWareChannelData(chanInfo.HardWareChannelNumber, ObjectCreationE.GetFailureResult_Null);
+                        channel = record.GetHardWareChannelData(chanInfo.HardWareChannelNumber, ObjectCreationE.Open_ExistingE);
                     }
                 }
                 // Throws if the channel has no hardware data block, as channel stays null then.
@@ -546,6 +546,13 @@ namespace DataStore
         }
 
         private IGlobalSettings mGlobalSettings { get; set; }
+        public EntryDataStore(DeviceInterfaceV2I device, IRecordingSettings settings)
+        {
+            UpdateDevice(device, settings);
+            mRawDataLayout = new RawDataLayout(this);
+            DisplaySettings = ObjectFactoryBank.CreateInstance(GUID_ID.Guid_DisplaySettings) as IDisplaySettings;
+            SetUpDataStore4NewFile();
+        }
         private void SetUpDataStore4NewFile()
         {
             DebugAssertError.Assert((ObjectFactoryBank.CreateInstance(GUID_ID.Guid_ScopeSettings, -99) as IScopeQuickSetSettings) != null);
@@ -716,12 +723,12 @@ namespace DataStore
                     return false;
                 }
 
-                FileBaseC.Mode fileAccessMode = FileBaseC.Mode.ReadBinary;
+                FileBaseC.Mode fileAccessMode = FileBaseC.Mode.ReadModeE;
 
                 switch (fileType)
                 {
-                    case FileType.RawData: fileAccessMode = writing ? FileBaseC.Mode.WriteBinary : FileBaseC.Mode.ReadBinary; break;
-                    case FileType.TextData: fileAccessMode = writing ? FileBaseC.Mode.WriteText : FileBaseC.Mode.ReadText; break;
+                    case FileType.RawData: fileAccessMode = writing ? FileBaseC.Mode.WriteModeE : FileBaseC.Mode.ReadModeE; break;
+                    case FileType.TextData: fileAccessMode = writing ? FileBaseC.Mode.WriteTextModeE : FileBaseC.Mode.ReadTextModeE; break;
                     default: // ignore.
                         break;
                 }
@@ -941,7 +948,7 @@ namespace DataStore
                 this.sActiveDefaultRecordSettings = new Record(this.mEDAQHardWareDevice, this.mSettings, RecordCreateMode.DefaultRecordE);
                 for (int counter = 0; counter < sActiveDefaultRecordSettings.GetTotalNumberOfVirtualChannels(); counter++)
                 {
-                    GetDefaultSettingsRecord().GetChannelInfo(new VirtualChannelIndex(counter), ObjectCreationE.GetFailureResult_Null);
+                    GetDefaultSettingsRecord().GetChannelInfo(new VirtualChannelIndex(counter), ObjectCreationE.Open_ExistingE);
                 }
             }
             return this.sActiveDefaultRecordSettings;
@@ -955,7 +962,7 @@ namespace DataStore
                 DebugAssertError.Assert0();
                 return null;
             }
-            return GetDefaultSettingsRecord().GetChannelInfo(chan, ObjectCreationE.GetFailureResult_Null);
+            return GetDefaultSettingsRecord().GetChannelInfo(chan, ObjectCreationE.Open_ExistingE);
         }
 
         /// <summary>
@@ -982,7 +989,7 @@ namespace DataStore
         {
             // A channel must not already exist in the default record at this index before it is
             // created.
-            DebugAssertError.Assert(GetDefaultSettingsRecord().GetChannelInfo(chan, ObjectCreationE.GetFailureResult_Null) == null);
+            DebugAssertError.Assert(GetDefaultSettingsRecord().GetChannelInfo(chan, ObjectCreationE.Open_ExistingE) == null);
             return GetDefaultSettingsRecord().CreateNewChannel(mEDAQHardWareDevice, chan, HwChan);
         }
         public IGlobalSettings GlobalSettingForChannels

@@ -6,7 +6,7 @@ namespace DataStore
     using InterfaceFactoryNS.HardWare;
     using InterfaceFactoryNS.Interfaces;
     using InterfaceFactoryNS.QuickSetSettings;
-    using InterfaceFactoryNS.QuickSetSettings.GUID_ID;
+    using static InterfaceFactoryNS.QuickSetSettings.GUID_ID;
     using InterfaceFactoryNS.Settings;
     using System;
     //*****************************************************************************************************************
@@ -37,8 +37,8 @@ namespace DataStore
 
             // Every channel starts blue and dashed, so channels are told apart only once the user
             // changes these values.
-            mSettingsList.Add(new DataMType<ApplicationGlobals.ColorListE>(ApplicationGlobals.ColorListE.colorBLUE, GlobalChannelQuickFlagsKey.ColorIndex));
-            mSettingsList.Add(new DataMType<ApplicationGlobals.MyChartDashStyle>(ApplicationGlobals.MyChartDashStyle.Dash, GlobalChannelQuickFlagsKey.StyleIndex));
+            mSettingsList.Add(new DataMType<ApplicationGlobals.ColorListE>(ApplicationGlobals.ColorListE.Blue, GlobalChannelQuickFlagsKey.ColorIndex));
+            mSettingsList.Add(new DataMType<ApplicationGlobals.MyChartDashStyle>(ApplicationGlobals.MyChartDashStyle.Dot, GlobalChannelQuickFlagsKey.StyleIndex));
 
             // The default name uses the display value, not the raw index, so channel 0 may show a
             // different number to the user.
@@ -58,7 +58,7 @@ namespace DataStore
             }
             set
             {
-                SetParameters(GlobalChannelQuickFlagsKey.ChannelNames, value, QuickFlags.Default);
+                SetParameters(GlobalChannelQuickFlagsKey.ChannelNames, value, QuickFlags.kQuickNotSetOptionFlag);
             }
         }
         public ApplicationGlobals.ColorListE ColorIndex
@@ -71,7 +71,7 @@ namespace DataStore
             }
             set
             {
-                SetParameters(GlobalChannelQuickFlagsKey.ColorIndex, value, QuickFlags.Default);
+                SetParameters(GlobalChannelQuickFlagsKey.ColorIndex, value, QuickFlags.kQuickNotSetOptionFlag);
             }
         }
         public ApplicationGlobals.MyChartDashStyle StyleIndex
@@ -82,16 +82,16 @@ namespace DataStore
             }
             set
             {
-                SetParameters(GlobalChannelQuickFlagsKey.StyleIndex, value, QuickFlags.Default);
+                SetParameters(GlobalChannelQuickFlagsKey.StyleIndex, value, QuickFlags.kQuickNotSetOptionFlag);
             }
         }
         //--------------------------------------------------------------------------------------------------------------
         public bool CalculationEnabled
         {
             get { return GetParameters(GlobalChannelQuickFlagsKey.CalculationEnabled, false).GetBool(); }
-            set { SetParameters(GlobalChannelQuickFlagsKey.CalculationEnabled, value, QuickFlags.Default); }
+            set { SetParameters(GlobalChannelQuickFlagsKey.CalculationEnabled, value, QuickFlags.kQuickNotSetOptionFlag); }
         }
-        public string CalculationString { get { return GetParameters(GlobalChannelQuickFlagsKey.CalculationString, false).GetString(); } set { SetParameters(GlobalChannelQuickFlagsKey.CalculationString, value, QuickFlags.Default); } }
+        public string CalculationString { get { return GetParameters(GlobalChannelQuickFlagsKey.CalculationString, false).GetString(); } set { SetParameters(GlobalChannelQuickFlagsKey.CalculationString, value, QuickFlags.kQuickNotSetOptionFlag); } }
         //--------------------------------------------------------------------------------------------------------------
         static GlobalChannel_Settings()
         {

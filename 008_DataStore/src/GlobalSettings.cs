@@ -3,12 +3,10 @@ namespace DataStore
     using RalvivoCommon;
     using InterfaceFactoryNS;
     using InterfaceFactoryNS.CommonTypes;
-    using InterfaceFactoryNS.DataTables;
-    using InterfaceFactoryNS.DataTables.HardWareTables;
     using InterfaceFactoryNS.HardWare;
     using InterfaceFactoryNS.Interfaces;
     using InterfaceFactoryNS.QuickSetSettings;
-    using InterfaceFactoryNS.QuickSetSettings.GUID_ID;
+    using static InterfaceFactoryNS.QuickSetSettings.GUID_ID;
     using InterfaceFactoryNS.Settings;
     using System;
     using System.Collections.Generic;

@@ -1,5 +1,6 @@
 using RalvivoCommon;
 using InterfaceFactoryNS;
+using CommonTypes = InterfaceFactoryNS.CommonTypes;
 using InterfaceFactoryNS.Interfaces;
 using InterfaceFactoryNS.HardWare;
 
@@ -101,7 +102,7 @@ namespace DataStore
         {
             if (units == null)
                 return false;
-            IDataBlockManager chan = GetHardWareChannelData(chanIndex, ObjectCreationE.OpenOnly);
+            IDataBlockManager chan = GetHardWareChannelData(chanIndex, ObjectCreationE.Open_ExistingE);
             if (chan == null)
                 return false;
             return chan.PrepareToSample(units);
@@ -233,7 +234,7 @@ namespace DataStore
             // The hardware channel is created here if missing, so every connected virtual channel
             // has a sample store behind it.
             virChan.HardWareChannelNumber = hwIndex;
-            if (GetHardWareChannelData(hwIndex, ObjectCreationE.CreateIfNotValid) != null)
+            if (GetHardWareChannelData(hwIndex, ObjectCreationE.Open_CreateE) != null)
             {
                 // A channel is active only when it maps to a real hardware input.
                 virChan.ChannelActive = hwIndex != CommonTypes.HardwareClientChannelIndex.HWChannelNotConnected;
@@ -266,7 +267,7 @@ namespace DataStore
             if (CheckValidChannel(chanIndex))
                 return mHardWareChannelData[(int)chanIndex.Value];
 
-            if (openCreate == ObjectCreationE.OpenOnly)
+            if (openCreate == ObjectCreationE.Open_ExistingE)
                 return null;
 
             // Creates a new sample store unless OpenOnly was requested.
@@ -280,7 +281,7 @@ namespace DataStore
             if (CheckValidChannel(index))
                 return mChannelData[(int)index.Value];
 
-            if (openCreate == ObjectCreationE.OpenOnly)
+            if (openCreate == ObjectCreationE.Open_ExistingE)
                 return null;
 
             IVirtualChannelData newi = CreateNewChannel(index);

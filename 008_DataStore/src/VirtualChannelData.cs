@@ -1,5 +1,4 @@
 using RalvivoCommon;
-using RalvivoCommon.ParseStringsHelp;
 using InterfaceFactoryNS;
 using InterfaceFactoryNS.CommonTypes;
 using InterfaceFactoryNS.HardWare;

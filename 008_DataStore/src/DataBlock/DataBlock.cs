@@ -31,7 +31,7 @@ namespace DataStore.DataBlock
         {
             mSampleCount = new DataSType<long>(0, MyDataSType, 1){Value = 0};
             // Only the float type gets a buffer; any other type leaves mData null.
-            if (type == DataStoreTypeE.FloatStoreE)
+            if (type == DataStoreTypeE.FloatDataTypeE)
             {
                 mData = new float[StoreChunkSize];
             }

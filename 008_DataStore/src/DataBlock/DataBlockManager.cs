@@ -17,7 +17,7 @@ namespace DataStore.DataBlock
     /// Holds one hardware channel's samples as a list of blocks, where the global sample index runs
     /// across the blocks in list order. Reads and writes of the list go through _rwLocker.
     /// </summary>
-    class DataBlockManager : FileManagementBase, IDataBlockManager
+    class DataBlockManager : FileManagementBase, IDataBlockManager, IEnumData<float>
     {
         public override QuickSetSettings.GUID_ID.MyGuid GUIDForClass()
         {
@@ -49,7 +49,7 @@ namespace DataStore.DataBlock
         }
 
         public DataBlockManager(HardwareClientChannelIndex hwChan)
-            : this(Interfaces.DataStoreTypeE.Simple, hwChan, new ECorderSpeed(-1), new HardWareUnits())
+            : this(Interfaces.DataStoreTypeE.FloatDataTypeE, hwChan, new ECorderSpeed(-1), new HardWareUnits())
         {
         }
         MyCache writeCache = new MyCache();
@@ -103,7 +103,7 @@ namespace DataStore.DataBlock
             mSamplingSpeed.Value = GetSettings(chNumb).Speed; 
             mHardwareGain.Value = GetSettings(chNumb).GetUIGain(); 
 
-            mInfo_HardWareFilter.Value = (uint)GetSettings(chNumb).GetParameters(QuickSetSettings.QuickSetHardWareKey.InputFilterIndex_IU32, false);
+            mInfo_HardWareFilter.Value = (uint)GetSettings(chNumb).GetParameters(QuickSetSettings.QuickSetHardWareKey.FilterFreqValue, false);
             // With no recorded information the speed, gain and filter from the hardware settings
             // are kept, but false is returned.
             if (rInfo == null)

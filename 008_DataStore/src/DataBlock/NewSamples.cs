@@ -1,5 +1,6 @@
 using RalvivoCommon;
 using InterfaceFactoryNS;
+using CommonTypes = InterfaceFactoryNS.CommonTypes;
 using InterfaceFactoryNS.HardWare;
 using InterfaceFactoryNS.Interfaces;
 using System;

@@ -1,4 +1,3 @@
-using InterfaceFactoryNS.Enums;
 using InterfaceFactoryNS;
 using InterfaceFactoryNS.QuickSetSettings;
 using HardWareSettings;
