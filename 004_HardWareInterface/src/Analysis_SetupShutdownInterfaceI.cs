@@ -48,7 +48,7 @@ namespace HardWareInterface
             return new ralviVoUsbEngine.HardWare.ECoderDetails();
         }
 
-        public string FrontendChannelName(CommonTypes.HardwareClientChannelIndex hChan)
+        public string FrontendChannelName(InterfaceFactoryNS.CommonTypes.HardwareClientChannelIndex hChan)
         {
             return "";
         }

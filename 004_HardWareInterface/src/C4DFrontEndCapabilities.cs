@@ -14,10 +14,10 @@ namespace HardWareInterface
     public sealed class C4DFrontEndCapabilities : DriverCapabilities, DriverCapabilitiesI
     {
         public static readonly RalvivoCommon.GainValue KC4DMaxGain =
-            (RalvivoCommon.GainValue)RalvivoCommon.GainValueE.M;
+            (RalvivoCommon.GainValue)RalvivoCommon.GainValueE.f6;
 
         public static readonly RalvivoCommon.GainValue KC4DMinGain =
-            (RalvivoCommon.GainValue)RalvivoCommon.GainValueE.Mh;
+            (RalvivoCommon.GainValue)RalvivoCommon.GainValueE.f9;
 
         /// <summary>
         /// Frequencies in hertz, in ascending order from 3 kHz to 2 MHz, 29 entries.
@@ -40,7 +40,7 @@ namespace HardWareInterface
 
         #region Properties
 
-        private static FrontEndType DeviceType => FrontEndType.C4D;
+        private static FrontEndType DeviceType => FrontEndType.C4DDevice;
 
         public override FrontEndType FrontEndType => DeviceType;
 
@@ -59,7 +59,7 @@ namespace HardWareInterface
             AmplitudePercentagesList = KLevelSelections;
             FrequencySelectionsList = KFrequencySelectionsHz;
             AvailableGains = new RalvivoCommon
-                .GainValue[] {(RalvivoCommon.GainValue)RalvivoCommon.GainValueE.M, (RalvivoCommon.GainValue)RalvivoCommon.GainValueE.Mh, (RalvivoCommon.GainValue)RalvivoCommon.GainValueE.H};
+                .GainValue[] {(RalvivoCommon.GainValue)RalvivoCommon.GainValueE.f6, (RalvivoCommon.GainValue)RalvivoCommon.GainValueE.f9, (RalvivoCommon.GainValue)RalvivoCommon.GainValueE.f12};
         }
 
         /// <summary>

@@ -12,7 +12,7 @@ namespace HardWareInterface
     //
     // Serial version of the C4D front end
     //
-    public class C4DSerialEngineDevice : FrontEndsDevicesI, RALVIVODeviceI
+    public class C4DSerialEngineDevice : FrontEndsDevicesI, EDAQDeviceI
     {
         private readonly SerialInterfaceC4D mSerialC4DInterface;
         private readonly C4DFrontEndCapabilities mC4DFrontEndCapabilities;
@@ -23,7 +23,7 @@ namespace HardWareInterface
         /// Identifies this device as a serial connection whatever channel is queried.
         /// </summary>
         public HardWareDevicePortInfo.HardWareE EcorderHardwareDevice =>
-            HardWareDevicePortInfo.HardWareE.SERIAL;
+            HardWareDevicePortInfo.HardWareE.Serial;
 
         #endregion
 
@@ -44,7 +44,7 @@ namespace HardWareInterface
 
         public FrontEndType GetFrontEndType(HardwareClientChannelIndex Channel)
         {
-            return FrontEndType.C4D;
+            return FrontEndType.C4DDevice;
         }
 
         public string HardwareChannelName(HardwareClientChannelIndex Channel)

@@ -50,7 +50,7 @@ namespace HardWareInterface
         /// Finds the attached devices and lets the user pick one
         /// if there is more than one.
         /// </summary>
-        /// <returns>the hardware type of the selected device</returns>
+        /// <returns>DeviceConnected for a chosen device, otherwise AnalysisMode or Quit</returns>
         public HardWareDevicePortInfo.HardWareE
             FindAttachedDevices(Form parent, // usually the main window form
                                 IRecordingSettings runningSettings, out string name)
@@ -64,15 +64,15 @@ namespace HardWareInterface
             // FindAllDevicesDialog always searches both serial and USB.
             switch (runningSettings.FindWhichHardWareAtStartUp)
             {
-                case DeviceDetectionE.SerialModels:
+                case DeviceDetectionE.ComPortDeviceE:
                     lookForUSBDevices = true;
                     break;
 
-                case DeviceDetectionE.USBModels:
+                case DeviceDetectionE.USBDeviceE:
                     lookForCOMPorts = true;
                     break;
 
-                case DeviceDetectionE.Both:
+                case DeviceDetectionE.SearchForAllDevicesE:
                     lookForCOMPorts = true;
                     lookForUSBDevices = true;
                     break;
@@ -84,7 +84,7 @@ namespace HardWareInterface
 
             name = lDeviceSelected.mRalviVoName;
 
-            return lDeviceSelected.mHardWare;
+            return lDeviceSelected.AreWeConnectedToHardWare() ? HardWareDevicePortInfo.HardWareE.DeviceConnected : lDeviceSelected.mHardWare;
         }
 
         /// <summary>
@@ -192,7 +192,7 @@ namespace HardWareInterface
                     = new UsbDeviceInterface(deviceSelected.USBDeivceAddress());
             }
             else if (deviceSelected.mHardWare
-                     == HardWareDevicePortInfo.HardWareE.SERIAL)
+                     == HardWareDevicePortInfo.HardWareE.Serial)
             {
                 mDeviceInterface = new SerialInterface();
             }
@@ -233,7 +233,7 @@ namespace HardWareInterface
             {
                 return
                     new ErrorMessage
-                    (ErrorMessage.ErrorTypeE.InformUser__Error_In_Internal_Logic,
+                    (ErrorMessage.ErrorTypeE.E_SYSTEM,
                      "Tried to Initialize a unsuppored device", "", "");
             }
 
@@ -249,7 +249,7 @@ namespace HardWareInterface
                     DebugAssertError.Assert0("Assert0()");
                     return
                         new ErrorMessage
-                        (ErrorMessage.ErrorTypeE.InformUser__Error_In_Internal_Logic,
+                        (ErrorMessage.ErrorTypeE.E_SYSTEM,
                          "Tried to Initialize a unsuppored device", "", "");
                 }
 
@@ -259,7 +259,7 @@ namespace HardWareInterface
                         .DeviceInitializeWithDocument(runningSettings);
             }
             else if (deviceSelected.mHardWare
-                     == HardWareDevicePortInfo.HardWareE.SERIAL)
+                     == HardWareDevicePortInfo.HardWareE.Serial)
             {
                 // The serial interface has no type check matching the USB path; whatever tear-down
                 // interface it exposes is used.
@@ -275,7 +275,7 @@ namespace HardWareInterface
                                                      IssueLevelE.Level1_Illeagal_parameter,
                                                      "Device_Initialize::Non usb");
                 return new ErrorMessage(
-                                        ErrorMessage.ErrorTypeE.InformUser__Error_In_Internal_Logic,
+                                        ErrorMessage.ErrorTypeE.E_SYSTEM,
                                         "Device not suppored yet", "", "");
             }
 

@@ -73,7 +73,7 @@ namespace HardWareInterface
 
         public FrontEndType GetChannelType(HardwareClientChannelIndex hChan)
         {
-            return FrontEndType.C4D;
+            return FrontEndType.C4DDevice;
         }
 
         public DriverCapabilitiesI GetDriverCapabilities(HardwareClientChannelIndex hChan)

@@ -1,0 +1,120 @@
+// Stand-in for the USB recorder engine's sampling, for running here: it makes a waveform on each enabled channel.
+using System;
+using Stopwatch = System.Diagnostics.Stopwatch;
+using System.Threading;
+using HardWareSettings;
+using InterfaceFactoryNS;
+using InterfaceFactoryNS.CommonTypes;
+using InterfaceFactoryNS.HardWare;
+using InterfaceFactoryNS.Settings;
+using RalvivoCommon;
+
+namespace ralviVoUsbEngine.Sampling
+{
+    /// <summary>
+    /// Simulated acquisition. A worker thread sends SamplingStartedE, then every 20 ms the samples due on each
+    /// enabled channel at that channel's speed (even channels a sine, odd channels a pulse train, at 80 % of the
+    /// channel's range), one DataReceivedE per channel, and SamplingStopedE once stopped.
+    /// </summary>
+    public class SamplingEngine : SamplingI
+    {
+        private class Run { public volatile bool Stop; }
+
+        private readonly int mChannels;
+        private readonly bool[] mEnabled;
+        private DataReceived_CallBack mCallBack;
+        private Run mRun;
+        private Thread mThread;
+
+        public SamplingEngine(int channels)
+        {
+            mChannels = channels;
+            mEnabled = new bool[channels];
+        }
+
+        public int MaxSamplePerSecondsIn() => 100000;
+
+        public DeviceSamplingState Sampling_Prepare2Sample(IRecordingSettings recordingSettings, DataReceived_CallBack delegateForNewData)
+        {
+            mCallBack = delegateForNewData;
+            return delegateForNewData == null ? new DeviceSamplingState("No data callback") : new DeviceSamplingState();
+        }
+
+        public bool Sampling_Prepare2Sample_ActivateHardWareChannels(bool[] enableChannels)
+        {
+            for (int i = 0; i < mChannels; i++)
+                mEnabled[i] = i < enableChannels.Length && enableChannels[i];
+            return true;
+        }
+
+        /// <summary>The input amplifier samples only its own channel; otherwise the activated channels run.</summary>
+        public DeviceSamplingState Sampling_StartSampling(IRecordingSettings recordingSettings)
+        {
+            Sampling_StopSampling();
+            if (mThread != null && mThread != Thread.CurrentThread)
+                mThread.Join(1000);
+            var on = (bool[])mEnabled.Clone();
+            if (recordingSettings.SamplingMode == CloverSamplingMode.InputAmplifierE)
+            {
+                int c = recordingSettings.InputAmplifierChannelSelection.Value;
+                on = new bool[mChannels];
+                if (c >= 0 && c < mChannels) on[c] = true;
+            }
+            var sps = new double[mChannels];
+            var amp = new double[mChannels];
+            for (int c = 0; c < mChannels; c++)
+            {
+                var s = HardwareChannelManager.GetInputSettings(new HardwareClientChannelIndex(c)) as HardWareChannelBaseSettings;
+                sps[c] = Math.Min((s?.Speed ?? new ECorderSpeed()).SamplesPerSecond, MaxSamplePerSecondsIn());
+                amp[c] = 0.8 * ralviVoGains.GainFromIndex(s?.GetUIGain() ?? GainValue.Gain_10v);
+            }
+            var run = mRun = new Run();
+            var callBack = mCallBack;
+            mThread = new Thread(() => Work(run, callBack, on, sps, amp)) { IsBackground = true, Name = "USB recorder (simulated)" };
+            mThread.Start();
+            return new DeviceSamplingState();
+        }
+
+        public DeviceSamplingState Sampling_StartStimulate(IRecordingSettings recordingSettings) => Sampling_StartSampling(recordingSettings);
+
+        /// <summary>Only flags the run; the worker sends SamplingStopedE itself, so this may be called from a callback.</summary>
+        public void Sampling_StopSampling()
+        {
+            var run = mRun;
+            if (run != null) run.Stop = true;
+        }
+
+        public void Frontend_Update(HardwareClientChannelIndex mHardwareChan, bool sampling) { }
+
+        public void Frontend_Update_RealTimeSettings(HardwareClientChannelIndex mHardwareChan) { }
+
+        private static double Wave(int chan, double t)
+        {
+            double f = 1 + chan / 2;
+            return chan % 2 == 0 ? Math.Sin(2 * Math.PI * f * t) : (f * t % 1 < 0.2 ? 1 : 0);
+        }
+
+        private void Work(Run run, DataReceived_CallBack callBack, bool[] on, double[] sps, double[] amp)
+        {
+            callBack(CallBackType.SamplingStartedE, null);
+            var clock = Stopwatch.StartNew();
+            var sent = new long[mChannels];
+            while (!run.Stop)
+            {
+                Thread.Sleep(20);
+                var now = clock.Elapsed;
+                for (int c = 0; c < mChannels && !run.Stop; c++)
+                {
+                    long due = (long)(now.TotalSeconds * sps[c]);
+                    if (!on[c] || due <= sent[c]) continue;
+                    var values = new double[due - sent[c]];
+                    for (int i = 0; i < values.Length; i++)
+                        values[i] = amp[c] * Wave(c, (sent[c] + i) / sps[c]);
+                    sent[c] = due;
+                    callBack(CallBackType.DataReceivedE, new DataReceivedEventArgs { Chan = c, Values = values, Time = now });
+                }
+            }
+            callBack(CallBackType.SamplingStopedE, null);
+        }
+    }
+}
