@@ -2,7 +2,7 @@ namespace InterfaceFactoryNS
 {
 	public enum CallBackType { DataReceivedE, SamplingStartedE, SamplingStopedE, SamplingAbortedE };
 
-	public enum ClassId { NotSetE, EveryOneE, ManagementLayerE, PowerLabMessageE, ChartViewE, DataPadE, FileActionE };
+	public enum ClassId { NotSetE, EveryOneE, ManagementLayerE, PowerLabMessageE, ChartViewE, DataPadE, FileActionE, ClockClass };
 
 	/// <summary>
 	/// The data argument carries whatever the given callback type delivers.
@@ -42,7 +42,10 @@ namespace InterfaceFactoryNS
 		TriggerEventE,
 		AddCommentE,
 		MarkerMovedE,
-		ChannelCountChangedE
+		ChannelCountChangedE,
+		Macro,
+		SelectionChangedUser,
+		SamplingToLate
 	};
 
 	public enum PayLoadType { None, StringE, Selection, RecordChannel, ECorderState, Int32E };

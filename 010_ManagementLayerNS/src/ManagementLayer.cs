@@ -74,8 +74,8 @@ namespace ManagementLayerNS
 
             // Tells the graphics layer to reset its time counter, so the new run's time axis
             // starts from zero.
-            var mm = new EventMessageV2(ClassId.ManagementLayer, ClassId.GraphicsLayer,
-                RalvivoThreadsV2.T0EdaqProgram, MessageId.Trigger_ResetTimeCounter);
+            var mm = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE,
+                RalvivoThreadsV2.MainThread, MessageId.TriggerEventE);
             NotificationCenterV2.GetNc().RegisterEvent(mm);
         }
 
@@ -154,7 +154,7 @@ namespace ManagementLayerNS
             }
 
             var hchan = new HardwareClientChannelIndex(data.Chan);
-            var blockManager = record.GetHardWareChannelData(hchan, ObjectCreationE.DoCreate);
+            var blockManager = record.GetHardWareChannelData(hchan, ObjectCreationE.Open_CreateE);
             // The start time is stamped once per hardware channel block manager, on its first data
             // block. Later blocks keep that time.
             if (!blockManager.RecordTimeSet())
@@ -207,7 +207,7 @@ namespace ManagementLayerNS
             for (var i = 0; i < channels.VirtualChannelCount(); i++)
             {
                 var vChan = channels.GetChanAtIndex(i);
-                var chanInfo = defaultRecord.GetChannelInfo(vChan, ObjectCreationE.Retrieve);
+                var chanInfo = defaultRecord.GetChannelInfo(vChan, ObjectCreationE.Open_CreateE);
                 // Inactive channels and channels marked not connected are skipped. Several virtual
                 // channels on the same hardware input set the same flag once.
                 if ((chanInfo.ChannelActive) && (chanInfo.HardWareChannelNumber != HardwareClientChannelIndex.HWChannelNotConnected))
@@ -285,8 +285,8 @@ namespace ManagementLayerNS
             // (firstCall false) always proceed.
             if ((firstCall == false) || (_mRunningSettings.IsHardWareReadyToSample != false))
             {
-                var mm = new EventMessageV2(ClassId.ManagementLayer, ClassId.GraphicsLayer,
-                    RalvivoThreadsV2.T0EdaqProgram, MessageId.MngmentLayerSamplingStateChanged);
+                var mm = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE,
+                    RalvivoThreadsV2.MainThread, MessageId.NewRecordAddE);
 
                 // Continuous mode keeps writing into the same record between sweeps, so no new
                 // record is made. Only the display is notified.
@@ -327,8 +327,8 @@ namespace ManagementLayerNS
             {
                 _mDataStore.RemoveLast(_mRunningSettings.RecordingRecord);
 
-                var mm1 = new EventMessageV2(ClassId.ManagementLayer, ClassId.GraphicsLayer,
-                    RalvivoThreadsV2.T0EdaqProgram, MessageId.MngmentLayerSamplingStateChanged);
+                var mm1 = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE,
+                    RalvivoThreadsV2.MainThread, MessageId.NewRecordAddE);
                 NotificationCenterV2.GetNc().RegisterEvent(mm1);
             }
         }
@@ -381,8 +381,8 @@ namespace ManagementLayerNS
                         // management layer itself. The wait below still happens.
                         if (startTime.Subtract(now).TotalMilliseconds > 1500) // Sanity
                         {
-                            var mm = new EventMessageV2(ClassId.ManagementLayer, ClassId.ManagementLayer,
-                                RalvivoThreadsV2.T0EdaqProgram, MessageId.SamplingToLate);
+                            var mm = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE,
+                                RalvivoThreadsV2.MainThread, MessageId.SamplingToLate);
                             NotificationCenterV2.GetNc().RegisterEvent(mm);
                         }
 
@@ -419,8 +419,8 @@ namespace ManagementLayerNS
 
                     _timerGraphNewData.Enabled = false;
 
-                    var mm = new EventMessageV2(ClassId.ManagementLayer, ClassId.GraphicsLayer,
-                        RalvivoThreadsV2.T0EdaqProgram, MessageId.SamplingFailedToStart);
+                    var mm = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE,
+                        RalvivoThreadsV2.MainThread, MessageId.SamplingAbortedE);
                     NotificationCenterV2.GetNc().RegisterEvent(mm);
                 }
             }
@@ -524,8 +524,8 @@ namespace ManagementLayerNS
                     : 4, keepSettings);
             _mRunningSettings.NewFile();
             DeviceInterfaceI().DeviceInitiationTearDown.InitializeDeviceForNewFile();
-            var mm = new EventMessageV2(ClassId.ManagementLayer, ClassId.GraphicsLayer, RalvivoThreadsV2.T0EdaqProgram,
-                MessageId.MngmentLayerSamplingStateChanged);
+            var mm = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE, RalvivoThreadsV2.MainThread,
+                MessageId.NewRecordAddE);
             NotificationCenterV2.GetNc().RegisterEvent(mm);
         }
 
@@ -591,7 +591,7 @@ namespace ManagementLayerNS
             // A null result is treated as failure and goes to the error branch.
             if ((mess != null) && (mess.NoError()))
             {
-                _mRunningSettings.HardwareStateE = HardwareStateE.EInitialized;
+                _mRunningSettings.HardwareStateE = HardwareStateE.ReadyE;
                 _deviceInitialized = true;
                 _mDataStore.UpdateDevice(DeviceInterfaceI(), _mRunningSettings);
                 // When not connected to real hardware, the count is 0 and the gain loop below is
@@ -609,8 +609,8 @@ namespace ManagementLayerNS
                     quick.SetGainMenuIndexForHardwareChannel(chan, newIndex);
                 }
 
-                var mm = new EventMessageV2(ClassId.ManagementLayer, ClassId.GraphicsLayer,
-                    RalvivoThreadsV2.T0EdaqProgram, MessageId.MngmentLayerSamplingStateChanged);
+                var mm = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE,
+                    RalvivoThreadsV2.MainThread, MessageId.NewRecordAddE);
                 NotificationCenterV2.GetNc().RegisterEvent(mm);
             }
             else
@@ -717,7 +717,7 @@ namespace ManagementLayerNS
                     _mParent.RELoadDataMain();
                 }
 
-                var mm = new EventMessageV2(ClassId.ManagementLayer, ClassId.ScopeLayer, RalvivoThreadsV2.T0EdaqProgram,
+                var mm = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE, RalvivoThreadsV2.MainThread,
                     MessageId.FileLoaded);
                 NotificationCenterV2.GetNc().RegisterEvent(mm);
             }
@@ -843,8 +843,8 @@ namespace ManagementLayerNS
                 // picked up on the next tick.
                 _hasNewDataBeenAdded = false;
 
-                var message = new EventMessageV2(ClassId.ManagementLayer, ClassId.GraphicsLayer,
-                    RalvivoThreadsV2.T0EdaqProgram, MessageId.ManagementLayer_AddNewData, null);
+                var message = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE,
+                    RalvivoThreadsV2.MainThread, MessageId.DataRecevicedE, null);
                 NotificationCenterV2.GetNc().RegisterEvent(message);
             }
         }
@@ -889,8 +889,8 @@ namespace ManagementLayerNS
 
             if (sendNotification)
             {
-                var mm = new EventMessageV2(ClassId.ManagementLayer, ClassId.GraphicsLayer,
-                    RalvivoThreadsV2.T0EdaqProgram, MessageId.MngmentLayerSamplingStateChanged);
+                var mm = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE,
+                    RalvivoThreadsV2.MainThread, MessageId.NewRecordAddE);
                 NotificationCenterV2.GetNc().RegisterEvent(mm);
             }
 
@@ -923,7 +923,7 @@ namespace ManagementLayerNS
             {
                 scopeChan = record.GetChannelInfo(
                     rChan.Channel,
-                    ObjectCreationE.Retrieve);
+                    ObjectCreationE.Open_CreateE);
             }
 
             if (scopeChan != null)
@@ -932,7 +932,7 @@ namespace ManagementLayerNS
                 // block. Its start time is what gets returned.
                 theHardwareChannel = record.GetHardWareChannelData(
                     scopeChan.HardWareChannelNumber,
-                    ObjectCreationE.DoCreate);
+                    ObjectCreationE.Open_CreateE);
             }
 
             // A default DateTime means no record or channel was found.
@@ -1043,7 +1043,7 @@ namespace ManagementLayerNS
             IDataBlockManager hardwareChan = null;
             if (chanData != null && chanData.HardWareChannelNumber.Valid())
                 hardwareChan = record.GetHardWareChannelData(chanData.HardWareChannelNumber,
-                    ObjectCreationE.Retrieve);
+                    ObjectCreationE.Open_CreateE);
 
             if (hardwareChan == null)
             {
@@ -1155,7 +1155,7 @@ namespace ManagementLayerNS
             // Retrieve does not create, so an unknown virtual channel gives SBadRecordInfo.
             channelData = record.GetChannelInfo(
                 rChan.Channel,
-                ObjectCreationE.Retrieve);
+                ObjectCreationE.Open_CreateE);
 
             if (channelData == null)
             {
@@ -1180,7 +1180,7 @@ namespace ManagementLayerNS
             // gives SBadHardwareChannel.
             hChannel = record.GetHardWareChannelData(
                 channelData.HardWareChannelNumber,
-                ObjectCreationE.Retrieve);
+                ObjectCreationE.Open_CreateE);
 
             if (hChannel == null)
             {
@@ -1242,13 +1242,13 @@ namespace ManagementLayerNS
 
             var scopeChan = record.GetChannelInfo(
                 rChan.Channel,
-                ObjectCreationE.Retrieve);
+                ObjectCreationE.Open_CreateE);
             IDataBlockManager theHardwareChannel = null;
 
             if (scopeChan != null)
                 if (scopeChan.HardWareChannelNumber.Valid())
                     theHardwareChannel = record.GetHardWareChannelData(scopeChan.HardWareChannelNumber,
-                        ObjectCreationE.Retrieve);
+                        ObjectCreationE.Open_CreateE);
 
 
             if (theHardwareChannel == null)
@@ -1312,7 +1312,7 @@ namespace ManagementLayerNS
 
 
             var dataStoreRecord = GetRecord(rChan.Record);
-            var scopeChan = dataStoreRecord.GetChannelInfo(rChan.Channel, ObjectCreationE.Retrieve);
+            var scopeChan = dataStoreRecord.GetChannelInfo(rChan.Channel, ObjectCreationE.Open_CreateE);
 
             // 1 based measured from start point (1 based), read one too see if the Sample is valid,bad interface 
             var dataEnumerator = GetDataForChannelFromPoint(rChan, out var speed, info.MarkerSample + 1);
@@ -1377,7 +1377,7 @@ namespace ManagementLayerNS
         {
             var record = GetRecord(rChan.Record);
             if (record == null) return null;
-            var chanInfo = record.GetChannelInfo(rChan.Channel, ObjectCreationE.Retrieve);
+            var chanInfo = record.GetChannelInfo(rChan.Channel, ObjectCreationE.Open_CreateE);
             if (chanInfo == null) return null;
             return chanInfo.ChannelUnits;
         }
@@ -1387,7 +1387,7 @@ namespace ManagementLayerNS
             var record = GetRecord(rChan.Record);
 
             // Record is not checked for null before use.
-            var chanInfo = record.GetChannelInfo(rChan.Channel, ObjectCreationE.Retrieve);
+            var chanInfo = record.GetChannelInfo(rChan.Channel, ObjectCreationE.Open_CreateE);
             if (chanInfo == null) return null;
             return chanInfo;
         }
@@ -1410,7 +1410,7 @@ namespace ManagementLayerNS
                 return;
             }
 
-            var chanInfo = record.GetChannelInfo(rChan.Channel, ObjectCreationE.Retrieve);
+            var chanInfo = record.GetChannelInfo(rChan.Channel, ObjectCreationE.Open_CreateE);
             if (chanInfo == null)
             {
                 DebugAssertError.Assert0(@"Assert0()");
@@ -1422,8 +1422,8 @@ namespace ManagementLayerNS
 
             if (sendEventMessage)
             {
-                var mm = new EventMessageV2(ClassId.ManagementLayer, ClassId.GraphicsLayer,
-                    RalvivoThreadsV2.T0EdaqProgram, MessageId.UnitChange, null);
+                var mm = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE,
+                    RalvivoThreadsV2.MainThread, MessageId.GraphInvalidE, null);
                 NotificationCenterV2.GetNc().RegisterEvent(mm);
             }
         }
@@ -1442,8 +1442,8 @@ namespace ManagementLayerNS
             }
 
             SetUnits(new RecordVChannelIndex(RecordIndex.DefaultSettingsRecord, channelIndex), setUnits, false);
-            var mm = new EventMessageV2(ClassId.ManagementLayer, ClassId.GraphicsLayer, RalvivoThreadsV2.T0EdaqProgram,
-                MessageId.UnitChange, null);
+            var mm = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE, RalvivoThreadsV2.MainThread,
+                MessageId.GraphInvalidE, null);
             NotificationCenterV2.GetNc().RegisterEvent(mm);
         }
 

@@ -1020,7 +1020,7 @@ namespace ScopeAppNS
 
             mChannelCoordinator = new ChannelCoordinator(_mManagementObjectCollection, RecordIndex.DefaultSettingsRecord);
 
-            NotificationCenterV2.GetNc().Register(ManagementEvent, ClassId.StorageClass);
+            NotificationCenterV2.GetNc().Register(ManagementEvent, ClassId.ManagementLayerE);
             mScopeQuickSetSettings = ObjectFactoryBank.CreateInstance(GUID_ID.Guid_ScopeSettings) as IScopeQuickSetSettings;
 
             mChannelController = new ChannelController(_mManagementObjectCollection.ManagementLayer.GetManagementObjectCollection(),
@@ -1062,7 +1062,7 @@ namespace ScopeAppNS
         {
             if (_mManagementObjectCollection.IeCorderLayer.Device_Initialize())
             {
-                EventMessageV2 eventMessage = new EventMessageV2(ClassId.IntFace, ClassId.UserInterfaceClass, RalvivoThreadsV2.InCallersThread, MessageId.DeviceReady, PayLoadType.Null);
+                EventMessageV2 eventMessage = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE, RalvivoThreadsV2.MainThread, MessageId.DeviceReadyE, PayLoadType.None);
                 NotificationCenterV2.GetNc().RegisterEvent(eventMessage);
             }
         }
@@ -1222,18 +1222,18 @@ namespace ScopeAppNS
 
             switch (e.MessageId)
             {
-                case MessageId.StartSampling:
+                case MessageId.StartFirstSampleingE:
                     GraphTimer.Enabled = true;
                     UpdateStartStopButtons();
                     break;
-                case MessageId.StopSampling:
+                case MessageId.EndAllSamplingE:
                     UpDateMainUI();
                     break;
-                case MessageId.DataLoaded:
+                case MessageId.FileLoaded:
                     UpDateMainUI();
                     RELoadData(RecordVChannelIndex.Default);
                     break;
-                case MessageId.SamplingStarted:
+                case MessageId.SamplingStartedE:
                     _samplingStarted = true;
                     // Restarts the drain countdown that GraphTimer_Tick uses after a stop.
                     _stopCounter = 0;
@@ -1241,11 +1241,11 @@ namespace ScopeAppNS
                     _enableStartStopButton = true;
                     UpDateMainUI();
                     break;
-                case MessageId.ChannelSettingchanged:
+                case MessageId.ChannelCountChangedE:
                     if (_mDeviceReady)
                         UpDateMainUI();
                     break;
-                case MessageId.SamplingStopped:
+                case MessageId.SamplingStopedE:
                     {
                         _samplingStarted = false;
                         _enableStartStopButton = true;
@@ -1255,15 +1255,15 @@ namespace ScopeAppNS
                         AUTOSAVE_autoSave();
                         break;
                     }
-                case MessageId.CursorMoved:
-                case MessageId.SelectionChanged:
+                case MessageId.MarkerMovedE:
+                case MessageId.SelectionChangedE:
                     {
                         // The selection is captured before the reload and put back afterwards, but
                         // only for SelectionChanged.
                         SelectionV2C selections = ChartTableLayoutPanel.GetSelections();
                         RecordVChannelIndex rChan = RecordVChannelIndex.Default;
 
-                        if (e.PayLoadType == PayLoadType.RecordVChannel)
+                        if (e.PayLoadType == PayLoadType.RecordChannel)
                         {
                             // rChan becomes null if the payload is not a RecordVChannelIndex.
                             rChan = e.MessageData as RecordVChannelIndex;
@@ -1271,19 +1271,19 @@ namespace ScopeAppNS
 
                         needsUpdateSweepsDataGrid = true;
 
-                        if (MessageId.CursorMoved == e.MessageId)
+                        if (MessageId.MarkerMovedE == e.MessageId)
                         {
                             UpDateMainUI();
                         }
                         RELoadData(rChan);
 
-                        if (e.MessageId == MessageId.SelectionChanged)
+                        if (e.MessageId == MessageId.SelectionChangedE)
                         {
                             ChartTableLayoutPanel.SetSelections(selections);
                         }
                     }
                     break;
-                case MessageId.DeviceReady:
+                case MessageId.DeviceReadyE:
                     {
                         _mDeviceReady = true;
                         _mStimulatorConnected = (_mManagementObjectCollection.IeCorderLayer.DeviceInterfaceI().AnalogOutputInterface != null);
@@ -1301,21 +1301,21 @@ namespace ScopeAppNS
                     }
                 case MessageId.Macro:
                     // Selections whose sender is ClockClass are ignored.
-                    if (e.PayLoadType == PayLoadType.SelectionChanged && e.Sender != ClassId.ClockClass)
+                    if (e.PayLoadType == PayLoadType.Selection && e.Sender != ClassId.ClockClass)
                     {
                         NewSelection(e.MessageData as SelectionV2C);
                     }
                     break;
-                case MessageId.TriggerStarted:
+                case MessageId.WaitingForTriggerE:
                     ShownTriggerMessage();
                     break;
 
-                case MessageId.NewCommentAdded:
+                case MessageId.AddCommentE:
                     addCommentToolStripMenuItem_Click(null, null);
                     break;
 
-                case MessageId.ApplicationSettingsChanged:
-                    if (e.PayLoadType == PayLoadType.KeyValue_UINT32)
+                case MessageId.SettingsChangedE:
+                    if (e.PayLoadType == PayLoadType.Int32E)
                         mChannelController.UpdateDefaultChannelHeights((int)e.MessageData);
 
                     break;
@@ -1346,13 +1346,13 @@ namespace ScopeAppNS
                 return;
             }
 
-            if (_mManagementObjectCollection.RunningSettings.HardwareStateE == HardwareStateE.Sampling)
+            if (_mManagementObjectCollection.RunningSettings.HardwareStateE == HardwareStateE.SamplingE)
             {
 
                 if (MessageBox.Show(this, "Stop sampling ?", appName() + " is currently recording", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
                 {
                     // Checked again because sampling may have stopped while the question was open.
-                    if (_mManagementObjectCollection.RunningSettings.HardwareStateE == HardwareStateE.Sampling)
+                    if (_mManagementObjectCollection.RunningSettings.HardwareStateE == HardwareStateE.SamplingE)
                         mChannelController.StartStripButton_Click(null, e);
 
                 }
@@ -1450,11 +1450,11 @@ namespace ScopeAppNS
 
         void UpdateStartStopButtons()
         {
-            if (!_samplingStarted && _mManagementObjectCollection.RunningSettings.HardwareStateE == HardwareStateE.Setup)
+            if (!_samplingStarted && _mManagementObjectCollection.RunningSettings.HardwareStateE == HardwareStateE.ReadyE)
             {
                 StartButtons(true, true);
             }
-            else if (_mManagementObjectCollection.RunningSettings.HardwareStateE == HardwareStateE.Sampling)
+            else if (_mManagementObjectCollection.RunningSettings.HardwareStateE == HardwareStateE.SamplingE)
             {
                 StartButtons(false, true);
             }
@@ -1535,7 +1535,7 @@ namespace ScopeAppNS
                 if (recIdx != current)
                 {
                     _mManagementObjectCollection.Graph.SetCurrentRecord(recIdx, false);
-                    ManagementEvent(null, new EventMessageV2(ClassId.StorageClass, ClassId.UserInterfaceClass, RalvivoThreadsV2.InCallersThread, MessageId.DataLoaded, PayLoadType.Null));
+                    ManagementEvent(null, new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE, RalvivoThreadsV2.MainThread, MessageId.FileLoaded, PayLoadType.None));
                 }
 
                 ChartTableLayoutPanel.SetSelections(selections);
@@ -1630,7 +1630,7 @@ namespace ScopeAppNS
             cla.ShowDialog();
             if (cla.DialogResult == DialogResult.OK)
             {
-                EventMessageV2 eventMessage = new EventMessageV2(ClassId.StorageClass, ClassId.UserInterfaceClass, RalvivoThreadsV2.InCallersThread, MessageId.CursorMoved, PayLoadType.Null);
+                EventMessageV2 eventMessage = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE, RalvivoThreadsV2.MainThread, MessageId.MarkerMovedE, PayLoadType.None);
                 NotificationCenterV2.GetNc().RegisterEvent(eventMessage);
             }
         }
@@ -1706,19 +1706,19 @@ namespace ScopeAppNS
         {
             // A null Tag would throw here. SetupScopeMenus sets it on every main UI refresh.
             bool dontSubtractBackground = (bool)dontSubtractBackgroundToolStripMenuItem.Tag;
-            mScopeQuickSetSettings.SetParameters(ScopeSettings_QuickSetKey.DontSubtractBackground, !dontSubtractBackground, QuickFlags.ApplyNow);
+            mScopeQuickSetSettings.SetParameters(ScopeSettings_QuickSetKey.DontSubtractBackground, !dontSubtractBackground, QuickFlags.kQuickNotSetOptionFlag);
             SetupScopeMenus();
         }
 
         void setBackgroundToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            mScopeQuickSetSettings.SetParameters(ScopeSettings_QuickSetKey.BackGroundScanNumber, CurrentSweepsRecord(), QuickFlags.ApplyNow);
+            mScopeQuickSetSettings.SetParameters(ScopeSettings_QuickSetKey.BackGroundScanNumber, CurrentSweepsRecord(), QuickFlags.kQuickNotSetOptionFlag);
             SetupScopeMenus();
         }
 
         void clearBackgroundToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            mScopeQuickSetSettings.SetParameters(ScopeSettings_QuickSetKey.BackGroundScanNumber, RecordIndex.UnSetRecord, QuickFlags.ApplyNow);
+            mScopeQuickSetSettings.SetParameters(ScopeSettings_QuickSetKey.BackGroundScanNumber, RecordIndex.UnSetRecord, QuickFlags.kQuickNotSetOptionFlag);
             SetupScopeMenus();
         }
 
@@ -2018,7 +2018,7 @@ namespace ScopeAppNS
             cla.ShowDialog();
             if (cla.DialogResult == DialogResult.OK)
             {
-                EventMessageV2 eventMessage = new EventMessageV2(ClassId.StorageClass, ClassId.UserInterfaceClass, RalvivoThreadsV2.InCallersThread, MessageId.CursorMoved, PayLoadType.Null);
+                EventMessageV2 eventMessage = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE, RalvivoThreadsV2.MainThread, MessageId.MarkerMovedE, PayLoadType.None);
                 NotificationCenterV2.GetNc().RegisterEvent(eventMessage);
             }
         }
@@ -2215,7 +2215,7 @@ namespace ScopeAppNS
         {
             // The CursorMoved event makes the graph and menus pick up the new average setting.
             ScopeQuickSetSettings.Helper_AverageEnabled = !ScopeQuickSetSettings.Helper_AverageEnabled;
-            EventMessageV2 eventMessage = new EventMessageV2(ClassId.StorageClass, ClassId.UserInterfaceClass, RalvivoThreadsV2.InCallersThread, MessageId.CursorMoved, PayLoadType.Null);
+            EventMessageV2 eventMessage = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE, RalvivoThreadsV2.MainThread, MessageId.MarkerMovedE, PayLoadType.None);
             NotificationCenterV2.GetNc().RegisterEvent(eventMessage);
         }
 
@@ -3801,11 +3801,11 @@ namespace ScopeAppNS
 
             if (overLayMode == OverLayMode.HideOverlay)
             {
-                mScopeQuickSetSettings.SetParameters(ScopeSettings_QuickSetKey.OverLayMode, OverLayMode.OverlayOn, QuickFlags.ApplyNow);
+                mScopeQuickSetSettings.SetParameters(ScopeSettings_QuickSetKey.OverLayMode, OverLayMode.OverlayOn, QuickFlags.kQuickNotSetOptionFlag);
             }
             else
             {
-                mScopeQuickSetSettings.SetParameters(ScopeSettings_QuickSetKey.OverLayMode, OverLayMode.HideOverlay, QuickFlags.ApplyNow);
+                mScopeQuickSetSettings.SetParameters(ScopeSettings_QuickSetKey.OverLayMode, OverLayMode.HideOverlay, QuickFlags.kQuickNotSetOptionFlag);
             }
         }
 
@@ -4162,7 +4162,7 @@ namespace ScopeAppNS
         /// </summary>
         private void sweepsDataGridView_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
-            EventMessageV2 eventMessage = new EventMessageV2(ClassId.StorageClass, ClassId.UserInterfaceClass, RalvivoThreadsV2.InCallersThread, MessageId.CursorMoved, PayLoadType.Null);
+            EventMessageV2 eventMessage = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE, RalvivoThreadsV2.MainThread, MessageId.MarkerMovedE, PayLoadType.None);
             NotificationCenterV2.GetNc().RegisterEvent(eventMessage);
         }
 
@@ -4183,7 +4183,7 @@ namespace ScopeAppNS
         private void UpdateSweepsView()
         {
             this.needsUpdateSweepsDataGrid = true;
-            EventMessageV2 eventMessage = new EventMessageV2(ClassId.StorageClass, ClassId.UserInterfaceClass, RalvivoThreadsV2.InCallersThread, MessageId.CursorMoved, PayLoadType.Null);
+            EventMessageV2 eventMessage = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE, RalvivoThreadsV2.MainThread, MessageId.MarkerMovedE, PayLoadType.None);
             NotificationCenterV2.GetNc().RegisterEvent(eventMessage);
         }
 

@@ -101,7 +101,7 @@ namespace ManagementLayerNS.Channel_Management
         {
             VirtualChannelInformation ret = new VirtualChannelInformation();
 
-            IVirtualChannelData data = mRecords.GetChannelInfo(vChan, ObjectCreationE.Null);
+            IVirtualChannelData data = mRecords.GetChannelInfo(vChan, ObjectCreationE.Open_ExistingE);
             if (data == null)
             {
                 DebugAssertError.Assert0("Assert0()");
@@ -123,7 +123,7 @@ namespace ManagementLayerNS.Channel_Management
 
         public ChannelHardWareInformation GetHardWareChannelInfo(HardwareClientChannelIndex hChan)
         {
-            IDataBlockManager hackInfo = mManagementObject.StoragetLayer.GetDefaultSettingsRecord().GetHardWareChannelData(hChan, ObjectCreationE.Null);
+            IDataBlockManager hackInfo = mManagementObject.StoragetLayer.GetDefaultSettingsRecord().GetHardWareChannelData(hChan, ObjectCreationE.Open_ExistingE);
 
             if (hackInfo == null)
             {
@@ -425,7 +425,7 @@ namespace ManagementLayerNS.Channel_Management
 
                 if (vIndex.Valid())
                 {
-                    var data = mRecords.GetChannelInfo(vIndex, ObjectCreationE.Null);
+                    var data = mRecords.GetChannelInfo(vIndex, ObjectCreationE.Open_ExistingE);
 
                     // Only a debug assertion; a null entry would still throw on the next line.
                     DebugAssertError.Assert(data != null, "Assert()");
@@ -482,7 +482,7 @@ namespace ManagementLayerNS.Channel_Management
         //==============================================================
         public void SetHardwareChannelForVChan(HardwareClientChannelIndex hwChan, VirtualChannelIndex vChan)
         {
-            IVirtualChannelData data = mRecords.GetChannelInfo(vChan, ObjectCreationE.Null);
+            IVirtualChannelData data = mRecords.GetChannelInfo(vChan, ObjectCreationE.Open_ExistingE);
             if (data != null)
             {
                 data.HardWareChannelNumber = hwChan;
@@ -517,7 +517,7 @@ namespace ManagementLayerNS.Channel_Management
                 {
                     VirtualChannelIndex i = array.GetChanAtIndex(count);
 
-                    IVirtualChannelData data = mRecords.GetChannelInfo(i, ObjectCreationE.Null);
+                    IVirtualChannelData data = mRecords.GetChannelInfo(i, ObjectCreationE.Open_ExistingE);
 
                     if (DeviceI != null)
                     {
@@ -604,7 +604,7 @@ namespace ManagementLayerNS.Channel_Management
         //============================================================
         public bool SetChannelActive(VirtualChannelIndex vChan, bool active)
         {
-            IVirtualChannelData data = mRecords.GetChannelInfo(vChan, ObjectCreationE.Null);
+            IVirtualChannelData data = mRecords.GetChannelInfo(vChan, ObjectCreationE.Open_ExistingE);
 
             bool isDirty = false;
             if (data != null)
@@ -830,7 +830,7 @@ namespace ManagementLayerNS.Channel_Management
                 GainValue gValue = gains[index];
                 setting.SetGainValue(hChan, gValue, HardWareSettings.GainSelector.Master);
 
-                IDataBlockManager hwChannelInfo = mManagementObject.StoragetLayer.GetDefaultSettingsRecord().GetHardWareChannelData(hChan, ObjectCreationE.Null);
+                IDataBlockManager hwChannelInfo = mManagementObject.StoragetLayer.GetDefaultSettingsRecord().GetHardWareChannelData(hChan, ObjectCreationE.Open_ExistingE);
 
                 // The gain is already applied to the channel before this null return.
                 if (hwChannelInfo == null)

@@ -203,7 +203,7 @@ namespace ManagementLayerNS.Trigger
             // The graph is reset unless the trigger offset is exactly 0.
             if (Buffer4Trigger.TriggerDetector.TriggerStartSample != 0)
             {
-                EventMessageV2 msg = new EventMessageV2(ClassId.Data, ClassId.Data,  RalvivoThreadsV2.Controller, MessageId.GraphResetGraph, PayLoadType.NoPayLoad, null, PayLoadType.NoPayLoad, null);
+                EventMessageV2 msg = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE,  RalvivoThreadsV2.CurrentThread, MessageId.GraphInvalidE, PayLoadType.None, null, PayLoadType.None, null);
 
                 NotificationCenterV2.GetNc().RegisterEvent(msg);
             }
@@ -232,7 +232,7 @@ namespace ManagementLayerNS.Trigger
                       Console.WriteLine("mManagementLayer.StopSampling(false)");
                       _mManagementLayer.StopSampling(false);
 
-                        EventMessageV2 message = new EventMessageV2(ClassId.Data, ClassId.ControlData,  RalvivoThreadsV2.Controller, MessageId.ControllerDataStopped, PayLoadType.NoPayLoad, null, PayLoadType.NoPayLoad, null);
+                        EventMessageV2 message = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE,  RalvivoThreadsV2.CurrentThread, MessageId.SamplingStopedE, PayLoadType.None, null, PayLoadType.None, null);
 
                         NotificationCenterV2.GetNc().RegisterEvent(message);
                         return;
@@ -267,7 +267,7 @@ namespace ManagementLayerNS.Trigger
         {
 
            
-            if (type == CallBackType.DataCallBack)
+            if (type == CallBackType.DataReceivedE)
             {
                 HardwareClientChannelIndex chIndex = new HardwareClientChannelIndex(data.Chan);
                 bool lookingForTrigger = false;
@@ -290,23 +290,23 @@ namespace ManagementLayerNS.Trigger
 
                 Buffer4Trigger.NewDataAdded(data, lookingForTrigger);
             }
-            else if (type == CallBackType.StreamStart)
+            else if (type == CallBackType.SamplingStartedE)
             {
-                _mRunningSettings.HardwareStateE = HardwareStateE.SampleStream;
+                _mRunningSettings.HardwareStateE = HardwareStateE.SamplingE;
                 if (AddStream())
                 {
-                    NotificationCenterV2.GetNc().RegisterEvent(new EventMessageV2(ClassId.Data, ClassId.ControlData,
-                        RalvivoThreadsV2.Controller, MessageId.ControllerDataStreamStarted, PayLoadType.NoPayLoad, null, PayLoadType.NoPayLoad, null));
+                    NotificationCenterV2.GetNc().RegisterEvent(new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE,
+                        RalvivoThreadsV2.CurrentThread, MessageId.SamplingStartedE, PayLoadType.None, null, PayLoadType.None, null));
                 }
             }
-            else if (type == CallBackType.StreamStop)
+            else if (type == CallBackType.SamplingStopedE)
             {
                 Buffer4Trigger.TriggerDetector.RecordingHasStopped();
                 if (RemoveStream())
                 {
-                    _mRunningSettings.HardwareStateE = HardwareStateE.Idle;
-                    NotificationCenterV2.GetNc().RegisterEvent(new EventMessageV2(ClassId.Data, ClassId.ControlData,
-                        RalvivoThreadsV2.Controller, MessageId.ControllerDataStreamStopped, PayLoadType.NoPayLoad, null, PayLoadType.NoPayLoad, null));
+                    _mRunningSettings.HardwareStateE = HardwareStateE.ReadyE;
+                    NotificationCenterV2.GetNc().RegisterEvent(new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE,
+                        RalvivoThreadsV2.CurrentThread, MessageId.EndAllSamplingE, PayLoadType.None, null, PayLoadType.None, null));
                 }
 
             }

@@ -70,9 +70,9 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
 
             // Registration must come before the event below is raised, otherwise the reply to
             // GlobalUpDateHardware could arrive before this handler is listening.
-            NotificationCenterV2.GetNc().Register(this.HardWareSettingHaveChangedEvent, InterfaceFactoryNS.ClassId.ClientSoftwareType);
+            NotificationCenterV2.GetNc().Register(this.HardWareSettingHaveChangedEvent, InterfaceFactoryNS.ClassId.ChartViewE);
 
-            EventMessageV2 eventMessageOut = new EventMessageV2(InterfaceFactoryNS.ClassId.ClientSoftwareType, InterfaceFactoryNS.ClassId.ScopeType, InterfaceFactoryNS.RalvivoThreadsV2.NA, InterfaceFactoryNS.MessageId.GlobalUpDateHardware, InterfaceFactoryNS.PayLoadType.Void, null,InterfaceFactoryNS.PayLoadType.Void, null);
+            EventMessageV2 eventMessageOut = new EventMessageV2(InterfaceFactoryNS.ClassId.ChartViewE, InterfaceFactoryNS.ClassId.ChartViewE, InterfaceFactoryNS.RalvivoThreadsV2.MainThread, InterfaceFactoryNS.MessageId.SettingsChangedE, InterfaceFactoryNS.PayLoadType.None, null,InterfaceFactoryNS.PayLoadType.None, null);
             NotificationCenterV2.GetNc().RegisterEvent(eventMessageOut);
 
         }
@@ -179,12 +179,12 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
             IVirtualUnits virtualUnits = null;
             if (channelType == ChannelTypeE.DataChannel)
             {
-                virtualUnits = mManagementObjectCollection.StoragetLayer.GetRecord(recordIndex).GetChannelInfo(chanNumber, ObjectCreationE.CreateIFNotFound).ChannelUnits;
+                virtualUnits = mManagementObjectCollection.StoragetLayer.GetRecord(recordIndex).GetChannelInfo(chanNumber, ObjectCreationE.Open_CreateE).ChannelUnits;
             }
 
             // The result of this lookup is discarded.
             this.mManagementObjectCollection.StoragetLayer.GetDefaultSettingsRecord()
-                .GetHardWareChannelData(new HardwareClientChannelIndex(3),ObjectCreationE.DoNotCreate);
+                .GetHardWareChannelData(new HardwareClientChannelIndex(3),ObjectCreationE.Open_ExistingE);
 
 
             ChannelPannelBase pbase = null;
@@ -227,7 +227,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
 
             RecordVChannelIndex rChan = new RecordVChannelIndex(recordIndex, chanNumber, 0);
 
-            IVirtualUnits virtualUnits = mManagementObjectCollection.StoragetLayer.GetRecord(recordIndex).GetChannelInfo(chanNumber, ObjectCreationE.CreateIFNotFound).ChannelUnits;
+            IVirtualUnits virtualUnits = mManagementObjectCollection.StoragetLayer.GetRecord(recordIndex).GetChannelInfo(chanNumber, ObjectCreationE.Open_CreateE).ChannelUnits;
 
             ChannelPannelBase pbase = null;
 
@@ -413,7 +413,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
         public void StartStripButton_Click(object sender, EventArgs e)
         {
             
-            if (mManagementObjectCollection.RunningSettings.HardwareStateE == HardwareStateE.Connected)
+            if (mManagementObjectCollection.RunningSettings.HardwareStateE == HardwareStateE.ReadyE)
             {
                 
                 this.mManagementObjectCollection.IeCorderLayer.SetUpRecordsForRecording(true);
@@ -464,7 +464,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
         /// </summary>
         private void HardWareSettingHaveChangedEvent(object sender, EventMessageV2 e)
         {
-            if (e.MessageId == InterfaceFactoryNS.MessageId.GlobalUpDateHardware)
+            if (e.MessageId == InterfaceFactoryNS.MessageId.SettingsChangedE)
             {
                 ChannelCoordinatorI chan = null;
                 chan = new ChannelCoordinator(mManagementObjectCollection, RecordIndex.DefaultSettingsRecord);
@@ -683,12 +683,12 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
                         // AllDataSent limits the time-axis update to a single call per pass.
                         if (!AllDataSent && atLeasePointWasAdded)
                         {
-                            IVirtualChannelData channelInfo = this.mManagementObjectCollection.StoragetLayer.GetRecord(_currentRecordIndex).GetChannelInfo(tChan, ObjectCreationE.DoNotCreate);
+                            IVirtualChannelData channelInfo = this.mManagementObjectCollection.StoragetLayer.GetRecord(_currentRecordIndex).GetChannelInfo(tChan, ObjectCreationE.Open_ExistingE);
 
                             DebugAssertError.Assert(channelInfo != null, "Assert()");
                             
                             HardwareClientChannelIndex _hardwareClientChannelIndex = channelInfo.HardWareChannelNumber;
-                            IDataBlockManager hardWareChannelData = this.mManagementObjectCollection.StoragetLayer.GetRecord(_currentRecordIndex).GetHardWareChannelData(_hardwareClientChannelIndex, ObjectCreationE.DoNotCreate);
+                            IDataBlockManager hardWareChannelData = this.mManagementObjectCollection.StoragetLayer.GetRecord(_currentRecordIndex).GetHardWareChannelData(_hardwareClientChannelIndex, ObjectCreationE.Open_ExistingE);
                             if (hardWareChannelData != null)
                             {
                                 hardWareChannelData.TotalNumberOfSamples();
@@ -868,14 +868,14 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
 
                             if (dataSource2 != null)
                             {
-                                IVirtualChannelData channelInfo = this.mManagementObjectCollection.StoragetLayer.GetRecord((RecordIndex)id).GetChannelInfo(cchan, ObjectCreationE.DoNotCreate);
+                                IVirtualChannelData channelInfo = this.mManagementObjectCollection.StoragetLayer.GetRecord((RecordIndex)id).GetChannelInfo(cchan, ObjectCreationE.Open_ExistingE);
 
                                 DebugAssertError.Assert(channelInfo != null, "Assert()");
 
 
                                 HardwareClientChannelIndex _hardwareClientChannelIndex = channelInfo.HardWareChannelNumber;
 
-                                IDataBlockManager hardWareChannelData = this.mManagementObjectCollection.StoragetLayer.GetRecord((RecordIndex)id).GetHardWareChannelData(_hardwareClientChannelIndex, ObjectCreationE.DoNotCreate);
+                                IDataBlockManager hardWareChannelData = this.mManagementObjectCollection.StoragetLayer.GetRecord((RecordIndex)id).GetHardWareChannelData(_hardwareClientChannelIndex, ObjectCreationE.Open_ExistingE);
 
                                 long totalDataPoints = -1;
                                 if (hardWareChannelData != null)
@@ -934,14 +934,14 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
                         int tRecord = peakFoundChannel.Record.Value;
                         int tChan = peakFoundChannel.Channel.Value;
                         
-                        IVirtualChannelData channelInfo = this.mManagementObjectCollection.StoragetLayer.GetRecord((RecordIndex)tRecord).GetChannelInfo(new VirtualChannelIndex(tChan), ObjectCreationE.DoNotCreate);
+                        IVirtualChannelData channelInfo = this.mManagementObjectCollection.StoragetLayer.GetRecord((RecordIndex)tRecord).GetChannelInfo(new VirtualChannelIndex(tChan), ObjectCreationE.Open_ExistingE);
 
                         DebugAssertError.Assert(channelInfo != null, "Assert()");
 
                          ECorderSpeed speed;
                         int decimation;
                         HardwareClientChannelIndex _hardwareClientChannelIndex = channelInfo.HardWareChannelNumber;
-                        IDataBlockManager hardWareChannelData = this.mManagementObjectCollection.StoragetLayer.GetRecord((RecordIndex)tRecord).GetHardWareChannelData(_hardwareClientChannelIndex, ObjectCreationE.DoNotCreate);
+                        IDataBlockManager hardWareChannelData = this.mManagementObjectCollection.StoragetLayer.GetRecord((RecordIndex)tRecord).GetHardWareChannelData(_hardwareClientChannelIndex, ObjectCreationE.Open_ExistingE);
                         long totalDataPoints = -1;
                         if (hardWareChannelData != null)
                         {

@@ -307,9 +307,9 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
                 // from the document.
                 if ( GraphProperties.DisplayMode == DisplayModeE.Record )
                 {
-                    EventMessageV2 message = new EventMessageV2(ClassId.UserInterface,
-                        ClassId.ManagementLayer, RalvivoThreadsV2.OnRenderedThread,
-                        MessageId.ChartSettingScaleValues, PayLoadType.RecordChannel, RChannel);
+                    EventMessageV2 message = new EventMessageV2(ClassId.ManagementLayerE,
+                        ClassId.ManagementLayerE, RalvivoThreadsV2.MainThread,
+                        MessageId.GraphInvalidE, PayLoadType.RecordChannel, RChannel);
                     NotificationCenterV2.GetNc().RegisterEvent(message);
 
                 }
@@ -332,9 +332,9 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
                 UpdateGraph();
             else
             {
-                EventMessageV2 message = new EventMessageV2(ClassId.DataStore,
-                    ClassId.ManagementLayer, RalvivoThreadsV2.OnRenderedThread,
-                    MessageId.ChartSettingScaleValues, PayLoadType.RecordChannel, RChannel);
+                EventMessageV2 message = new EventMessageV2(ClassId.ManagementLayerE,
+                    ClassId.ManagementLayerE, RalvivoThreadsV2.MainThread,
+                    MessageId.GraphInvalidE, PayLoadType.RecordChannel, RChannel);
                 NotificationCenterV2.GetNc().RegisterEvent(message);
             }
         }
@@ -1766,8 +1766,8 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
             // this one.
             if (mParentTableLayoutPanel != null)
             {
-                EventMessageV2 message = new EventMessageV2(ClassId.UserInterface, ClassId.ManagementLayer,
-                   RalvivoThreadsV2.OnRenderedThread, MessageId.ChangingSliderV2, PayLoadType.SelectionV2E,
+                EventMessageV2 message = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE,
+                   RalvivoThreadsV2.MainThread, MessageId.SelectionChangedE, PayLoadType.Selection,
                    mParentTableLayoutPanel.GetSelections());
                 NotificationCenterV2.GetNc().RegisterEvent(message);
             }

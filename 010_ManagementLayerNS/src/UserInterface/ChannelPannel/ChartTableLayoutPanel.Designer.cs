@@ -286,11 +286,11 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
             if (selectionUpdate)
             {
                 InterfaceFactoryNS.EventMessageV2 newEvent = new InterfaceFactoryNS.EventMessageV2(
-                    InterfaceFactoryNS.ClassId.OBJECT_ID_USER_INTERFACE,
-                    InterfaceFactoryNS.ClassId.OBJECT_ID_V2,
-                    InterfaceFactoryNS.RalvivoThreadsV2.BGThread,
-                    InterfaceFactoryNS.MessageId.MESSAGE_ID_OBJECT_CHANGED,
-                    InterfaceFactoryNS.PayLoadType.PAYLOAD_ID_SELECTION,
+                    InterfaceFactoryNS.ClassId.ManagementLayerE,
+                    InterfaceFactoryNS.ClassId.ManagementLayerE,
+                    InterfaceFactoryNS.RalvivoThreadsV2.CurrentThread,
+                    InterfaceFactoryNS.MessageId.SettingsChangedE,
+                    InterfaceFactoryNS.PayLoadType.Selection,
                     mCurrentSelection,
                     InterfaceFactoryNS.PayLoadType.None,
                     null);

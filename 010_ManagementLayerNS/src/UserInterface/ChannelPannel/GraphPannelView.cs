@@ -532,7 +532,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
 
                                 MouseStatus.MouseMovedDelegate(MouseAction.SelectionMade, new CallBackData(MouseStatus.SelectionInfo));
 
-                                EventMessageV2 message = new EventMessageV2(ClassId.MANAGEMENT_LAYER, ClassId.RALVIVO_APPLICATION, RalvivoThreadsV2.BaseClassThread, MessageId.E0A_SelectionMade, PayLoadType.DataObject4, selection);
+                                EventMessageV2 message = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE, RalvivoThreadsV2.MainThread, MessageId.Macro, PayLoadType.Selection, selection);
                                 NotificationCenterV2.GetNc().RegisterEvent(message);
 
                             }
@@ -709,7 +709,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
             // the posted event.
             MouseStatus.MouseMovedDelegate(MouseAction.SelectionMade, new CallBackData(MouseStatus.SelectionInfo));
 
-            EventMessageV2 message = new EventMessageV2(ClassId.MANAGEMENT_LAYER, ClassId.RALVIVO_APPLICATION, RalvivoThreadsV2.BaseClassThread, MessageId.E0A_SelectionMade, PayLoadType.DataObject4, selection);
+            EventMessageV2 message = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE, RalvivoThreadsV2.MainThread, MessageId.Macro, PayLoadType.Selection, selection);
             NotificationCenterV2.GetNc().RegisterEvent(message);
         }
 
@@ -744,7 +744,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
             }
 
             // The event has no payload; the selected range is not sent with it.
-            EventMessageV2 message2 = new EventMessageV2(ClassId.MANAGEMENT_LAYER, ClassId.RALVIVO_APPLICATION, RalvivoThreadsV2.BaseClassThread, MessageId.E12_AddComments, PayLoadType.None);
+            EventMessageV2 message2 = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE, RalvivoThreadsV2.MainThread, MessageId.AddCommentE, PayLoadType.None);
 
             NotificationCenterV2.GetNc().RegisterEvent(message2);
 

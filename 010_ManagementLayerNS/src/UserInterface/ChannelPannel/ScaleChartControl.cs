@@ -153,8 +153,8 @@ public partial class ScaleChartControl : UserControl
             return;
         if (mUpdateGraphDelegate == null)
         {
-            var tMessage = new EventMessageV2(ClassId.ChartViewClass, ClassId.HardWareClass,
-                                             RalvivoThreadsV2.no_who, MessageId.GenGraphUpdate, PayLoadType.None, null);
+            var tMessage = new EventMessageV2(ClassId.ChartViewE, ClassId.PowerLabMessageE,
+                                             RalvivoThreadsV2.MainThread, MessageId.GraphInvalidE, PayLoadType.None, null);
             NotificationCenterV2.GetNc().RegisterEvent(tMessage);
         }
         else

@@ -123,13 +123,13 @@ namespace ManagementLayerNS.UserInterface.Dialogs
 
 			IMenuSettings MenuSettingsInterface = (ObjectFactoryBank.CreateInstance(GUID_ID.Guid_MenuSettings, -99) as IMenuSettings);
 
-			MenuSettingsInterface.SetParameters(QuickSetMenuSettingsKey.kCopyTextIncludingTimesE, CopyTimeCheckBox.Checked, QuickFlags.kNoFlags);
-			MenuSettingsInterface.SetParameters(QuickSetMenuSettingsKey.kCopyTextIncludingScanNumbersE, CopyPagenumbersCheckBox.Checked, QuickFlags.kNoFlags);
-			MenuSettingsInterface.SetParameters(QuickSetMenuSettingsKey.kCopyTextIncludingTitlesE, headerCheckBox.Checked, QuickFlags.kNoFlags);
-			MenuSettingsInterface.SetParameters(QuickSetMenuSettingsKey.kTimeFormatUtcTimeE, utcCheckBox.Checked, QuickFlags.kNoFlags);
+			MenuSettingsInterface.SetParameters(QuickSetMenuSettingsKey.kCopyTextIncludingTimesE, CopyTimeCheckBox.Checked, QuickFlags.kQuickNotSetOptionFlag);
+			MenuSettingsInterface.SetParameters(QuickSetMenuSettingsKey.kCopyTextIncludingScanNumbersE, CopyPagenumbersCheckBox.Checked, QuickFlags.kQuickNotSetOptionFlag);
+			MenuSettingsInterface.SetParameters(QuickSetMenuSettingsKey.kCopyTextIncludingTitlesE, headerCheckBox.Checked, QuickFlags.kQuickNotSetOptionFlag);
+			MenuSettingsInterface.SetParameters(QuickSetMenuSettingsKey.kTimeFormatUtcTimeE, utcCheckBox.Checked, QuickFlags.kQuickNotSetOptionFlag);
 			// The time format and UTC choice are saved even while their controls are disabled, so
 			// they come back unchanged when times are switched on again.
-			MenuSettingsInterface.SetParameters(QuickSetMenuSettingsKey.kCopyTextTimeFormatE, GetTimeOption(), QuickFlags.kNoFlags);
+			MenuSettingsInterface.SetParameters(QuickSetMenuSettingsKey.kCopyTextTimeFormatE, GetTimeOption(), QuickFlags.kQuickNotSetOptionFlag);
 
 			DialogResult = DialogResult.OK;
 			this.Close();

@@ -155,7 +155,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
 
         public DialogResult OKButton_Click()
         {
-            EventMessageV2 lDataPadState = new EventMessageV2(ClassId.NotificationCenter, ClassId.HardWareDialogs, RalvivoThreadsV2.GUI, MessageId.UpdateSpeed,
+            EventMessageV2 lDataPadState = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE, RalvivoThreadsV2.MainThread, MessageId.DeviceChangedE,
                 PayLoadType.None, null,
                 PayLoadType.None, null);
             NotificationCenterV2.GetNc().RegisterEvent(lDataPadState);

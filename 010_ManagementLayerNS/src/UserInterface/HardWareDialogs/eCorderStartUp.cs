@@ -42,7 +42,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
             // Start the notification center so dialog can hear hardware plugged/unplugged messages.
             NotificationCenterV2 nc = NotificationCenterV2.GetNc();
             // CloseDialog removes this registration.
-            nc.Register(PowerLabUpdateStatusEvent, ClassId.PowerLabClass);
+            nc.Register(PowerLabUpdateStatusEvent, ClassId.PowerLabMessageE);
             this.deviceStatusLabel.Text = "Hardware found: " + device;
             this.messageLabel.Text ="";
             exitButton.Enabled = false;
@@ -73,7 +73,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
         {
             timer1.Enabled = false;
             NotificationCenterV2 nc = NotificationCenterV2.GetNc();
-            nc.DeRegister(PowerLabUpdateStatusEvent, ClassId.PowerLabClass);
+            nc.DeRegister(PowerLabUpdateStatusEvent, ClassId.PowerLabMessageE);
             Close();
         }
 

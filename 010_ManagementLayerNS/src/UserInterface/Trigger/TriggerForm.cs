@@ -92,7 +92,7 @@ namespace ManagementLayerNS.UserInterface.Trigger
             SetupLoading = true;
             Save();
             SetupLoading = false;
-            EventMessageV2 mes = new EventMessageV2(ClassId.AppCore, ClassId.RalvivoController, RalvivoThreadsV2.App, MessageId.DataChanged, PayLoadType.NoData, null, PayLoadType.NoData, null);
+            EventMessageV2 mes = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE, RalvivoThreadsV2.MainThread, MessageId.SettingsChangedE, PayLoadType.None, null, PayLoadType.None, null);
             NotificationCenterV2.GetNc().RegisterEvent(mes);
 
             Close();
@@ -197,8 +197,8 @@ namespace ManagementLayerNS.UserInterface.Trigger
                 {
                     // An internal trigger always starts post-trigger and stops after the total
                     // time.
-                    triggerSettings.SetParameters(Trigger_Settings.Key_TriggerStart, Trigger_Settings.TriggerStart.PostTriggerE, QuickFlags.Changed);
-                    triggerSettings.SetParameters(Trigger_Settings.Key_TriggerStop, Trigger_Settings.TriggerEnd.AfterTotalTimeE, QuickFlags.Changed);
+                    triggerSettings.SetParameters(Trigger_Settings.Key_TriggerStart, Trigger_Settings.TriggerStart.PostTriggerE, QuickFlags.kQuickNotSetOptionFlag);
+                    triggerSettings.SetParameters(Trigger_Settings.Key_TriggerStop, Trigger_Settings.TriggerEnd.AfterTotalTimeE, QuickFlags.kQuickNotSetOptionFlag);
                 }
                 else if (loadingTriggerMode == Trigger_Settings.TriggerMode_RangeType.UsingChannel)
                 {
@@ -238,18 +238,18 @@ namespace ManagementLayerNS.UserInterface.Trigger
                     triggerMode = Trigger_Settings.TriggerMode_RangeType.UsingChannel;
                 }
                 Trigger_Settings.Helper_TriggerMode = triggerMode;
-                triggerSettings.SetParameters(Trigger_Settings.Key_VoltsChannel, midIndex, QuickFlags.Changed);
+                triggerSettings.SetParameters(Trigger_Settings.Key_VoltsChannel, midIndex, QuickFlags.kQuickNotSetOptionFlag);
                 // The timer fields are visible only for an internal trigger, so the duration is
                 // stored only then.
                 if (triggerMilSecondTimerUserControl.Visible)
                 {
                     // Seconds and milliseconds fields combine into one span: 2 and 500 give 2.5 s.
                     TimeSpan timerDuration = new TimeSpan(0, 0, 0, (int)triggerSecondTimerUserControl.Value, (int)triggerMilSecondTimerUserControl.Value);
-                    triggerSettings.SetParameters(Trigger_Settings.Key_InternalTriggerTimerDuration, timerDuration, QuickFlags.Changed);
+                    triggerSettings.SetParameters(Trigger_Settings.Key_InternalTriggerTimerDuration, timerDuration, QuickFlags.kQuickNotSetOptionFlag);
                 }
 
-                triggerSettings.SetParameters(Trigger_Settings.Key_TriggerSlope, risingRadioButton.Checked ? Trigger_Settings.TriggerSlope.RisingE : Trigger_Settings.TriggerSlope.FallingE, QuickFlags.Changed);
-                triggerSettings.SetParameters(Trigger_Settings.Key_TriggerStart, (Trigger_Settings.TriggerStart)startComboBox.SelectedIndex, QuickFlags.Changed);
+                triggerSettings.SetParameters(Trigger_Settings.Key_TriggerSlope, risingRadioButton.Checked ? Trigger_Settings.TriggerSlope.RisingE : Trigger_Settings.TriggerSlope.FallingE, QuickFlags.kQuickNotSetOptionFlag);
+                triggerSettings.SetParameters(Trigger_Settings.Key_TriggerStart, (Trigger_Settings.TriggerStart)startComboBox.SelectedIndex, QuickFlags.kQuickNotSetOptionFlag);
             }
             // These steps run for both load and save, after the trigger mode itself is handled.
             SetupStartStop(loading);
@@ -283,7 +283,7 @@ namespace ManagementLayerNS.UserInterface.Trigger
                 {
                     startComboBox.Enabled = false;
                     startComboBox.SelectedIndex = 0;
-                    triggerSettings.SetParameters(Trigger_Settings.Key_TriggerStart, Trigger_Settings.TriggerStart.PostTriggerE, QuickFlags.Changed);
+                    triggerSettings.SetParameters(Trigger_Settings.Key_TriggerStart, Trigger_Settings.TriggerStart.PostTriggerE, QuickFlags.kQuickNotSetOptionFlag);
                 }
             }
 
@@ -313,7 +313,7 @@ namespace ManagementLayerNS.UserInterface.Trigger
             }
             else
             {
-                triggerSettings.SetParameters(Trigger_Settings.Key_StartTriggerTimerDuration, TimeSpan.FromMilliseconds((double)startMilSecondsTimerUserControl.Value), QuickFlags.Changed);
+                triggerSettings.SetParameters(Trigger_Settings.Key_StartTriggerTimerDuration, TimeSpan.FromMilliseconds((double)startMilSecondsTimerUserControl.Value), QuickFlags.kQuickNotSetOptionFlag);
             }
         }
 
@@ -358,7 +358,7 @@ namespace ManagementLayerNS.UserInterface.Trigger
             else
             {
                 TimeSpan timerDuration = new TimeSpan(0, 0, 0, (int)triggerSecondTimerUserControl.Value, (int)triggerMilSecondTimerUserControl.Value);
-                triggerSettings.SetParameters(Trigger_Settings.Key_InternalTriggerTimerDuration, timerDuration, QuickFlags.Changed);
+                triggerSettings.SetParameters(Trigger_Settings.Key_InternalTriggerTimerDuration, timerDuration, QuickFlags.kQuickNotSetOptionFlag);
             }
         }
         private void ValueChangedCallBack(float newValue)
@@ -399,7 +399,7 @@ namespace ManagementLayerNS.UserInterface.Trigger
                     newValue = currValue / (units.MaxVScaleWithUnits - units.MinVScaleWithUnits);
                 }
 
-                triggerSettings.SetParameters(Trigger_Settings.Key_ChannelTriggerValue, newValue, QuickFlags.Changed);
+                triggerSettings.SetParameters(Trigger_Settings.Key_ChannelTriggerValue, newValue, QuickFlags.kQuickNotSetOptionFlag);
             }
         }
 
@@ -502,7 +502,7 @@ namespace ManagementLayerNS.UserInterface.Trigger
                 short currVal = (short)ExternalTriggerComboBox.SelectedIndex;
                 // Off at position 0 is saved back as -1.
                 currVal--;
-                triggerSettings.SetParameters(Trigger_Settings.Key_ExternalTriggerChannel, currVal, QuickFlags.Changed);
+                triggerSettings.SetParameters(Trigger_Settings.Key_ExternalTriggerChannel, currVal, QuickFlags.kQuickNotSetOptionFlag);
             }
         }
 

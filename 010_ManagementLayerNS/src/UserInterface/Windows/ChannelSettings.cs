@@ -81,8 +81,8 @@ namespace ManagementLayerNS.UserInterface.Windows
 
         private IDataBlockManager GetBlockManager(HardwareClientChannelIndex hChan)
         {
-            // Passes ObjectCreationE.none, and a missing channel asserts and returns null.
-            IDataBlockManager bman = mStorage.StoragetLayer.GetDefaultSettingsRecord().GetHardWareChannelData(hChan, ObjectCreationE.none);
+            // Passes ObjectCreationE.Open_ExistingE, and a missing channel asserts and returns null.
+            IDataBlockManager bman = mStorage.StoragetLayer.GetDefaultSettingsRecord().GetHardWareChannelData(hChan, ObjectCreationE.Open_ExistingE);
             
             if(null == bman)
             {
@@ -236,13 +236,13 @@ namespace ManagementLayerNS.UserInterface.Windows
         {
             EventMessageV2 m = new EventMessageV2
                 (
-                    classSource: ClassId.SettingsDialogV2,
-                    classDest: ClassId.Management,
-                    threadDest: RalvivoThreadsV2.NotUsed,
-                    eventId: MessageId.NewSettingsAdded,
-                    payloadTypeSource: PayLoadType.NoPayload,
+                    classSource: ClassId.ManagementLayerE,
+                    classDest: ClassId.ManagementLayerE,
+                    threadDest: RalvivoThreadsV2.MainThread,
+                    eventId: MessageId.ChannelCountChangedE,
+                    payloadTypeSource: PayLoadType.None,
                     payloadSource: null,
-                    payloadTypeDest: PayLoadType.NoPayload,
+                    payloadTypeDest: PayLoadType.None,
                     payloadDest: null
                 );
 

@@ -184,7 +184,7 @@ namespace ManagementLayerNS.UserInterface.Windows
 		if (UpdatingGraticule)
 			return;
 		
-		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.ShowGraticuleE, true, QuickFlags.NoNotificationsE);
+		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.ShowGraticuleE, true, QuickFlags.KOptimization_NoUI_Update);
 		GraticuleRadioChanged();
 	}
 
@@ -193,7 +193,7 @@ namespace ManagementLayerNS.UserInterface.Windows
 		if (UpdatingGraticule)
 			return;
 		
-		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.ShowGraticuleE, false, QuickFlags.NoNotificationsE);
+		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.ShowGraticuleE, false, QuickFlags.KOptimization_NoUI_Update);
 		GraticuleRadioChanged();
 	}
 
@@ -202,7 +202,7 @@ namespace ManagementLayerNS.UserInterface.Windows
 		if (UpdatingGraticule)
 			return;
 		
-		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.ShowGraticuleDotE, true, QuickFlags.NoNotificationsE);
+		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.ShowGraticuleDotE, true, QuickFlags.KOptimization_NoUI_Update);
 		GraticuleRadioChanged();
 	}
 
@@ -211,7 +211,7 @@ namespace ManagementLayerNS.UserInterface.Windows
 		if (UpdatingGraticule)
 			return;
 		
-		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.ShowGraticuleDotE, false, QuickFlags.NoNotificationsE);
+		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.ShowGraticuleDotE, false, QuickFlags.KOptimization_NoUI_Update);
 		GraticuleRadioChanged();
 	}
 
@@ -221,7 +221,7 @@ namespace ManagementLayerNS.UserInterface.Windows
 			return;
 		
 		int index = Graticule_Color_ComboBox.SelectedIndex;
-		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.GraticuleColorE, (ApplicationGlobals.ColorListE) index, QuickFlags.NoNotificationsE);
+		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.GraticuleColorE, (ApplicationGlobals.ColorListE) index, QuickFlags.KOptimization_NoUI_Update);
 	}
     private void overlay_color_comboBox_SelectedIndexChanged(object sender, EventArgs e)
     {
@@ -229,7 +229,7 @@ namespace ManagementLayerNS.UserInterface.Windows
             return;
 
         int index = overlay_color_comboBox.SelectedIndex;
-        mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.OverlayColorE, (ApplicationGlobals.ColorListE)index, QuickFlags.NoNotificationsE);
+        mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.OverlayColorE, (ApplicationGlobals.ColorListE)index, QuickFlags.KOptimization_NoUI_Update);
     }
 	
 		#endregion
@@ -245,9 +245,9 @@ namespace ManagementLayerNS.UserInterface.Windows
 		if (General_CheckBoxSetup)
 			return;
 
-		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.ShowCommentsAll, General_CheckBox_Commnets_Labels.Checked, QuickFlags.NoNotificationsE);
-		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.ShowCommentsLinesE, General_CheckBox_Commnets_lines.Checked, QuickFlags.NoNotificationsE);
-		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.ShowCommentsE, General_CheckBox_Show.Checked, QuickFlags.NoNotificationsE);
+		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.ShowCommentsAll, General_CheckBox_Commnets_Labels.Checked, QuickFlags.KOptimization_NoUI_Update);
+		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.ShowCommentsLinesE, General_CheckBox_Commnets_lines.Checked, QuickFlags.KOptimization_NoUI_Update);
+		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.ShowCommentsE, General_CheckBox_Show.Checked, QuickFlags.KOptimization_NoUI_Update);
 		
 		General_CheckBox_Commnets_Labels.Enabled = General_CheckBox_Show.Checked;
 		General_CheckBox_Commnets_lines.Enabled = General_CheckBox_Show.Checked;
@@ -611,7 +611,7 @@ namespace ManagementLayerNS.UserInterface.Windows
     private void WaveForm_CursorLine_Show_CheckedChanged(object sender, EventArgs e)
     {
         WaveForm_CursorLine_GroupBox.Enabled = this.WaveForm_CursorLine_Show.Checked;
-        mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.ShowWaveFormCursorLine, this.WaveForm_CursorLine_Show.Checked, QuickFlags.NoNotificationsE);
+        mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.ShowWaveFormCursorLine, this.WaveForm_CursorLine_Show.Checked, QuickFlags.KOptimization_NoUI_Update);
     }
 
     /// <summary>
@@ -622,7 +622,7 @@ namespace ManagementLayerNS.UserInterface.Windows
         if (waveformColorComboBox.SelectedIndex < 0)
             return;
         ApplicationGlobals.ColorListE val = (ApplicationGlobals.ColorListE)waveformColorComboBox.SelectedIndex;
-        mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.WaveFormCursorLineColorE, val, QuickFlags.NoNotificationsE);
+        mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.WaveFormCursorLineColorE, val, QuickFlags.KOptimization_NoUI_Update);
     }
 
 
@@ -633,13 +633,13 @@ namespace ManagementLayerNS.UserInterface.Windows
 
 	private void Sampling_RadioButton_Right2Left_Click(object sender, EventArgs e)
 	{
-		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.SampleTypeE, ChartSampleE.Right2LeftE, QuickFlags.NoNotificationsE);
+		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.SampleTypeE, ChartSampleE.Right2LeftE, QuickFlags.KOptimization_NoUI_Update);
 		SamplingRadioButton();
 	}
 
 	private void Sampling_RadioButton_GrowMode_CheckedChanged(object sender, EventArgs e) 
 	{
-		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.SampleTypeE, ChartSampleE.GrowModeE, QuickFlags.NoNotificationsE);
+		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.SampleTypeE, ChartSampleE.GrowModeE, QuickFlags.KOptimization_NoUI_Update);
 		SamplingRadioButton();
 	}
 	
@@ -659,10 +659,10 @@ namespace ManagementLayerNS.UserInterface.Windows
         // payload.
         if ((DialogResult == DialogResult.OK) && (mStartTotalVirtualChan != mChannelCoordinator.GetRecordInfo.ChannelCount()))
         {
-            EventMessageV2 evt = new EventMessageV2(ClassId.ManagementLayer, ClassId.ManagementLayer,
-                                                             RalvivoThreadsV2.UndefinedE, MessageId.SettingsChangedE,
-                                                             InterfaceFactoryNS.PayLoadType.IntE,
-                                                             mChannelCoordinator.GetRecordInfo.ChannelCount(), PayLoadType.UnSetE, null);
+            EventMessageV2 evt = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE,
+                                                             RalvivoThreadsV2.MainThread, MessageId.SettingsChangedE,
+                                                             InterfaceFactoryNS.PayLoadType.Int32E,
+                                                             mChannelCoordinator.GetRecordInfo.ChannelCount(), PayLoadType.None, null);
             NotificationCenterV2.GetNc().RegisterEvent(evt);
         }
 

@@ -84,15 +84,15 @@ namespace ManagementLayerNS.UserInterface.Windows
 			{
 			switch (e.MessageId)
 				{
-				case MessageId.SelectionChanged:
+				case MessageId.SelectionChangedE:
 					// The selection is only passed on when the payload type says it is a single
 					// selection.
-					if (e.PayLoadType == PayLoadType.SingleSelectionE)
+					if (e.PayLoadType == PayLoadType.Selection)
 						SelectionHasChanged(e.MessageData as SelectionV2C);
 					break;
 
 				// New oscilloscope data causes the chart to be redrawn.
-				case MessageId.OscopeDataUpArrived:
+				case MessageId.DataRecevicedE:
 					ReLoadChart();
 					break;
 
@@ -163,8 +163,8 @@ namespace ManagementLayerNS.UserInterface.Windows
 
 			this.MDataSource = storagetLayer;
 
-			NotificationCenterV2.GetNc().Register(ManagementEvent, ClassId.ManagementClass);
-			NotificationCenterV2.GetNc().Register(ManagementEvent, ClassId.OscopeClass);
+			NotificationCenterV2.GetNc().Register(ManagementEvent, ClassId.ManagementLayerE);
+			NotificationCenterV2.GetNc().Register(ManagementEvent, ClassId.ChartViewE);
 
 			SetUpChart();
 
@@ -180,8 +180,8 @@ namespace ManagementLayerNS.UserInterface.Windows
 		/// </summary>
 		~SingleChartWindowSettings()
 			{
-			NotificationCenterV2.GetNc().DeRegister(ManagementEvent, ClassId.ManagementClass);
-			NotificationCenterV2.GetNc().DeRegister(ManagementEvent, ClassId.OscopeClass);
+			NotificationCenterV2.GetNc().DeRegister(ManagementEvent, ClassId.ManagementLayerE);
+			NotificationCenterV2.GetNc().DeRegister(ManagementEvent, ClassId.ChartViewE);
 			}
 
 		#endregion  Ctors and Dtor

@@ -803,7 +803,7 @@ namespace ManagementLayerNS.UserInterface.Windows
 
     private void showPointsCheckBox_CheckedChanged(object sender, EventArgs e)
     {
-      (XYWindowSettings as QuickSetBaseClass<QuickSetCode<QS_XYWindowKey>, QS_XYWindowKey>).SetParameters(QS_XYWindowKey.ShowPoints, showPointsCheckBox.Checked, QuickFlags.None);
+      (XYWindowSettings as QuickSetBaseClass<QuickSetCode<QS_XYWindowKey>, QS_XYWindowKey>).SetParameters(QS_XYWindowKey.ShowPoints, showPointsCheckBox.Checked, QuickFlags.kQuickNotSetOptionFlag);
       // Saves the choice and redraws with the current channels.
       UpdateChannelSelection(null, null, AxisE.NoneE);
     }
@@ -813,7 +813,7 @@ namespace ManagementLayerNS.UserInterface.Windows
       if (!setupInit)
       {
 
-        (XYWindowSettings as QuickSetBaseClass<QuickSetCode<QS_XYWindowKey>, QS_XYWindowKey>).SetParameters(QS_XYWindowKey.LineType, (XYWindow_Settings.ChartLineTypeE)lineTypeComboBox.SelectedIndex, QuickFlags.None);
+        (XYWindowSettings as QuickSetBaseClass<QuickSetCode<QS_XYWindowKey>, QS_XYWindowKey>).SetParameters(QS_XYWindowKey.LineType, (XYWindow_Settings.ChartLineTypeE)lineTypeComboBox.SelectedIndex, QuickFlags.kQuickNotSetOptionFlag);
         UpdateChannelSelection(null, null, AxisE.NoneE);
       }
     }

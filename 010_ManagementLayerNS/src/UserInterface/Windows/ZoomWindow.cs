@@ -71,7 +71,7 @@ namespace ManagementLayerNS.UserInterface.Windows
 
         private void showPointsCheckBox_CheckedChanged(object sender, EventArgs e)
         {
-            ZoomSettings.SetParameters(QuickSetSettings.QS_ZoomWindowKey.ShowPoints, showPointsCheckBox.Checked, QuickFlags.None);
+            ZoomSettings.SetParameters(QuickSetSettings.QS_ZoomWindowKey.ShowPoints, showPointsCheckBox.Checked, QuickFlags.kQuickNotSetOptionFlag);
             ReLoadChart();
         }
 
@@ -79,7 +79,7 @@ namespace ManagementLayerNS.UserInterface.Windows
         {
             if (!setupInit)
             {
-                ZoomSettings.SetParameters(QuickSetSettings.QS_ZoomWindowKey.LineType, ((QuickSetSettings.XYWindow_Settings.ChartLineTypeE)lineTypeComboBox.SelectedIndex), QuickFlags.None);
+                ZoomSettings.SetParameters(QuickSetSettings.QS_ZoomWindowKey.LineType, ((QuickSetSettings.XYWindow_Settings.ChartLineTypeE)lineTypeComboBox.SelectedIndex), QuickFlags.kQuickNotSetOptionFlag);
                 ReLoadChart();
             }
         }

@@ -192,12 +192,12 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
                 {
                     RecordVChannelIndex chan = new RecordVChannelIndex(RecordIndex.DefaultSettingsRecord, v.GetChanAtIndex(vCount), 0);
                     this.mManagementObject.GetDocumentQuickSet.SetUnitsForVirtualChannel(chan, this.GetChannelUnits());
-                    EventMessageV2 msg = new EventMessageV2(ClassId.Frontend, // send to the frontend
-                                           ClassId.HW,
-                                           RalvivoThreadsV2.HardWare,
-                                           MessageId.UpdateUnits,
-                                           PayLoadType.VChannelIndex,
-                                           chan, PayLoadType.Nothing, null);
+                    EventMessageV2 msg = new EventMessageV2(ClassId.PowerLabMessageE, // send to the frontend
+                                           ClassId.PowerLabMessageE,
+                                           RalvivoThreadsV2.CurrentThread,
+                                           MessageId.GraphInvalidE,
+                                           PayLoadType.RecordChannel,
+                                           chan, PayLoadType.None, null);
                     NotificationCenterV2.GetNc().RegisterEvent(msg);
                 }
             }

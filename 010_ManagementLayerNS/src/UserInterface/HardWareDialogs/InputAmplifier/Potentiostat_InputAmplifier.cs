@@ -558,7 +558,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
       // can run twice. The hardware is updated only when the combined mode has actually changed.
       if (oldMode != (int)newMode)
       {
-        set.SetParameters(QuickSetSettings.QuickSetHardWareKey.Mode, newMode, QuickSetSettings.QuickFlags.None);
+        set.SetParameters(QuickSetSettings.QuickSetHardWareKey.Mode, newMode, QuickSetSettings.QuickFlags.kQuickNotSetOptionFlag);
 
         UpdateHardWare(UpdateCodes.SaveNewState);
       }
