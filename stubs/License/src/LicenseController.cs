@@ -1,0 +1,13 @@
+// Stand-in for the outside licence service, for running here: the licence server always refuses.
+// Namespace ScopeAppNS.License: ScopeApp.cs has `using System.ComponentModel;` inside namespace ScopeAppNS,
+// so `License.LicenseController` must bind to this namespace before the System.ComponentModel.License type.
+namespace ScopeAppNS.License
+{
+    public static class LicenseController
+    {
+        public static bool CheckLicence(System.Drawing.Icon icon)
+        {
+            return false;
+        }
+    }
+}
