@@ -57,9 +57,9 @@ namespace InterfaceFactoryNS
 	/// </summary>
 	public delegate UpdateReturnCodes SettingHaveChanged(UpdateCodes updateCodes = UpdateCodes.SettingHaveChanged);
 
-	public enum UpdateCodes { SettingHaveChanged, RealTimeSettingsChanged, StopSampling, StartSampling, InputAmpSettingChanged };
+	public enum UpdateCodes { SettingHaveChanged, RealTimeSettingsChanged, StopSampling, StartSampling, InputAmpSettingChanged, ForceStartStop };
 
-	public enum UpdateReturnCodes { WasSampling, WasNotSampling, RealTimeSettingsUpdated };
+	public enum UpdateReturnCodes { WasSampling, WasNotSampling, RealTimeSettingsUpdated, Offline };
 
 	/// <summary>
 	/// Returning false presumably asks the operation to stop. The code here does not show this.

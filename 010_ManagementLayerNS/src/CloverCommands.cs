@@ -2,7 +2,6 @@ using System;
 using System.Dynamic;
 using System.Linq.Expressions;
 using RalvivoCommon;
-using InterfaceFactoryNS.InterfaceFactory.Interfaces;
 
 namespace ManagementLayerNS
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using InterfaceFactoryNS.CommonTypes;
-using InterfaceFactoryNS.InterfaceFactory.Interfaces;
 using InterfaceFactoryNS.Interfaces;
 using InterfaceFactoryNS.QuickSetSettings;
 using InterfaceFactoryNS.Settings;

@@ -31,12 +31,12 @@ namespace ManagementLayerNS
             QuickSetVirtualChannelCode<QuickSetVirtualChannelKey> qCode, IHardwareUnits unit)
         {
             IRecord recordStorage = _mStorage.StoragetLayer.GetDefaultSettingsRecord();
-            recordStorage.GetHardWareChannelData(Channel).HardwareUnits = unit;
+            recordStorage.GetHardWareChannelData(Channel, ObjectCreationE.Open_CreateE).HardwareUnits = unit;
             int tNum = recordStorage.GetTotalNumberOfVirtualChannels();
             IVirtualChannelArray vArray = recordStorage.GetArrayOfVirtualChannels();
             for (int i = 0; i < vArray.VirtualChannelCount(); i++)
             {
-                IVirtualChannelData vChan = recordStorage.GetChannelInfo(vArray.GetChanAtIndex(i));
+                IVirtualChannelData vChan = recordStorage.GetChannelInfo(vArray.GetChanAtIndex(i), ObjectCreationE.Open_ExistingE);
                 // Slots with no channel info come back null and are skipped.
                 if ((vChan != null) && (vChan.HardWareChannelNumber == Channel))
                 {
@@ -57,7 +57,7 @@ namespace ManagementLayerNS
                 DebugAssertError.Assert0();
                 return null;
             }
-            IVirtualChannelData vChan = record.GetChannelInfo(rChan.Channel);
+            IVirtualChannelData vChan = record.GetChannelInfo(rChan.Channel, ObjectCreationE.Open_ExistingE);
             if (vChan == null)
             {
                 // Intentionally not calling DebugAssertError.Assert0() as Channel is
@@ -77,7 +77,7 @@ namespace ManagementLayerNS
         public void SetUnits(RecordVChannelIndex rChan, IVirtualUnits units)
         {
             IRecord record = _mStorage.StoragetLayer.GetRecord(rChan.Record);
-            IVirtualChannelData vChan = record.GetChannelInfo(rChan.Channel);
+            IVirtualChannelData vChan = record.GetChannelInfo(rChan.Channel, ObjectCreationE.Open_ExistingE);
             if (vChan == null)
             {
                 // Intentionally not calling DebugAssertError.Assert0() as Channel is
@@ -101,7 +101,7 @@ namespace ManagementLayerNS
             {
                 return null;
             }
-            return new ChannelScaleValue(rChan, ChannelScaleValue.ApplyToE.DontApplyToAll, unit.MinVScale, unit.MaxVScale);
+            return new ChannelScaleValue(rChan, ChannelScaleValue.ApplyToE.Current, unit.MinVScale, unit.MaxVScale);
         }
         /// <summary>
         /// Hardware units live only in the default settings record; an unknown hardware channel is
@@ -110,7 +110,7 @@ namespace ManagementLayerNS
         public void SetHardWareUnits(HardwareClientChannelIndex rChan, IHardwareUnits units)
         {
             IRecord record = _mStorage.StoragetLayer.GetRecord(RecordIndex.DefaultSettingsRecord);
-            IDataBlockManager channelData = record.GetHardWareChannelData((rChan));
+            IDataBlockManager channelData = record.GetHardWareChannelData((rChan), ObjectCreationE.Open_ExistingE);
             if (channelData == null)
             {
                 return;
@@ -121,7 +121,7 @@ namespace ManagementLayerNS
         public IHardwareUnits GetHardWareUnits(HardwareClientChannelIndex rChan)
         {
             IRecord record = _mStorage.StoragetLayer.GetRecord(RecordIndex.DefaultSettingsRecord);
-            IDataBlockManager channelData = record.GetHardWareChannelData((rChan));
+            IDataBlockManager channelData = record.GetHardWareChannelData((rChan), ObjectCreationE.Open_ExistingE);
             if (channelData == null)
             {
                 return null;
@@ -157,7 +157,7 @@ namespace ManagementLayerNS
                 DebugAssertError.Assert0();
                 return;
             }
-            if (scale.ApplyTo == ChannelScaleValue.ApplyToE.ApplyToAll)
+            if (scale.ApplyTo == ChannelScaleValue.ApplyToE.AllAndNew)
             {
                 ApplyScale(rChan, scale);
                 return;
@@ -185,7 +185,7 @@ namespace ManagementLayerNS
         public void SetParameters(
             QuickSetVirtualChannelCode<QuickSetVirtualChannelKey> qCode)
         {
-            FindParameters(qCode, QuickSetModeE.SetParameter);
+            FindParameters(qCode, QuickSetModeE.SetE);
         }
 
         public QuickSetVirtualChannelCode<QuickSetVirtualChannelKey> GetParameters(
@@ -194,11 +194,11 @@ namespace ManagementLayerNS
             var quickSetPar = new QuickSetVirtualChannelCode<QuickSetVirtualChannelKey>(
                 rChan, qCode
                 , null);
-            return FindParameters(quickSetPar, QuickSetModeE.GetParameter);
+            return FindParameters(quickSetPar, QuickSetModeE.ReadE);
         }
         public QuickSetVirtualChannelCode<QuickSetVirtualChannelKey> GetParameters(QuickSetVirtualChannelCode<QuickSetVirtualChannelKey> qCode)
         {
-            return FindParameters(qCode, QuickSetModeE.GetParameter);
+            return FindParameters(qCode, QuickSetModeE.ReadE);
         }
         /// <summary>
         /// In get mode the result goes into quickSetCode.Value and the same object is returned; set
@@ -213,9 +213,9 @@ namespace ManagementLayerNS
 
             switch (qCode)
             {
-                case (QuickSetVirtualChannelKey.Unit):
+                case (QuickSetVirtualChannelKey.UnitsConvertionValue):
                     {
-                        if (mode == QuickSetModeE.GetParameter)
+                        if (mode == QuickSetModeE.ReadE)
                         {
                             var val = GetUnits(rChan);
                             quickSetCode.Value = val;
@@ -230,9 +230,9 @@ namespace ManagementLayerNS
                         break;
                     }
                
-                case (QuickSetVirtualChannelKey.Scale):
+                case (QuickSetVirtualChannelKey.ChannelScaleValues):
                     {
-                        if (mode == QuickSetModeE.GetParameter)
+                        if (mode == QuickSetModeE.ReadE)
                         {
                             ChannelScaleValue val = GetScaleValue(rChan);
                             quickSetCode.Value = val;
@@ -249,9 +249,9 @@ namespace ManagementLayerNS
                         }
                         break;
                     }
-                case (QuickSetVirtualChannelKey.HardWareScale):
+                case (QuickSetVirtualChannelKey.ChannelHardWareScaleValues):
                     {
-                        if (mode == QuickSetModeE.GetParameter)
+                        if (mode == QuickSetModeE.ReadE)
                         {
                             // Reads back the virtual-channel scale, the same as the Scale key.
                             ChannelScaleValue val = GetScaleValue(rChan);

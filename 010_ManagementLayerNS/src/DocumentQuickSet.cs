@@ -60,30 +60,30 @@ namespace ManagementLayerNS
         {
            _mDocument.SetForHardWareChannel(Channel,
                 new QuickSetVirtualChannelCode<QuickSetVirtualChannelKey>(
-                    RecordVChannelIndex.Default, QuickSetVirtualChannelKey.HardWareScale, units), units);
+                    RecordVChannelIndex.Default, QuickSetVirtualChannelKey.ChannelHardWareScaleValues, units), units);
            
         }
 
         public void SetUnitsForVirtualChannel(RecordVChannelIndex rChan, IVirtualUnits units)
         {
-            SetParameters(rChan, QuickSetVirtualChannelKey.Unit, units);
+            SetParameters(rChan, QuickSetVirtualChannelKey.UnitsConvertionValue, units);
         }
 
         public IVirtualUnits GetUnitsForVirtualChannel(RecordVChannelIndex rChan)
         {
-            var qCode = GetParameters(rChan, QuickSetVirtualChannelKey.Unit);
+            var qCode = GetParameters(rChan, QuickSetVirtualChannelKey.UnitsConvertionValue);
             // Null when the channel is unset or when the stored value is not IVirtualUnits.
             return qCode.Value as IVirtualUnits;
         }
         public void SetScaleValuesForVirtualChannel(RecordVChannelIndex rChan,
             ChannelScaleValue scale)
         {
-            SetParameters(rChan, QuickSetVirtualChannelKey.Scale, scale);
+            SetParameters(rChan, QuickSetVirtualChannelKey.ChannelScaleValues, scale);
         }
 
         public ChannelScaleValue GetScaleValuesForVirtualChannel(RecordVChannelIndex rChan)
         {
-            var qCode = GetParameters(rChan, QuickSetVirtualChannelKey.Scale);
+            var qCode = GetParameters(rChan, QuickSetVirtualChannelKey.ChannelScaleValues);
             // Null when the channel has no units, since GetScaleValue then returns null.
             return qCode.Value as ChannelScaleValue;
         }

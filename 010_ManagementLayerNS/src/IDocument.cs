@@ -3,7 +3,6 @@ using System.Linq;
 using InterfaceFactoryNS.QuickSetSettings;
 using InterfaceFactoryNS.CommonTypes;
 using RalvivoCommon;
-using InterfaceFactoryNS.HardWare.InputAmplifier;
 
 namespace ManagementLayerNS
 {

@@ -141,7 +141,7 @@ namespace ManagementLayerNS
             var recordIndex = new RecordIndex();
             // If the recording record cannot be found, a new one is created. The index it comes
             // back with is not written back to the running settings.
-            record ??= _mDataStore.CreateNewRecord(ref recordIndex);
+            record ??= _mDataStore.CreateNewRecord(out recordIndex, RecordCreateMode.NormalE);
 
             DebugAssertError.Assert(record != null && !(data.Chan < 0), @"Assert()");
             if (record == null)
@@ -266,7 +266,7 @@ namespace ManagementLayerNS
 
                         start.FrontEndConnected = driverCapabilities.GetInputName();
                         start.HardWareRecordedGain = analogChanSetting.GetUIGain();
-                        start.HardWareFilter = (uint)analogChanSetting.GetParameters(QuickSetHardWareKey.SetFilterCutOff, false);
+                        start.HardWareFilter = (uint)analogChanSetting.GetParameters(QuickSetHardWareKey.FilterFreqValue, false);
                         start.HardwareUnits = DeviceInterfaceI().HardwareCapabilitiesInterface
                             .ChannelHardWareUnits(chan);
                         _mDataStore.PrepareToSample(nextRecord, chan, start); // Convert to Channel Number.
@@ -290,14 +290,14 @@ namespace ManagementLayerNS
 
                 // Continuous mode keeps writing into the same record between sweeps, so no new
                 // record is made. Only the display is notified.
-                if ((firstCall == false) && (Trigger_Settings.Helper_SamplingMode == Trigger_Settings.SamplingMode.Continuous))
+                if ((firstCall == false) && (Trigger_Settings.Helper_SamplingMode == Trigger_Settings.SamplingMode.Superimpose))
                 {
                     NotificationCenterV2.GetNc().RegisterEvent(mm);
                     return;
                 }
 
                 // Specific to averaging
-                if ((firstCall == false) && (Trigger_Settings.Helper_SamplingMode == Trigger_Settings.SamplingMode.AveragingRepetive))
+                if ((firstCall == false) && (Trigger_Settings.Helper_SamplingMode == Trigger_Settings.SamplingMode.Average))
                 {
                     _mDataStore.GetRecord(_mRunningSettings.RecordingRecord).ReSetForAverageRun();
                     return;
@@ -436,7 +436,7 @@ namespace ManagementLayerNS
             // two calls must be paired. A second start before a stop would save
             // InputAmplifierRecord itself as the mode to restore.
             _mSaveSetting = _mRunningSettings.SamplingMode;
-            _mRunningSettings.SamplingMode = CloverSamplingMode.InputAmplifierRecord;
+            _mRunningSettings.SamplingMode = CloverSamplingMode.InputAmplifierE;
             // The amplifier preview uses the caller's callback, not the sampling tracker's. Data
             // from it does not go through AddNewData2Record.
             if (DeviceInterfaceI().SamplingInterface.Sampling_Prepare2Sample(_mRunningSettings, dataReceivedCallBack)
@@ -844,7 +844,7 @@ namespace ManagementLayerNS
                 _hasNewDataBeenAdded = false;
 
                 var message = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE,
-                    RalvivoThreadsV2.MainThread, MessageId.DataRecevicedE, null);
+                    RalvivoThreadsV2.MainThread, MessageId.DataRecevicedE, PayLoadType.None);
                 NotificationCenterV2.GetNc().RegisterEvent(message);
             }
         }
@@ -1423,7 +1423,7 @@ namespace ManagementLayerNS
             if (sendEventMessage)
             {
                 var mm = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE,
-                    RalvivoThreadsV2.MainThread, MessageId.GraphInvalidE, null);
+                    RalvivoThreadsV2.MainThread, MessageId.GraphInvalidE, PayLoadType.None);
                 NotificationCenterV2.GetNc().RegisterEvent(mm);
             }
         }
@@ -1443,7 +1443,7 @@ namespace ManagementLayerNS
 
             SetUnits(new RecordVChannelIndex(RecordIndex.DefaultSettingsRecord, channelIndex), setUnits, false);
             var mm = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE, RalvivoThreadsV2.MainThread,
-                MessageId.GraphInvalidE, null);
+                MessageId.GraphInvalidE, PayLoadType.None);
             NotificationCenterV2.GetNc().RegisterEvent(mm);
         }
 

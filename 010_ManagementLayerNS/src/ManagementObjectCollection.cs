@@ -1,4 +1,3 @@
-using InterfaceFactoryNS.InterfaceFactory.Interfaces;
 using InterfaceFactoryNS.Interfaces;
 using InterfaceFactoryNS.QuickSetSettings;
 using InterfaceFactoryNS.Settings;

@@ -1,6 +1,5 @@
 using Arithmetic;
 using InterfaceFactoryNS.CommonTypes;
-using InterfaceFactoryNS.InterfaceFactory.Interfaces;
 using InterfaceFactoryNS.Interfaces;
 
 namespace ManagementLayerNS

@@ -6,7 +6,6 @@ namespace ScopeAppNS
     using DataStore;
     using InterfaceFactoryNS;
     using InterfaceFactoryNS.CommonTypes;
-    using InterfaceFactoryNS.Graph;
     using InterfaceFactoryNS.HardWare;
     using InterfaceFactoryNS.Interfaces;
     using InterfaceFactoryNS.QuickSetSettings;
@@ -630,7 +629,7 @@ namespace ScopeAppNS
 
             for (int i = 0; i < chanCount; i++)
             {
-                dataEnumrators[i] = dataStore.GetDataEnumerator(x, new VirtualChannelIndex(i), ref speeds[i]);
+                dataEnumrators[i] = dataStore.GetDataEnumerator(x, new VirtualChannelIndex(i), out speeds[i]);
             }
             StringBuilder builder = new StringBuilder();
             bool first = true;
@@ -751,7 +750,7 @@ namespace ScopeAppNS
 
             for (int i = 0; i < chanCount; i++)
             {
-                dataEnumrators[i] = dataStore.GetDataEnumerator(x, new VirtualChannelIndex(i), ref speeds[i]);
+                dataEnumrators[i] = dataStore.GetDataEnumerator(x, new VirtualChannelIndex(i), out speeds[i]);
             }
             StringBuilder builder = new StringBuilder();
             bool first = true;
@@ -1666,7 +1665,7 @@ namespace ScopeAppNS
         void SetupScopeMenus()
         {
 
-            bool dontSubtractBackground = ((QuickSetCode<ScopeSettings_QuickSetKey>)mScopeQuickSetSettings.GetParameters(ScopeSettings_QuickSetKey.DontSubtractBackground)).GetBool();
+            bool dontSubtractBackground = ((QuickSetCode<ScopeSettings_QuickSetKey>)mScopeQuickSetSettings.GetParameters(ScopeSettings_QuickSetKey.SubtractionPageEnabled)).GetBool();
 
             dontSubtractBackgroundToolStripMenuItem.Text = dontSubtractBackground ? "&Don't Subtract Background" : "&Subtract Background";
             dontSubtractBackgroundToolStripMenuItem.Tag = dontSubtractBackground;
@@ -1678,7 +1677,7 @@ namespace ScopeAppNS
             }
             else
             {
-                RecordIndex backgroundRecord = ((QuickSetCode<ScopeSettings_QuickSetKey>)mScopeQuickSetSettings.GetParameters(ScopeSettings_QuickSetKey.BackGroundScanNumber)).GetRecordIndex();
+                RecordIndex backgroundRecord = ((QuickSetCode<ScopeSettings_QuickSetKey>)mScopeQuickSetSettings.GetParameters(ScopeSettings_QuickSetKey.SubtractionPageValue)).GetRecordIndex();
                 setBackgroundToolStripMenuItem.Enabled = true;
 
                 if (backgroundRecord != (RecordIndex)RecordIndex.UnSetRecord.Value)
@@ -1695,9 +1694,9 @@ namespace ScopeAppNS
 
             OverLayMode overLayMode = (OverLayMode)((QuickSetCode<ScopeSettings_QuickSetKey>)mScopeQuickSetSettings.GetParameters(ScopeSettings_QuickSetKey.OverLayMode)).GetENUM();
 
-            hideOverlayToolStripMenuItem.Text = overLayMode == OverLayMode.OverlayOn ? "&Hide Overlay" : "&Enable Overlay";
+            hideOverlayToolStripMenuItem.Text = overLayMode == OverLayMode.OverLayOn ? "&Hide Overlay" : "&Enable Overlay";
 
-            averageMenuItem.Enabled = (overLayMode == OverLayMode.OverlayOn);
+            averageMenuItem.Enabled = (overLayMode == OverLayMode.OverLayOn);
             averageMenuItem.Text = ScopeQuickSetSettings.Helper_AverageEnabled ? "Hide Average" : "Show Average";
 
         }
@@ -1706,19 +1705,19 @@ namespace ScopeAppNS
         {
             // A null Tag would throw here. SetupScopeMenus sets it on every main UI refresh.
             bool dontSubtractBackground = (bool)dontSubtractBackgroundToolStripMenuItem.Tag;
-            mScopeQuickSetSettings.SetParameters(ScopeSettings_QuickSetKey.DontSubtractBackground, !dontSubtractBackground, QuickFlags.kQuickNotSetOptionFlag);
+            mScopeQuickSetSettings.SetParameters(ScopeSettings_QuickSetKey.SubtractionPageEnabled, !dontSubtractBackground, QuickFlags.kQuickNotSetOptionFlag);
             SetupScopeMenus();
         }
 
         void setBackgroundToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            mScopeQuickSetSettings.SetParameters(ScopeSettings_QuickSetKey.BackGroundScanNumber, CurrentSweepsRecord(), QuickFlags.kQuickNotSetOptionFlag);
+            mScopeQuickSetSettings.SetParameters(ScopeSettings_QuickSetKey.SubtractionPageValue, CurrentSweepsRecord(), QuickFlags.kQuickNotSetOptionFlag);
             SetupScopeMenus();
         }
 
         void clearBackgroundToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            mScopeQuickSetSettings.SetParameters(ScopeSettings_QuickSetKey.BackGroundScanNumber, RecordIndex.UnSetRecord, QuickFlags.kQuickNotSetOptionFlag);
+            mScopeQuickSetSettings.SetParameters(ScopeSettings_QuickSetKey.SubtractionPageValue, RecordIndex.UnSetRecord, QuickFlags.kQuickNotSetOptionFlag);
             SetupScopeMenus();
         }
 
@@ -1759,17 +1758,17 @@ namespace ScopeAppNS
             {
                 IMenuSettings mMenuSettings = ObjectFactoryBank.CreateInstance(GUID_ID.Guid_MenuSettings) as IMenuSettings;
 
-                bool s = (bool)(QuickSetCode<QuickSetMenuSettingsKey>)mMenuSettings.GetParameters(QuickSetMenuSettingsKey.Copy_Peaks);
-                bool k = (bool)(QuickSetCode<QuickSetMenuSettingsKey>)mMenuSettings.GetParameters(QuickSetMenuSettingsKey.Copy_Scanpage);
-                bool u = (bool)(QuickSetCode<QuickSetMenuSettingsKey>)mMenuSettings.GetParameters(QuickSetMenuSettingsKey.Copy_UtcDate);
+                bool s = (bool)(QuickSetCode<QuickSetMenuSettingsKey>)mMenuSettings.GetParameters(QuickSetMenuSettingsKey.Copy_CopyTimes);
+                bool k = (bool)(QuickSetCode<QuickSetMenuSettingsKey>)mMenuSettings.GetParameters(QuickSetMenuSettingsKey.Copy_CopyPages);
+                bool u = (bool)(QuickSetCode<QuickSetMenuSettingsKey>)mMenuSettings.GetParameters(QuickSetMenuSettingsKey.Copy_UTC_Time);
 
-                TimeTextOption timeOption = (TimeTextOption)((QuickSetCode<QuickSetMenuSettingsKey>)mMenuSettings.GetParameters(QuickSetMenuSettingsKey.Copy_TimeOption)).GetENUM();
+                TimeTextOption timeOption = (TimeTextOption)((QuickSetCode<QuickSetMenuSettingsKey>)mMenuSettings.GetParameters(QuickSetMenuSettingsKey.Copy_CopyTimesOption)).GetENUM();
                 DelimitersOption delimitersOption = QuickSet_MenuSettings.Helper_DelimitersOption;
-                if (delimitersOption == DelimitersOption.tabChar)
+                if (delimitersOption == DelimitersOption.TabE)
                     ch = '\t';
-                else if (delimitersOption == DelimitersOption.commaChar)
+                else if (delimitersOption == DelimitersOption.CommaE)
                     ch = ',';
-                else if (delimitersOption == DelimitersOption.decimalChar)
+                else if (delimitersOption == DelimitersOption.PointE)
                     ch = '.';
 
                 RecordIndex x = _mManagementObjectCollection.Graph.CurrentRecordIndex();
@@ -1784,7 +1783,7 @@ namespace ScopeAppNS
 
                 StringBuilder str = new StringBuilder();
 
-                if ((bool)(QuickSetCode<QuickSetMenuSettingsKey>)mMenuSettings.GetParameters(QuickSetMenuSettingsKey.Copy_Headings))
+                if ((bool)(QuickSetCode<QuickSetMenuSettingsKey>)mMenuSettings.GetParameters(QuickSetMenuSettingsKey.Copy_Header))
                 {
                     if (k)
                     {
@@ -1793,15 +1792,15 @@ namespace ScopeAppNS
 
                     if (s)
                     {
-                        if (timeOption == TimeTextOption.SecsOnly)
+                        if (timeOption == TimeTextOption.SecondsTimeE)
                         {
                             str.Append("Time(s)" + ch);
                         }
-                        else if (timeOption == TimeTextOption.TimeStamp)
+                        else if (timeOption == TimeTextOption.hourTimeE)
                         {
                             str.Append("Time" + ch);
                         }
-                        else if (timeOption == TimeTextOption.Date)
+                        else if (timeOption == TimeTextOption.LongTimeE)
                         {
                             if (u)
                             {
@@ -1827,7 +1826,7 @@ namespace ScopeAppNS
 
                 for (int i = 0; i < chanCount; i++)
                 {
-                    dataEnumrators[i] = dataStore.GetDataEnumerator(x, new VirtualChannelIndex(i), ref speed[i]);
+                    dataEnumrators[i] = dataStore.GetDataEnumerator(x, new VirtualChannelIndex(i), out speed[i]);
                 }
 
                 int c = 0;
@@ -1851,11 +1850,11 @@ namespace ScopeAppNS
                             DateTime date = startTime.AddSeconds(speed[0].SampleIntervalInSeconds * c);
                             c++;
 
-                            if (timeOption == TimeTextOption.TimeStamp)
+                            if (timeOption == TimeTextOption.hourTimeE)
                             {
                                 str.Append(string.Format("{0:T}", date.ToLocalTime()) + ch);
                             }
-                            else if (timeOption == TimeTextOption.Date)
+                            else if (timeOption == TimeTextOption.LongTimeE)
                             {
                                 if (u)
                                 {
@@ -1866,7 +1865,7 @@ namespace ScopeAppNS
                                     str.Append(date.ToLocalTime().ToString("d/M/yyyy HH:mm:ss:fff") + ch);
                                 }
                             }
-                            else if (timeOption == TimeTextOption.SecsOnly)
+                            else if (timeOption == TimeTextOption.SecondsTimeE)
                             {
                                 short dp = ECorderSpeed.SpeedIndexDecimalPlaces(speed[0].SpeedIndex());
                                 string formatStr = "{0:F" + dp + "}";
@@ -2234,8 +2233,8 @@ namespace ScopeAppNS
                 if (key == Keys.Left || key == Keys.Right)
                 {
                     IScopeQuickSetSettings mScopeChanSettings = ObjectFactoryBank.CreateInstance(GUID_ID.Guid_ScopeSettings) as IScopeQuickSetSettings;
-                    int channelMarkerIndex = ((QuickSetCode<ScopeSettings_QuickSetKey>)mScopeChanSettings.GetParameters(ScopeSettings_QuickSetKey.ChannelMarkerInfo_newSampleIdx)).GetInt32();
-                    RecordVChannelIndex sel = new RecordVChannelIndex(RecordIndex.UnSetRecord, new VirtualChannelIndex(((QuickSetCode<ScopeSettings_QuickSetKey>)mScopeChanSettings.GetParameters(ScopeSettings_QuickSetKey.ChannelMarkerInfo_newChanIdx)).GetInt16()), 0);
+                    int channelMarkerIndex = ((QuickSetCode<ScopeSettings_QuickSetKey>)mScopeChanSettings.GetParameters(ScopeSettings_QuickSetKey.MarkerSample)).GetInt32();
+                    RecordVChannelIndex sel = new RecordVChannelIndex(RecordIndex.UnSetRecord, new VirtualChannelIndex(((QuickSetCode<ScopeSettings_QuickSetKey>)mScopeChanSettings.GetParameters(ScopeSettings_QuickSetKey.MarkerVChannel)).GetInt16()), 0);
 
                     // A negative marker index means no marker is shown.
                     bool markerIsOn = channelMarkerIndex >= 0;
@@ -3799,13 +3798,13 @@ namespace ScopeAppNS
         {
             OverLayMode overLayMode = (OverLayMode)((QuickSetCode<ScopeSettings_QuickSetKey>)mScopeQuickSetSettings.GetParameters(ScopeSettings_QuickSetKey.OverLayMode)).GetENUM();
 
-            if (overLayMode == OverLayMode.HideOverlay)
+            if (overLayMode == OverLayMode.OverLayOff)
             {
-                mScopeQuickSetSettings.SetParameters(ScopeSettings_QuickSetKey.OverLayMode, OverLayMode.OverlayOn, QuickFlags.kQuickNotSetOptionFlag);
+                mScopeQuickSetSettings.SetParameters(ScopeSettings_QuickSetKey.OverLayMode, OverLayMode.OverLayOn, QuickFlags.kQuickNotSetOptionFlag);
             }
             else
             {
-                mScopeQuickSetSettings.SetParameters(ScopeSettings_QuickSetKey.OverLayMode, OverLayMode.HideOverlay, QuickFlags.kQuickNotSetOptionFlag);
+                mScopeQuickSetSettings.SetParameters(ScopeSettings_QuickSetKey.OverLayMode, OverLayMode.OverLayOff, QuickFlags.kQuickNotSetOptionFlag);
             }
         }
 
@@ -3830,7 +3829,7 @@ namespace ScopeAppNS
         bool OverLayModeOn()
         {
             IScopeQuickSetSettings mScopeQuickSettings = ObjectFactoryBank.CreateInstance(GUID_ID.Guid_ScopeSettings) as IScopeQuickSetSettings;
-            return ((QuickSetCode<ScopeSettings_QuickSetKey>)mScopeQuickSettings.GetParameters(ScopeSettings_QuickSetKey.OverLayMode)).GetENUM() == OverLayMode.OverlayOn;
+            return (OverLayMode)((QuickSetCode<ScopeSettings_QuickSetKey>)mScopeQuickSettings.GetParameters(ScopeSettings_QuickSetKey.OverLayMode)).GetENUM() == OverLayMode.OverLayOn;
         }
 
 
@@ -3853,8 +3852,8 @@ namespace ScopeAppNS
 
             this.sweepsDataGridList.Clear();
             IScopeQuickSetSettings mScopeQuickSettings = ObjectFactoryBank.CreateInstance(GUID_ID.Guid_ScopeSettings) as IScopeQuickSetSettings;
-            bool dontSubtractBackground = (bool)(QuickSetCode<ScopeSettings_QuickSetKey>)mScopeQuickSettings.GetParameters(ScopeSettings_QuickSetKey.DontSubtractBackground);
-            RecordIndex bg = ((QuickSetCode<ScopeSettings_QuickSetKey>)mScopeQuickSettings.GetParameters(ScopeSettings_QuickSetKey.BackGroundScanNumber)).GetRecordIndex();
+            bool dontSubtractBackground = (bool)(QuickSetCode<ScopeSettings_QuickSetKey>)mScopeQuickSettings.GetParameters(ScopeSettings_QuickSetKey.SubtractionPageEnabled);
+            RecordIndex bg = ((QuickSetCode<ScopeSettings_QuickSetKey>)mScopeQuickSettings.GetParameters(ScopeSettings_QuickSetKey.SubtractionPageValue)).GetRecordIndex();
 
             for (int idx = 0; idx < numberOfRecords; idx++)
             {

@@ -29,10 +29,11 @@ namespace RalvivoCommon
             return Ranges[Math.Min(gain.IndexValue(), (uint)Ranges.Length - 1)];
         }
 
-        public static void GetslideValue(GainValue gain, out double min, out double max)
+        /// <summary>Display scale of the range's unit prefix (1, 1e3, 1e6) and the range's full scale in that unit.</summary>
+        public static void GetslideValue(GainValue gain, out float scale, out float max)
         {
-            max = GainFromIndex(gain);
-            min = -max;
+            scale = (float)GainNumInfo.PrefixScaleTable[(int)GainNumInfo.FindGainInfo(gain).Unitprefix];
+            max = (float)GainFromIndex(gain) * scale;
         }
     }
 

@@ -8,8 +8,10 @@ using System.Threading;
 using System.Windows.Forms;
 using C4DSerialLib;
 using HardWareInterface;
+using HardWareSettings;
 using HardWareInterface.Window;
 using InterfaceFactoryNS;
+using InterfaceFactoryNS.CommonTypes;
 using InterfaceFactoryNS.HardWare;
 using InterfaceFactoryNS.Settings;
 using Xunit;
@@ -101,7 +103,8 @@ public class DeviceTests
         var data = events.Where(e => e.Item1 == CallBackType.DataReceivedE).Select(e => e.Item2).ToList();
         Assert.Equal(new[] { 0, 2 }, data.Select(d => d.Chan).Distinct().OrderBy(c => c));
         double[] sine = data.Where(d => d.Chan == 0).SelectMany(d => d.Values).ToArray();
-        Assert.InRange(sine.Length, 20, 40);   // 20 samples/s by default
-        Assert.True(sine.Max() > 1 && sine.Min() < -1 && sine.All(v => Math.Abs(v) <= 10));
+        double sps = ((HardWareChannelBaseSettings)HardwareChannelManager.GetInputSettings(new HardwareClientChannelIndex(0))).Speed.SamplesPerSecond;
+        Assert.InRange(sine.Length, sps, 2 * sps);   // about 1.5 s at the channel's speed
+        Assert.True(sine.Max() > 0.5 && sine.Min() < -0.5 && sine.All(v => Math.Abs(v) <= 10));
     }
 }

@@ -5,6 +5,8 @@ using InterfaceFactoryNS.QuickSetSettings;
 using Xunit;
 using static InterfaceFactoryNS.ApplicationGlobals;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 public class SettingsTests
 {
     [Fact]

@@ -98,6 +98,7 @@ namespace InterfaceFactoryNS.QuickSetSettings
             Multiple,
             Average,
             Superimpose,
+            Bench,         // each pass redraws the trace in place
            
         }
 

@@ -759,7 +759,7 @@ namespace ManagementLayerNS.Channel_Management
             // lowered to that first gain.
             if (minGain.GainDoubleValue() < currentGainValue.GainDoubleValue())
             {
-                setting.SetGainValue(hChan, minGain, HardWareSettings.GainSelector.Master);
+                setting.SetGainValue(hChan, minGain, HardWareSettings.GainSelector.DefaultGainE);
                 currentGainValue = setting.GetGainValue(hChan);
             }
 
@@ -807,7 +807,7 @@ namespace ManagementLayerNS.Channel_Management
 
             // Pod2 inputs select by string index and return InvalidGain even on success; the
             // earlier call sets the driver's current gain first.
-            if (kind == FrontEndType.Pod2)
+            if (kind == FrontEndType.IsoPod)
             {
                 int currentGainIndex;
 
@@ -828,7 +828,7 @@ namespace ManagementLayerNS.Channel_Management
 
                 HardWareSettings.ChannelSettings setting = Setting(hChan);
                 GainValue gValue = gains[index];
-                setting.SetGainValue(hChan, gValue, HardWareSettings.GainSelector.Master);
+                setting.SetGainValue(hChan, gValue, HardWareSettings.GainSelector.DefaultGainE);
 
                 IDataBlockManager hwChannelInfo = mManagementObject.StoragetLayer.GetDefaultSettingsRecord().GetHardWareChannelData(hChan, ObjectCreationE.Open_ExistingE);
 
@@ -855,7 +855,7 @@ namespace ManagementLayerNS.Channel_Management
                     hwChannelInfo.HardwareUnits.Diff1 = 0;
                     hwChannelInfo.HardwareUnits.Point1 = 0;
                     hwChannelInfo.HardwareUnits.Point2 = 1;
-                    hwChannelInfo.HardwareUnits.UnitType = UnitTypeE.AnalogConversion;
+                    hwChannelInfo.HardwareUnits.UnitType = UnitTypeE.PointAndDifferenceE;
                 }
                 else
                 {

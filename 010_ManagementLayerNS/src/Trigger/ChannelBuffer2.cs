@@ -257,8 +257,6 @@ namespace ManagementLayerNS.Trigger
             }
 
 
-            BufferSampleCountG++;
-
             // Detection only runs while no trigger is found yet and once data has reached the
             // current sweep origin. AnalogChanTrigger is used without a null check, so analog
             // searching requires it to be set.
@@ -276,6 +274,8 @@ namespace ManagementLayerNS.Trigger
 
                 _mTriggerDetector.TriggerStartSample = retVal;
             }
+
+            BufferSampleCountG++;
         }
 
     }

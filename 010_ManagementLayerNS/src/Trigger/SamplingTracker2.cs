@@ -100,7 +100,7 @@ namespace ManagementLayerNS.Trigger
             TotalRunCount = 1;
             // Continuous mode uses a single run. Other modes take the configured number of sweep
             // runs.
-            if (QuickSetSettings.Trigger_Settings.Helper_SamplingMode != Trigger_Settings.SamplingMode.ContinuousSampling)
+            if (QuickSetSettings.Trigger_Settings.Helper_SamplingMode != Trigger_Settings.SamplingMode.Single)
             {
                 TotalRunCount = QuickSetSettings.Trigger_Settings.Helper_SamplingSweepRuns;
             }
@@ -132,7 +132,7 @@ namespace ManagementLayerNS.Trigger
             }
 
             if ((RunCount >= TotalRunCount &&
-                QuickSetSettings.Trigger_Settings.Helper_SamplingMode != Trigger_Settings.SamplingMode.RepetitiveSampling) ||
+                QuickSetSettings.Trigger_Settings.Helper_SamplingMode != Trigger_Settings.SamplingMode.Repetitve) ||
                 UserHasClickedCannel)
             {
                 DebugLogging.DebugWriteLine(IssueLevelE.Info,
@@ -203,7 +203,7 @@ namespace ManagementLayerNS.Trigger
             // The graph is reset unless the trigger offset is exactly 0.
             if (Buffer4Trigger.TriggerDetector.TriggerStartSample != 0)
             {
-                EventMessageV2 msg = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE,  RalvivoThreadsV2.CurrentThread, MessageId.GraphInvalidE, PayLoadType.None, null, PayLoadType.None, null);
+                EventMessageV2 msg = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE,  RalvivoThreadsV2.MainThread, MessageId.GraphInvalidE, PayLoadType.None, null, PayLoadType.None, null);
 
                 NotificationCenterV2.GetNc().RegisterEvent(msg);
             }
@@ -232,7 +232,7 @@ namespace ManagementLayerNS.Trigger
                       Console.WriteLine("mManagementLayer.StopSampling(false)");
                       _mManagementLayer.StopSampling(false);
 
-                        EventMessageV2 message = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE,  RalvivoThreadsV2.CurrentThread, MessageId.SamplingStopedE, PayLoadType.None, null, PayLoadType.None, null);
+                        EventMessageV2 message = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE,  RalvivoThreadsV2.MainThread, MessageId.SamplingStopedE, PayLoadType.None, null, PayLoadType.None, null);
 
                         NotificationCenterV2.GetNc().RegisterEvent(message);
                         return;
@@ -296,7 +296,7 @@ namespace ManagementLayerNS.Trigger
                 if (AddStream())
                 {
                     NotificationCenterV2.GetNc().RegisterEvent(new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE,
-                        RalvivoThreadsV2.CurrentThread, MessageId.SamplingStartedE, PayLoadType.None, null, PayLoadType.None, null));
+                        RalvivoThreadsV2.MainThread, MessageId.SamplingStartedE, PayLoadType.None, null, PayLoadType.None, null));
                 }
             }
             else if (type == CallBackType.SamplingStopedE)
@@ -306,7 +306,7 @@ namespace ManagementLayerNS.Trigger
                 {
                     _mRunningSettings.HardwareStateE = HardwareStateE.ReadyE;
                     NotificationCenterV2.GetNc().RegisterEvent(new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE,
-                        RalvivoThreadsV2.CurrentThread, MessageId.EndAllSamplingE, PayLoadType.None, null, PayLoadType.None, null));
+                        RalvivoThreadsV2.MainThread, MessageId.EndAllSamplingE, PayLoadType.None, null, PayLoadType.None, null));
                 }
 
             }
@@ -346,8 +346,8 @@ namespace ManagementLayerNS.Trigger
             // end of that sweep.
             if (
                 (Buffer4Trigger.TriggerDetector.TriggerStartSample != -1 &&
-                (QuickSetSettings.Trigger_Settings.Helper_SamplingMode == Trigger_Settings.SamplingMode.RepetitiveSampling ||
-                QuickSetSettings.Trigger_Settings.Helper_SamplingMode == Trigger_Settings.SamplingMode.SweepSampling)
+                (QuickSetSettings.Trigger_Settings.Helper_SamplingMode == Trigger_Settings.SamplingMode.Repetitve ||
+                QuickSetSettings.Trigger_Settings.Helper_SamplingMode == Trigger_Settings.SamplingMode.Multiple)
                 ) && userClicked)
             {
 

@@ -20,16 +20,16 @@ namespace ManagementLayerNS.Trigger
         public TriggerInfo(ECorderSpeed maxSpeed, Int32 bufferSize, long samples2CollectPt)
         { 
             Trigger_Settings.TriggerStart triggerStart = (Trigger_Settings.TriggerStart)(QuickSetSettings.Trigger_Settings.Settings
-                            .GetParameters(QSTriggerSettingsKey.StartType, false)
+                            .GetParameters(QSTriggerSettingsKey.TriggerMode_Start, false)
                             .GetENUM());
 
-            if (triggerStart == Trigger_Settings.TriggerStart.BeginSweep)
+            if (triggerStart == Trigger_Settings.TriggerStart.AtEvent)
             {
                 OffSetCount = 0;
             }
             else
             {
-                TimeSpan t = Trigger_Settings.Settings.GetParameters(QSTriggerSettingsKey.StartSeconds,false).GetTimeSpan();
+                TimeSpan t = Trigger_Settings.Settings.GetParameters(QSTriggerSettingsKey.Time_Start,false).GetTimeSpan();
 
 
                 // Seconds times the sample rate, rounded down. 0.25 s at 1000 samples/s gives 250.
@@ -46,7 +46,7 @@ namespace ManagementLayerNS.Trigger
                     OffSetCount = samples2CollectPt;
                 }
 
-                if (triggerStart == Trigger_Settings.TriggerStart.BeforeSweep)
+                if (triggerStart == Trigger_Settings.TriggerStart.PredicateTrigger)
                 {
                     OffSetCount = - OffSetCount;
                 }
@@ -79,8 +79,8 @@ namespace ManagementLayerNS.Trigger
         {
             VirtualUnits = virtualUnits;
            
-            float pct = Trigger_Settings.Settings.GetParameters(QSTriggerSettingsKey.LevelPct,false).GetFloat32();
-            Slope = (Trigger_Settings.TriggerSlope)Trigger_Settings.Settings.GetParameters(QSTriggerSettingsKey.Slope, false).GetENUM();
+            float pct = Trigger_Settings.Settings.GetParameters(QSTriggerSettingsKey.TriggerChannelThreshold,false).GetFloat32();
+            Slope = (Trigger_Settings.TriggerSlope)Trigger_Settings.Settings.GetParameters(QSTriggerSettingsKey.Trigger_Slope, false).GetENUM();
             LastSeenValueSet = false;
             HardWareChannelTrigger = hardWareChannelTrigger;
             // The threshold is the percentage applied to the scale span only; the minimum is not
@@ -107,7 +107,7 @@ namespace ManagementLayerNS.Trigger
                 }
                 else
                 {
-                    if (Slope == Trigger_Settings.TriggerSlope.Positive)
+                    if (Slope == Trigger_Settings.TriggerSlope.SlopeUp)
                     {
                         // The previous value is not updated on a crossing, so every later crossing
                         // sample also reports a trigger. The caller stops calling once a start is
@@ -168,7 +168,7 @@ namespace ManagementLayerNS.Trigger
             bufferSize: bufferSize, samples2CollectPt: samples2Collect)
         {
             DigitalTriggerBit = (short)bitsStatus.ExtTrigBit;
-            Slope = (Trigger_Settings.TriggerSlope)Trigger_Settings.Settings.GetParameters(QSTriggerSettingsKey.Slope, false).GetENUM();
+            Slope = (Trigger_Settings.TriggerSlope)Trigger_Settings.Settings.GetParameters(QSTriggerSettingsKey.Trigger_Slope, false).GetENUM();
             short marker = Trigger_Settings.Settings.GetParameters(QSTriggerSettingsKey.TriggerMarkerChannel, false).GetInt16();
             MarkertChannelEnabled = marker >= 0;
             if (MarkertChannelEnabled)
@@ -190,7 +190,7 @@ namespace ManagementLayerNS.Trigger
             // and would report a spurious rising edge.
             if (_lastTriggerState != curTrigState && sampleCountG > 2)
             {
-                if (Slope == Trigger_Settings.TriggerSlope.Positive)
+                if (Slope == Trigger_Settings.TriggerSlope.SlopeUp)
                 {
                     if (curTrigState)
                         triggerFound = true;
@@ -256,7 +256,7 @@ namespace ManagementLayerNS.Trigger
 
         public void SetTriggerContactMode()
         {
-            _mManagementObjectCollection.IeCorderLayer.DeviceInterfaceI().DigitalInterface.ContactPowerEnabled( QuickSetSettings.Trigger_Settings.Helper_TriggerContractMode == Trigger_Settings.TriggerMode.DryContact);
+            _mManagementObjectCollection.IeCorderLayer.DeviceInterfaceI().DigitalInterface.ContactPowerEnabled( QuickSetSettings.Trigger_Settings.Helper_TriggerContractMode == Trigger_Settings.TriggerMode.Contact);
 		}
 
         public DigitalInputStatus GetTriggerBit()

@@ -18,7 +18,7 @@ namespace ManagementLayerNS.UserInterface
             // A style not listed here keeps the form's existing border and boxes.
             switch (mDialogStyeE)
             {
-                case DialogStyeE.StaticDialogE:
+                case DialogStyeE.FixedSingleE:
                     MaximizeBox = false;
                     MinimizeBox = false;
                     FormBorderStyle = FormBorderStyle.FixedDialog;

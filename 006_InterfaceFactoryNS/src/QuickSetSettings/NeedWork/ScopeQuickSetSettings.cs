@@ -22,7 +22,11 @@ namespace InterfaceFactoryNS.QuickSetSettings.NeedWork
 
         AverageEnabled,
 
-        DefaultSpeed
+        DefaultSpeed,
+
+        AvgAUX_Target_Enabled,
+
+        AvgAUX_Target_RecordNumber
 
     }
 

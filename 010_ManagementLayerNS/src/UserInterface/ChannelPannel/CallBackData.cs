@@ -1,5 +1,5 @@
 using System.Windows.Forms;
-using static InterfaceFactoryNS.CommonTypes;
+using InterfaceFactoryNS.CommonTypes;
 
 namespace ManagementLayerNS.UserInterface.ChannelPannel
 {

@@ -116,7 +116,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
         /// </summary>
         public void MouseMovedDelegate(MouseAction mouseAction, CallBackData newLocation)
         {
-            if (mouseAction == MouseAction.MouseMoved)
+            if (mouseAction == MouseAction.MouseMoveE)
             {
                 ChannelMarkerInfo channelMarkerInfo = ChannelMarkerInfo.GetChannelMarkerInfo;
 
@@ -158,7 +158,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
                     hasNoCursor = x.SetCursorPostion(newLocation.MyPoints) || hasNoCursor;
 
                 if (!hasNoCursor)
-                    mChartTableLayoutPanel.ResetCursor();
+                    mChartTableLayoutPanel.MyResetCursor();
 
                 mChartTableLayoutPanel.MouseMoved(newLocation.MyPoints);
             }
@@ -257,7 +257,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
                 // The RowStyle is added before the control, and RowCount is then synced to
                 // RowStyles.Count, so each data panel owns exactly one absolute-sized row.
                 this.mChartTableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Absolute));
-                this.mChartTableLayoutPanel.Controls.Add(pbase, this.mChartTableLayoutPanel.RowCount, 0);
+                this.mChartTableLayoutPanel.Controls.Add(pbase, 0, this.mChartTableLayoutPanel.RowCount);
                 this.mChartTableLayoutPanel.RowCount = this.mChartTableLayoutPanel.RowStyles.Count;
                 
             }
@@ -567,8 +567,8 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
         /// </summary>
         public void RELoadData(RecordVChannelIndex rChan)
         {
-            OverLayMode overLayMode = (OverLayMode)((QuickSetCode<ScopeSettings_QuickSetKey>)(InterfaceFactoryNS.ObjectFactoryBank.CreateInstance(InterfaceFactoryNS.QuickSetSettings.GUID_ID.Guid_ScopeSettings, -99, new object[] { }) as InterfaceFactoryNS.QuickSetSettings.NeedWork.IScopeQuickSetSettings).GetParameters(ScopeSettings_QuickSetKey.ParameterType_Overlay_Mode)).GetENUM();
-            if (overLayMode != OverLayMode.OverLayMode_Off)
+            OverLayMode overLayMode = (OverLayMode)((QuickSetCode<ScopeSettings_QuickSetKey>)(InterfaceFactoryNS.ObjectFactoryBank.CreateInstance(InterfaceFactoryNS.QuickSetSettings.GUID_ID.Guid_ScopeSettings, -99, new object[] { }) as InterfaceFactoryNS.QuickSetSettings.NeedWork.IScopeQuickSetSettings).GetParameters(ScopeSettings_QuickSetKey.OverLayMode)).GetENUM();
+            if (overLayMode != OverLayMode.OverLayOff)
             {
                 RELoadData2(rChan, overLayMode);
             }
@@ -596,7 +596,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
         {
             if (currentNumberOfPoints  < 0)
             {
-                if (InterfaceFactoryNS.QuickSetSettings.Trigger_Settings.Helper_SamplingMode == InterfaceFactoryNS.QuickSetSettings.Trigger_Settings.SamplingMode.SamplingMode_Average)
+                if (InterfaceFactoryNS.QuickSetSettings.Trigger_Settings.Helper_SamplingMode == InterfaceFactoryNS.QuickSetSettings.Trigger_Settings.SamplingMode.Average)
                     currentNumberOfPoints = 0;
                 else
                     currentNumberOfPoints = this.monitorChartArray[vChan.Value].NumberOfPointsAdded();
@@ -697,7 +697,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
                             // In average mode the time axis is rebuilt from the hardware's
                             // averaged sample counter rather than extended by the number of new
                             // points. The counter is read without the null check used just above.
-                            if (InterfaceFactoryNS.QuickSetSettings.Trigger_Settings.Helper_SamplingMode == InterfaceFactoryNS.QuickSetSettings.Trigger_Settings.SamplingMode.SamplingMode_Average &&
+                            if (InterfaceFactoryNS.QuickSetSettings.Trigger_Settings.Helper_SamplingMode == InterfaceFactoryNS.QuickSetSettings.Trigger_Settings.SamplingMode.Average &&
                                 hardWareChannelData.AvgSampleCounter != 0)
                             {
                                 newPoints = (int)hardWareChannelData.AvgSampleCounter;
@@ -750,7 +750,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
                 int totalNumberOfRecords = this.mManagementObjectCollection.Graph.TotalNumberOfRecords();
 
 
-                bool multiRecordMode = (overLayMode == OverLayMode.OverLayMode_On);
+                bool multiRecordMode = (overLayMode == OverLayMode.OverLayOn);
 
                 int overalyIndex = 0;
 
@@ -794,9 +794,8 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
 
                 List<AverageComponents> _AMComponentsList = new List<AverageComponents>();
 
-                // There is one averaging accumulator per channel, indexed by channel number. It
-                // only exists in overlay mode, yet it is indexed whenever averaging is enabled.
-                if (multiRecordMode && averageEnabled)
+                // There is one averaging accumulator per channel, indexed by channel number.
+                if (averageEnabled)
                 {
                     for (int chan = 0; chan < totalChan; chan++)
                     {
@@ -844,9 +843,8 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
 
                             if (fooDataSource != null)
                             {
-                                // The auxiliary record's data is appended after this record's
-                                // data.
-                                dataSource2 = new EnumeratorChain<float>((IEnumerator)dataSource, (IEnumerator)fooDataSource, 1);
+                                // The auxiliary record's data is subtracted point by point.
+                                dataSource2 = new EnumeratorChain<float>((IEnumerator)dataSource, (IEnumerator)fooDataSource, EnumeratorChain<float>.OperationEnum.Sub);
                             }
 
 
@@ -951,7 +949,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
                         // In average mode the time panel is rebuilt, and its data starts at the
                         // averaged sample count rather than at the number of points already
                         // plotted.
-                        if (InterfaceFactoryNS.QuickSetSettings.Trigger_Settings.Helper_SamplingMode == InterfaceFactoryNS.QuickSetSettings.Trigger_Settings.SamplingMode.SamplingMode_Average)
+                        if (InterfaceFactoryNS.QuickSetSettings.Trigger_Settings.Helper_SamplingMode == InterfaceFactoryNS.QuickSetSettings.Trigger_Settings.SamplingMode.Average)
                         {
                             newPoints = (int)hardWareChannelData.AvgSampleCounter;
                             this.mTimePannel.SetUpGraph();

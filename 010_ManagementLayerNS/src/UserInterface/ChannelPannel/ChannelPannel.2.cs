@@ -2,7 +2,6 @@ using RalvivoCommon;
 using InterfaceFactoryNS.CommonTypes;
 using InterfaceFactoryNS.Interfaces;
 using InterfaceFactoryNS.QuickSetSettings;
-using InterfaceFactoryNS.DriverInput;
 using ManagementLayerNS.Channel_Management;
 
 namespace ManagementLayerNS.UserInterface.ChannelPannel

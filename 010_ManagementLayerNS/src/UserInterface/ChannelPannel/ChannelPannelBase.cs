@@ -12,6 +12,7 @@ using InterfaceFactoryNS.QuickSetSettings;
 using InterfaceFactoryNS.QuickSetSettings.NeedWork;
 using ralviVoUsbEngine;
 using ralviVoUsbEngine.Sampling;
+using RalvivoCommon;
 using ApplicationGlobals = InterfaceFactoryNS.ApplicationGlobals;
 using ClassId = InterfaceFactoryNS.ClassId;
 using DBug = RalvivoCommon.DebugAssertError;
@@ -166,7 +167,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
         /// <summary>
         /// The Y chart sample mode
         /// </summary>
-        private ChartSampleE mYChartSampleMode = ChartSampleE.CrestValley;
+        private ChartSampleE mYChartSampleMode = ChartSampleE.GrowMode;
 
         /// <summary>
         /// The m date time
@@ -305,7 +306,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
 
                 // In Record mode the scale change is also published, so other listeners update
                 // from the document.
-                if ( GraphProperties.DisplayMode == DisplayModeE.Record )
+                if ( GraphProperties.DisplayMode == DisplayModeE.ScopeModeE )
                 {
                     EventMessageV2 message = new EventMessageV2(ClassId.ManagementLayerE,
                         ClassId.ManagementLayerE, RalvivoThreadsV2.MainThread,
@@ -328,7 +329,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
                 return;
             // Outside Record mode the panel redraws itself at once. In Record mode a message to
             // the data store triggers the redraw.
-            if (GraphProperties.DisplayMode != DisplayModeE.Record)
+            if (GraphProperties.DisplayMode != DisplayModeE.ScopeModeE)
                 UpdateGraph();
             else
             {
@@ -352,7 +353,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
                 // Outside Record mode, units come from this panel's own copy when one exists.
                 // Otherwise a copy of the document's units for the channel is returned, so callers
                 // cannot change the stored units through it.
-                if (GraphProperties.DisplayMode != DisplayModeE.Record)
+                if (GraphProperties.DisplayMode != DisplayModeE.ScopeModeE)
                 {
                     if (GraphProperties != null && GraphProperties.UnitsForChannel != null)
                         return GraphProperties.UnitsForChannel;
@@ -367,7 +368,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
             {
                 // Outside Record mode the new units only change this panel. In Record mode they
                 // are written to the document.
-                if (GraphProperties.DisplayMode != DisplayModeE.Record)
+                if (GraphProperties.DisplayMode != DisplayModeE.ScopeModeE)
                 {
                     GraphProperties.UnitsForChannel = value;
                 }
@@ -390,8 +391,8 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
         {
             var displatSettings = ObjectFactoryBank.CreateInstance(GUID_ID.Guid_DisplaySettings) as QuickSet_DisplaySettings;
             // Relative time uses seconds as the X interval unit and absolute time uses hours.
-            var axisParam = displatSettings.GetParameters(QuickSetDisplaySettingsKey.AbsoluteOrRelative);
-            if (axisParam.GetENUM() == (int)DataTimes.TimeFormat.Relative)
+            var axisParam = displatSettings.GetParameters(QuickSetDisplaySettingsKey.Time_Format);
+            if (axisParam.GetENUM() == (int)DataTimes.TimeFormat.FromStartOfBlockE)
                 return DateTimeIntervalType.Seconds;
             return DateTimeIntervalType.Hours;
         }
@@ -403,8 +404,8 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
         private ChartValueType GraphXAxisChartValueType()
         {
             var displatSettings = ObjectFactoryBank.CreateInstance(GUID_ID.Guid_DisplaySettings) as QuickSet_DisplaySettings;
-            var axisParam = displatSettings.GetParameters(QuickSetDisplaySettingsKey.AbsoluteOrRelative);
-            if (axisParam.GetENUM() == (int)DataTimes.TimeFormat.Relative)
+            var axisParam = displatSettings.GetParameters(QuickSetDisplaySettingsKey.Time_Format);
+            if (axisParam.GetENUM() == (int)DataTimes.TimeFormat.FromStartOfBlockE)
                 return ChartValueType.Single;
             return ChartValueType.Time;
         }
@@ -498,7 +499,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
         /// <param name="totalSamplesPlaned">The total samples planed.</param>
         /// <param name="speed"></param>
         /// <param name="firstDate"></param>
-        public void ScaleGraph(long numberOfSamples, long totalSamplesPlaned, ECorderSpeed speed, DataTimes firstDate)
+        public void ScaleGraph(long numberOfSamples, long totalSamplesPlaned, ECorderSpeed speed, DataTimes firstDate = null)
         {
             Chart chart = GetChart();
             ChartArea area = chart.ChartAreas[GetSeriesName(SeriesNameE.ChartAreaSeries)];
@@ -507,7 +508,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
             // With no start time, relative format from DataTimes.GetMin is used, so the relative
             // branch below is taken.
             if (firstDate == null)
-                firstDate = new DataTimes(DataTimes.TimeFormat.Relative, DataTimes.GetMin, false);
+                firstDate = new DataTimes(DataTimes.TimeFormat.FromStartOfBlockE, DataTimes.GetMin, false);
 
             if (!AmITimePannel)
             {
@@ -536,7 +537,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
                     if (area.AxisX.LabelStyle.Enabled == false)
                         area.AxisX.LabelStyle.Enabled = true;
                 ChartValueType chartValueType = GraphXAxisChartValueType();
-                if (firstDate.MyTimeFormat == DataTimes.TimeFormat.Relative)
+                if (firstDate.MyTimeFormat == DataTimes.TimeFormat.FromStartOfBlockE)
                 {
 
                     area.AxisX.Minimum = 0;
@@ -544,7 +545,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
                     // spans only the samples so far. Otherwise it spans the whole planned run. The
                     // planned branch divides a long, so it is truncated toward zero when the rate
                     // is integral.
-                    if ((totalSamplesPlaned == 0) || (mYChartSampleMode != ChartSampleE.Decimate))
+                    if ((totalSamplesPlaned == 0) || (mYChartSampleMode != ChartSampleE.ScopeMode))
                         area.AxisX.Maximum = ((double)numberOfSamples / speed.SamplesPerSecond);
                     else
                         area.AxisX.Maximum = (totalSamplesPlaned / speed.SamplesPerSecond);
@@ -657,7 +658,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
         public void StartSampling(int totalNumberOfSamples)
         {
             var displatSettings = ObjectFactoryBank.CreateInstance(GUID_ID.Guid_DisplaySettings) as QuickSet_DisplaySettings;
-            var param = displatSettings.GetParameters(QuickSetDisplaySettingsKey.Sample);
+            var param = displatSettings.GetParameters(QuickSetDisplaySettingsKey.Sampling_ChartScrollMode);
             mYChartSampleMode = (ChartSampleE)(int)param.GetENUM();            
             IVirtualUnits units = ChannelUnits;            
 
@@ -726,9 +727,9 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
         private ChartDashStyle ConvertStyle(ApplicationGlobals.MyChartDashStyle myStyle)
         {
             // Every style other than NotSet and Dot maps to Solid, and Dot maps to Dash.
-            if (myStyle == ApplicationGlobals.MyChartDashStyle.DashStyleNotSet)
+            if (myStyle == ApplicationGlobals.MyChartDashStyle.NotSet)
                 return ChartDashStyle.NotSet;
-            if (myStyle == ApplicationGlobals.MyChartDashStyle.DashStyleDot)
+            if (myStyle == ApplicationGlobals.MyChartDashStyle.Dot)
                 return ChartDashStyle.Dash;
             return ChartDashStyle.Solid;
         }
@@ -758,8 +759,8 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
                 else
                 {
                     IDisplaySettings displatSettings = ManagementObjectCollection.GetDocumentQuickSet.GetIDisplaySettings();
-                    var colorIndex = (ApplicationGlobals.ColorListE) displatSettings.GetParameters(QuickSetDisplaySettingsKey.DefaultGraphColor).GetENUM();
-                    var dashStyle = (ApplicationGlobals.MyChartDashStyle)displatSettings.GetParameters(QuickSetDisplaySettingsKey.GraphDashStyle).GetENUM();
+                    var colorIndex = (ApplicationGlobals.ColorListE) displatSettings.GetParameters(QuickSetDisplaySettingsKey.Overlay_Line_Color).GetENUM();
+                    var dashStyle = (ApplicationGlobals.MyChartDashStyle)displatSettings.GetParameters(QuickSetDisplaySettingsKey.Overlay_Line_Style).GetENUM();
                     series.Color = ApplicationGlobals.GetColor(colorIndex);
                     series.BorderDashStyle = ConvertStyle(dashStyle);
                 }
@@ -831,10 +832,10 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
         public void DisplaySetting(bool timeAxis)
         {
             QuickSet_DisplaySettings displatSettings = ObjectFactoryBank.CreateInstance(GUID_ID.Guid_DisplaySettings) as QuickSet_DisplaySettings;
-            bool majorGrid = (bool)displatSettings.GetParameters(QuickSetDisplaySettingsKey.MajorGridLines);
-            bool dotOrDash = (bool)displatSettings.GetParameters(QuickSetDisplaySettingsKey.GridDotDash);
+            bool majorGrid = (bool)displatSettings.GetParameters(QuickSetDisplaySettingsKey.Graticule_Show);
+            bool dotOrDash = (bool)displatSettings.GetParameters(QuickSetDisplaySettingsKey.Graticule_LineGraticule);
 
-            var colorIndex = (ApplicationGlobals.ColorListE)displatSettings.GetParameters(QuickSetDisplaySettingsKey.GridLineColor).GetENUM();
+            var colorIndex = (ApplicationGlobals.ColorListE)displatSettings.GetParameters(QuickSetDisplaySettingsKey.Graticule_Color).GetENUM();
             Color colorValue = ApplicationGlobals.GetColor(colorIndex);
 
             Chart chart = GetChart();
@@ -888,7 +889,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
 
             area.AxisX.MajorGrid.LineColor = colorValue;
 
-            bool showCursor = (bool)displatSettings.GetParameters(QuickSetDisplaySettingsKey.CursorWanted);
+            bool showCursor = (bool)displatSettings.GetParameters(QuickSetDisplaySettingsKey.WaveformCursorLine_Enable);
             System.Windows.Forms.DataVisualization.Charting.Cursor yCursor = chart.ChartAreas[0].CursorY;
             System.Windows.Forms.DataVisualization.Charting.Cursor xCursor = chart.ChartAreas[0].CursorX;
 
@@ -896,8 +897,8 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
 
             if (showCursor)
             {
-                var cursorChart = (ApplicationGlobals.ColorListE)displatSettings.GetParameters(QuickSetDisplaySettingsKey.GridCursorColor).GetENUM();
-                var cusorStyle = (ApplicationGlobals.MyChartDashStyle)displatSettings.GetParameters(QuickSetDisplaySettingsKey.GridCursorStyle).GetENUM();
+                var cursorChart = (ApplicationGlobals.ColorListE)displatSettings.GetParameters(QuickSetDisplaySettingsKey.WaveformCursorLine_Color).GetENUM();
+                var cusorStyle = (ApplicationGlobals.MyChartDashStyle)displatSettings.GetParameters(QuickSetDisplaySettingsKey.WaveformCursorLine_Style).GetENUM();
                 Color chartColor = ApplicationGlobals.GetColor(cursorChart);
                 xCursor.LineColor = chartColor;
                 yCursor.LineColor = chartColor;
@@ -973,9 +974,9 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
         /// <param name="rChan"></param>
         /// <param name="speed">The speed.</param>
         /// <returns></returns>
-        private DataTimes TimeFormat(RecordVChannelIndex rChan, out ECorderSpeed speed)
+        protected DataTimes TimeFormat(RecordVChannelIndex rChan, out ECorderSpeed speed)
         {
-            DataTimes.TimeFormat format = DataTimes.TimeFormat.Relative;
+            DataTimes.TimeFormat format = DataTimes.TimeFormat.FromStartOfBlockE;
             IManagement management = ManagementObjectCollection.ManagementLayer;
             QuickSet_DisplaySettings displatSettings = ObjectFactoryBank.CreateInstance(GUID_ID.Guid_DisplaySettings) as QuickSet_DisplaySettings;
 
@@ -993,14 +994,14 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
             management.FindRecordSpeedAndStartTime(rChan, out speed, out StartTime, out actualUnits);
             bool useUTCTime = false;
             DateTime date = StartTime;
-            format = (DataTimes.TimeFormat) displatSettings.GetParameters(QuickSetDisplaySettingsKey.AbsoluteOrRelative).GetENUM();
-            if (format != DataTimes.TimeFormat.Relative)
+            format = (DataTimes.TimeFormat) displatSettings.GetParameters(QuickSetDisplaySettingsKey.Time_Format).GetENUM();
+            if (format != DataTimes.TimeFormat.FromStartOfBlockE)
             {
                 // Only the Absolute format checks the UTC setting. If UTC is not chosen, the start
                 // time is converted to local time.
-                if (format == DataTimes.TimeFormat.Absolute)
+                if (format == DataTimes.TimeFormat.TimeOfDayE)
                 {
-                    useUTCTime = (bool)displatSettings.GetParameters(QuickSetDisplaySettingsKey.UTCOrLocalTimes);
+                    useUTCTime = (bool)displatSettings.GetParameters(QuickSetDisplaySettingsKey.Time_DisplayDateUTCE);
 
                     if (!useUTCTime)
                         date = StartTime.ToLocalTime();
@@ -1337,7 +1338,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
                 // Relative X is index / rate in seconds. Example: index 300 at 100 samples per
                 // second gives 3.0 s.
                 double totalTimeUsed = (GraphProperties.TimeXInterval * 1.0) / (speed.SamplesPerSecond * 1.0);
-                if (times.MyTimeFormat == DataTimes.TimeFormat.Relative)
+                if (times.MyTimeFormat == DataTimes.TimeFormat.FromStartOfBlockE)
                 {
                     chart.Series[seriesName].Points.AddXY(totalTimeUsed, (double)y);
                 }
@@ -1696,7 +1697,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
             // Selection changes are forwarded only while a callback delegate is set, even though
             // that path does not use the delegate.
             if (MouseMovedCallBackDelegate != null)
-                if (newLocation.TypeOfInfo == CallBackData.TypeOfInfoE.ChartInfoE)
+                if (newLocation.TypeOfInfo == CallBackData.TypeOfInfoE.PointsE)
                 {
                     // The panel's speed is attached so the receiver can convert the chart position
                     // into time.

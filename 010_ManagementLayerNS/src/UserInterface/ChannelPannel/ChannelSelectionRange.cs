@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using Utilities;
 
 namespace ManagementLayerNS.UserInterface.ChannelPannel
 {

@@ -287,9 +287,9 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
             {
                 InterfaceFactoryNS.EventMessageV2 newEvent = new InterfaceFactoryNS.EventMessageV2(
                     InterfaceFactoryNS.ClassId.ManagementLayerE,
-                    InterfaceFactoryNS.ClassId.ManagementLayerE,
+                    InterfaceFactoryNS.ClassId.ChartViewE,
                     InterfaceFactoryNS.RalvivoThreadsV2.CurrentThread,
-                    InterfaceFactoryNS.MessageId.SettingsChangedE,
+                    InterfaceFactoryNS.MessageId.SelectionChangedE,
                     InterfaceFactoryNS.PayLoadType.Selection,
                     mCurrentSelection,
                     InterfaceFactoryNS.PayLoadType.None,

@@ -566,7 +566,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
             menu.MenuItems.Add(new MenuItem(Panel_LanguageSupport.GetString("Channel_GraphPannelView_Select_Channel", "Select Channel"), new EventHandler(SelectChannel)));
 
             // Clear Marker is offered only while the marker channel setting is zero or more.
-            if (((QuickSetCode<ScopeSettings_QuickSetKey>)Settings.GetParameters(ScopeSettings_QuickSetKey.MarkerChannel)).GetInt16() >= 0)
+            if (((QuickSetCode<ScopeSettings_QuickSetKey>)Settings.GetParameters(ScopeSettings_QuickSetKey.MarkerVChannel)).GetInt16() >= 0)
             {
                 menu.MenuItems.Add(new MenuItem(Panel_LanguageSupport.GetString("Channel_GraphPannelView_Marker_Clear", "Clear Marker"), new EventHandler(ClearMarker)));
             }

@@ -9,7 +9,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
         /// Strings come from the entry assembly's resources, so the host executable must carry
         /// them.
         /// </summary>
-        private static readonly LanguageSupport mLanguageSupport = new LanguageSupport("ScopeAppNS.Properties.Resources", Assembly.GetEntryAssembly());
+        private static readonly LanguageSupport mLanguageSupport = new LanguageSupport("ScopeAppNS.Properties.Resources", Assembly.GetEntryAssembly(), typeof(Panel_LanguageSupport));
 
         /// <summary>
         /// When the key is missing, defaultString is the fallback passed to LanguageSupport.

@@ -7,14 +7,12 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 
-using GlobalCollectionPaths;
 using InterfaceFactoryNS;
 using InterfaceFactoryNS.Interfaces;
 using InterfaceFactoryNS.CommonTypes;
 using InterfaceFactoryNS.HardWare;
 using InterfaceFactoryNS.QuickSetSettings;
 using InterfaceFactoryNS.QuickSetSettings.NeedWork;
-using InterfaceFactoryNS.Helpers;
 
 using ManagementLayerNS.Channel_Management;
 using ManagementLayerNS.UserInterface.Dialogs;
@@ -302,7 +300,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
 
                 sb.AppendLine(Panel_LanguageSupport.GetString("Channel_info_Hardware_Invert", "Invert") + " " + (info.ChannelHardWareInfo.InvertEnabled ? "On" : "Off")); 
                 sb.AppendLine(Panel_LanguageSupport.GetString("Channel_info_Hardware_MainsFilter", "Mains Filter") + " " + (info.ChannelHardWareInfo.MainsFilter ? "On" : "Off")); 
-                sb.AppendLine(Panel_LanguageSupport.GetString("Channel_info_Hardware_Coupling_Mode", "Coupling Mode") + "= " + (info.ChannelHardWareInfo.CouplingMode == CouplingModeE.Differential ? "Single-ended" : "Differential")); 
+                sb.AppendLine(Panel_LanguageSupport.GetString("Channel_info_Hardware_Coupling_Mode", "Coupling Mode") + "= " + (info.ChannelHardWareInfo.CouplingMode == CouplingModeE.differential ? "Single-ended" : "Differential")); 
 
                 toolTip1.SetToolTip(this.pictureBox1, sb.ToString());
             }
@@ -395,7 +393,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
 
             IGlobalChannelSettings globals = iS.GetMasterDataStore().GlobalSettingForChannels.ChannelGlobalSetting(Channel.Channel);
 
-            ArithmeticUI arithmeticUI = new ArithmeticUI(Channel.Channel)
+            ArithmeticUI_Debug arithmeticUI = new ArithmeticUI_Debug(Channel.Channel)
             {
                 Expression = globals.CalculationString,
                 EnabledExpression = globals.CalculationEnabled

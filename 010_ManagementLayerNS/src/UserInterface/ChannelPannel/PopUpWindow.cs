@@ -4,8 +4,6 @@ using System.Text;
 using System.Windows.Forms;
 using InterfaceFactoryNS.CommonTypes;
 using ManagementLayerNS.UserInterface.HardWareDialogs;
-using ManagementLayerNS.UserInterface.Utilities;
-using ManagementLayerNS.UserInterface.HardWareDialogs.PopUps;
 
 namespace ManagementLayerNS.UserInterface.ChannelPannel
 {

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using InterfaceFactoryNS;
 using InterfaceFactoryNS.CommonTypes;
 using ManagementLayerNS.UserInterface.HardWareDialogs;
-using Utilities;
 
 namespace ManagementLayerNS.UserInterface.ChannelPannel
 {
@@ -38,7 +37,7 @@ public partial class ScaleChartControl : UserControl
     /// <summary>
     /// Charge-monitor mode applies until SetUnits gives the real mode.
     /// </summary>
-    private DisplayModeE mGraphMode = DisplayModeE.ChargeMonitorE;
+    private DisplayModeE mGraphMode = DisplayModeE.ScopeModeE;
     private bool mInputAmpMode;
     ///<summary>
     /// Construct the object and initialize the localized strings
@@ -172,7 +171,7 @@ public partial class ScaleChartControl : UserControl
         tCon.MenuItems.Add(Unipolar, UnipolarPicked);
         tCon.MenuItems.Add(Bipolar, BipolarPicked);
         // Set Scale is offered only in charge-monitor and unit-conversion modes.
-        if (mGraphMode == DisplayModeE.ChargeMonitorE || mGraphMode == DisplayModeE.UnitConvertionE)
+        if (mGraphMode == DisplayModeE.ScopeModeE || mGraphMode == DisplayModeE.UnitConvertionE)
         {
             tCon.MenuItems.Add(SetScale, SetScalePicked);
         }

@@ -3,8 +3,6 @@ using ManagementLayerNS.UserInterface.Controls;
 using InterfaceFactoryNS.CommonTypes;
 using System.Threading;
 using System.Windows.Forms;
-using ManagementLayerNS.DataStructures.MessageManager;
-using InterfaceFactoryNS.HardWare.CommandSet;
 using DataStore;
 using InterfaceFactoryNS.HardWare;
 using Arithmetic;

@@ -17,7 +17,7 @@ namespace ManagementLayerNS.UserInterface.Controls
         {
             this.MyNumberBox = new System.Windows.Forms.NumericUpDown();
             this.MyLabel = new System.Windows.Forms.Label();
-            this.MyTrackBar = new Custom_FloatCustomTrackBar();
+            this.MyTrackBar = new Custom_FloatCustomTrackBar2();
             ((System.ComponentModel.ISupportInitialize)(this.MyNumberBox)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.MyTrackBar)).BeginInit();
             this.SuspendLayout();
@@ -78,6 +78,6 @@ namespace ManagementLayerNS.UserInterface.Controls
 
         private System.Windows.Forms.NumericUpDown MyNumberBox;
         private System.Windows.Forms.Label MyLabel;
-        private Custom_FloatCustomTrackBar MyTrackBar;
+        private Custom_FloatCustomTrackBar2 MyTrackBar;
     }
 }

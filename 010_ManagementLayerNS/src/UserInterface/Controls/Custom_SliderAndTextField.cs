@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using RalvivoCommon;
-using ManagementLayer;
 
 namespace ManagementLayerNS.UserInterface.Controls
 {
@@ -136,7 +135,7 @@ namespace ManagementLayerNS.UserInterface.Controls
 
         private enum ValueChanged { TrackBar, TextInput, SetUp }
 
-        private float UpdateTextTrackerPairDuration(ValueChanged calledFrom, NumericUpDown upDown, Custom_FloatCustomTrackBar trackBar, float setUpValue = -1)
+        private float UpdateTextTrackerPairDuration(ValueChanged calledFrom, NumericUpDown upDown, Custom_FloatCustomTrackBar2 trackBar, float setUpValue = -1)
         {
             // Writing one control below raises its ValueChanged, which re-enters here. The flag
             // turns that echo into a no-op that returns -1.

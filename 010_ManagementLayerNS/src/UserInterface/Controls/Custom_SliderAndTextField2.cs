@@ -1,4 +1,3 @@
-using ArithmeticBaseClassNS;
 using RalvivoCommon;
 using System;
 using System.ComponentModel;

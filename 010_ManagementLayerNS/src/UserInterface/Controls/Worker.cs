@@ -28,13 +28,13 @@ namespace ManagementLayerNS.UserInterface.Controls
         public bool Worked()
         {
             // True only if the last status reported was COMPLETED.
-            return mDelegates_Status == Delegates_Status.COMPLETED;
+            return mDelegates_Status == Delegates_Status.End_NoError;
         }
 
         bool UpdateStatus(Delegates_Status status, int percent)
         {
             mDelegates_Status = status;
-            if (status == Delegates_Status.PROGRESS)
+            if (status == Delegates_Status.Working)
             {
                 Percentage = percent;
             }

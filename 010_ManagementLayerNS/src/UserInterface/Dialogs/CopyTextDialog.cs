@@ -1,7 +1,6 @@
-using ManagementLayerNS.Controls;
 using InterfaceFactoryNS;
 using InterfaceFactoryNS.QuickSetSettings;
-using DataPadNS;
+using QuickSetSettings = InterfaceFactoryNS.QuickSetSettings;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -49,11 +48,11 @@ namespace ManagementLayerNS.UserInterface.Dialogs
 		{
 			IMenuSettings MenuSettingsInterface = (ObjectFactoryBank.CreateInstance(GUID_ID.Guid_MenuSettings, -99) as IMenuSettings);
 
-			CopyTimeCheckBox.Checked = (bool)(QuickSetCode<QuickSetMenuSettingsKey>)MenuSettingsInterface.GetParameters(QuickSetSettings.QuickSetMenuSettingsKey.kCopyTextIncludingTimesE);
-			CopyPagenumbersCheckBox.Checked = (bool)(QuickSetCode<QuickSetMenuSettingsKey>)MenuSettingsInterface.GetParameters(QuickSetSettings.QuickSetMenuSettingsKey.kCopyTextIncludingScanNumbersE);
-			headerCheckBox.Checked = (bool)(QuickSetCode<QuickSetMenuSettingsKey>)MenuSettingsInterface.GetParameters(QuickSetSettings.QuickSetMenuSettingsKey.kCopyTextIncludingTitlesE);
-			utcCheckBox.Checked = (bool)(QuickSetCode<QuickSetMenuSettingsKey>)MenuSettingsInterface.GetParameters(QuickSetSettings.QuickSetMenuSettingsKey.kTimeFormatUtcTimeE);
-			TimeTextOption tt = (TimeTextOption)((QuickSetCode<QuickSetMenuSettingsKey>)MenuSettingsInterface.GetParameters(QuickSetSettings.QuickSetMenuSettingsKey.kCopyTextTimeFormatE)).GetENUM();
+			CopyTimeCheckBox.Checked = (bool)(QuickSetCode<QuickSetMenuSettingsKey>)MenuSettingsInterface.GetParameters(QuickSetSettings.QuickSetMenuSettingsKey.Copy_CopyTimes);
+			CopyPagenumbersCheckBox.Checked = (bool)(QuickSetCode<QuickSetMenuSettingsKey>)MenuSettingsInterface.GetParameters(QuickSetSettings.QuickSetMenuSettingsKey.Copy_CopyPages);
+			headerCheckBox.Checked = (bool)(QuickSetCode<QuickSetMenuSettingsKey>)MenuSettingsInterface.GetParameters(QuickSetSettings.QuickSetMenuSettingsKey.Copy_Header);
+			utcCheckBox.Checked = (bool)(QuickSetCode<QuickSetMenuSettingsKey>)MenuSettingsInterface.GetParameters(QuickSetSettings.QuickSetMenuSettingsKey.Copy_UTC_Time);
+			TimeTextOption tt = (TimeTextOption)((QuickSetCode<QuickSetMenuSettingsKey>)MenuSettingsInterface.GetParameters(QuickSetSettings.QuickSetMenuSettingsKey.Copy_CopyTimesOption)).GetENUM();
 
 			// Must come after CopyTimeCheckBox is loaded, because the UTC enable rule called from
 			// here reads that box.
@@ -80,22 +79,22 @@ namespace ManagementLayerNS.UserInterface.Dialogs
 		{
 			// Any other index, including -1 for no selection, is saved as points.
 			if (delimitersComboBox.SelectedIndex == 0)
-				return DelimitersOption.kTabsE;
+				return DelimitersOption.TabE;
 			else if (delimitersComboBox.SelectedIndex == 1)
-				return DelimitersOption.kCommasE;
+				return DelimitersOption.CommaE;
 			else
-				return DelimitersOption.kPointsE;
+				return DelimitersOption.PointE;
 
 		}
 
 		private void SetTimeOptions(TimeTextOption timeE)
 		{
 			// An unmatched value checks no button, and GetTimeOption then reports seconds.
-			if (timeE == TimeTextOption.kShortTimeE)
+			if (timeE == TimeTextOption.hourTimeE)
 				shortRadioButton.Checked = true;
-			else if (timeE == TimeTextOption.kLongTimeE)
+			else if (timeE == TimeTextOption.LongTimeE)
 				longRadioButton.Checked = true;
-			else if (timeE == TimeTextOption.kSecondsTimeE)
+			else if (timeE == TimeTextOption.SecondsTimeE)
 				secondsRadioButton.Checked = true;
 
 			// Called directly because the handler only runs when the long button changes. Without
@@ -109,11 +108,11 @@ namespace ManagementLayerNS.UserInterface.Dialogs
 		{
 
 			if (shortRadioButton.Checked)
-				return TimeTextOption.kShortTimeE;
+				return TimeTextOption.hourTimeE;
 			else if (longRadioButton.Checked)
-				return TimeTextOption.kLongTimeE;
+				return TimeTextOption.LongTimeE;
 			else
-				return TimeTextOption.kSecondsTimeE;
+				return TimeTextOption.SecondsTimeE;
 		}
 
 
@@ -123,13 +122,13 @@ namespace ManagementLayerNS.UserInterface.Dialogs
 
 			IMenuSettings MenuSettingsInterface = (ObjectFactoryBank.CreateInstance(GUID_ID.Guid_MenuSettings, -99) as IMenuSettings);
 
-			MenuSettingsInterface.SetParameters(QuickSetMenuSettingsKey.kCopyTextIncludingTimesE, CopyTimeCheckBox.Checked, QuickFlags.kQuickNotSetOptionFlag);
-			MenuSettingsInterface.SetParameters(QuickSetMenuSettingsKey.kCopyTextIncludingScanNumbersE, CopyPagenumbersCheckBox.Checked, QuickFlags.kQuickNotSetOptionFlag);
-			MenuSettingsInterface.SetParameters(QuickSetMenuSettingsKey.kCopyTextIncludingTitlesE, headerCheckBox.Checked, QuickFlags.kQuickNotSetOptionFlag);
-			MenuSettingsInterface.SetParameters(QuickSetMenuSettingsKey.kTimeFormatUtcTimeE, utcCheckBox.Checked, QuickFlags.kQuickNotSetOptionFlag);
+			MenuSettingsInterface.SetParameters(QuickSetMenuSettingsKey.Copy_CopyTimes, CopyTimeCheckBox.Checked, QuickFlags.kQuickNotSetOptionFlag);
+			MenuSettingsInterface.SetParameters(QuickSetMenuSettingsKey.Copy_CopyPages, CopyPagenumbersCheckBox.Checked, QuickFlags.kQuickNotSetOptionFlag);
+			MenuSettingsInterface.SetParameters(QuickSetMenuSettingsKey.Copy_Header, headerCheckBox.Checked, QuickFlags.kQuickNotSetOptionFlag);
+			MenuSettingsInterface.SetParameters(QuickSetMenuSettingsKey.Copy_UTC_Time, utcCheckBox.Checked, QuickFlags.kQuickNotSetOptionFlag);
 			// The time format and UTC choice are saved even while their controls are disabled, so
 			// they come back unchanged when times are switched on again.
-			MenuSettingsInterface.SetParameters(QuickSetMenuSettingsKey.kCopyTextTimeFormatE, GetTimeOption(), QuickFlags.kQuickNotSetOptionFlag);
+			MenuSettingsInterface.SetParameters(QuickSetMenuSettingsKey.Copy_CopyTimesOption, GetTimeOption(), QuickFlags.kQuickNotSetOptionFlag);
 
 			DialogResult = DialogResult.OK;
 			this.Close();

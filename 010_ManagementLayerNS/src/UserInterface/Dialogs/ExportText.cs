@@ -121,17 +121,17 @@ namespace ManagementLayerNS.UserInterface.Dialogs
       if (delimitersComboBox.SelectedIndex == 0)
       {
         delimit = "\t";
-        return DelimitersOption.Helper_tab;
+        return DelimitersOption.TabE;
       }
       else if (delimitersComboBox.SelectedIndex == 1)
       {
         delimit = ",";
-        return DelimitersOption.Helper_Comma;
+        return DelimitersOption.CommaE;
       }
       else
       {
         delimit = ".";
-        return DelimitersOption.Helper_Point;
+        return DelimitersOption.PointE;
       }
     }
 
@@ -238,7 +238,7 @@ namespace ManagementLayerNS.UserInterface.Dialogs
       mDataSource.TimeColumn = timeCheckBox.Checked;
       mDataSource.AllRecords = !currentRadioButton.Checked;
       mDataSource.HeaderColumn = headerCheckBox.Checked;
-      mDataSource.RecordIndexSelected = mCurrentRecord;
+      mDataSource.RecordIndexSelected = RecordComboBox.SelectedIndex >= 0 ? new RecordIndex(RecordComboBox.SelectedIndex) : mCurrentRecord;
       // Fits in short because the control's maximum is 1000.
       mDataSource.Reduction = Decimal.ToInt16(ReductionUpDown1.Value);
       bool[] channelLIst = creatChannelList();

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using InterfaceFactoryNS;
 using ManagementLayerNS.Channel_Management;
+using CommonTypes = InterfaceFactoryNS.CommonTypes;
 
 namespace ManagementLayerNS.UserInterface.HardWareDialogs
 {

@@ -57,7 +57,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
 
         private int MaxDelay
         {
-            get { return mMode == OutPut_StimularSettings.StimulatorModeE.UpDownE ? MaxDelay_UPDOWN : MaxDelay_Default; }
+            get { return mMode == OutPut_StimularSettings.StimulatorModeE.Up_Down_PulseRamp ? MaxDelay_UPDOWN : MaxDelay_Default; }
         }
 
 
@@ -180,14 +180,14 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
             }
 
 
-            mMode = (OutPut_StimularSettings.StimulatorModeE)mSettings.GetParameters(QSStimulatorKey.StimulatorMode).GetENUM();
+            mMode = (OutPut_StimularSettings.StimulatorModeE)mSettings.GetParameters(QSStimulatorKey.Base_StimulatorMode).GetENUM();
         }
 
 
 
         private void SettingUpdated(UpdateE update, string message = "")
         {
-            bool modStimulationEnabed = mSettings.GetParameters(QSStimulatorKey.StimulationEnabled);
+            bool modStimulationEnabed = mSettings.GetParameters(QSStimulatorKey.Base_StimulatoEnabled);
         }
 
         /// <summary>
@@ -210,7 +210,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
             else
                 ModeComboBox.SelectedIndex = index;
 
-            bool enabled = mSettings.GetParameters(QSStimulatorKey.StimulationEnabled);
+            bool enabled = mSettings.GetParameters(QSStimulatorKey.Base_StimulatoEnabled);
             EnabledMode(enabled, true);
         }
 
@@ -223,7 +223,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
         {
             OnCheckBox.Checked = (enabled);
             OffCheckBox.Checked = !(enabled);
-            mSettings.SetParameters(QSStimulatorKey.StimulationEnabled, enabled);
+            mSettings.SetParameters(QSStimulatorKey.Base_StimulatoEnabled, enabled);
             OutPutGroupBox.Enabled = enabled;
             RangeGroupBox.Enabled = enabled;
             ModeComboBox.Enabled = enabled;
@@ -246,7 +246,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
         {
             get
             {
-                return (OutPut_StimularSettings.StimulatorModeE)mSettings.GetParameters(QSStimulatorKey.StimulatorMode).GetENUM();
+                return (OutPut_StimularSettings.StimulatorModeE)mSettings.GetParameters(QSStimulatorKey.Base_StimulatorMode).GetENUM();
             }
         }
 
@@ -271,23 +271,23 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
             {
                 if (index == 0)
                 {
-                    mSettings.SetParameters(QSStimulatorKey.StimulatorMode, OutPut_StimularSettings.StimulatorModeE.PulseE);
+                    mSettings.SetParameters(QSStimulatorKey.Base_StimulatorMode, OutPut_StimularSettings.StimulatorModeE.Pulse);
                 }
                 else if (index == 1)
                 {
-                    mSettings.SetParameters(QSStimulatorKey.StimulatorMode, OutPut_StimularSettings.StimulatorModeE.RampE);
+                    mSettings.SetParameters(QSStimulatorKey.Base_StimulatorMode, OutPut_StimularSettings.StimulatorModeE.Ramp);
                 }
                 else if (index == 2)
                 {
-                    mSettings.SetParameters(QSStimulatorKey.StimulatorMode, OutPut_StimularSettings.StimulatorModeE.SineE);
+                    mSettings.SetParameters(QSStimulatorKey.Base_StimulatorMode, OutPut_StimularSettings.StimulatorModeE.Sine);
                 }
                 else if (index == 3)
                 {
-                    mSettings.SetParameters(QSStimulatorKey.StimulatorMode, OutPut_StimularSettings.StimulatorModeE.PulseTrainE);
+                    mSettings.SetParameters(QSStimulatorKey.Base_StimulatorMode, OutPut_StimularSettings.StimulatorModeE.Triangle);
                 }
                 else if (index == 4)
                 {
-                    mSettings.SetParameters(QSStimulatorKey.StimulatorMode, OutPut_StimularSettings.StimulatorModeE.UpDownE);
+                    mSettings.SetParameters(QSStimulatorKey.Base_StimulatorMode, OutPut_StimularSettings.StimulatorModeE.Up_Down_PulseRamp);
                     useDefaultSettings = false;
                 }
 
@@ -295,15 +295,15 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
                 // mMode is taken from the helper property, not from the index handled above.
                 mMode = OutPut_StimularSettings.Helper_Stimulator_StimulatorMode;
                 OutPut_StimularSettings.Helper_Stimulator_StimulatorSourceType = useDefaultSettings
-                                                                                     ? StimulatorSourceType.DefaultsE
-                                                                                     : StimulatorSourceType.UpDownE;
+                                                                                     ? StimulatorSourceType.FromProc
+                                                                                     : StimulatorSourceType.FromImage;
 
                 // A mode change made by the user resets the start delay to 0 and the pulse count
                 // to 1. During construction this is skipped, so the loaded values survive.
                 if (!mLoadingSettingOnStatup)
                 {
-                    mSettings.SetParameters(QSStimulatorKey.StartDelay, 0);
-                    mSettings.SetParameters(QSStimulatorKey.NumberOfPulses, 1);
+                    mSettings.SetParameters(QSStimulatorKey.Base_Start_Delay_MilSeconds, 0);
+                    mSettings.SetParameters(QSStimulatorKey.Base_OutPut_NumberOfPulses, 1);
                 }
 
                 // Every page is rebuilt because the pulse limit, delay limit, interval range and
@@ -338,14 +338,14 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
             OutPut_Continuousl_radioButton.Enabled = true;
 
             OutPutMode outMode =
-                (OutPutMode)mSettings.GetParameters(QSStimulatorKey.Output_Mode).GetENUM();
+                (OutPutMode)mSettings.GetParameters(QSStimulatorKey.Base_OutPutMode).GetENUM();
             OutPut_radioButton(outMode, true);
 
-            short numberOfPulses = (short)mSettings.GetParameters(QSStimulatorKey.NumberOfPulses);
+            short numberOfPulses = (short)mSettings.GetParameters(QSStimulatorKey.Base_OutPut_NumberOfPulses);
 
-            if (currentStimMode == OutPut_StimularSettings.StimulatorModeE.UpDownE)
+            if (currentStimMode == OutPut_StimularSettings.StimulatorModeE.Up_Down_PulseRamp)
             {
-                OutPut_radioButton(OutPutMode.SetNumOfPulses, false);
+                OutPut_radioButton(OutPutMode.Stimulator_SetNumberE, false);
                 OutPut_Continuousl_radioButton.Enabled = false;
                 Output_Pulses_RadioButton.Enabled = true;
                 if (numberOfPulses > 10)
@@ -369,10 +369,10 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
 
         private void OutPut_radioButton(OutPutMode mode, bool setup = false)
         {
-            OutPut_Continuousl_radioButton.Checked = (mode == OutPutMode.Continually);
-            Output_Pulses_RadioButton.Checked = (mode == OutPutMode.SetNumOfPulses);
-            mSettings.SetParameters(QSStimulatorKey.Output_Mode, mode);
-            NumberOfPulses_text.Enabled = (mode == OutPutMode.SetNumOfPulses);
+            OutPut_Continuousl_radioButton.Checked = (mode == OutPutMode.Stimulator_ContinuouslyE);
+            Output_Pulses_RadioButton.Checked = (mode == OutPutMode.Stimulator_SetNumberE);
+            mSettings.SetParameters(QSStimulatorKey.Base_OutPutMode, mode);
+            NumberOfPulses_text.Enabled = (mode == OutPutMode.Stimulator_SetNumberE);
             SettingUpdated(UpdateE.RestartNeededE, "Change output mode");
         }
 
@@ -385,7 +385,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
         {
             markerSetupActive = true;
 
-            short markerChannel = (short)mSettings.GetParameters(QSStimulatorKey.MarkerChannel);
+            short markerChannel = (short)mSettings.GetParameters(QSStimulatorKey.Base_MarkerChannel);
             int numberOfLabels = 4;
             MarkerChannelComboBox.Items.Clear();
             MarkerChannelComboBox.Items.Add("OFF");
@@ -422,26 +422,26 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
                 // 0 now is off!
                 _markerChannel = -1;
             }
-            mSettings.SetParameters(QSStimulatorKey.MarkerChannel, _markerChannel);
+            mSettings.SetParameters(QSStimulatorKey.Base_MarkerChannel, _markerChannel);
             SettingUpdated(UpdateE.RestartNeededE, "Marker Channel changed");
         }
 
 
         private void OutPut_radioButton1_Click(object sender, EventArgs e)
         {
-            OutPut_radioButton(OutPutMode.Continually);
+            OutPut_radioButton(OutPutMode.Stimulator_ContinuouslyE);
         }
 
         private void Output_radioButton2_Click(object sender, EventArgs e)
         {
-            OutPut_radioButton(OutPutMode.SetNumOfPulses);
+            OutPut_radioButton(OutPutMode.Stimulator_SetNumberE);
         }
 
         private void NumberOfPulses_text_ValueChanged(object sender, EventArgs e)
         {
             short pulses = decimal.ToInt16(NumberOfPulses_text.Value);
 
-            mSettings.SetParameters(QSStimulatorKey.NumberOfPulses, pulses);
+            mSettings.SetParameters(QSStimulatorKey.Base_OutPut_NumberOfPulses, pulses);
             SettingUpdated(UpdateE.LiveUpdateE, "Number of Pulses changed");
         }
 
@@ -455,7 +455,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
         /// </summary>
         private void SetUp_StartPutDialog()
         {
-            float msDelay = mSettings.GetParameters(QSStimulatorKey.StartDelay);
+            float msDelay = mSettings.GetParameters(QSStimulatorKey.Base_Start_Delay_MilSeconds);
 
             if (msDelay > MaxDelay)
             {
@@ -467,24 +467,24 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
             Start_Delay_NumericUpDown.Value = (decimal)msDelay;
             Start_Delay_NumericUpDown.Minimum = 0;
             Start_Delay_NumericUpDown.Maximum = MaxDelay;
-            StartModeE start_mode = (StartModeE)mSettings.GetParameters(QSStimulatorKey.Start_Mode).GetENUM();
+            StartModeE start_mode = (StartModeE)mSettings.GetParameters(QSStimulatorKey.Base_Start_WhenRecordingStarts).GetENUM();
             Start_radioButton(start_mode, true);
         }
 
         private void Start_radioButton(StartModeE mode, bool setup = false)
         {
-            mSettings.SetParameters(QSStimulatorKey.Start_Mode, mode);
+            mSettings.SetParameters(QSStimulatorKey.Base_Start_WhenRecordingStarts, mode);
             SettingUpdated(UpdateE.RestartNeededE, "Output mode changed");
         }
 
         private void Start_Recording_RadioButton_Click(object sender, EventArgs e)
         {
-            Start_radioButton(StartModeE.StartWithRecording);
+            Start_radioButton(StartModeE.Start_WhenRecordingStartsE);
         }
 
         private void Start_Manually_RadioButton_Click(object sender, EventArgs e)
         {
-            Start_radioButton(StartModeE.StartManually);
+            Start_radioButton(StartModeE.ManuallyStartE);
         }
 
         /// <summary>
@@ -494,9 +494,9 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
         private void Start_Stimulate_Button_Click(object sender, EventArgs e)
         {
             if (mOutPutInterfaceI != null
-                && (StartModeE)mSettings.GetParameters(QSStimulatorKey.Start_Mode).GetENUM() == StartModeE.StartManually)
+                && (StartModeE)mSettings.GetParameters(QSStimulatorKey.Base_Start_WhenRecordingStarts).GetENUM() == StartModeE.ManuallyStartE)
             {
-                mOutPutInterfaceI.Analog_Update_StimulatorSettings(StimulatorFlagsE.StartStimulationNow);
+                mOutPutInterfaceI.Analog_Update_StimulatorSettings(StimulatorFlagsE.StimulateNow);
             }
         }
 
@@ -512,7 +512,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
             if (msDelay < 0)
                 msDelay = 0;
 
-            mSettings.SetParameters(QSStimulatorKey.StartDelay, msDelay);
+            mSettings.SetParameters(QSStimulatorKey.Base_Start_Delay_MilSeconds, msDelay);
             SettingUpdated(UpdateE.RestartNeededE, "Delay changed");
         }
 
@@ -525,7 +525,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
         private DriverCapabilitiesI getCapabilities()
         {
             DriverCapabilitiesI deviceCapabilities = mOutPutInterfaceI.GetOutPut_DriverCapabilities(HardwareClientChannelIndex.StimulatorFirstChannel);
-            if (deviceCapabilities.FrontEndType == FrontEndType.Potentiostat)
+            if (deviceCapabilities.FrontEndType == FrontEndType.Potentiostat_Out)
             {
                 return (deviceCapabilities as PotentiostatOutPutCapabilities);
             }
@@ -540,7 +540,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
         private List<String> GetAvailableGainsNames(GainValue currentOutPutGain, out int index_out, out string units)
         {
             DriverCapabilitiesI deviceCapabilities = mOutPutInterfaceI.GetOutPut_DriverCapabilities(HardwareClientChannelIndex.StimulatorFirstChannel);
-            if (deviceCapabilities.FrontEndType == FrontEndType.Potentiostat)
+            if (deviceCapabilities.FrontEndType == FrontEndType.Potentiostat_Out)
             {
                 return ((mOutPutInterfaceI.GetOutPut_DriverCapabilities(HardwareClientChannelIndex.StimulatorFirstChannel) as PotentiostatOutPutCapabilities) as DriverCapabilities).GetAvailableGainsNames(mCurrentOutPutGain, out index_out, out units);
             }
@@ -550,7 +550,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
         private GainValue[] GetAvailableGains()
         {
             DriverCapabilitiesI deviceCapabilities = mOutPutInterfaceI.GetOutPut_DriverCapabilities(HardwareClientChannelIndex.StimulatorFirstChannel);
-            if (deviceCapabilities.FrontEndType == FrontEndType.Potentiostat)
+            if (deviceCapabilities.FrontEndType == FrontEndType.Potentiostat_Out)
             {
                 return ((mOutPutInterfaceI.GetOutPut_DriverCapabilities(HardwareClientChannelIndex.StimulatorFirstChannel) as PotentiostatOutPutCapabilities) as DriverCapabilities).AvailableGains;
             }
@@ -571,20 +571,20 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
             // SelectedIndexChanged below. That handler runs only once the combo is filled.
             mDdialogLoading = true;
 
-            mCurrentOutPutGain = mSettings.GetParameters(QSStimulatorKey.OutPut_Gain).GetGain();
+            mCurrentOutPutGain = mSettings.GetParameters(QSStimulatorKey.Base_Range_OutPutRange).GetGain();
 
             float min, max;
             ralviVoGains.GetslideValue(mCurrentOutPutGain, out min, out max);
 
 
-            float baseValue = mSettings.GetParameters(QSStimulatorKey.BaseLine) * max;
+            float baseValue = mSettings.GetParameters(QSStimulatorKey.Base_Range_BaseLinePercent) * max;
 
             bool initialPotential = false;
 
             BaseLine_SliderAndTextField.SetUp((initialPotential ? "INITIAL Potential:" : "Baseline:"), baseValue, -max, max,
                 BaseLine_ValueChangedCallBack, max / 10f, min);
 
-            float amplitude = mSettings.GetParameters(QSStimulatorKey.AmpliudeValue) * max;
+            float amplitude = mSettings.GetParameters(QSStimulatorKey.Base_Range_AmplitudePercent) * max;
             Amplitude_SliderAndTextField.SetUp((initialPotential ? "FINAL Potential:" : "Amplitude:"), amplitude, -max, max,
                  Amplitude_ValueChangedCallBack, max / 10f, min);
 
@@ -633,11 +633,11 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
                 // different output level under the new range.
                 if (mCurrentOutPutGain != mGains[Range_OutputRange_ComboBox.SelectedIndex])
                 {
-                    mSettings.SetParameters(QSStimulatorKey.BaseLine, 0f);
-                    mSettings.SetParameters(QSStimulatorKey.AmpliudeValue, 0f);
+                    mSettings.SetParameters(QSStimulatorKey.Base_Range_BaseLinePercent, 0f);
+                    mSettings.SetParameters(QSStimulatorKey.Base_Range_AmplitudePercent, 0f);
                 }
                 mCurrentOutPutGain = mGains[Range_OutputRange_ComboBox.SelectedIndex];
-                mSettings.SetParameters(QSStimulatorKey.OutPut_Gain, mCurrentOutPutGain);
+                mSettings.SetParameters(QSStimulatorKey.Base_Range_OutPutRange, mCurrentOutPutGain);
             }
 
             int defaultIndex;
@@ -650,14 +650,14 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
             ralviVoGains.GetslideValue(mCurrentOutPutGain, out min, out max);
 
 
-            float percent = mSettings.GetParameters(QSStimulatorKey.BaseLine);
+            float percent = mSettings.GetParameters(QSStimulatorKey.Base_Range_BaseLinePercent);
             bool initialPotential = false;
             BaseLine_SliderAndTextField.SetUp(
                 (initialPotential ? "INITIAL Potential" : "Baseline") + "(" + units + "):",
                 percent * max, -max, max,
                 BaseLine_ValueChangedCallBack, max / 10f, min);
 
-            percent = mSettings.GetParameters(QSStimulatorKey.AmpliudeValue);
+            percent = mSettings.GetParameters(QSStimulatorKey.Base_Range_AmplitudePercent);
             Amplitude_SliderAndTextField.SetUp(
                 (initialPotential ? "FINAL Potential:" : "Amplitude:") + "(" + units + "):",
                 percent * max, -max, max,
@@ -671,9 +671,9 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
         /// </summary>
         public void BaseLine_ValueChangedCallBack(float newPercent)
         {
-            mCurrentOutPutGain = ((OutPut_StimularSettings)mSettings).GetParameters(QSStimulatorKey.OutPut_Gain).GetGain();
+            mCurrentOutPutGain = ((OutPut_StimularSettings)mSettings).GetParameters(QSStimulatorKey.Base_Range_OutPutRange).GetGain();
             float gain = (float)mCurrentOutPutGain.GainDoubleValue();
-            mSettings.SetParameters(QSStimulatorKey.BaseLine, newPercent / gain);
+            mSettings.SetParameters(QSStimulatorKey.Base_Range_BaseLinePercent, newPercent / gain);
             SettingUpdated(UpdateE.LiveUpdateE, "BaseLine changed");
         }
 
@@ -683,9 +683,9 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
         /// </summary>
         public void Amplitude_ValueChangedCallBack(float newPercent)
         {
-            mCurrentOutPutGain = ((OutPut_StimularSettings)mSettings).GetParameters(QSStimulatorKey.OutPut_Gain).GetGain();
+            mCurrentOutPutGain = ((OutPut_StimularSettings)mSettings).GetParameters(QSStimulatorKey.Base_Range_OutPutRange).GetGain();
             float gain = (float)mCurrentOutPutGain.GainDoubleValue();
-            mSettings.SetParameters(QSStimulatorKey.AmpliudeValue, newPercent / gain);
+            mSettings.SetParameters(QSStimulatorKey.Base_Range_AmplitudePercent, newPercent / gain);
             Ramp_UpdateSlopeText();
             SettingUpdated(UpdateE.LiveUpdateE, "Amplide changed");
         }
@@ -707,27 +707,27 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
             Range_RadioButton2.Enabled = true;
 
 
-            if (mode == OutPut_StimularSettings.StimulatorModeE.PulseE)
+            if (mode == OutPut_StimularSettings.StimulatorModeE.Pulse)
             {
                 Pulse_Range_Setup();
                 return;
             }
-            if (mode == OutPut_StimularSettings.StimulatorModeE.RampE)
+            if (mode == OutPut_StimularSettings.StimulatorModeE.Ramp)
             {
                 Range_Setup_Ramp();
                 return;
             }
-            if (mode == OutPut_StimularSettings.StimulatorModeE.SineE)
+            if (mode == OutPut_StimularSettings.StimulatorModeE.Sine)
             {
                 SineWave_Setup();
                 return;
             }
-            if (mode == OutPut_StimularSettings.StimulatorModeE.PulseTrainE)
+            if (mode == OutPut_StimularSettings.StimulatorModeE.Triangle)
             {
                 SineWave_Setup();
                 return;
             }
-            if (mode == OutPut_StimularSettings.StimulatorModeE.UpDownE)
+            if (mode == OutPut_StimularSettings.StimulatorModeE.Up_Down_PulseRamp)
             {
                 UpDown_Setup();
                 return;
@@ -750,7 +750,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
 
         private bool PulseStimulator()
         {
-            return mMode == OutPut_StimularSettings.StimulatorModeE.PulseE;
+            return mMode == OutPut_StimularSettings.StimulatorModeE.Pulse;
         }
 
         /// <summary>
@@ -806,8 +806,8 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
             {
                 return;
             }
-            float maxFreq = mSettings.GetParameters(QSStimulatorKey.RangeFrequency);
-            float currentFreq = mSettings.GetParameters(QSStimulatorKey.RangeFrequency_Max);
+            float maxFreq = mSettings.GetParameters(QSStimulatorKey.Range_FreqencyRateHZ);
+            float currentFreq = mSettings.GetParameters(QSStimulatorKey.Pulse_Duration);
             float targedDuration = UpdatePulse_Duration_Max(currentFreq, maxFreq);
             float durMax = MaxDuration(maxFreq);
             RangeSlider2_SliderAndTextField.Visible = true;
@@ -829,7 +829,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
         public void RangeSlider2_ValueChangedCallBack(float msTime)
         {
             float newFreq = (1f / (msTime / 1e3f));
-            mSettings.SetParameters(QSStimulatorKey.RangeFrequency_Max, newFreq);
+            mSettings.SetParameters(QSStimulatorKey.Pulse_Duration, newFreq);
         }
 
         /// <summary>
@@ -839,7 +839,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
         public void Range_Freqency__ValueChangedCallBack(float rangeValue)
         {
             float newFreq = Convert2Freq(rangeValue);
-            mSettings.SetParameters(QSStimulatorKey.RangeFrequency, newFreq);
+            mSettings.SetParameters(QSStimulatorKey.Range_FreqencyRateHZ, newFreq);
             Pulse_Update_duration();
             Ramp_UpdateSlopeText();
             SettingUpdated(UpdateE.LiveUpdateE, "Freqency changed");
@@ -856,44 +856,44 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
             OutPut_StimularSettings.Range_RangeType oldMode = mTimeMode;
 
             if (mode == RangeMode.Hz)
-                mTimeMode = OutPut_StimularSettings.Range_RangeType.Frequncey_HzE;
+                mTimeMode = OutPut_StimularSettings.Range_RangeType.Range_HZ;
             else if (mode == RangeMode.PPM)
-                mTimeMode = OutPut_StimularSettings.Range_RangeType.Frequncey_ppmE;
+                mTimeMode = OutPut_StimularSettings.Range_RangeType.Range_PPM;
             else if (mode == RangeMode.Seconds)
-                mTimeMode = OutPut_StimularSettings.Range_RangeType.Interval_Seconds;
+                mTimeMode = OutPut_StimularSettings.Range_RangeType.Range_S;
             else if (mode == RangeMode.SetUp)
-                mTimeMode = (OutPut_StimularSettings.Range_RangeType)mSettings.GetParameters(QSStimulatorKey.Range_Type).GetENUM();
+                mTimeMode = (OutPut_StimularSettings.Range_RangeType)mSettings.GetParameters(QSStimulatorKey.Range_RangeType).GetENUM();
 
             if (mode != RangeMode.SetUp && oldMode == mTimeMode)
                 return;
             if (mode != RangeMode.SetUp && oldMode != mTimeMode)
             {
-                mSettings.SetParameters(QSStimulatorKey.Range_Type, mTimeMode);
+                mSettings.SetParameters(QSStimulatorKey.Range_RangeType, mTimeMode);
                 SettingUpdated(UpdateE.UpdateNotNeededE, "Range changed");
             }
 
-            Range_RadioButton1.Checked = (mTimeMode == OutPut_StimularSettings.Range_RangeType.Frequncey_ppmE);
-            Range_RadioButton2.Checked = (mTimeMode == OutPut_StimularSettings.Range_RangeType.Frequncey_HzE);
-            Range_RadioButton3.Checked = (mTimeMode == OutPut_StimularSettings.Range_RangeType.Interval_Seconds);
+            Range_RadioButton1.Checked = (mTimeMode == OutPut_StimularSettings.Range_RangeType.Range_PPM);
+            Range_RadioButton2.Checked = (mTimeMode == OutPut_StimularSettings.Range_RangeType.Range_HZ);
+            Range_RadioButton3.Checked = (mTimeMode == OutPut_StimularSettings.Range_RangeType.Range_S);
 
 
-            float freq = mSettings.GetParameters(QSStimulatorKey.RangeFrequency);
+            float freq = mSettings.GetParameters(QSStimulatorKey.Range_FreqencyRateHZ);
             freq = Freq2Value(freq);
 
             // Slider limits per unit. PPM runs from 0.001 to 240, where 240 PPM is 4 Hz. Hz runs
             // from 0.001/60, the same lower bound as the PPM range, up to 200. An interval runs
             // from 5 ms to 59998.8 s, or only up to 5 s in UpDownE mode.
-            if (mTimeMode == OutPut_StimularSettings.Range_RangeType.Frequncey_ppmE)
+            if (mTimeMode == OutPut_StimularSettings.Range_RangeType.Range_PPM)
             {
                 RangeSlider1_LogSliderAndTextField.SetUp("Frequency(PPM):", freq, .001f, 240f, Range_Freqency__ValueChangedCallBack);
             }
-            else if (mTimeMode == OutPut_StimularSettings.Range_RangeType.Frequncey_HzE)
+            else if (mTimeMode == OutPut_StimularSettings.Range_RangeType.Range_HZ)
             {
                 RangeSlider1_LogSliderAndTextField.SetUp("Frequency(Hz):", freq, .001f / 60f, 200f, Range_Freqency__ValueChangedCallBack);
             }
-            else if (mTimeMode == OutPut_StimularSettings.Range_RangeType.Interval_Seconds)
+            else if (mTimeMode == OutPut_StimularSettings.Range_RangeType.Range_S)
             {
-                if (currentStimMode != OutPut_StimularSettings.StimulatorModeE.UpDownE)
+                if (currentStimMode != OutPut_StimularSettings.StimulatorModeE.Up_Down_PulseRamp)
                 {
                     RangeSlider1_LogSliderAndTextField.SetUp("Interval(s):", freq, 5e-3f, 59998.8f, Range_Freqency__ValueChangedCallBack);
                 }
@@ -931,7 +931,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
         /// </summary>
         private float Convert2Freq(float value)
         {
-            if (mTimeMode == OutPut_StimularSettings.Range_RangeType.Interval_Seconds)
+            if (mTimeMode == OutPut_StimularSettings.Range_RangeType.Range_S)
             {
                 if (value == 0)
                 {
@@ -940,7 +940,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
                 }
                 return (1f / value);
             }
-            if (mTimeMode == OutPut_StimularSettings.Range_RangeType.Frequncey_ppmE)
+            if (mTimeMode == OutPut_StimularSettings.Range_RangeType.Range_PPM)
                 return value / 60f;
             return value;
         }
@@ -951,7 +951,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
         /// </summary>
         private float Freq2Value(float freq)
         {
-            if (mTimeMode == OutPut_StimularSettings.Range_RangeType.Interval_Seconds)
+            if (mTimeMode == OutPut_StimularSettings.Range_RangeType.Range_S)
             {
                 if (freq == 0)
                 {
@@ -960,7 +960,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
                 }
                 return (1f / freq);
             }
-            if (mTimeMode == OutPut_StimularSettings.Range_RangeType.Frequncey_ppmE)
+            if (mTimeMode == OutPut_StimularSettings.Range_RangeType.Range_PPM)
                 return freq * 60f;
             return freq;
         }
@@ -969,7 +969,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
         #region Range Ramp
         private bool RampStimulator()
         {
-            return mMode == OutPut_StimularSettings.StimulatorModeE.RampE;
+            return mMode == OutPut_StimularSettings.StimulatorModeE.Ramp;
         }
 
         /// <summary>
@@ -1000,9 +1000,9 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
                 return;
             }
 
-            float amp = mSettings.GetParameters(QSStimulatorKey.AmpliudeValue);
+            float amp = mSettings.GetParameters(QSStimulatorKey.Base_Range_AmplitudePercent);
             float gain = (float)mCurrentOutPutGain.GainDoubleValue();
-            float freq = mSettings.GetParameters(QSStimulatorKey.RangeFrequency);
+            float freq = mSettings.GetParameters(QSStimulatorKey.Range_FreqencyRateHZ);
             float slope = 0f;
             if (freq != 0)
             {
@@ -1064,7 +1064,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
         {
             if (mOutPutInterfaceI != null)
             {
-                mOutPutInterfaceI.Analog_Update_StimulatorSettings(StimulatorFlagsE.None);
+                mOutPutInterfaceI.Analog_Update_StimulatorSettings(StimulatorFlagsE.Default);
                 mOutPutInterfaceI.Analog_OutPut_Update_VoltageAndGain();
             }
             Close();

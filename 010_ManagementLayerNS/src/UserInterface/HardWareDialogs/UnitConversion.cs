@@ -7,8 +7,6 @@ using InterfaceFactoryNS.CommonTypes;
 using InterfaceFactoryNS.Interfaces;
 using ManagementLayerNS.UserInterface.ChannelPannel;
 using ManagementLayerNS.UserInterface.Controls;
-using ManagementLayerNS.UserInterface.Graphs;
-using Settings;
 
 namespace ManagementLayerNS.UserInterface.HardWareDialogs
 {
@@ -39,9 +37,9 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
             set
             {
                 mUnitsForCurrentChannel.SetUnitsFor = value;
-                AllAndNewButton.Checked = (value == SetUnitsForE.AllAndNew);
-                CurrentRadioButton.Checked = (value == SetUnitsForE.Current);
-                NewPagesButton.Checked = (value == SetUnitsForE.NewPages);
+                AllAndNewButton.Checked = (value == SetUnitsForE.AllAndNewPagesE);
+                CurrentRadioButton.Checked = (value == SetUnitsForE.CurrentPagesE);
+                NewPagesButton.Checked = (value == SetUnitsForE.NewDataOnlyE);
             }
         }
 
@@ -58,7 +56,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
                 mUnitsForCurrentChannel.UnitType = value;
                 // Point 2 turns into the difference field in point-and-difference mode, with the ∆
                 // button reading a cursor difference.
-                if (value == UnitTypeE.TwoPointE)
+                if (value == UnitTypeE.TwoPointCalibrationE)
                 {
                     unitTypeComboBox.SelectedIndex = 0;
                     Point2label.Text = "Point 2";
@@ -230,11 +228,11 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
             // If the units are missing, the boxes show zeros, two-point, 2 places, conversion off
             // and all-and-new scope.
             float point1 = 0, point2 = 0, mDiff1 = 0, mDiff2 = 0;
-            UnitTypeE unitType = UnitTypeE.TwoPointE;
+            UnitTypeE unitType = UnitTypeE.TwoPointCalibrationE;
             string unitsName = "";
             short decPlaces = 2;
             bool onUnit = false;
-            SetUnitsForE setUnitsFor = SetUnitsForE.AllAndNew;
+            SetUnitsForE setUnitsFor = SetUnitsForE.AllAndNewPagesE;
             DebugAssertError.Assert(mUnitsForCurrentChannel != null);
             if (mUnitsForCurrentChannel != null)
             {
@@ -315,12 +313,12 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
             // selection start and is cut to the selected length.
             if (mSelection == null || !mSelection.HasSelection)
             {
-                data = mStorage.StoragetLayer.GetDataForChannelWithCustomUnits(mRecordIndex, out speedRollOver, mUnitsForCurrentChannel);
+                data = mStorage.StoragetLayer.GetDataForChannelWithCustomUnits(mRecordIndex, out speedRollOver, mUnitsForCurrentChannel, 0);
             }
             else
             {
                 long cur, start, numRequested;
-                mStorage.ManagementLayer.GetStartStopPointsFromSelection(mSelection, out cur, out start, out numRequested);
+                mStorage.ManagementLayer.GetStartStopPointsFromSelection(mSelection, out numRequested, out start, out cur, 0);
                 data = mStorage.StoragetLayer.GetDataForChannelWithCustomUnits(mRecordIndex, out speedRollOver, mUnitsForCurrentChannel, start);
                 data.SetLength(numRequested);
             }
@@ -467,18 +465,18 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
 
         private void AllAndNewButton_MouseClick(object sender, MouseEventArgs e)
         {
-            SetUnitsFor = SetUnitsForE.AllAndNew;
+            SetUnitsFor = SetUnitsForE.AllAndNewPagesE;
         }
 
         private void CurrentRadioButton_MouseClick(object sender, MouseEventArgs e)
         {
-            SetUnitsFor = SetUnitsForE.Current;
+            SetUnitsFor = SetUnitsForE.CurrentPagesE;
 
         }
 
         private void NewPagesButton_MouseClick(object sender, MouseEventArgs e)
         {
-            SetUnitsFor = SetUnitsForE.NewPages;
+            SetUnitsFor = SetUnitsForE.NewDataOnlyE;
 
         }
 
@@ -521,7 +519,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
                 return ErrorFound(textBoxPointA, errorMessageE.BaseValuesE, textBoxPointB);
             if (mDiff1 == mDiff2)
                 return ErrorFound(textBoxmDiff1, errorMessageE.ConvertValueE, textBoxmDiff2);
-            if (mUnitsForCurrentChannel.UnitType == UnitTypeE.Difference)
+            if (mUnitsForCurrentChannel.UnitType == UnitTypeE.PointAndDifferenceE)
             {
                 // In point-and-difference mode the second box holds the difference, and a zero
                 // difference is rejected.
@@ -551,16 +549,16 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
             //store the units to storage
             mStorage.StoragetLayer.GetUnits(mRecordIndex);
             mStorage.StoragetLayer.GetUnits(new RecordVChannelIndex(RecordIndex.DefaultSettingsRecord, mRecordIndex.Channel, 0));
-            if (SetUnitsFor == SetUnitsForE.AllAndNew)
+            if (SetUnitsFor == SetUnitsForE.AllAndNewPagesE)
             {
                 // Applies to every page of this channel.
                 mStorage.StoragetLayer.SetAllUnits(mRecordIndex.Channel, mUnitsForCurrentChannel);
             }
-            else if (SetUnitsFor == SetUnitsForE.Current)
+            else if (SetUnitsFor == SetUnitsForE.CurrentPagesE)
             {
                 mStorage.StoragetLayer.SetUnits(mRecordIndex, mUnitsForCurrentChannel);
             }
-            else if (SetUnitsFor == SetUnitsForE.NewPages)
+            else if (SetUnitsFor == SetUnitsForE.NewDataOnlyE)
             {
                 // New pages take their units from the default-settings record, the same record
                 // SetUp falls back to when a page has none.
@@ -577,7 +575,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
 
         private void unitTypeComboBox_Click(object sender, EventArgs e)//Called when the user selects 2 point calibration or difference and slope
         {
-            UnitType = unitTypeComboBox.SelectedIndex == 1 ? UnitTypeE.Difference : UnitTypeE.TwoPointE;
+            UnitType = unitTypeComboBox.SelectedIndex == 1 ? UnitTypeE.PointAndDifferenceE : UnitTypeE.TwoPointCalibrationE;
             ClearErrorProviders();
         }
         decimal FixValues(double v)
@@ -608,10 +606,10 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
             {
                 float m = 1, c = 0;
                 mUnitsForCurrentChannel.GetScaleAndOffset(out m, out c);
-                // With conversion on, the cursor reads converted values, so divide by the scale
-                // and subtract the offset before filling a box. For example, scale 2, offset 1 and
-                // a cursor at 10 give 10 / 2 - 1 = 4.
-                v = (v / m) - c;
+                // With conversion on, the cursor reads converted values, so subtract the offset
+                // and divide by the scale before filling a box. For example, scale 2, offset 1 and
+                // a cursor at 10 give (10 - 1) / 2 = 4.5.
+                v = (v - c) / m;
             }
 
             // Reports false for NaN so no box is filled with it.
@@ -638,7 +636,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
             double v;
             // In point-and-difference mode this button reads the cursor difference instead of a
             // position.
-            if (GetCurrentCursorValue(out v, UnitType == UnitTypeE.Difference))
+            if (GetCurrentCursorValue(out v, UnitType == UnitTypeE.PointAndDifferenceE))
                 textBoxPointB.Text = FixValues(v).ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
 

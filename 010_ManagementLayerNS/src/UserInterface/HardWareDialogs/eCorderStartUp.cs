@@ -104,11 +104,11 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
             if (eventMessage == null) return;
 
             
-           if (eventMessage != null  && eventMessage.pEvents==PowerLabUpdateEvent.PowerLabUpdateStatus &&  eventMessage.message != null)
+           if (eventMessage != null  && eventMessage.pEvents==PowerLabUpdateEvent.PowerLabStatus &&  eventMessage.message != null)
             {
                 messageLabel.Text = eventMessage.message;
                 // A failed status unlocks the buttons just as the timeout does.
-                if (eventMessage.errorMessage == LabChartErrorMessageE.eErrorMessageFailed)
+                if (eventMessage.errorMessage == Error.S_ERROR)
                 {
                     AllowUserToQuit();
                 }
@@ -116,7 +116,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
             }
             else
             // no device found we need to allow exit or acquisition..failed to find device
-            if (eventMessage.pEvents == PowerLabUpdateEvent.eventAbandonMeasurement)
+            if (eventMessage.pEvents == PowerLabUpdateEvent.PowerLabNotFound)
             {
                 // Continuous style with speed 0 stops the marquee animation.
                 this.progressBar1.Style = ProgressBarStyle.Continuous;
@@ -130,7 +130,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
                 
 
             // Did user pick open a hardware or program has come across when scanning for hardware;
-            if (eventMessage.pEvents == PowerLabUpdateEvent.PowerLabUpdateClose)
+            if (eventMessage.pEvents == PowerLabUpdateEvent.PowerLabSetUpDoneE)
             {
                 CloseDialog();
             }

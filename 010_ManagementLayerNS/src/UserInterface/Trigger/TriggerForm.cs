@@ -136,7 +136,7 @@ namespace ManagementLayerNS.UserInterface.Trigger
         private bool ShowUserTrigger()
         {
             // User Trigger is hidden only in compressed sampling mode.
-            if (Trigger_Settings.Helper_SamplingMode == Trigger_Settings.SamplingMode.CompressedE)
+            if (Trigger_Settings.Helper_SamplingMode == Trigger_Settings.SamplingMode.Superimpose)
             {
                 return false;
             }
@@ -174,7 +174,7 @@ namespace ManagementLayerNS.UserInterface.Trigger
                 {
                     // A stored channel beyond the current channel count falls back to the first
                     // channel.
-                    short selChannel = (short)triggerSettings.GetParameters(Trigger_Settings.Key_VoltsChannel, false).GetInt16();
+                    short selChannel = (short)triggerSettings.GetParameters(QSTriggerSettingsKey.TriggerChannelMode, false).GetInt16();
                     if (selChannel >= totalChannelCount)
                     {
                         selChannel = 0;
@@ -189,30 +189,30 @@ namespace ManagementLayerNS.UserInterface.Trigger
                 // Every mode-specific control is hidden first so that only the branch below
                 // re-enables those for the current mode.
                 ClearItems();
-                if (loadingTriggerMode == Trigger_Settings.TriggerMode_RangeType.External)
+                if (loadingTriggerMode == Trigger_Settings.TriggerMode_RangeType.ExternalTrigger)
                 {
                     SetupExternalTrigger();
                 }
-                else if (loadingTriggerMode == Trigger_Settings.TriggerMode_RangeType.Internal)
+                else if (loadingTriggerMode == Trigger_Settings.TriggerMode_RangeType.InternalTrigger)
                 {
                     // An internal trigger always starts post-trigger and stops after the total
                     // time.
-                    triggerSettings.SetParameters(Trigger_Settings.Key_TriggerStart, Trigger_Settings.TriggerStart.PostTriggerE, QuickFlags.kQuickNotSetOptionFlag);
-                    triggerSettings.SetParameters(Trigger_Settings.Key_TriggerStop, Trigger_Settings.TriggerEnd.AfterTotalTimeE, QuickFlags.kQuickNotSetOptionFlag);
+                    triggerSettings.SetParameters(QSTriggerSettingsKey.TriggerMode_Start, Trigger_Settings.TriggerStart.PostTrigger, QuickFlags.kQuickNotSetOptionFlag);
+                    triggerSettings.SetParameters(QSTriggerSettingsKey.TriggerMode_End, Trigger_Settings.TriggerEnd.FixedDuration, QuickFlags.kQuickNotSetOptionFlag);
                 }
-                else if (loadingTriggerMode == Trigger_Settings.TriggerMode_RangeType.UsingChannel)
+                else if (loadingTriggerMode == Trigger_Settings.TriggerMode_RangeType.ChannelTrigger)
                 {
                     risingRadioButton.Enabled = true;
                     fallingRadioButton.Enabled = true;
                     channelTriggerValue.Visible = true;
                 }
 
-                risingRadioButton.Checked = (Trigger_Settings.TriggerSlope)this.triggerSettings.GetParameters(Trigger_Settings.Key_TriggerSlope, false).GetENUM() == Trigger_Settings.TriggerSlope.RisingE; ;
+                risingRadioButton.Checked = (Trigger_Settings.TriggerSlope)this.triggerSettings.GetParameters(QSTriggerSettingsKey.Trigger_Slope, false).GetENUM() == Trigger_Settings.TriggerSlope.SlopeUp; ;
                 fallingRadioButton.Checked = !risingRadioButton.Checked;
             }
             else
             {
-                Trigger_Settings.TriggerMode_RangeType triggerMode = Trigger_Settings.TriggerMode_RangeType.Internal;
+                Trigger_Settings.TriggerMode_RangeType triggerMode = Trigger_Settings.TriggerMode_RangeType.InternalTrigger;
                 short selectedIndex = (short)triggerComboBox.SelectedIndex;
                 short midIndex = 0;
                 // With nothing selected the method returns before the start, timer and channel
@@ -235,21 +235,21 @@ namespace ManagementLayerNS.UserInterface.Trigger
                     // Non-channel modes keep midIndex at 0, so the stored channel is reset to the
                     // first one.
                     midIndex = (short)(selectedIndex - 3);
-                    triggerMode = Trigger_Settings.TriggerMode_RangeType.UsingChannel;
+                    triggerMode = Trigger_Settings.TriggerMode_RangeType.ChannelTrigger;
                 }
                 Trigger_Settings.Helper_TriggerMode = triggerMode;
-                triggerSettings.SetParameters(Trigger_Settings.Key_VoltsChannel, midIndex, QuickFlags.kQuickNotSetOptionFlag);
+                triggerSettings.SetParameters(QSTriggerSettingsKey.TriggerChannelMode, midIndex, QuickFlags.kQuickNotSetOptionFlag);
                 // The timer fields are visible only for an internal trigger, so the duration is
                 // stored only then.
                 if (triggerMilSecondTimerUserControl.Visible)
                 {
                     // Seconds and milliseconds fields combine into one span: 2 and 500 give 2.5 s.
                     TimeSpan timerDuration = new TimeSpan(0, 0, 0, (int)triggerSecondTimerUserControl.Value, (int)triggerMilSecondTimerUserControl.Value);
-                    triggerSettings.SetParameters(Trigger_Settings.Key_InternalTriggerTimerDuration, timerDuration, QuickFlags.kQuickNotSetOptionFlag);
+                    triggerSettings.SetParameters(QSTriggerSettingsKey.Time_InternalTimer, timerDuration, QuickFlags.kQuickNotSetOptionFlag);
                 }
 
-                triggerSettings.SetParameters(Trigger_Settings.Key_TriggerSlope, risingRadioButton.Checked ? Trigger_Settings.TriggerSlope.RisingE : Trigger_Settings.TriggerSlope.FallingE, QuickFlags.kQuickNotSetOptionFlag);
-                triggerSettings.SetParameters(Trigger_Settings.Key_TriggerStart, (Trigger_Settings.TriggerStart)startComboBox.SelectedIndex, QuickFlags.kQuickNotSetOptionFlag);
+                triggerSettings.SetParameters(QSTriggerSettingsKey.Trigger_Slope, risingRadioButton.Checked ? Trigger_Settings.TriggerSlope.SlopeUp : Trigger_Settings.TriggerSlope.SlopDown, QuickFlags.kQuickNotSetOptionFlag);
+                triggerSettings.SetParameters(QSTriggerSettingsKey.TriggerMode_Start, (Trigger_Settings.TriggerStart)startComboBox.SelectedIndex, QuickFlags.kQuickNotSetOptionFlag);
             }
             // These steps run for both load and save, after the trigger mode itself is handled.
             SetupStartStop(loading);
@@ -268,8 +268,8 @@ namespace ManagementLayerNS.UserInterface.Trigger
                 // Pre- and post-trigger are offered only for an external or channel trigger with
                 // the stimulator off. Otherwise only "At Event" is listed and the start is stored
                 // as post-trigger.
-                if ((triggerMode == Trigger_Settings.TriggerMode_RangeType.External ||
-                    triggerMode == Trigger_Settings.TriggerMode_RangeType.UsingChannel) &&
+                if ((triggerMode == Trigger_Settings.TriggerMode_RangeType.ExternalTrigger ||
+                    triggerMode == Trigger_Settings.TriggerMode_RangeType.ChannelTrigger) &&
                     OutPut_StimularSettings.Helper_Stimulator_Enabled == false)
                 {
                     startComboBox.Items.Add(Posttrigger);
@@ -277,13 +277,13 @@ namespace ManagementLayerNS.UserInterface.Trigger
                     startComboBox.Enabled = true;
                     // The list position equals the TriggerStart value, so item order must match
                     // that enum.
-                    startComboBox.SelectedIndex = (int)triggerSettings.GetParameters(Trigger_Settings.Key_TriggerStart, false).GetENUM();
+                    startComboBox.SelectedIndex = (int)triggerSettings.GetParameters(QSTriggerSettingsKey.TriggerMode_Start, false).GetENUM();
                 }
                 else
                 {
                     startComboBox.Enabled = false;
                     startComboBox.SelectedIndex = 0;
-                    triggerSettings.SetParameters(Trigger_Settings.Key_TriggerStart, Trigger_Settings.TriggerStart.PostTriggerE, QuickFlags.kQuickNotSetOptionFlag);
+                    triggerSettings.SetParameters(QSTriggerSettingsKey.TriggerMode_Start, Trigger_Settings.TriggerStart.PostTrigger, QuickFlags.kQuickNotSetOptionFlag);
                 }
             }
 
@@ -298,7 +298,7 @@ namespace ManagementLayerNS.UserInterface.Trigger
             {
                 // The start delay field is hidden only for post-trigger; its value is in
                 // milliseconds.
-                if (Trigger_Settings.Helper_TriggerMode_Start == Trigger_Settings.TriggerStart.PostTriggerE)
+                if (Trigger_Settings.Helper_TriggerMode_Start == Trigger_Settings.TriggerStart.PostTrigger)
                 {
                     startMilSecondsTimerUserControl.Visible = false;
                     startSecondsTimerUserControllabel1.Visible = false;
@@ -309,11 +309,11 @@ namespace ManagementLayerNS.UserInterface.Trigger
                     startSecondsTimerUserControllabel1.Visible = true;
                 }
 
-                startMilSecondsTimerUserControl.Value = (decimal)triggerSettings.GetParameters(Trigger_Settings.Key_StartTriggerTimerDuration, false).GetTimeSpan().TotalMilliseconds;
+                startMilSecondsTimerUserControl.Value = (decimal)triggerSettings.GetParameters(QSTriggerSettingsKey.Time_Start, false).GetTimeSpan().TotalMilliseconds;
             }
             else
             {
-                triggerSettings.SetParameters(Trigger_Settings.Key_StartTriggerTimerDuration, TimeSpan.FromMilliseconds((double)startMilSecondsTimerUserControl.Value), QuickFlags.kQuickNotSetOptionFlag);
+                triggerSettings.SetParameters(QSTriggerSettingsKey.Time_Start, TimeSpan.FromMilliseconds((double)startMilSecondsTimerUserControl.Value), QuickFlags.kQuickNotSetOptionFlag);
             }
         }
 
@@ -340,7 +340,7 @@ namespace ManagementLayerNS.UserInterface.Trigger
         {
             if (loading)
             {
-                if (TriggerMode == Trigger_Settings.TriggerMode_RangeType.Internal)
+                if (TriggerMode == Trigger_Settings.TriggerMode_RangeType.InternalTrigger)
                 {
                     triggerMilSecondTimerUserControl.Visible = true;
                     triggerSecondTimerUserControl.Visible = true;
@@ -348,7 +348,7 @@ namespace ManagementLayerNS.UserInterface.Trigger
                     triggerSecondTimerUserControllabel2.Visible = true;
                 }
 
-                TimeSpan timeSpan = (TimeSpan)triggerSettings.GetParameters(Trigger_Settings.Key_InternalTriggerTimerDuration, false).GetTimeSpan();
+                TimeSpan timeSpan = (TimeSpan)triggerSettings.GetParameters(QSTriggerSettingsKey.Time_InternalTimer, false).GetTimeSpan();
 
                 triggerMilSecondTimerUserControl.Value = (decimal)timeSpan.Milliseconds;
                 // Splits the duration into whole seconds and the millisecond remainder: 75.3 s
@@ -358,7 +358,7 @@ namespace ManagementLayerNS.UserInterface.Trigger
             else
             {
                 TimeSpan timerDuration = new TimeSpan(0, 0, 0, (int)triggerSecondTimerUserControl.Value, (int)triggerMilSecondTimerUserControl.Value);
-                triggerSettings.SetParameters(Trigger_Settings.Key_InternalTriggerTimerDuration, timerDuration, QuickFlags.kQuickNotSetOptionFlag);
+                triggerSettings.SetParameters(QSTriggerSettingsKey.Time_InternalTimer, timerDuration, QuickFlags.kQuickNotSetOptionFlag);
             }
         }
         private void ValueChangedCallBack(float newValue)
@@ -369,7 +369,7 @@ namespace ManagementLayerNS.UserInterface.Trigger
         {
             // The stored trigger channel is read as a virtual channel of the default settings
             // record.
-            short chan = (short)triggerSettings.GetParameters(Trigger_Settings.Key_VoltsChannel, false).GetInt16();
+            short chan = (short)triggerSettings.GetParameters(QSTriggerSettingsKey.TriggerChannelMode, false).GetInt16();
             var recVChan = new RecordVChannelIndex(RecordIndex.DefaultSettingsRecord, new VirtualChannelIndex(chan));
             var units = mManagementObject.GetDocumentQuickSet.GetUnitsForVirtualChannel(recVChan);
             // Without units for the selected channel, the trigger level is neither loaded nor
@@ -384,7 +384,7 @@ namespace ManagementLayerNS.UserInterface.Trigger
                 // The stored level is a fraction of the channel's vertical span and the slider
                 // works in units. With a span of -5 to 5 (10) and a stored 0.3, the slider shows
                 // 3. Saving divides by the same span.
-                float channelTriggerValue1 = (float)triggerSettings.GetParameters(Trigger_Settings.Key_ChannelTriggerValue, false);
+                float channelTriggerValue1 = (float)triggerSettings.GetParameters(QSTriggerSettingsKey.TriggerChannelThreshold, false);
                 float range = units.MaxVScaleWithUnits - units.MinVScaleWithUnits;
                 var currValue = range * channelTriggerValue1;
                 channelTriggerValue.SetUp("v", currValue, units.MinVScaleWithUnits, units.MaxVScaleWithUnits, ValueChangedCallBack, 0.01f);
@@ -399,7 +399,7 @@ namespace ManagementLayerNS.UserInterface.Trigger
                     newValue = currValue / (units.MaxVScaleWithUnits - units.MinVScaleWithUnits);
                 }
 
-                triggerSettings.SetParameters(Trigger_Settings.Key_ChannelTriggerValue, newValue, QuickFlags.kQuickNotSetOptionFlag);
+                triggerSettings.SetParameters(QSTriggerSettingsKey.TriggerChannelThreshold, newValue, QuickFlags.kQuickNotSetOptionFlag);
             }
         }
 
@@ -431,9 +431,9 @@ namespace ManagementLayerNS.UserInterface.Trigger
             {
                 // A user trigger cannot be shown in compressed mode, so it becomes an external
                 // trigger.
-                if (TriggerMode == Trigger_Settings.TriggerMode_RangeType.UserTrigger)
+                if (TriggerMode == Trigger_Settings.TriggerMode_RangeType.UserEvent)
                 {
-                    Trigger_Settings.Helper_TriggerMode = Trigger_Settings.TriggerMode_RangeType.External;
+                    Trigger_Settings.Helper_TriggerMode = Trigger_Settings.TriggerMode_RangeType.ExternalTrigger;
                 }
             }
             SetupTriggerDropDown(modeChanged);
@@ -477,7 +477,7 @@ namespace ManagementLayerNS.UserInterface.Trigger
                 // Stored as -1 for Off, otherwise a zero-based input. The list position is the
                 // value plus one, so a stored 2 selects "Input channel 3". A value beyond the
                 // hardware count falls back to Off.
-                short currVal = (short)triggerSettings.GetParameters(Trigger_Settings.Key_ExternalTriggerChannel, false).GetInt16();
+                short currVal = (short)triggerSettings.GetParameters(QSTriggerSettingsKey.TriggerMarkerChannel, false).GetInt16();
                 if (currVal >= hardWaretotalChannelCount)
                 {
                     currVal = -1;
@@ -489,20 +489,20 @@ namespace ManagementLayerNS.UserInterface.Trigger
 
                 // The marker choice is editable only for an external trigger started by ExternalE
                 // with the stimulator off.
-                ExternalTriggerComboBox.Enabled = TriggerMode == Trigger_Settings.TriggerMode_RangeType.External &&
-                                                    Trigger_Settings.Helper_TriggerMode_Start == Trigger_Settings.TriggerStart.ExternalE &&
+                ExternalTriggerComboBox.Enabled = TriggerMode == Trigger_Settings.TriggerMode_RangeType.ExternalTrigger &&
+                                                    Trigger_Settings.Helper_TriggerMode_Start == Trigger_Settings.TriggerStart.AtEvent &&
                                                     OutPut_StimularSettings.Helper_Stimulator_Enabled == false;
             }
             else
             {
-                ExternalTriggerComboBox.Enabled = TriggerMode == Trigger_Settings.TriggerMode_RangeType.External &&
-                                                   Trigger_Settings.Helper_TriggerMode_Start == Trigger_Settings.TriggerStart.ExternalE &&
+                ExternalTriggerComboBox.Enabled = TriggerMode == Trigger_Settings.TriggerMode_RangeType.ExternalTrigger &&
+                                                   Trigger_Settings.Helper_TriggerMode_Start == Trigger_Settings.TriggerStart.AtEvent &&
                                                     OutPut_StimularSettings.Helper_Stimulator_Enabled == false;
 
                 short currVal = (short)ExternalTriggerComboBox.SelectedIndex;
                 // Off at position 0 is saved back as -1.
                 currVal--;
-                triggerSettings.SetParameters(Trigger_Settings.Key_ExternalTriggerChannel, currVal, QuickFlags.kQuickNotSetOptionFlag);
+                triggerSettings.SetParameters(QSTriggerSettingsKey.TriggerMarkerChannel, currVal, QuickFlags.kQuickNotSetOptionFlag);
             }
         }
 
@@ -547,11 +547,11 @@ namespace ManagementLayerNS.UserInterface.Trigger
                 // enable and disable fields based on which mode is selected
                 samplingSampleUpDown.Enabled = false;
                 samplingDelayupDown.Enabled = false;                
-                if (mode == Trigger_Settings.SamplingMode.RepeatiteE || mode == Trigger_Settings.SamplingMode.AverageE)
+                if (mode == Trigger_Settings.SamplingMode.Repetitve || mode == Trigger_Settings.SamplingMode.Average)
                 {
                     samplingDelayupDown.Enabled = true;
                 }
-                else if (mode == Trigger_Settings.SamplingMode.MultipleE || mode == Trigger_Settings.SamplingMode.CompressedE)
+                else if (mode == Trigger_Settings.SamplingMode.Multiple || mode == Trigger_Settings.SamplingMode.Superimpose)
                 {
                     samplingDelayupDown.Enabled = true;
                     samplingSampleUpDown.Enabled = true;

@@ -96,7 +96,7 @@ namespace ManagementLayerNS.UserInterface.Windows
         private void GridSetup()
         {
             //Setttings from current Hardwrare
-            ScopeModeCheckBox.Checked = mChannelCoordinator.SamplingMode == CloverSamplingMode.Scope;
+            ScopeModeCheckBox.Checked = mChannelCoordinator.SamplingMode == CloverSamplingMode.ScopeModeE;
             if(null == mChannelCoordinator)
             {
                 DebugAssertError.Assert0($"Assert0()");
@@ -147,13 +147,12 @@ namespace ManagementLayerNS.UserInterface.Windows
                         if (hardInfo.Enabled & val)
                         {
                             var rateCell = row.Cells[RateIndexID] as System.Windows.Forms.DataGridViewComboBoxCell;
-                            // DataSource has to be set before Items is indexed, because the items
-                            // come from it. A negative index leaves the cell empty.
+                            // A negative index leaves the cell empty.
                             rateCell.DataSource = hardInfo.SpeedSupported;
                             
                             if (hardInfo.SpeedRateIndex >= 0)
                             {
-                                row.Cells[RateIndexID].Value = (row.Cells[RateIndexID] as DataGridViewComboBoxCell).Items[hardInfo.SpeedRateIndex];
+                                row.Cells[RateIndexID].Value = hardInfo.SpeedSupported[hardInfo.SpeedRateIndex];
                             }
 
                             var rangeCell = row.Cells[RangeIndexID] as System.Windows.Forms.DataGridViewComboBoxCell;
@@ -162,7 +161,7 @@ namespace ManagementLayerNS.UserInterface.Windows
 
                             if (hardInfo.RangeIndex >= 0)
                             {
-                                row.Cells[RangeIndexID].Value = (row.Cells[RangeIndexID] as DataGridViewComboBoxCell).Items[hardInfo.RangeIndex];
+                                row.Cells[RangeIndexID].Value = hardInfo.RangeSupported[hardInfo.RangeIndex];
                             }
                         }
                         else
@@ -207,15 +206,14 @@ namespace ManagementLayerNS.UserInterface.Windows
 
 
         /// <summary>
-        /// Addresses row N as hardware channel N. This holds only when every hardware channel below
-        /// TotalHardWareChannels has its own row.
+        /// Row N shows the hardware channel mapIndex2HardWareChannel[N].
         /// </summary>
         private void UpdateSpeedInControl()
         {
-            int numberHardWareChannels = mChannelCoordinator.TotalHardWareChannels;
+            int numberHardWareChannels = mapIndex2HardWareChannel.Count;
             for (int hardId = 0; hardId < numberHardWareChannels; hardId++)
             {
-                HardwareClientChannelIndex hChan = new HardwareClientChannelIndex(hardId);
+                HardwareClientChannelIndex hChan = mapIndex2HardWareChannel[hardId];
                 ChannelHardWareInformation hardInfo = mChannelCoordinator.GetHardWareChannelInfo(hChan);
                 
                 DataGridViewRow row = channelDataGridView.Rows[hardId];
@@ -226,7 +224,7 @@ namespace ManagementLayerNS.UserInterface.Windows
                     
                     if (hardInfo.SpeedRateIndex >= 0)
                     {
-                        row.Cells[RateIndexID].Value = (row.Cells[RateIndexID] as DataGridViewComboBoxCell).Items[hardInfo.SpeedRateIndex];
+                        row.Cells[RateIndexID].Value = hardInfo.SpeedSupported[hardInfo.SpeedRateIndex];
                     }
                 }
             }
@@ -236,14 +234,14 @@ namespace ManagementLayerNS.UserInterface.Windows
         {
             EventMessageV2 m = new EventMessageV2
                 (
-                    classSource: ClassId.ManagementLayerE,
-                    classDest: ClassId.ManagementLayerE,
-                    threadDest: RalvivoThreadsV2.MainThread,
-                    eventId: MessageId.ChannelCountChangedE,
-                    payloadTypeSource: PayLoadType.None,
-                    payloadSource: null,
-                    payloadTypeDest: PayLoadType.None,
-                    payloadDest: null
+                    sender: ClassId.ManagementLayerE,
+                    receiver: ClassId.ManagementLayerE,
+                    nMt: RalvivoThreadsV2.MainThread,
+                    messageId: MessageId.ChannelCountChangedE,
+                    payLoadT: PayLoadType.None,
+                    data: null,
+                    payLoadT2: PayLoadType.None,
+                    data2: null
                 );
 
             // OK writes no settings itself. They were applied while editing, so this message only
@@ -369,18 +367,14 @@ namespace ManagementLayerNS.UserInterface.Windows
             {
                 DebugAssertError.Assert0EventMessage
                     (
-                        eventType: EventE.CodeStackIntegrity,
-                        issueLevelE: IssueLevelE.Level2,
+                        ev: EventE.CodeStackIntegrity,
+                        level: IssueLevelE.Level2,
                         "ChannelSettings::channelDataGridView_CellValueChanged, tried to pick row:" + iRow.ToString() + " Col:" + iCol.ToString()
                     );
             }
             
-            // The row number is used as the virtual channel index.
-            VirtualChannelIndex vchan = new VirtualChannelIndex(iRow);
-            VirtualChannelInformation vInfo = mChannelCoordinator.GetChannelInfo(vchan);
 
 
-            if (vInfo == null) { return; }
             
 
             if (iCol == RangeIndexID)
@@ -401,7 +395,7 @@ namespace ManagementLayerNS.UserInterface.Windows
                 if (index >= 0)
                 {
                     mChannelCoordinator.SetGainMenuIndexForHardwareChannel(
-                        hChan: vInfo.HardWareChannel, index);
+                        hChannel: mapIndex2HardWareChannel[iRow], index);
 
                 }
             }
@@ -425,7 +419,7 @@ namespace ManagementLayerNS.UserInterface.Windows
                 if (index >= 0)
                 {
                     mChannelCoordinator.SetChannelSpeedViaIndex(
-                        hChan: vInfo.HardWareChannel, index);
+                        chan: mapIndex2HardWareChannel[iRow], index);
                 }
             }
         }
@@ -447,7 +441,7 @@ namespace ManagementLayerNS.UserInterface.Windows
         private void ScopeModeCheckBox_CheckedChanged(object sender, EventArgs e)
         {
             mChannelCoordinator.SamplingMode =
-                ScopeModeCheckBox.Checked ? CloverSamplingMode.Scope : CloverSamplingMode.Chart;
+                ScopeModeCheckBox.Checked ? CloverSamplingMode.ScopeModeE : CloverSamplingMode.ChartModeE;
         }
         
         void SetUpTimes()

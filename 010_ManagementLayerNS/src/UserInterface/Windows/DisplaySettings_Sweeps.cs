@@ -9,28 +9,9 @@ using RalvivoCommon;
 
 using InterfaceFactoryNS;
 using InterfaceFactoryNS.Interfaces;
-using InterfaceFactoryNS.TraceNames;
 using InterfaceFactoryNS.CommonTypes;
 using InterfaceFactoryNS.QuickSetSettings;
-using InterfaceFactoryNS.DialogSettings;
-using InterfaceFactoryNS.DialogSettings.HubError;
-using InterfaceFactoryNS.DialogSettings.DataStoreInterfaces;
-using InterfaceFactoryNS.DialogSettings.ViewerErrorControl;
-using InterfaceFactoryNS.DialogSettings.ChannelDispSettings;
-using InterfaceFactoryNS.DialogSettings.FormatErrorControl;
-using InterfaceFactoryNS.DialogSettings.NotesDataStoreInterface;
-using InterfaceFactoryNS.DialogSettings.GraphPropertiesInterface;
-using InterfaceFactoryNS.DialogSettings.GraphIntegrationInterface;
-using InterfaceFactoryNS.DialogSettings.SummaryDataStoreInterface;
-using InterfaceFactoryNS.DialogSettings.SpeciesDataStoreInterface;
-using InterfaceFactoryNS.DialogSettings.ChartModifyScaleInterface;
-using InterfaceFactoryNS.DialogSettings.ChannelCalibrationInterface;
-using InterfaceFactoryNS.DialogSettings.FileSelectionDialogInterface;
-using InterfaceFactoryNS.DialogSettings.DataSelectionControlInterface;
 
-using GenericHardWareClassDLL;
-using DataStoreLiteClass;
-using DataStoreV2;
 
 
 namespace ManagementLayerNS.UserInterface.Windows
@@ -161,11 +142,11 @@ namespace ManagementLayerNS.UserInterface.Windows
 			return;
 		
 		UpdatingGraticule = true;
-		bool show = (bool) mDisplaySetting.GetParameters(QuickSetDisplaySettingsKey.ShowGraticuleE);
+		bool show = (bool) mDisplaySetting.GetParameters(QuickSetDisplaySettingsKey.Graticule_Show);
 		Graticule_RadioButton_Hide.Checked = !show;
 		Graticule_RadioButton_Show.Checked =  show;
 		
-		bool dotLine = (bool) mDisplaySetting.GetParameters(QuickSetDisplaySettingsKey.ShowGraticuleDotE);
+		bool dotLine = (bool) mDisplaySetting.GetParameters(QuickSetDisplaySettingsKey.Graticule_LineGraticule);
 		// ShowGraticuleDotE true checks Line and false checks Dot. This matches the values written
 		// by the Line and Dot handlers.
 		Graticule_RadioButton_Dot.Checked = !dotLine;
@@ -184,7 +165,7 @@ namespace ManagementLayerNS.UserInterface.Windows
 		if (UpdatingGraticule)
 			return;
 		
-		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.ShowGraticuleE, true, QuickFlags.KOptimization_NoUI_Update);
+		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.Graticule_Show, true, QuickFlags.KOptimization_NoUI_Update);
 		GraticuleRadioChanged();
 	}
 
@@ -193,7 +174,7 @@ namespace ManagementLayerNS.UserInterface.Windows
 		if (UpdatingGraticule)
 			return;
 		
-		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.ShowGraticuleE, false, QuickFlags.KOptimization_NoUI_Update);
+		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.Graticule_Show, false, QuickFlags.KOptimization_NoUI_Update);
 		GraticuleRadioChanged();
 	}
 
@@ -202,7 +183,7 @@ namespace ManagementLayerNS.UserInterface.Windows
 		if (UpdatingGraticule)
 			return;
 		
-		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.ShowGraticuleDotE, true, QuickFlags.KOptimization_NoUI_Update);
+		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.Graticule_LineGraticule, true, QuickFlags.KOptimization_NoUI_Update);
 		GraticuleRadioChanged();
 	}
 
@@ -211,7 +192,7 @@ namespace ManagementLayerNS.UserInterface.Windows
 		if (UpdatingGraticule)
 			return;
 		
-		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.ShowGraticuleDotE, false, QuickFlags.KOptimization_NoUI_Update);
+		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.Graticule_LineGraticule, false, QuickFlags.KOptimization_NoUI_Update);
 		GraticuleRadioChanged();
 	}
 
@@ -221,7 +202,7 @@ namespace ManagementLayerNS.UserInterface.Windows
 			return;
 		
 		int index = Graticule_Color_ComboBox.SelectedIndex;
-		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.GraticuleColorE, (ApplicationGlobals.ColorListE) index, QuickFlags.KOptimization_NoUI_Update);
+		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.Graticule_Color, (ApplicationGlobals.ColorListE) index, QuickFlags.KOptimization_NoUI_Update);
 	}
     private void overlay_color_comboBox_SelectedIndexChanged(object sender, EventArgs e)
     {
@@ -229,7 +210,7 @@ namespace ManagementLayerNS.UserInterface.Windows
             return;
 
         int index = overlay_color_comboBox.SelectedIndex;
-        mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.OverlayColorE, (ApplicationGlobals.ColorListE)index, QuickFlags.KOptimization_NoUI_Update);
+        mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.Overlay_Line_Color, (ApplicationGlobals.ColorListE)index, QuickFlags.KOptimization_NoUI_Update);
     }
 	
 		#endregion
@@ -245,9 +226,9 @@ namespace ManagementLayerNS.UserInterface.Windows
 		if (General_CheckBoxSetup)
 			return;
 
-		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.ShowCommentsAll, General_CheckBox_Commnets_Labels.Checked, QuickFlags.KOptimization_NoUI_Update);
-		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.ShowCommentsLinesE, General_CheckBox_Commnets_lines.Checked, QuickFlags.KOptimization_NoUI_Update);
-		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.ShowCommentsE, General_CheckBox_Show.Checked, QuickFlags.KOptimization_NoUI_Update);
+		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.General_ShowComments_Labels, General_CheckBox_Commnets_Labels.Checked, QuickFlags.KOptimization_NoUI_Update);
+		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.General_ShowComments_Line, General_CheckBox_Commnets_lines.Checked, QuickFlags.KOptimization_NoUI_Update);
+		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.General_ShowComments, General_CheckBox_Show.Checked, QuickFlags.KOptimization_NoUI_Update);
 		
 		General_CheckBox_Commnets_Labels.Enabled = General_CheckBox_Show.Checked;
 		General_CheckBox_Commnets_lines.Enabled = General_CheckBox_Show.Checked;
@@ -264,10 +245,10 @@ namespace ManagementLayerNS.UserInterface.Windows
 		
         // Each stored enum value becomes a combo SelectedIndex. It must lie within the
         // ChartColourString list, or setting SelectedIndex throws.
-        ApplicationGlobals.ColorListE gColor = (ApplicationGlobals.ColorListE)((QuickSetCode<QuickSetDisplaySettingsKey>) mDisplaySetting.GetParameters(QuickSetDisplaySettingsKey.GraticuleColorE)).GetENUM();
-        ApplicationGlobals.ColorListE WaveForm_CursorLineColor = (ApplicationGlobals.ColorListE)((QuickSetCode<QuickSetDisplaySettingsKey>)mDisplaySetting.GetParameters(QuickSetDisplaySettingsKey.WaveFormCursorLineColorE)).GetENUM();
-        ApplicationGlobals.ColorListE overlay_color = (ApplicationGlobals.ColorListE)((QuickSetCode<QuickSetDisplaySettingsKey>)mDisplaySetting.GetParameters(QuickSetDisplaySettingsKey.OverlayColorE)).GetENUM();
-        ApplicationGlobals.ColorListE overlay_style = (ApplicationGlobals.ColorListE)((QuickSetCode<QuickSetDisplaySettingsKey>)mDisplaySetting.GetParameters(QuickSetDisplaySettingsKey.OverlayStyleE)).GetENUM();
+        ApplicationGlobals.ColorListE gColor = (ApplicationGlobals.ColorListE)((QuickSetCode<QuickSetDisplaySettingsKey>) mDisplaySetting.GetParameters(QuickSetDisplaySettingsKey.Graticule_Color)).GetENUM();
+        ApplicationGlobals.ColorListE WaveForm_CursorLineColor = (ApplicationGlobals.ColorListE)((QuickSetCode<QuickSetDisplaySettingsKey>)mDisplaySetting.GetParameters(QuickSetDisplaySettingsKey.WaveformCursorLine_Color)).GetENUM();
+        ApplicationGlobals.ColorListE overlay_color = (ApplicationGlobals.ColorListE)((QuickSetCode<QuickSetDisplaySettingsKey>)mDisplaySetting.GetParameters(QuickSetDisplaySettingsKey.Overlay_Line_Color)).GetENUM();
+        ApplicationGlobals.ColorListE overlay_style = (ApplicationGlobals.ColorListE)((QuickSetCode<QuickSetDisplaySettingsKey>)mDisplaySetting.GetParameters(QuickSetDisplaySettingsKey.Overlay_Line_Style)).GetENUM();
 
         foreach (string col in ApplicationGlobals.ChartColourString())
         {
@@ -288,9 +269,9 @@ namespace ManagementLayerNS.UserInterface.Windows
 		// Suppresses General_CheckBox_CheckedChanged while the boxes load. Otherwise the first
 		// change would overwrite the other two settings with boxes not yet loaded.
 		General_CheckBoxSetup = true;
-		General_CheckBox_Commnets_Labels.Checked = (bool) mDisplaySetting.GetParameters(QuickSetDisplaySettingsKey.ShowCommentsAll);
-		General_CheckBox_Commnets_lines.Checked = (bool) mDisplaySetting.GetParameters(QuickSetDisplaySettingsKey.ShowCommentsLinesE);
-		General_CheckBox_Show.Checked = (bool) mDisplaySetting.GetParameters(QuickSetDisplaySettingsKey.ShowCommentsE);
+		General_CheckBox_Commnets_Labels.Checked = (bool) mDisplaySetting.GetParameters(QuickSetDisplaySettingsKey.General_ShowComments_Labels);
+		General_CheckBox_Commnets_lines.Checked = (bool) mDisplaySetting.GetParameters(QuickSetDisplaySettingsKey.General_ShowComments_Line);
+		General_CheckBox_Show.Checked = (bool) mDisplaySetting.GetParameters(QuickSetDisplaySettingsKey.General_ShowComments);
 		General_CheckBoxSetup = false;
 		// Called once by hand to apply the enabled state of the sub-options. It also writes the
 		// loaded values back unchanged.
@@ -300,7 +281,7 @@ namespace ManagementLayerNS.UserInterface.Windows
 
 
         // Show cursor line In waveformdisplay
-        if ((bool)mDisplaySetting.GetParameters(QuickSetDisplaySettingsKey.ShowWaveFormCursorLine))
+        if ((bool)mDisplaySetting.GetParameters(QuickSetDisplaySettingsKey.WaveformCursorLine_Enable))
             this.WaveForm_CursorLine_Show.Checked = true;
         else this.WaveForm_CursorLine_Hide.Checked = true;
 	}
@@ -386,9 +367,9 @@ namespace ManagementLayerNS.UserInterface.Windows
             else
                 selected++;
 
-	        // The cell value is taken from the cell's own Items. A value not in the list would
+	        // The cell value is taken from the cell's own list. A value not in the list would
 	        // raise the grid's DataError.
-	        theRow.Cells[DataSourceID].Value = (theRow.Cells[DataSourceID] as DataGridViewComboBoxCell).Items[selected];
+	        theRow.Cells[DataSourceID].Value = dataSource[selected];
 
             DataGridViewComboBoxCell colourCell = (DataGridViewComboBoxCell)(theRow.Cells[ColourID]);
             List<string> colorString = ApplicationGlobals.ChartColourString();
@@ -611,7 +592,7 @@ namespace ManagementLayerNS.UserInterface.Windows
     private void WaveForm_CursorLine_Show_CheckedChanged(object sender, EventArgs e)
     {
         WaveForm_CursorLine_GroupBox.Enabled = this.WaveForm_CursorLine_Show.Checked;
-        mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.ShowWaveFormCursorLine, this.WaveForm_CursorLine_Show.Checked, QuickFlags.KOptimization_NoUI_Update);
+        mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.WaveformCursorLine_Enable, this.WaveForm_CursorLine_Show.Checked, QuickFlags.KOptimization_NoUI_Update);
     }
 
     /// <summary>
@@ -622,7 +603,7 @@ namespace ManagementLayerNS.UserInterface.Windows
         if (waveformColorComboBox.SelectedIndex < 0)
             return;
         ApplicationGlobals.ColorListE val = (ApplicationGlobals.ColorListE)waveformColorComboBox.SelectedIndex;
-        mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.WaveFormCursorLineColorE, val, QuickFlags.KOptimization_NoUI_Update);
+        mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.WaveformCursorLine_Color, val, QuickFlags.KOptimization_NoUI_Update);
     }
 
 
@@ -633,13 +614,13 @@ namespace ManagementLayerNS.UserInterface.Windows
 
 	private void Sampling_RadioButton_Right2Left_Click(object sender, EventArgs e)
 	{
-		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.SampleTypeE, ChartSampleE.Right2LeftE, QuickFlags.KOptimization_NoUI_Update);
+		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.Sampling_ChartScrollMode, ChartSampleE.ScopeMode, QuickFlags.KOptimization_NoUI_Update);
 		SamplingRadioButton();
 	}
 
 	private void Sampling_RadioButton_GrowMode_CheckedChanged(object sender, EventArgs e) 
 	{
-		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.SampleTypeE, ChartSampleE.GrowModeE, QuickFlags.KOptimization_NoUI_Update);
+		mDisplaySetting.SetParameters(QuickSetDisplaySettingsKey.Sampling_ChartScrollMode, ChartSampleE.GrowMode, QuickFlags.KOptimization_NoUI_Update);
 		SamplingRadioButton();
 	}
 	

@@ -3,19 +3,11 @@ using System.Windows.Forms;
 using InterfaceFactoryNS;
 using InterfaceFactoryNS.Interfaces;
 using InterfaceFactoryNS.CommonTypes;
-using InterfaceFactoryNS.HardwareProfileTypes;
-using InterfaceFactoryNS.EventMessageFileTypes;
-using ManagementLayerNS.UserInterface.UserControls;
 using RalvivoCommon;
-using ManagementLayerNS.AppLogic.Maths;
+using QuickSetSettings = InterfaceFactoryNS.QuickSetSettings;
 using System.Drawing;
-using ManagementLayerNS.UserInterface.Helper;
 using System.Drawing.Printing;
 using System.Windows.Forms.DataVisualization.Charting;
-using RibbonMLayerNS.AppLogic.Ribbons;
-using RibbonMLayerNS.UserInterface.UserControls;
-using ManagementLayerNS.AppLogic.FileIO.Existing;
-using ManagementLayerNS.AppLogic.Utility;
 
 namespace ManagementLayerNS.UserInterface.Windows
 	{

@@ -64,11 +64,11 @@ namespace ManagementLayerNS.UserInterface.Windows
 
     protected override void ReLoadSettings()
     {
-      XYWindow_Settings.ChartLineTypeE chartLineTypeE = (XYWindow_Settings.ChartLineTypeE)(XYWindowSettings as QuickSetBaseClass<QuickSetCode<QS_XYWindowKey>, QS_XYWindowKey>).GetParameters(QS_XYWindowKey.LineType, bForceLoad: false).GetENUM();
+      XYWindow_Settings.ChartLineTypeE chartLineTypeE = (XYWindow_Settings.ChartLineTypeE)(XYWindowSettings as QuickSetBaseClass<QuickSetCode<QS_XYWindowKey>, QS_XYWindowKey>).GetParameters(QS_XYWindowKey.ZoomWindow_LineType).GetENUM();
       // The enum value is used directly as the list index.
       lineTypeComboBox.SelectedIndex = (int)chartLineTypeE;
 
-      showPointsCheckBox.Checked = (XYWindowSettings as QuickSetBaseClass<QuickSetCode<QS_XYWindowKey>, QS_XYWindowKey>).GetParameters(QS_XYWindowKey.ShowPoints, bForceLoad: false).GetBool();
+      showPointsCheckBox.Checked = (XYWindowSettings as QuickSetBaseClass<QuickSetCode<QS_XYWindowKey>, QS_XYWindowKey>).GetParameters(QS_XYWindowKey.ZoomWindow_PointsOn).GetBool();
     }
     #endregion
 
@@ -803,7 +803,7 @@ namespace ManagementLayerNS.UserInterface.Windows
 
     private void showPointsCheckBox_CheckedChanged(object sender, EventArgs e)
     {
-      (XYWindowSettings as QuickSetBaseClass<QuickSetCode<QS_XYWindowKey>, QS_XYWindowKey>).SetParameters(QS_XYWindowKey.ShowPoints, showPointsCheckBox.Checked, QuickFlags.kQuickNotSetOptionFlag);
+      (XYWindowSettings as QuickSetBaseClass<QuickSetCode<QS_XYWindowKey>, QS_XYWindowKey>).SetParameters(QS_XYWindowKey.ZoomWindow_PointsOn, showPointsCheckBox.Checked, QuickFlags.kQuickNotSetOptionFlag);
       // Saves the choice and redraws with the current channels.
       UpdateChannelSelection(null, null, AxisE.NoneE);
     }
@@ -813,7 +813,7 @@ namespace ManagementLayerNS.UserInterface.Windows
       if (!setupInit)
       {
 
-        (XYWindowSettings as QuickSetBaseClass<QuickSetCode<QS_XYWindowKey>, QS_XYWindowKey>).SetParameters(QS_XYWindowKey.LineType, (XYWindow_Settings.ChartLineTypeE)lineTypeComboBox.SelectedIndex, QuickFlags.kQuickNotSetOptionFlag);
+        (XYWindowSettings as QuickSetBaseClass<QuickSetCode<QS_XYWindowKey>, QS_XYWindowKey>).SetParameters(QS_XYWindowKey.ZoomWindow_LineType, (XYWindow_Settings.ChartLineTypeE)lineTypeComboBox.SelectedIndex, QuickFlags.kQuickNotSetOptionFlag);
         UpdateChannelSelection(null, null, AxisE.NoneE);
       }
     }

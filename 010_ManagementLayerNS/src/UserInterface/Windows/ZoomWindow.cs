@@ -12,8 +12,8 @@ using InterfaceFactoryNS;
 using InterfaceFactoryNS.CommonTypes;
 using InterfaceFactoryNS.QuickSetSettings;
 using InterfaceFactoryNS.QuickSetSettings.NeedWork;
+using QuickSetSettings = InterfaceFactoryNS.QuickSetSettings;
 
-using ManagementLayerNS.UserInterface.Channel;
 using ManagementLayerNS.UserInterface.ChannelPannel;
 
 namespace ManagementLayerNS.UserInterface.Windows
@@ -38,7 +38,7 @@ namespace ManagementLayerNS.UserInterface.Windows
             ZoomSettings = (ObjectFactoryBank.CreateInstance(QuickSetSettings.ZoomWindow_Settings.Load(),
                 QuickSetSettings.GUID_ID.Guid_ZoomWindowSettings)) as QuickSetSettings.ZoomWindow_Settings;
 
-            ZoomSettings.GetParameters(QuickSetSettings.QS_ZoomWindowKey.ShowPoints).GetBool();
+            ZoomSettings.GetParameters(QuickSetSettings.QS_ZoomWindowKey.ZoomWindow_PointsOn).GetBool();
             // While true, the line-type handler neither writes settings nor redraws. Loading the
             // saved choice therefore doesn't echo back.
             setupInit = true;
@@ -62,16 +62,16 @@ namespace ManagementLayerNS.UserInterface.Windows
         protected override void ReLoadSettings()
         {
             QuickSetSettings.XYWindow_Settings.ChartLineTypeE lineType
-                = (QuickSetSettings.XYWindow_Settings.ChartLineTypeE)ZoomSettings.GetParameters(QuickSetSettings.QS_ZoomWindowKey.LineType).GetENUM();
+                = (QuickSetSettings.XYWindow_Settings.ChartLineTypeE)ZoomSettings.GetParameters(QuickSetSettings.QS_ZoomWindowKey.ZoomWindow_LineType).GetENUM();
             lineTypeComboBox.SelectedIndex = (int)lineType;
             // Setting Checked raises CheckedChanged, which has no setupInit guard. It writes the
             // same value back and redraws.
-            showPointsCheckBox.Checked = ZoomSettings.GetParameters(QuickSetSettings.QS_ZoomWindowKey.ShowPoints).GetBool();
+            showPointsCheckBox.Checked = ZoomSettings.GetParameters(QuickSetSettings.QS_ZoomWindowKey.ZoomWindow_PointsOn).GetBool();
         }
 
         private void showPointsCheckBox_CheckedChanged(object sender, EventArgs e)
         {
-            ZoomSettings.SetParameters(QuickSetSettings.QS_ZoomWindowKey.ShowPoints, showPointsCheckBox.Checked, QuickFlags.kQuickNotSetOptionFlag);
+            ZoomSettings.SetParameters(QuickSetSettings.QS_ZoomWindowKey.ZoomWindow_PointsOn, showPointsCheckBox.Checked, QuickFlags.kQuickNotSetOptionFlag);
             ReLoadChart();
         }
 
@@ -79,7 +79,7 @@ namespace ManagementLayerNS.UserInterface.Windows
         {
             if (!setupInit)
             {
-                ZoomSettings.SetParameters(QuickSetSettings.QS_ZoomWindowKey.LineType, ((QuickSetSettings.XYWindow_Settings.ChartLineTypeE)lineTypeComboBox.SelectedIndex), QuickFlags.kQuickNotSetOptionFlag);
+                ZoomSettings.SetParameters(QuickSetSettings.QS_ZoomWindowKey.ZoomWindow_LineType, ((QuickSetSettings.XYWindow_Settings.ChartLineTypeE)lineTypeComboBox.SelectedIndex), QuickFlags.kQuickNotSetOptionFlag);
                 ReLoadChart();
             }
         }
@@ -242,9 +242,9 @@ namespace ManagementLayerNS.UserInterface.Windows
             float minValue = float.MaxValue;
             float maxValue = float.MinValue;
 
-            RecordSpeed Speed_Local = null;
+            ECorderSpeed Speed_Local = null;
             DateTime StartTime_Local;
-            Units mUnits_Local = null;
+            IVirtualUnits mUnits_Local = null;
             MDataSource.FindRecordSpeedAndStartTime(newSelection.GetRecordChannelIndex, out Speed_Local, out StartTime_Local,out mUnits_Local);
             Speed = Speed_Local;
             mUnitsVerticalLeft = mUnits_Local;

@@ -8,8 +8,6 @@ using InterfaceFactoryNS;
 using InterfaceFactoryNS.Settings;
 using InterfaceFactoryNS.HardWare;
 using InterfaceFactoryNS.CommonTypes;
-using DataPadInterfaceNS.ViewUI;
-using ManagementLayerNS.UserInterface.HardWareDialogs.Config;
 using ManagementLayerNS.UserInterface.Controls;
 using ralviVoUsbEngine.Device.FrontEnds.C4D;
 
@@ -161,7 +159,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
             float percent = Decimal.ToSingle(mOffSetUpDown.Value);
             ulong offSetRaw = C4DFrontEndHelper.GetOffSetFromPercent(mVersion, percent);
             mSettings.C4D_SetOffSetRawValue(mHardwareChan, offSetRaw);
-            UpdateHardWare(UpdateCodes.JustClientChange);
+            UpdateHardWare(UpdateCodes.RealTimeSettingsChanged);
         }
 
         private void ZeroButton_SetUp()
@@ -178,7 +176,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
             ZeroRunning = true;
             // Settings are pushed to the device before zeroing. The return code decides below
             // whether ZeroCompleted is sent afterwards.
-            UpdateReturnCodes iup = UpdateHardWare(UpdateCodes.DeviceChange);
+            UpdateReturnCodes iup = UpdateHardWare(UpdateCodes.SettingHaveChanged);
 
             if (this.IsUSB == true)
             {
@@ -202,8 +200,8 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
             }
 
             // ZeroCompleted is only sent when the update before zeroing reported changes.
-            if (iup == UpdateReturnCodes.Changes)
-                UpdateHardWare(UpdateCodes.ZeroCompleted);
+            if (iup == UpdateReturnCodes.WasNotSampling)
+                UpdateHardWare(UpdateCodes.SettingHaveChanged);
             ZeroRunning = false;
         }
 
@@ -264,7 +262,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
             // use.
             if (this.ExcitationFrequencyComboBox.SelectedIndex < freqs.Count())
                 mSettings.C4D_SetExcitationFrequencyValue(mHardwareChan, (float)freqs[mExcitationFrequencyComboBox.SelectedIndex]);
-            UpdateHardWare(UpdateCodes.JustClientChange);
+            UpdateHardWare(UpdateCodes.RealTimeSettingsChanged);
         }
 
         private void AmplitudeComboBox_SetUp()
@@ -382,7 +380,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
             // use.
             if (this.ExcitationAmplitudeComboBox.SelectedIndex < amps.Count())
                 mSettings.C4D_SetExcitationAmplitudPercent(mHardwareChan, (float)amps[mExcitationAmplitudeComboBox.SelectedIndex]);
-            UpdateHardWare(UpdateCodes.JustClientChange);
+            UpdateHardWare(UpdateCodes.RealTimeSettingsChanged);
         }
 
         private void HeadStageGainCheckBox_SetUp()
@@ -397,7 +395,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
         private void C4D_HeadStageGainCheckBox_Changed(object sender, EventArgs e)
         {
             mSettings.C4D_SetHeadStageGainEnabled(mHardwareChan, mHeadStageGainCheckBox.Checked);
-            UpdateHardWare(UpdateCodes.JustClientChange);
+            UpdateHardWare(UpdateCodes.RealTimeSettingsChanged);
         }
 
         private void UpdateStatus(Delegates_Status status, int percent)

@@ -1,4 +1,3 @@
-using Edaq14Interface.Api.Interfaces.Application;
 using InterfaceFactoryNS;
 using InterfaceFactoryNS.HardWare;
 using System;
@@ -7,9 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using HardWareSettings;
 using ManagementLayerNS.Channel_Management;
-using ManagementLayerNS.Commands;
-using ManagementLayerNS.Devices;
-using ManagementLayerNS.Documents;
 using InterfaceFactoryNS.CommonTypes;
 using RalvivoCommon;
 
@@ -178,7 +174,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
         void MainsFilterCheckBox_CheckedChanged(object sender, EventArgs e)
         {
             mySettings.SetMainsFilter(mHardwareChan, mMainsFilterCheckBox.Checked);
-            UpdateHardWare(UpdateCodes.UpdateSampleFromChannelSettings_SettingsChanged);
+            UpdateHardWare(UpdateCodes.SettingHaveChanged);
         }
 
         protected void SetUpInvertCheckBox()
@@ -199,7 +195,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
             if (updateInvertCheckBox) return;
 
                 mySettings.SetInvert(mHardwareChan, mInvertCheckBox.Checked);
-                UpdateHardWare(UpdateCodes.UpdateSampleFromChannelSettings_SettingsChanged);
+                UpdateHardWare(UpdateCodes.SettingHaveChanged);
         }
 
         protected void SetUpAntiAliasCheckBox()
@@ -214,7 +210,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
         void AntiAliasCheckBox_CheckedChanged(object sender, EventArgs e)
         {
             mySettings.SetAntiAliasEnabled(mHardwareChan,mAntiAliasCheckBox.Checked);
-            UpdateHardWare(UpdateCodes.UpdateSampleFromChannelSettings_SettingsChanged);
+            UpdateHardWare(UpdateCodes.SettingHaveChanged);
         }
 
         protected void SetUpDifferentialRadioButton()
@@ -240,12 +236,12 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
         private void SingleDifferentialRadioButtonChanged()
         {
             UpdatingSingleDifferential = true;
-            bool isSingle = mySettings.GetDiffInputMode(mHardwareChan)== CouplingModeE.NI_SingleEnded;
+            bool isSingle = mySettings.GetDiffInputMode(mHardwareChan)== CouplingModeE.posSingle;
             mSingleEndedRadioButton.Checked = isSingle;
             mDifferentialRadioButton.Checked = !isSingle;
             UpdatingSingleDifferential = false;
 
-            UpdateHardWare(UpdateCodes.UpdateSampleFromChannelSettings_SettingsChanged);
+            UpdateHardWare(UpdateCodes.SettingHaveChanged);
         }
         /// <summary>
         /// Fires both for the button being checked and the one being unchecked; either event writes
@@ -255,7 +251,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
         {
             if (UpdatingSingleDifferential) return;
 
-            mySettings.SetDiffInputMode(mHardwareChan,CouplingModeE.NI_SingleEnded);
+            mySettings.SetDiffInputMode(mHardwareChan,CouplingModeE.posSingle);
             SingleDifferentialRadioButtonChanged();
         }
 
@@ -263,7 +259,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
         {
             if (UpdatingSingleDifferential) return;
 
-            mySettings.SetDiffInputMode(mHardwareChan, CouplingModeE.NI_Differential);
+            mySettings.SetDiffInputMode(mHardwareChan, CouplingModeE.differential);
             SingleDifferentialRadioButtonChanged();
         }
 
@@ -307,7 +303,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
 
             // A range change uses a UI update code, unlike the other settings, which request a
             // sample update.
-            UpdateHardWare(UpdateCodes.UpdateUI_ChannelSettingsChanged);
+            UpdateHardWare(UpdateCodes.RealTimeSettingsChanged);
 
         }
 
@@ -350,7 +346,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
             uint newLowPassValue = values[availableIndex];
             mySettings.SetFilterFreq(mHardwareChan, newLowPassValue);
 
-            UpdateHardWare(UpdateCodes.UpdateSampleFromChannelSettings_SettingsChanged);
+            UpdateHardWare(UpdateCodes.SettingHaveChanged);
         }
 
     }

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using InterfaceFactoryNS;
-using InterfaceFactoryNS.Common;
 using InterfaceFactoryNS.HardWare;
 using InterfaceFactoryNS.CommonTypes;
 namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier

@@ -102,7 +102,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
             // With no device the type is TYPE_NULL, which no branch in UpdateDialog matches, so
             // the generic panel is used.
             if (mEDAQDevice == null)
-                return FrontEndType.TYPE_NULL;
+                return FrontEndType.NotConected;
             return mEDAQDevice.HardwareCapabilitiesInterface.GetChannelType(mHardwareChan);
         }
 
@@ -142,7 +142,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
                 }
             }
 
-            if (fet == FrontEndType.TYPE_C4D)
+            if (fet == FrontEndType.C4DDevice)
             {
                 // Each branch clears the panel first, so only the current input's controls are
                 // ever hosted.
@@ -150,7 +150,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
                 FrontEndPanel.Controls.Add(new ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier.InputAmp_C4D(
                     this.mEDAQDevice, mHardwareChan, UpdateHardWare, this.mManagementObject));
             }
-            else if (fet == FrontEndType.TYPE_ISOPOD_RTD)
+            else if (fet == FrontEndType.IsoPod)
             {
                 ralviVoUsbEngine.Device.Pods.PodControlsNS.UICode.PodControls pod;
                 pod = new ralviVoUsbEngine.Device.Pods.PodControlsNS.UICode.PodControls(EcorderCallBackForPod);
@@ -253,7 +253,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
         public override void UpdateCompressionRate(CompressionRateE Current)
         {
             // At either end of the range the button that would pass the limit is disabled.
-            CompressionRateUpButton.Enabled = Current != CompressionRateE.C1_1;
+            CompressionRateUpButton.Enabled = Current != CompressionRateE.C16_1;
             CompressionRateDownButton.Enabled = Current != CompressionRateE.C1_16;
             string text = "";
             float factor;
@@ -299,7 +299,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
         //
         private bool EcorderCallBackForPod(bool start)
         {
-            UpdateHardWare(UpdateCodes.SAMPLE_RATE);
+            UpdateHardWare(UpdateCodes.SettingHaveChanged);
             return true;
         }
 

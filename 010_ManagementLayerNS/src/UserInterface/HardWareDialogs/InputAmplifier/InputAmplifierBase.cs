@@ -9,6 +9,7 @@ using ManagementLayerNS.Channel_Management;
 using ralviVoUsbEngine.Sampling;
 using RalvivoCommon;
 using DataStore.Utilitys;
+using QuickSetSettings = InterfaceFactoryNS.QuickSetSettings;
 
 namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
 {
@@ -127,30 +128,30 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
         protected virtual UpdateReturnCodes UpdateHardWare(UpdateCodes updateCodes)
         {
             // AllChanged is handled like a sample rate change.
-            if (updateCodes == UpdateCodes.AllChanged)
-                updateCodes = UpdateCodes.ChangeSampleRate;
+            if (updateCodes == UpdateCodes.InputAmpSettingChanged)
+                updateCodes = UpdateCodes.SettingHaveChanged;
 
             // Remembers whether sampling was running on entry, so a sample rate change can restart
             // it after StopSampling clears mSampling.
             bool sampling = mSampling;
 
-            UpdateReturnCodes result = UpdateReturnCodes.Updated;
+            UpdateReturnCodes result = UpdateReturnCodes.WasNotSampling;
 
             // If sampling was already running, the caller is told that no further update is
             // needed.
             if (sampling)
-                result = UpdateReturnCodes.NoUpdateIsNeeded;
+                result = UpdateReturnCodes.WasSampling;
 
-            if (updateCodes == UpdateCodes.ChangeGainOnly)
+            if (updateCodes == UpdateCodes.RealTimeSettingsChanged)
             {
                 // A gain change only pushes the real-time settings and the front end, without
                 // stopping or restarting sampling.
                 mManagementObject.IeCorderLayer.DeviceInterfaceI().SamplingInterface.Frontend_Update_RealTimeSettings(mHardwareChan);
                 Frontend_Update();
-                return UpdateReturnCodes.NoSamplingChange;
+                return UpdateReturnCodes.RealTimeSettingsUpdated;
             }
 
-            if (updateCodes == UpdateCodes.ChangeSampleRate)
+            if (updateCodes == UpdateCodes.SettingHaveChanged)
             {
                 if (mSampling)
                     StopSampling();
@@ -161,12 +162,12 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
                 if (sampling)
                     StartSampling();
             }
-            else if (updateCodes == UpdateCodes.ShutDown)
+            else if (updateCodes == UpdateCodes.StopSampling)
             {
                 if (mSampling)
                     StopSampling();
             }
-            else if (updateCodes == UpdateCodes.StartUp)
+            else if (updateCodes == UpdateCodes.StartSampling)
             {
                 if (!mSampling)
                     StartSampling();
@@ -233,7 +234,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
             if (this.mManagementObject.IeCorderLayer.DeviceInterfaceI().AnalogOutputInterface != null && InterfaceFactoryNS.QuickSetSettings.OutPut_StimularSettings.Helper_Stimulator_Enabled)
             {
                 
-                this.mManagementObject.IeCorderLayer.DeviceInterfaceI().AnalogOutputInterface.Analog_Update_StimulatorSettings(QuickSetSettings.StimulatorFlagsE.Normal);
+                this.mManagementObject.IeCorderLayer.DeviceInterfaceI().AnalogOutputInterface.Analog_Update_StimulatorSettings(QuickSetSettings.StimulatorFlagsE.Default);
             }
         }
 

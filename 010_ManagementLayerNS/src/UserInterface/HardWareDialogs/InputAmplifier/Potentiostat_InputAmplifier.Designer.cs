@@ -6,14 +6,8 @@ using ManagementLayerNS.Channel_Management;
 using ManagementLayerNS.UserInterface.ChannelPannel;
 using InterfaceFactoryNS;
 using InterfaceFactoryNS.CommonTypes;
-using InterfaceFactoryNS.HardwareLayer;
-using Common_UserInterface;
 using RalvivoCommon;
-using GlobalMemberDefinitions;
-using Arithmetic.Buffer;
-using Arithmetic.Conversions;
 using ralviVoUsbEngine.Device;
-using ralviVoUsbEngine.Device.FrontEnds.Electrophysiology;
 
 
 

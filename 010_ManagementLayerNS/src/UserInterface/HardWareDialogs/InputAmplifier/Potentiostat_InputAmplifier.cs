@@ -7,45 +7,14 @@ using ManagementLayerNS.Channel_Management;
 using ManagementLayerNS.UserInterface.ChannelPannel;
 using InterfaceFactoryNS;
 using InterfaceFactoryNS.CommonTypes;
-using InterfaceFactoryNS.HardwareLayer;
 using InterfaceFactoryNS.QuickSetSettings;
 using QuickSetSettings = InterfaceFactoryNS.QuickSetSettings;
-using Common_UserInterface;
 using RalvivoCommon;
-using GlobalMemberDefinitions;
-using Arithmetic.Buffer;
-using Arithmetic.Conversions;
 using ralviVoUsbEngine.Device;
 using ralviVoUsbEngine.Device.FrontEnds.Potentiostat;
 using HardWareSettings;
 using System.Linq;
-using DataSets.Storage_Blocks;
-using InterfaceFactoryNS.Controls;
-using ManagementLayerNS.Event_Management;
-using ManagementLayerNS.Instrument_Management;
-using ManagementLayerNS.UserInterface.ChannelPannel.StimulatorOutPut_Pannel;
-using ManagementLayerNS.UserInterface.HardWareDialogs.ElectrophysiologyDialogs.ElectricStimulatingTestPaletter;
-using ManagementLayerNS.UserInterface.StartUpPages.SelectQuickSettingPageControl;
-using ManagementLayerNS.UserInterface.HardWareDialogs.SignalOutSettings;
-using DataStore.ExperimentSpecificData;
-using Device.Device_Defines;
-using InterfaceFactoryNS.EventRecordingControl;
-using InterfaceFactoryNS.HardwareLayer.HardwareEventHandling;
-using Device.Device;
-using InterfaceFactoryNS.HardWareInterface;
-using InterfaceFactoryNS.UserInterface;
-using ManagementLayerNS.eCorderEngine.HardWareSelector;
-using ManagementLayerNS.StartUpPages;
-using ManagementLayerNS.UserInterface.ChannelPannel.SignalInput_Pannel;
-using ManagementLayerNS.UserInterface.HardWareDialogs.ElectrophysiologyDialogs;
-using ManagementLayerNS.UserInterface.StartUpPages.Settings;
-using ManagementLayerNS.UserInterface.StartUpPages.SelectQuickSettingPageControl.ECorderHelp;
-using Resources;
-using DataStore.GlobalSettings;
 using DataStore;
-using InterfaceFactoryNS.DataStore;
-using RalvivoDAQDriverIntrface;
-using InterfaceFactoryNS.EventRecordingControl.EventControlerTypes;
 
 
 namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
@@ -135,7 +104,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
       Version = caps.Version;
       // Captured before AppliedPotentialSetUp can zero or rescale the baseline. SavingCurrentState
       // restores this value.
-      Base_Range_BaseLinePercent_StartUp = StimularSettings.GetParameters(QuickSetSettings.QSStimulatorKey.BaseLinePercent, false);
+      Base_Range_BaseLinePercent_StartUp = StimularSettings.GetParameters(QuickSetSettings.QSStimulatorKey.Base_Range_BaseLinePercent, false);
 
       mChannelCoordinator = new ChannelCoordinator(mManagementObject, RecordIndex.DefaultSettingsRecord);
       mHardWareChannelArray = mChannelCoordinator.GetActiveHardWareChannels(); // the active input channels
@@ -177,18 +146,18 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
 
       // Assigning Checked raises CheckedChanged only if the value differs. That handler then
       // writes the same value back and updates the hardware.
-      highStabCheckBox.Checked = GetPotSettings().GetParameters(QuickSetSettings.QuickSetHardWareKey.HighStab);
+      highStabCheckBox.Checked = GetPotSettings().GetParameters(QuickSetSettings.QuickSetHardWareKey.Potentiostat_HighStabilityEnabled);
 
-      extInputCheckBox.Checked = GetPotSettings().GetParameters(QuickSetSettings.QuickSetHardWareKey.ExtInput);
+      extInputCheckBox.Checked = GetPotSettings().GetParameters(QuickSetSettings.QuickSetHardWareKey.Potentiostat_ER466SourceSelect);
       // ER466 here also covers ER470, so external input is enabled for ER466, ER470 and ER467.
       extInputCheckBox.Enabled = IsER466() || IsER467();
 
       checkBoxFourElectrode.Visible = IsER467();
       // The four-electrode box reacts to Click rather than CheckedChanged, so this assignment does
       // not write settings or touch the hardware.
-      checkBoxFourElectrode.Checked = GetPotSettings().GetParameters(QuickSetSettings.QuickSetHardWareKey.FourElectrodeCell);
+      checkBoxFourElectrode.Checked = GetPotSettings().GetParameters(QuickSetSettings.QuickSetHardWareKey.Potentiostat_PotStat467FourElectrodet);
 
-      UpdateHardWare(UpdateCodes.StateChanged);
+      UpdateHardWare(UpdateCodes.SettingHaveChanged);
     }
 
     public override void SetupUnits()
@@ -222,13 +191,13 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
 
     private void HighStabCheckBox_CheckedChanged(object sender, EventArgs e)
     {
-      GetPotSettings().SetParameters(QuickSetSettings.QuickSetHardWareKey.HighStab, highStabCheckBox.Checked);
-      UpdateHardWare(UpdateCodes.StateChanged);
+      GetPotSettings().SetParameters(QuickSetSettings.QuickSetHardWareKey.Potentiostat_HighStabilityEnabled, highStabCheckBox.Checked);
+      UpdateHardWare(UpdateCodes.SettingHaveChanged);
     }
     private void extInputCheckBox_CheckedChanged(object sender, EventArgs e)
     {
-      GetPotSettings().SetParameters(QuickSetSettings.QuickSetHardWareKey.ExtInput, extInputCheckBox.Checked);
-      UpdateHardWare(UpdateCodes.StateChanged);
+      GetPotSettings().SetParameters(QuickSetSettings.QuickSetHardWareKey.Potentiostat_ER466SourceSelect, extInputCheckBox.Checked);
+      UpdateHardWare(UpdateCodes.SettingHaveChanged);
     }
 
     private void UpdateGraph()
@@ -265,19 +234,19 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
       InputName.Text = "Input:" + (mHardwareChan.Value + 1).ToString();
 
 
-      if (mRALVIVODevice != null)
+      if (mEDAQDevice != null)
       {
-        IDeviceCapabilities cap = mRALVIVODevice.HardwareCapabilitiesInterface.GetChannelType(mHardwareChan);
+        var cap = mEDAQDevice.HardwareCapabilitiesInterface.GetChannelType(mHardwareChan);
       }
 
       FrontEndPanel.Controls.Clear();
 
         // A new front-end control is created on every call, bound to the current mHardwareChan.
-        mInputAmp_Potentiostat = new InputAmp_Potentiostat(mRALVIVODevice, mHardwareChan, UpdateHardWare, mManagementObject);
+        mInputAmp_Potentiostat = new InputAmp_Potentiostat(mEDAQDevice, mHardwareChan, UpdateHardWare, mManagementObject);
         FrontEndPanel.Controls.Add(mInputAmp_Potentiostat);
       
 
-      int numInputs = mRALVIVODevice.HardwareCapabilitiesInterface.InputAnalogCount();
+      int numInputs = mEDAQDevice.HardwareCapabilitiesInterface.InputAnalogCount();
       
       // Navigation is disabled at the first and last active hardware channels.
       GoLeftButton.Enabled = !mHardWareChannelArray.FirstHardWareChannel(mHardwareChan);
@@ -316,10 +285,10 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
     {
       // When the baseline strobe is off, the baseline that was in force at start-up is put back
       // and pushed to the analog output.
-      if ((bool)GetPotSettings().GetParameters(QuickSetSettings.QuickSetHardWareKey.StrobeEnable) == false)
+      if ((bool)GetPotSettings().GetParameters(QuickSetSettings.QuickSetHardWareKey.Potentiostat_StimBaselineApply) == false)
       {
-        StimularSettings.SetParameters(QuickSetSettings.QSStimulatorKey.BaseLinePercent, Base_Range_BaseLinePercent_StartUp);
-        mRALVIVODevice.AnalogOutputInterface.Analog_OutPut_Update_VoltageAndGain();
+        StimularSettings.SetParameters(QuickSetSettings.QSStimulatorKey.Base_Range_BaseLinePercent, Base_Range_BaseLinePercent_StartUp);
+        mEDAQDevice.AnalogOutputInterface.Analog_OutPut_Update_VoltageAndGain();
       }
     }
 
@@ -367,7 +336,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
     public override void UpdateCompressionRate(CompressionRateE Current)
     {
       // Only need up/down because the compresison rate range is so small
-      CompressionRateUpButton.Enabled = !(Current == CompressionRateE.C128);
+      CompressionRateUpButton.Enabled = !(Current == CompressionRateE.C16_1);
       // C128 and C1_16 are the ends of the compression range, so the matching button is disabled
       // at each end.
       CompressionRateDownButton.Enabled = !(Current == CompressionRateE.C1_16);
@@ -419,7 +388,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
     /// </summary>
     private bool EcorderCallBackForPod(bool start)
     {
-      UpdateHardWare(UpdateCodes.SaveNewState);
+      UpdateHardWare(UpdateCodes.InputAmpSettingChanged);
 
       return true;
     }
@@ -433,7 +402,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
         // StateChanged first. Then the outer call continues as SaveNewState. The write is skipped
         // while setUpiRComSetup is set.
         iR_ValueChangedCallBack(0);
-        updateCodes = UpdateCodes.SaveNewState;
+        updateCodes = UpdateCodes.InputAmpSettingChanged;
       }
       UpdateReturnCodes returnCode = base.UpdateHardWare(updateCodes);
 
@@ -457,7 +426,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
       // written back as a new mode.
       setUpMode = true;
 
-      PotentiostatMode mode = (PotentiostatMode)GetPotSettings().GetParameters(QuickSetSettings.QuickSetHardWareKey.Mode).GetENUM();
+      PotentiostatMode mode = (PotentiostatMode)GetPotSettings().GetParameters(QuickSetSettings.QuickSetHardWareKey.Potentiostat_OperationMode_Mode).GetENUM();
 
       if (PotentiostatSetting.IsStandby(mode))
       {
@@ -514,7 +483,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
         return;
       }
       HardWareChannelBaseSettings set = GetPotSettings();
-      int oldMode = set.GetParameters(QuickSetSettings.QuickSetHardWareKey.Mode).GetENUM();
+      int oldMode = set.GetParameters(QuickSetSettings.QuickSetHardWareKey.Potentiostat_OperationMode_Mode).GetENUM();
 
       // Stays -1 when no cell button is checked.
       WhichCell cell = (WhichCell)(-1);
@@ -558,9 +527,9 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
       // can run twice. The hardware is updated only when the combined mode has actually changed.
       if (oldMode != (int)newMode)
       {
-        set.SetParameters(QuickSetSettings.QuickSetHardWareKey.Mode, newMode, QuickSetSettings.QuickFlags.kQuickNotSetOptionFlag);
+        set.SetParameters(QuickSetSettings.QuickSetHardWareKey.Potentiostat_OperationMode_Mode, newMode, QuickSetSettings.QuickFlags.kQuickNotSetOptionFlag);
 
-        UpdateHardWare(UpdateCodes.SaveNewState);
+        UpdateHardWare(UpdateCodes.InputAmpSettingChanged);
       }
     }
 
@@ -585,16 +554,16 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
         return;
       }
 
-      GetPotSettings().SetParameters(QuickSetSettings.QuickSetHardWareKey.StrobeEnable, BaseLine_Set_CheckBox.Checked);
+      GetPotSettings().SetParameters(QuickSetSettings.QuickSetHardWareKey.Potentiostat_StimBaselineApply, BaseLine_Set_CheckBox.Checked);
 
-      UpdateHardWare(UpdateCodes.SaveNewState);
+      UpdateHardWare(UpdateCodes.InputAmpSettingChanged);
     }
 
     private PotentiostatOutPutCapabilities potCapabilities
     {
       get
       {
-        return mRALVIVODevice.AnalogOutputInterface.GetOutPut_DriverCapabilities(HardwareClientChannelIndex.StimulatorFirstChannel) as PotentiostatOutPutCapabilities;
+        return mEDAQDevice.AnalogOutputInterface.GetOutPut_DriverCapabilities(HardwareClientChannelIndex.StimulatorFirstChannel) as PotentiostatOutPutCapabilities;
       }
     }
 
@@ -604,14 +573,14 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
       // callback. This flag stops them from writing back or resetting the baseline.
       setUpAPMode = true;
       HardWareChannelBaseSettings s = GetPotSettings();
-      PotentiostatMode mode = (PotentiostatMode)GetPotSettings().GetParameters(QuickSetSettings.QuickSetHardWareKey.Mode).GetENUM();
+      PotentiostatMode mode = (PotentiostatMode)GetPotSettings().GetParameters(QuickSetSettings.QuickSetHardWareKey.Potentiostat_OperationMode_Mode).GetENUM();
 
       if (PotentiostatSetting.IsStandby(mode) || PotentiostatSetting.IsHighZ(mode) || PotentiostatSetting.IsZra(mode))
       {
         AppliedPotentialGroupBox.Enabled = false;
         // Standby, High Z and ZRA do not apply a potential, so the stored baseline fraction is
         // forced to zero.
-        StimularSettings.SetParameters(QuickSetSettings.QSStimulatorKey.BaseLinePercent, 0f);
+        StimularSettings.SetParameters(QuickSetSettings.QSStimulatorKey.Base_Range_BaseLinePercent, 0f);
         // The flag must be cleared before the early return, or later user edits to the applied
         // potential would be ignored.
         setUpAPMode = false;
@@ -620,7 +589,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
 
       AppliedPotentialGroupBox.Enabled = true;
 
-      BaseLine_Set_CheckBox.Checked = GetPotSettings().GetParameters(QuickSetSettings.QuickSetHardWareKey.StrobeEnable);
+      BaseLine_Set_CheckBox.Checked = GetPotSettings().GetParameters(QuickSetSettings.QuickSetHardWareKey.Potentiostat_StimBaselineApply);
       AppliedPotentialGroupBox.Text = "Applied potential";
       appliedPotCbox.Items.Clear();
       PotentiostatOutPutCapabilities c = potCapabilities;
@@ -653,13 +622,13 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
           DebugAssertError.Assert0("Assert0()");
         }
 
-        StimularSettings.SetParameters(QuickSetSettings.QSStimulatorKey.StimulationEnabled, true);
+        StimularSettings.SetParameters(QuickSetSettings.QSStimulatorKey.Base_StimulatoEnabled, true);
 
 
         // The slider spans -V to +V and starts at the stored fraction times V. For example,
         // fraction 0.25 with V = 2 gives a start of 0.5 and a step of 0.2.
         ralviVoGains.GetslideValue(mGainsAP[n], out float t, out float V);
-        float R= StimularSettings.GetParameters(QuickSetSettings.QSStimulatorKey.BaseLinePercent) * V;
+        float R= StimularSettings.GetParameters(QuickSetSettings.QSStimulatorKey.Base_Range_BaseLinePercent) * V;
         appliedPot_SliderAndTextField.SetUp("Range",R  , -V, V, BaseLine_ValueChangedCallBack, V / 10, t);
 
       }
@@ -677,8 +646,8 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
       // 0.5 on a range of 2 stores 0.25.
       float totalRange_V = (float)potCapabilities.GetOutPutRange(true).GainDoubleValue();
 
-      StimularSettings.SetParameters(QuickSetSettings.QSStimulatorKey.BaseLinePercent, newValue / totalRange_V);
-      UpdateHardWare(UpdateCodes.StateChanged);
+      StimularSettings.SetParameters(QuickSetSettings.QSStimulatorKey.Base_Range_BaseLinePercent, newValue / totalRange_V);
+      UpdateHardWare(UpdateCodes.SettingHaveChanged);
     }
 
 
@@ -694,9 +663,9 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
 
       // The baseline is kept as a fraction of the range. Keeping the old fraction after a range
       // change would silently produce a different absolute potential, so it is reset to zero.
-      StimularSettings.SetParameters(QuickSetSettings.QSStimulatorKey.BaseLinePercent, 0f);
+      StimularSettings.SetParameters(QuickSetSettings.QSStimulatorKey.Base_Range_BaseLinePercent, 0f);
       AppliedPotentialSetUp();
-      UpdateHardWare(UpdateCodes.SaveNewState);
+      UpdateHardWare(UpdateCodes.InputAmpSettingChanged);
     }
 
     #endregion applied current
@@ -708,28 +677,28 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
       setUpiRComSetup = true;
 
       HardWareChannelBaseSettings s = GetPotSettings();
-      PotentiostatMode mode = (PotentiostatMode)GetPotSettings().GetParameters(QuickSetSettings.QuickSetHardWareKey.Mode).GetENUM();
+      PotentiostatMode mode = (PotentiostatMode)GetPotSettings().GetParameters(QuickSetSettings.QuickSetHardWareKey.Potentiostat_OperationMode_Mode).GetENUM();
 
       // iR compensation is offered only in potentiostat mode. In every other mode IR_On is forced
       // off in the settings.
       if (PotentiostatSetting.IsStandby(mode) || !PotentiostatSetting.IsPot(mode))
       {
-        GetPotSettings().SetParameters(QuickSetSettings.QuickSetHardWareKey.IR_On, false);
+        GetPotSettings().SetParameters(QuickSetSettings.QuickSetHardWareKey.Potentiostat_iRCompensationEnabled, false);
         iRgroupBox.Enabled = false;
         return;
       }
 
       iRgroupBox.Enabled = true;
 
-      TestCheckBox.Checked = GetPotSettings().GetParameters(QuickSetSettings.QuickSetHardWareKey.TestIr_On);
-      iRCompensation.Checked = GetPotSettings().GetParameters(QuickSetSettings.QuickSetHardWareKey.IR_On);
+      TestCheckBox.Checked = GetPotSettings().GetParameters(QuickSetSettings.QuickSetHardWareKey.Potentiostat_iRCompensation_Test);
+      iRCompensation.Checked = GetPotSettings().GetParameters(QuickSetSettings.QuickSetHardWareKey.Potentiostat_iRCompensationEnabled);
 
       if (iRCompensation.Checked)
       {
         bool pot = PotentiostatSetting.IsPot(mode);
         float max = PotentiostatCapabilities.MaxiR_Range(mInputAmp_Potentiostat.Settings.GetGainValue(mHardwareChan));
         iR_SliderAndTextField2.Enabled = true;
-        ushort raw = GetPotSettings().GetParameters(QuickSetSettings.QuickSetHardWareKey.IR_Value).GetUInt16();
+        ushort raw = GetPotSettings().GetParameters(QuickSetSettings.QuickSetHardWareKey.Potentiostat_iRCompensationAmount).GetUInt16();
         float c = ohms(raw);
         // The step uses integer division. With max = 1000 it is 100, and with max = 15 it is 1.
         iR_SliderAndTextField2.SetUp("", c, 0, max, iR_ValueChangedCallBack, (int)max / 10, 1f);
@@ -772,12 +741,12 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
       }
       ushort raw = ohm2Raw(newPercent);
 
-      GetPotSettings().SetParameters(QuickSetSettings.QuickSetHardWareKey.IR_Value, raw);
+      GetPotSettings().SetParameters(QuickSetSettings.QuickSetHardWareKey.Potentiostat_iRCompensationAmount, raw);
 
       // SetUpiRCom rebuilds the slider under setUpiRComSetup, so its own callback does not
       // re-enter here.
       SetUpiRCom();
-      UpdateHardWare(UpdateCodes.StateChanged);
+      UpdateHardWare(UpdateCodes.SettingHaveChanged);
     }
 
     private void iRCompensation_CheckedChanged(object sender, EventArgs e)
@@ -786,10 +755,10 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
       {
         return;
       }
-      GetPotSettings().SetParameters(QuickSetSettings.QuickSetHardWareKey.IR_On, iRCompensation.Checked);
+      GetPotSettings().SetParameters(QuickSetSettings.QuickSetHardWareKey.Potentiostat_iRCompensationEnabled, iRCompensation.Checked);
 
       SetUpiRCom();
-      UpdateHardWare(UpdateCodes.StateChanged);
+      UpdateHardWare(UpdateCodes.SettingHaveChanged);
     }
 
     private void TestCheckBox_CheckedChanged(object sender, EventArgs e)
@@ -798,8 +767,8 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
       {
         return;
       }
-      GetPotSettings().SetParameters(QuickSetSettings.QuickSetHardWareKey.TestIr_On, TestCheckBox.Checked);
-      UpdateHardWare(UpdateCodes.StateChanged);
+      GetPotSettings().SetParameters(QuickSetSettings.QuickSetHardWareKey.Potentiostat_iRCompensation_Test, TestCheckBox.Checked);
+      UpdateHardWare(UpdateCodes.SettingHaveChanged);
     }
     #endregion ircom
 
@@ -824,7 +793,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
       }
 
     
-      C4DZeroWindow window = new C4DZeroWindow(mHardwareChan, mRALVIVODevice);
+      C4DZeroWindow window = new C4DZeroWindow(mHardwareChan, mEDAQDevice);
       window.ShowDialog();
 
       if (restartSampling)
@@ -836,8 +805,8 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
 
     private void checkBoxFourElectrode_Click(object sender, EventArgs e)
     {
-      GetPotSettings().SetParameters(QuickSetSettings.QuickSetHardWareKey.FourElectrodeCell, checkBoxFourElectrode.Checked);
-      UpdateHardWare(UpdateCodes.StateChanged);
+      GetPotSettings().SetParameters(QuickSetSettings.QuickSetHardWareKey.Potentiostat_PotStat467FourElectrodet, checkBoxFourElectrode.Checked);
+      UpdateHardWare(UpdateCodes.SettingHaveChanged);
     }
   }
 }

@@ -1,9 +1,5 @@
-using Edaq14Interface.Api.Interfaces.Application;
 using InterfaceFactoryNS.HardWare;
 using ManagementLayerNS.Channel_Management;
-using ManagementLayerNS.Commands;
-using ManagementLayerNS.Devices;
-using ManagementLayerNS.Documents;
 using HardWareSettings;
 using InterfaceFactoryNS.CommonTypes;
 using System.Drawing;
@@ -51,7 +47,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
 
                 // High-current channels get the potentiostat dialog; without an IeCorderLayer
                 // every channel falls through to the standard amplifier dialog.
-                if (storage.IeCorderLayer!=null && storage.IeCorderLayer.DeviceInterfaceI().HardwareCapabilitiesInterface.GetChannelType(hardwareChan) == ChannelTypeE.HighCurrentBasedChart)
+                if (storage.IeCorderLayer!=null && storage.IeCorderLayer.DeviceInterfaceI().HardwareCapabilitiesInterface.GetChannelType(hardwareChan) == FrontEndType.Potentiostat_In)
                 {
 
                     // The flag is set before ShowDialog and cleared after it, so it stays set
