@@ -279,6 +279,9 @@ namespace HardWareInterface
                                         "Device not suppored yet", "", "");
             }
 
+            // The start-up dialog waits for the device to report that it is set up.
+            if (ErrorCode.NoError())
+                NotificationCenterV2.GetNc()?.RegisterEvent(new PowerLabEventMessage(PowerLabUpdateEvent.PowerLabSetUpDoneE, true, Error.S_OK));
             return ErrorCode;
         }   
 

@@ -1122,6 +1122,14 @@ namespace ScopeAppNS
                 Environment.Exit(0);
                 return;
             }
+            StartUpBehindTheLicence();
+        }
+
+        /// <summary>
+        /// The start-up steps that follow the licence check: device, new file, updates, recovery.
+        /// </summary>
+        void StartUpBehindTheLicence()
+        {
             UpdateAppName();
 
             string deviceInfo = "";

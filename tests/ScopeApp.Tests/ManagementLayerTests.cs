@@ -78,6 +78,26 @@ public class BackEndFixture : IDisposable
         coordinator.SetSpeedAndTimeForAllChannels(time);
     }
 
+    /// <summary>Records one sweep from the recorder at 1000 samples/s, as the Start button does.</summary>
+    public void RecordOneSweep(int samples)
+    {
+        Trigger_Settings.Helper_TriggerMode = Trigger_Settings.TriggerMode_RangeType.UserEvent;
+        Trigger_Settings.Helper_SamplingMode = Trigger_Settings.SamplingMode.Single;
+        SetSweep(12, samples);
+        Layer.SetUpRecordsForRecording(true);
+        new Thread(Layer.StartSampling) { IsBackground = true }.Start();
+        var settings = Layer.RunningSettings;
+        for (int i = 0; i < 100 && settings.HardwareStateE != HardwareStateE.SamplingE; i++) Thread.Sleep(50);
+        for (int i = 0; i < 200 && settings.HardwareStateE != HardwareStateE.ReadyE; i++) Thread.Sleep(50);
+        Assert.Equal(HardwareStateE.ReadyE, settings.HardwareStateE);
+    }
+
+    /// <summary>A file command as the main window builds it.</summary>
+    public static string Command(string name, string file)
+    {
+        return "result = Command." + name + "('" + Uri.EscapeUriString(file).Replace("'", "%27") + "')";
+    }
+
     public void Dispose()
     {
         Form.BeginInvoke(new Action(Application.ExitThread));
@@ -111,24 +131,11 @@ public class ManagementLayerTests : IDisposable
         return Enumerable.Range(0, (int)samples.TotalNumberOfSamples()).Select(i => samples.GetSampleAndMove()).ToArray();
     }
 
-    private void RecordOneSweep(int samples)
-    {
-        Trigger_Settings.Helper_TriggerMode = Trigger_Settings.TriggerMode_RangeType.UserEvent;
-        Trigger_Settings.Helper_SamplingMode = Trigger_Settings.SamplingMode.Single;
-        mBackEnd.SetSweep(12, samples);   // 1000 samples/s
-        Layer.SetUpRecordsForRecording(true);
-        new Thread(Layer.StartSampling) { IsBackground = true }.Start();   // as the Start button does
-        var settings = Layer.RunningSettings;
-        for (int i = 0; i < 100 && settings.HardwareStateE != HardwareStateE.SamplingE; i++) Thread.Sleep(50);
-        for (int i = 0; i < 200 && settings.HardwareStateE != HardwareStateE.ReadyE; i++) Thread.Sleep(50);
-        Assert.Equal(HardwareStateE.ReadyE, settings.HardwareStateE);
-    }
-
     [Fact]
     public void ASamplingRunRecordsOneSweepFromTheRecorderIntoANewRecord()
     {
         int before = Layer.TotalNumberOfRecords();
-        RecordOneSweep(200);
+        mBackEnd.RecordOneSweep(200);
 
         Assert.Equal(before + 1, Layer.TotalNumberOfRecords());
         IRecord record = Layer.GetRecord(new RecordIndex(before));
@@ -138,25 +145,20 @@ public class ManagementLayerTests : IDisposable
         Assert.True(sine.Zip(sine.Skip(1), (a, b) => b > a).All(up => up));
     }
 
-    private static string Command(string name, string file)
-    {
-        return "result = Command." + name + "('" + Uri.EscapeUriString(file).Replace("'", "%27") + "')";
-    }
-
     [Fact]
     public void MacroCommandsSaveAFileAndOpenItWithTheSameRecords()
     {
         Layer.NewFile(false);
-        RecordOneSweep(50);
-        RecordOneSweep(80);
+        mBackEnd.RecordOneSweep(50);
+        mBackEnd.RecordOneSweep(80);
         float[] second = Samples(Layer.GetRecord(new RecordIndex(1)), 0);
         string file = Path.Combine(Path.GetTempPath(), "macro test's sweeps", "two sweeps.edswp");
         var macros = Layer.GetMacroSupportManager;
 
-        Assert.True(macros.RunCommand(Command("SaveFile", file), out string error), error);
+        Assert.True(macros.RunCommand(BackEndFixture.Command("SaveFile", file), out string error), error);
         Layer.NewFile(false);
         Assert.Equal(0, Layer.TotalNumberOfRecords());
-        Assert.True(macros.RunCommand(Command("OpenFile", file), out error), error);
+        Assert.True(macros.RunCommand(BackEndFixture.Command("OpenFile", file), out error), error);
 
         Assert.Equal(2, Layer.TotalNumberOfRecords());
         Assert.Equal(file, Layer.CurrentFileName());
@@ -168,14 +170,14 @@ public class ManagementLayerTests : IDisposable
     public void ASettingsOnlySaveKeepsTheSettingsAndNoRecords()
     {
         Layer.NewFile(false);
-        RecordOneSweep(50);
+        mBackEnd.RecordOneSweep(50);
         Trigger_Settings.Helper_SamplingSweepRuns = 7;
         string file = Path.Combine(Path.GetTempPath(), "sweeps settings.edswpset");
         var macros = Layer.GetMacroSupportManager;
 
-        Assert.True(macros.RunCommand(Command("SaveSettings", file), out string error), error);
+        Assert.True(macros.RunCommand(BackEndFixture.Command("SaveSettings", file), out string error), error);
         Trigger_Settings.Helper_SamplingSweepRuns = 3;
-        Assert.True(macros.RunCommand(Command("OpenFile", file), out error), error);
+        Assert.True(macros.RunCommand(BackEndFixture.Command("OpenFile", file), out error), error);
 
         Assert.Equal(0, Layer.TotalNumberOfRecords());
         Assert.Equal(7, Trigger_Settings.Helper_SamplingSweepRuns);

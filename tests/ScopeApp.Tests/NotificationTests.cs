@@ -1,14 +1,19 @@
 using System.Threading;
-using System.Windows.Forms;
 using InterfaceFactoryNS;
 using Xunit;
 
+/// <summary>The notification centre the back end made with its form (its GUI-thread queue needs that form's loop).</summary>
+[Collection("Back end")]
 public class NotificationTests
 {
+    public NotificationTests(BackEndFixture backEnd)
+    {
+    }
+
     [Fact]
     public void ARegisteredHandlerGetsTheMessagesAddressedToItsClassOnly()
     {
-        var nc = NotificationCenterV2.GetNc() ?? NotificationCenterV2.CreateNotificationCenter(new Form());
+        var nc = NotificationCenterV2.GetNc();
         var got = new ManualResetEventSlim();
         EventMessageV2 received = null;
         nc.Register((s, m) => { received = m; got.Set(); }, ClassId.DataPadE);
