@@ -8,7 +8,70 @@ using ManagementLayerNS;
 using ScopeAppNS;
 using Xunit;
 
-/// <summary>The main window as Program.Main makes it, started from behind the licence check.</summary>
+/// <summary>
+/// The main window as Program.Main makes it, started from behind the licence check on the back end's UI thread.
+/// Its handlers run there too; the modal dialogs they show are answered meanwhile: first by <see cref="Answer"/>,
+/// else the device list picks the USB recorder and a message box gets No.
+/// </summary>
+public class MainWindow
+{
+    public readonly ScopeApp App;
+    public readonly IManagementObjectCollection Collection;
+    public Func<Form, bool> Answer = dialog => false;
+    private readonly BackEndFixture mBackEnd;
+
+    public MainWindow(BackEndFixture backEnd, string file = "")
+    {
+        mBackEnd = backEnd;
+        ScopeApp app = null;
+        backEnd.Form.Invoke(new Action(() => app = new ScopeApp(file)));
+        App = app;
+        Collection = (IManagementObjectCollection)Member("_mManagementObjectCollection");
+        Run("StartUpBehindTheLicence");
+    }
+
+    public object Member(string name) =>
+        typeof(ScopeApp).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(App);
+
+    public void OnUi(Action action) => mBackEnd.Form.Invoke(action);
+
+    /// <summary>Runs one of the window's own methods (a menu handler, say) as the user's click would.</summary>
+    public object Run(string method, params object[] args)
+    {
+        object result = null;
+        OnUi(() =>
+        {
+            var timer = new Timer { Interval = 100, Enabled = true };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                {
+                    if (Answer(dialog)) continue;
+                    if (dialog is DeviceSelector selector)
+                    {
+                        var list = (ListBox)selector.Controls.Find("DeviceList", true)[0];
+                        list.SelectedIndex = list.Items.Cast<string>().ToList().FindIndex(n => n.Contains("USB"));
+                        selector.AcceptButton.PerformClick();
+                    }
+                    else if (dialog.GetType().Name.Contains("MessageBox"))
+                        dialog.DialogResult = DialogResult.No;
+                }
+            };
+            try
+            {
+                result = typeof(ScopeApp).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(App, args);
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+        });
+        return result;
+    }
+
+    public void Close() => OnUi(App.Dispose);
+}
+
 [Collection("Back end")]
 public class ScopeAppTests
 {
@@ -19,9 +82,6 @@ public class ScopeAppTests
         mBackEnd = backEnd;
     }
 
-    private static object Member(ScopeApp app, string name) =>
-        typeof(ScopeApp).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(app);
-
     [Fact]
     public void StartUpConnectsTheRecorderMakesANewFileAndOpensTheFileNamedOnTheCommandLine()
     {
@@ -31,39 +91,17 @@ public class ScopeAppTests
         Assert.True(mBackEnd.Layer.GetMacroSupportManager.RunCommand(BackEndFixture.Command("SaveFile", file), out string error), error);
         mBackEnd.Layer.NewFile(false);
 
-        ScopeApp app = null;
-        mBackEnd.Form.Invoke(new Action(() =>
-        {
-            app = new ScopeApp(file);
-            // With the C4D stand-in attached too the device list is shown: pick the USB recorder. Opening the
-            // file asks whether to save the new empty file first: no.
-            var timer = new Timer { Interval = 100, Enabled = true };
-            timer.Tick += (s, e) =>
-            {
-                var dialog = Application.OpenForms.OfType<DeviceSelector>().FirstOrDefault();
-                if (dialog != null)
-                {
-                    var list = (ListBox)dialog.Controls.Find("DeviceList", true)[0];
-                    list.SelectedIndex = list.Items.Cast<string>().ToList().FindIndex(n => n.Contains("USB"));
-                    dialog.AcceptButton.PerformClick();
-                }
-                var question = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name.Contains("MessageBox"));
-                if (question != null)
-                    question.DialogResult = DialogResult.No;
-            };
-            typeof(ScopeApp).GetMethod("StartUpBehindTheLicence", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(app, null);
-            timer.Dispose();
-        }));
+        // Opening the file asks whether to save the new empty file first: no.
+        var window = new MainWindow(mBackEnd, file);
 
-        var collection = (IManagementObjectCollection)Member(app, "_mManagementObjectCollection");
-        Assert.Equal(file, collection.StoragetLayer.CurrentFileName());
-        Assert.Equal(1, collection.StoragetLayer.TotalNumberOfRecords());
-        mBackEnd.Form.Invoke(new Action(() =>
+        Assert.Equal(file, window.Collection.StoragetLayer.CurrentFileName());
+        Assert.Equal(1, window.Collection.StoragetLayer.TotalNumberOfRecords());
+        window.OnUi(() =>
         {
-            Assert.EndsWith("command line.edswp", app.Text);
-            Assert.True(((ToolStripMenuItem)Member(app, "channelSetupToolStripMenuItem")).Enabled);
-            Assert.Equal("USB Recorder (simulated)", ((ToolStripItem)Member(app, "ECorderSelectionDropDownButton")).Text.Trim());
-            app.Dispose();
-        }));
+            Assert.EndsWith("command line.edswp", window.App.Text);
+            Assert.True(((ToolStripMenuItem)window.Member("channelSetupToolStripMenuItem")).Enabled);
+            Assert.Equal("USB Recorder (simulated)", ((ToolStripItem)window.Member("ECorderSelectionDropDownButton")).Text.Trim());
+        });
+        window.Close();
     }
 }
