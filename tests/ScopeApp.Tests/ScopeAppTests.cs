@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using HardWareInterface.Window;
+using InterfaceFactoryNS;
 using ManagementLayerNS;
 using ScopeAppNS;
 using Xunit;
@@ -69,7 +70,23 @@ public class MainWindow
         return result;
     }
 
-    public void Close() => OnUi(App.Dispose);
+    /// <summary>Disposes the window and its Zoom and XY windows, and takes their handlers off the notification centre, as the program's exit does.</summary>
+    public void Close() => OnUi(() =>
+    {
+        void Off(object target, string handler, params ClassId[] ids)
+        {
+            var h = (EventHandler<EventMessageV2>)Delegate.CreateDelegate(typeof(EventHandler<EventMessageV2>), target, handler);
+            foreach (var id in ids) NotificationCenterV2.GetNc().DeRegister(h, id);
+        }
+        Off(App, "ManagementEvent", ClassId.ManagementLayerE);
+        Off(Member("mChannelController"), "HardWareSettingHaveChangedEvent", ClassId.ChartViewE);
+        foreach (var window in new[] { Member("_mXyWIndows"), Member("_mZoomWindow") }.OfType<Form>())
+        {
+            Off(window, "ManagementEvent", ClassId.ManagementLayerE, ClassId.ChartViewE);
+            window.Dispose();
+        }
+        App.Dispose();
+    });
 }
 
 [Collection("Back end")]
