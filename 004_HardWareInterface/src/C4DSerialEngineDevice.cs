@@ -176,7 +176,7 @@ namespace HardWareInterface
             ulong offSet =
                 C4DFrontEndHelper.GetOffSetFromPercent(settings.C4D_GetVersion(channel), (float)
                                                            zeroVale);
-            settings.C4D_SetOffSetPercent(channel, offSet);
+            settings.C4D_SetOffSetRawValue(channel, offSet);
             return zeroVale;
         }
 

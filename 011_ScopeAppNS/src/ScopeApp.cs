@@ -327,7 +327,7 @@ namespace ScopeAppNS
             int count = 0;                      // sequent - incrementing counter for points using postive/negative deriv1.
 
             double d1;
-            double smooth = deriv1[0];
+            double smooth = 0;
             List<int> starts = new List<int>();
 
             // extra code for the sweeps_pro, ignore very noisy signals. noisy signals give many false positive peaks
@@ -1877,7 +1877,7 @@ namespace ScopeAppNS
                             {
                                 short dp = ECorderSpeed.SpeedIndexDecimalPlaces(speed[0].SpeedIndex());
                                 string formatStr = "{0:F" + dp + "}";
-                                str.Append(String.Format(formatStr, (speed[0].SampleIntervalInSeconds * c).ToString(System.Globalization.CultureInfo.InvariantCulture)) + ch);
+                                str.Append(String.Format(CultureInfo.InvariantCulture, formatStr, speed[0].SampleIntervalInSeconds * (c - 1)) + ch);
                             }
                         }
 
@@ -1899,8 +1899,8 @@ namespace ScopeAppNS
         {
             using (Bitmap bm = new Bitmap(ChartTableLayoutPanel.Width, ChartTableLayoutPanel.Height))
             {
-                ChartTableLayoutPanel.DrawToBitmap(bm, new Rectangle(0, 0, bm.Width, bm.Height));
-                Clipboard.SetImage(bm);
+                DrawToBitmapWithChildren(ChartTableLayoutPanel, bm);
+                Clipboard.SetImage((Image)bm.Clone());
             }
         }
 
@@ -3600,6 +3600,25 @@ namespace ScopeAppNS
         }
 
         /// <summary>
+        /// Mono's DrawToBitmap paints the control alone, so the controls inside it are painted over it at their places;
+        /// and Mono's new Bitmap has no resolution, so it gets the control's, as on .NET.
+        /// </summary>
+        static void DrawToBitmapWithChildren(Control control, Bitmap bmp)
+        {
+            using (Graphics screen = control.CreateGraphics())
+                bmp.SetResolution(screen.DpiX, screen.DpiY);
+            control.DrawToBitmap(bmp, new Rectangle(0, 0, control.Width, control.Height));
+            using (Graphics g = Graphics.FromImage(bmp))
+                foreach (Control child in control.Controls)
+                    if (child.Visible && child.Width > 0 && child.Height > 0)
+                        using (Bitmap picture = new Bitmap(child.Width, child.Height))
+                        {
+                            DrawToBitmapWithChildren(child, picture);
+                            g.DrawImage(picture, new Rectangle(child.Location, child.Size));
+                        }
+        }
+
+        /// <summary>
         /// Converts the bitmap from pixels to hundredths of an inch, the page units, and only ever
         /// scales down, keeping the aspect ratio. Example: 1920 px at 96 dpi is 2000 units. Against
         /// a 650-unit margin that is a factor of about 3.08, and both sides are divided by the
@@ -3609,7 +3628,7 @@ namespace ScopeAppNS
         {
             using (Bitmap bmp = new Bitmap(tableLayoutPanel1.Width, tableLayoutPanel1.Height))
             {
-                tableLayoutPanel1.DrawToBitmap(bmp, new Rectangle(0, 0, bmp.Width, bmp.Height));
+                DrawToBitmapWithChildren(tableLayoutPanel1, bmp);
                 float width = bmp.Width * 100 / (float)bmp.HorizontalResolution;
                 float height = bmp.Height * 100 / (float)bmp.VerticalResolution;
                 float scaleFactorX = width / (float)ev.MarginBounds.Width;

@@ -8,8 +8,13 @@ using InterfaceFactoryNS.CommonTypes;
 using InterfaceFactoryNS.Interfaces;
 using Xunit;
 
+[Collection("Back end")]
 public class DataPadTests
 {
+    private readonly BackEndFixture mBackEnd;
+
+    public DataPadTests(BackEndFixture backEnd) => mBackEnd = backEnd;
+
     // Channel data the way the management layer hands a selection's samples to the Data Pad.
     class Source : IDataSource
     {
@@ -22,7 +27,7 @@ public class DataPadTests
     }
 
     [Fact]
-    public void DataPadShowsMeanMaxAndMinOfASelection()
+    public void DataPadShowsMeanMaxAndMinOfASelection() => mBackEnd.Form.Invoke(new Action(() =>   // on the program's UI thread
     {
         var source = new Source();
         var pad = new DataPadControl(source);
@@ -37,5 +42,5 @@ public class DataPadTests
             Assert.Equal("B", grid.Columns[1].HeaderText);
             Assert.Equal(new object[] { "2", "4", "0.5", "" }, grid.Rows.Cast<DataGridViewRow>().Single().Cells.Cast<DataGridViewCell>().Take(4).Select(c => c.Value));
         }
-    }
+    }));
 }

@@ -78,12 +78,12 @@ public class BackEndFixture : IDisposable
         coordinator.SetSpeedAndTimeForAllChannels(time);
     }
 
-    /// <summary>Records one sweep from the recorder at 1000 samples/s, as the Start button does.</summary>
-    public void RecordOneSweep(int samples)
+    /// <summary>Records one sweep from the recorder at 1000 samples/s (speed index 12) unless told, as the Start button does.</summary>
+    public void RecordOneSweep(int samples, short speedIndex = 12)
     {
         Trigger_Settings.Helper_TriggerMode = Trigger_Settings.TriggerMode_RangeType.UserEvent;
         Trigger_Settings.Helper_SamplingMode = Trigger_Settings.SamplingMode.Single;
-        SetSweep(12, samples);
+        SetSweep(speedIndex, samples);
         Layer.SetUpRecordsForRecording(true);
         new Thread(Layer.StartSampling) { IsBackground = true }.Start();
         var settings = Layer.RunningSettings;

@@ -21,9 +21,10 @@ public class MainWindow
     public Func<Form, bool> Answer = dialog => false;
     private readonly BackEndFixture mBackEnd;
 
-    public MainWindow(BackEndFixture backEnd, string file = "")
+    public MainWindow(BackEndFixture backEnd, string file = "", Func<Form, bool> answer = null)
     {
         mBackEnd = backEnd;
+        Answer = answer ?? Answer;
         ScopeApp app = null;
         backEnd.Form.Invoke(new Action(() => app = new ScopeApp(file)));
         App = app;

@@ -38,10 +38,10 @@ public class WindowJobTests : IDisposable
     private static readonly string SweepFile = Path.Combine(Path.GetTempPath(), "window jobs.edswp");
 
     /// <summary>The main window's user settings (saved in the user's config).</summary>
-    private static ApplicationSettingsBase AppSettings => (ApplicationSettingsBase)typeof(ScopeApp).Assembly.GetType("ScopeAppNS.Properties.Settings").GetProperty("Default").GetValue(null);
+    internal static ApplicationSettingsBase AppSettings => (ApplicationSettingsBase)typeof(ScopeApp).Assembly.GetType("ScopeAppNS.Properties.Settings").GetProperty("Default").GetValue(null);
 
     /// <summary>Runs the body and puts the named user settings back as they were.</summary>
-    private static void KeepingSettings(Action body, params string[] names)
+    internal static void KeepingSettings(Action body, params string[] names)
     {
         var kept = names.ToDictionary(n => n, n => AppSettings[n]);
         try { body(); }
@@ -74,6 +74,7 @@ public class WindowJobTests : IDisposable
         Assert.True(mBackEnd.Layer.GetMacroSupportManager.RunCommand(BackEndFixture.Command("SaveFile", SweepFile), out string error), error);
         mBackEnd.Layer.NewFile(false);
         var window = new MainWindow(mBackEnd, SweepFile);
+        System.Threading.Thread.Sleep(500);   // the start-up messages are handled before the selection is made
         var selection = new SelectionV2C(new RecordVChannelIndex(new RecordIndex(0), new VirtualChannelIndex(0)), 0.1, 0.2);
         selection.AddSelection(new VirtualChannelIndex(1));
         window.OnUi(() => ((ChartTableLayoutPanel)window.Member("ChartTableLayoutPanel")).SetSelections(selection));
@@ -86,6 +87,7 @@ public class WindowJobTests : IDisposable
         var window = SweepWindow(out float[][] selected);
         window.Run("add2DataPad_Click", null, EventArgs.Empty);
         var rows = new List<string[]>();
+        int waits = 0;
         window.Answer = f =>
         {
             if (f is DataPadOptions options)
@@ -97,6 +99,7 @@ public class WindowJobTests : IDisposable
             else if (f is DataPadMainWindow pad && rows.Count < 2 && !Application.OpenForms.OfType<DataPadOptions>().Any())
             {
                 var grid = pad.Controls.OfType<DataGridView>().Single();
+                if (grid.RowCount == 0 && ++waits < 50) return true;   // not filled yet
                 rows.Add(grid.Rows.Cast<DataGridViewRow>().Single().Cells.Cast<DataGridViewCell>().Take(2).Select(c => (string)c.Value).ToArray());
                 if (rows.Count == 2)
                     pad.Close();

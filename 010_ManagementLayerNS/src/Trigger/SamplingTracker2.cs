@@ -207,6 +207,8 @@ namespace ManagementLayerNS.Trigger
 
                 NotificationCenterV2.GetNc().RegisterEvent(msg);
             }
+            if (Buffer4Trigger.TriggerDetector.AnalogChanTrigger != null || Buffer4Trigger.TriggerDetector.AreWeLookingForDigitalTrigger)
+                NotificationCenterV2.GetNc().RegisterEvent(new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE, RalvivoThreadsV2.MainThread, MessageId.WaitingForTriggerE, PayLoadType.None, null, PayLoadType.None, null));
         }
 
         /// <summary>

@@ -1,0 +1,177 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Windows.Forms.DataVisualization.Charting;
+using InterfaceFactoryNS;
+using InterfaceFactoryNS.QuickSetSettings;
+using InterfaceFactoryNS.Settings;
+using ManagementLayerNS.UserInterface.Dialogs;
+using ManagementLayerNS.UserInterface.Windows;
+using Xunit;
+
+[Collection("Back end")]
+public class MainWindowJobTests : IDisposable
+{
+    private readonly BackEndFixture mBackEnd;
+
+    public MainWindowJobTests(BackEndFixture backEnd)
+    {
+        mBackEnd = backEnd;
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+    }
+
+    public void Dispose() => mBackEnd.Layer.NewFile(false);
+
+    /// <summary>The main window opened on a file holding one sweep recorded by the back end.</summary>
+    private MainWindow Open(int samples, short speedIndex = 12)
+    {
+        mBackEnd.Layer.NewFile(false);
+        mBackEnd.RecordOneSweep(samples, speedIndex);
+        string file = Path.Combine(Path.GetTempPath(), "main window jobs.edswp");
+        Assert.True(mBackEnd.Layer.GetMacroSupportManager.RunCommand(BackEndFixture.Command("SaveFile", file), out string error), error);
+        mBackEnd.Layer.NewFile(false);
+        return new MainWindow(mBackEnd, file);
+    }
+
+    private static string ClipboardText(MainWindow window)
+    {
+        string text = null;
+        window.OnUi(() => text = Clipboard.GetText());
+        return text;
+    }
+
+    private static T Find<T>(Form dialog, string name) where T : Control => (T)dialog.Controls.Find(name, true)[0];
+
+    [Fact]
+    public void CopyPutsTheCurrentScanOnTheClipboardAsTheDialogAsksAndCopyImageTheCharts()
+    {
+        var window = Open(200);
+        window.Answer = dialog =>
+        {
+            if (!(dialog is CopyTextDialog)) return false;
+            Find<CheckBox>(dialog, "headerCheckBox").Checked = true;
+            Find<CheckBox>(dialog, "CopyTimeCheckBox").Checked = true;
+            Find<CheckBox>(dialog, "CopyPagenumbersCheckBox").Checked = true;
+            Find<RadioButton>(dialog, "secondsRadioButton").Checked = true;
+            Find<ComboBox>(dialog, "delimitersComboBox").SelectedIndex = 0;
+            ((Button)dialog.AcceptButton).PerformClick();
+            return true;
+        };
+        window.Run("CopyToolStripMenuItem_Click", null, EventArgs.Empty);
+        string[] lines = ClipboardText(window).Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+
+        // Input 1 is the stand-in's sine, input 2 its pulse train; times count from 0 in 1 ms steps.
+        Assert.Equal(201, lines.Length);
+        Assert.Equal("Scan Page\tTime(s)\tChannel 1\tChannel 2\tChannel 3\tChannel 4", lines[0]);
+        Assert.Equal("1\t0.000\t0\t0.8\t0\t0.8", lines[1]);
+        Assert.StartsWith("1\t0.199\t", lines[200]);
+
+        window.Run("CopyImageStripMenuItem_Click", null, EventArgs.Empty);
+        // The chart replaced the text, and a paste (which reads the clipboard's formats) finds it in a fit state.
+        window.OnUi(() => Assert.False(Clipboard.ContainsText()));
+        window.Close();
+    }
+
+    [Fact]
+    public void CopyPeaksAndCopyAllPeaksTableTheSinePeaksOfTheCurrentScan()
+    {
+        // 2.5 s at 4000 samples/s: the 1 Hz sine on input 1 tops at 0.25 s and 1.25 s, the 2 Hz one on input 3 every 0.5 s
+        // from 0.125 s; the last top is still falling when the scan ends. The pulse trains have no peaks.
+        var window = Open(10000, 14);
+        window.Run("CopyPeaksToolStripMenuItem_Click", null, EventArgs.Empty);
+        string peaks = ClipboardText(window);
+        window.Run("CopyAllPeaksToolStripMenuItem_Click", null, EventArgs.Empty);
+        Assert.Equal(peaks, ClipboardText(window));
+        window.Close();
+        var rows = peaks.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).Select(l => l.Split('\t')).ToArray();
+        Assert.Equal("Channel\tRun\tPeak Name\ttR(min)\tA (V.s)\tH (V)\tAmount", string.Join("\t", rows[0]));
+        Assert.Equal(new[] { "1 0.00", "1 0.02", "3 0.00", "3 0.01", "3 0.02", "3 0.03", "3 0.04" }, rows.Skip(1).Select(r => r[0] + " " + r[3]));
+        Assert.All(rows.Skip(1), r => Assert.Equal("  1 run_1_peak_", r[1] + " " + r[2].Substring(0, 11)));
+        // Heights stand above a baseline fitted under the troughs, so at least the sine's 1.6 V swing.
+        Assert.All(rows.Skip(1), r => Assert.InRange(double.Parse(r[5], CultureInfo.InvariantCulture), 1.6, 10));
+    }
+
+    [Fact]
+    public void AGraticuleHiddenInDisplaySettingsLeavesTheChartsWithoutGridLines()
+    {
+        var window = Open(200);
+        var settings = ObjectFactoryBank.CreateInstance(GUID_ID.Guid_DisplaySettings) as QuickSet_DisplaySettings;
+        Func<bool[]> grids = () =>
+        {
+            bool[] on = null;
+            window.OnUi(() => on = Descendants((Control)window.Member("ChartTableLayoutPanel")).OfType<Chart>().Select(c => c.ChartAreas[0].AxisX.MajorGrid.Enabled).ToArray());
+            return on;
+        };
+        Assert.All(grids(), Assert.True);
+        window.Answer = dialog =>
+        {
+            if (!(dialog is DisplaySettings_Sweeps)) return false;
+            Find<RadioButton>(dialog, "Graticule_RadioButton_Hide").PerformClick();
+            Find<Button>(dialog, "OKButton").PerformClick();
+            return true;
+        };
+        try
+        {
+            window.Run("DisplaySettingToolStripMenuItem_Click", null, EventArgs.Empty);
+            Assert.False((bool)settings.GetParameters(QuickSetDisplaySettingsKey.Graticule_Show));
+            // The charts redraw when the window's message about it comes round.
+            for (int i = 0; i < 50 && grids().Any(on => on); i++) System.Threading.Thread.Sleep(100);
+            Assert.Equal(new[] { false, false, false, false }, grids());
+        }
+        finally
+        {
+            settings.SetParameters(QuickSetDisplaySettingsKey.Graticule_Show, true, QuickFlags.KOptimization_NoUI_Update);
+            window.Close();
+        }
+    }
+
+    [Fact]
+    public void ASweepSampledIsAutosavedAndTheNextStartOffersToRecoverIt()
+    {
+        string recovered = Path.Combine(Path.GetTempPath(), "recovered sweep.edswp");
+        File.Delete(recovered);
+        WindowJobTests.KeepingSettings(() =>
+        {
+            WindowJobTests.AppSettings["ShowWelcomeCenterOnStartUp"] = false;
+            mBackEnd.Layer.NewFile(false);
+            var first = new MainWindow(mBackEnd);
+            var buffer = new FileInfo((string)WindowJobTests.AppSettings["AutoSaveLocation"]);
+            Assert.Equal(0, buffer.Length);
+            Trigger_Settings.Helper_TriggerMode = Trigger_Settings.TriggerMode_RangeType.UserEvent;
+            Trigger_Settings.Helper_SamplingMode = Trigger_Settings.SamplingMode.Single;
+            mBackEnd.SetSweep(12, 300);
+            first.Run("StartStripButton_Click", null, EventArgs.Empty);
+            for (int i = 0; i < 100 && buffer.Length == 0; i++, buffer.Refresh()) System.Threading.Thread.Sleep(100);
+            Assert.True(buffer.Length > 0);
+
+            // As after a crash, the next start finds the buffer: recover it, saved as the picked file.
+            var questions = new System.Collections.Generic.List<string>();
+            var second = new MainWindow(mBackEnd, "", dialog =>
+            {
+                if (dialog.Text.EndsWith("Data Recovery")) dialog.DialogResult = DialogResult.Yes;
+                else if (dialog.Text == "Save Recovered Data File")
+                {
+                    Descendants(dialog).OfType<ComboBox>().Single(c => c.Text == "").Text = recovered;
+                    Descendants(dialog).OfType<Button>().Single(c => c.Text == "Save").PerformClick();
+                }
+                else return false;
+                questions.Add(dialog.Text);
+                return true;
+            });
+            Assert.Equal(new[] { "ScopeApp Data Recovery", "Save Recovered Data File" }, questions);
+            Assert.Equal(1, second.Collection.StoragetLayer.TotalNumberOfRecords());
+            Assert.Equal(recovered, second.Collection.StoragetLayer.CurrentFileName());
+            Assert.True(File.Exists(recovered));
+            buffer.Refresh();
+            Assert.False(buffer.Exists);
+            // A fresh, empty buffer waits for the next sampling.
+            Assert.Equal(0, new FileInfo((string)WindowJobTests.AppSettings["AutoSaveLocation"]).Length);
+            second.Close();
+            first.Close();
+        }, "AutoSaveLocation", "ShowWelcomeCenterOnStartUp");
+    }
+
+    private static System.Collections.Generic.IEnumerable<Control> Descendants(Control c) => c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(Descendants(k)));
+}
