@@ -108,10 +108,8 @@ public class HardwareJobTests
     /// <summary>The main window started on an empty file (so without the Welcome Center).</summary>
     private MainWindow OpenMainWindow()
     {
-        string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "hardware jobs.edswp");
         mBackEnd.Layer.NewFile(false);
-        Assert.True(mBackEnd.Layer.GetMacroSupportManager.RunCommand(BackEndFixture.Command("SaveFile", file), out string error), error);
-        return new MainWindow(mBackEnd, file);
+        return new MainWindow(mBackEnd, mBackEnd.SaveAndStartNewFile("hardware jobs.edswp"));
     }
 
     [Fact]

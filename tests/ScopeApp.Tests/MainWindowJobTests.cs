@@ -29,10 +29,7 @@ public class MainWindowJobTests : IDisposable
     {
         mBackEnd.Layer.NewFile(false);
         mBackEnd.RecordOneSweep(samples, speedIndex);
-        string file = Path.Combine(Path.GetTempPath(), "main window jobs.edswp");
-        Assert.True(mBackEnd.Layer.GetMacroSupportManager.RunCommand(BackEndFixture.Command("SaveFile", file), out string error), error);
-        mBackEnd.Layer.NewFile(false);
-        return new MainWindow(mBackEnd, file);
+        return new MainWindow(mBackEnd, mBackEnd.SaveAndStartNewFile("main window jobs.edswp"));
     }
 
     private static string ClipboardText(MainWindow window)

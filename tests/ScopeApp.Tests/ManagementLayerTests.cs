@@ -92,6 +92,15 @@ public class BackEndFixture : IDisposable
         Assert.Equal(HardwareStateE.ReadyE, settings.HardwareStateE);
     }
 
+    /// <summary>Saves the back end's file through the Save command as <paramref name="name"/> in the temp folder, starts a new file and returns the path.</summary>
+    public string SaveAndStartNewFile(string name)
+    {
+        string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), name);
+        Assert.True(Layer.GetMacroSupportManager.RunCommand(Command("SaveFile", file), out string error), error);
+        Layer.NewFile(false);
+        return file;
+    }
+
     /// <summary>A file command as the main window builds it.</summary>
     public static string Command(string name, string file)
     {

@@ -25,10 +25,7 @@ public class PrintJobTests : IDisposable
     {
         mBackEnd.Layer.NewFile(false);
         mBackEnd.RecordOneSweep(200);
-        string file = Path.Combine(Path.GetTempPath(), "print job.edswp");
-        Assert.True(mBackEnd.Layer.GetMacroSupportManager.RunCommand(BackEndFixture.Command("SaveFile", file), out string error), error);
-        mBackEnd.Layer.NewFile(false);
-        var window = new MainWindow(mBackEnd, file);
+        var window = new MainWindow(mBackEnd, mBackEnd.SaveAndStartNewFile("print job.edswp"));
 
         // The preview renders its pages when first painted (Mono keeps them in page_infos); wait 10 s at most.
         PreviewPageInfo[] pages = null;

@@ -105,9 +105,7 @@ public class ScopeAppTests
     {
         mBackEnd.Layer.NewFile(false);
         mBackEnd.RecordOneSweep(50);
-        string file = Path.Combine(Path.GetTempPath(), "command line.edswp");
-        Assert.True(mBackEnd.Layer.GetMacroSupportManager.RunCommand(BackEndFixture.Command("SaveFile", file), out string error), error);
-        mBackEnd.Layer.NewFile(false);
+        string file = mBackEnd.SaveAndStartNewFile("command line.edswp");
 
         // Opening the file asks whether to save the new empty file first: no.
         var window = new MainWindow(mBackEnd, file);

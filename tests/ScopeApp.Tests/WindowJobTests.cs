@@ -35,7 +35,8 @@ public class WindowJobTests : IDisposable
 
     public void Dispose() => mBackEnd.Layer.NewFile(false);
 
-    private static readonly string SweepFile = Path.Combine(Path.GetTempPath(), "window jobs.edswp");
+    private const string SweepFileName = "window jobs.edswp";
+    private static readonly string SweepFile = Path.Combine(Path.GetTempPath(), SweepFileName);
 
     /// <summary>The main window's user settings (saved in the user's config).</summary>
     internal static ApplicationSettingsBase AppSettings => (ApplicationSettingsBase)typeof(ScopeApp).Assembly.GetType("ScopeAppNS.Properties.Settings").GetProperty("Default").GetValue(null);
@@ -71,9 +72,7 @@ public class WindowJobTests : IDisposable
             var data = record.GetHardWareChannelData(new HardwareClientChannelIndex(hw), ObjectCreationE.Open_ExistingE).GetFloatEnumerator(null, 0, RecordVChannelIndex.Default);
             return Enumerable.Range(0, (int)data.TotalNumberOfSamples()).Select(i => data.GetSampleAndMove()).ToArray().Skip(100).Take(101).ToArray();
         }).ToArray();
-        Assert.True(mBackEnd.Layer.GetMacroSupportManager.RunCommand(BackEndFixture.Command("SaveFile", SweepFile), out string error), error);
-        mBackEnd.Layer.NewFile(false);
-        var window = new MainWindow(mBackEnd, SweepFile);
+        var window = new MainWindow(mBackEnd, mBackEnd.SaveAndStartNewFile(SweepFileName));
         System.Threading.Thread.Sleep(500);   // the start-up messages are handled before the selection is made
         var selection = new SelectionV2C(new RecordVChannelIndex(new RecordIndex(0), new VirtualChannelIndex(0)), 0.1, 0.2);
         selection.AddSelection(new VirtualChannelIndex(1));
