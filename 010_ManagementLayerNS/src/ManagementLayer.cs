@@ -207,7 +207,7 @@ namespace ManagementLayerNS
             for (var i = 0; i < channels.VirtualChannelCount(); i++)
             {
                 var vChan = channels.GetChanAtIndex(i);
-                var chanInfo = defaultRecord.GetChannelInfo(vChan, ObjectCreationE.Open_CreateE);
+                var chanInfo = defaultRecord.GetChannelInfo(vChan, ObjectCreationE.Open_ExistingE);
                 // Inactive channels and channels marked not connected are skipped. Several virtual
                 // channels on the same hardware input set the same flag once.
                 if ((chanInfo.ChannelActive) && (chanInfo.HardWareChannelNumber != HardwareClientChannelIndex.HWChannelNotConnected))
@@ -923,7 +923,7 @@ namespace ManagementLayerNS
             {
                 scopeChan = record.GetChannelInfo(
                     rChan.Channel,
-                    ObjectCreationE.Open_CreateE);
+                    ObjectCreationE.Open_ExistingE);
             }
 
             if (scopeChan != null)
@@ -1043,7 +1043,7 @@ namespace ManagementLayerNS
             IDataBlockManager hardwareChan = null;
             if (chanData != null && chanData.HardWareChannelNumber.Valid())
                 hardwareChan = record.GetHardWareChannelData(chanData.HardWareChannelNumber,
-                    ObjectCreationE.Open_CreateE);
+                    ObjectCreationE.Open_ExistingE);
 
             if (hardwareChan == null)
             {
@@ -1155,7 +1155,7 @@ namespace ManagementLayerNS
             // Retrieve does not create, so an unknown virtual channel gives SBadRecordInfo.
             channelData = record.GetChannelInfo(
                 rChan.Channel,
-                ObjectCreationE.Open_CreateE);
+                ObjectCreationE.Open_ExistingE);
 
             if (channelData == null)
             {
@@ -1180,7 +1180,7 @@ namespace ManagementLayerNS
             // gives SBadHardwareChannel.
             hChannel = record.GetHardWareChannelData(
                 channelData.HardWareChannelNumber,
-                ObjectCreationE.Open_CreateE);
+                ObjectCreationE.Open_ExistingE);
 
             if (hChannel == null)
             {
@@ -1242,13 +1242,13 @@ namespace ManagementLayerNS
 
             var scopeChan = record.GetChannelInfo(
                 rChan.Channel,
-                ObjectCreationE.Open_CreateE);
+                ObjectCreationE.Open_ExistingE);
             IDataBlockManager theHardwareChannel = null;
 
             if (scopeChan != null)
                 if (scopeChan.HardWareChannelNumber.Valid())
                     theHardwareChannel = record.GetHardWareChannelData(scopeChan.HardWareChannelNumber,
-                        ObjectCreationE.Open_CreateE);
+                        ObjectCreationE.Open_ExistingE);
 
 
             if (theHardwareChannel == null)
@@ -1312,7 +1312,7 @@ namespace ManagementLayerNS
 
 
             var dataStoreRecord = GetRecord(rChan.Record);
-            var scopeChan = dataStoreRecord.GetChannelInfo(rChan.Channel, ObjectCreationE.Open_CreateE);
+            var scopeChan = dataStoreRecord.GetChannelInfo(rChan.Channel, ObjectCreationE.Open_ExistingE);
 
             // 1 based measured from start point (1 based), read one too see if the Sample is valid,bad interface 
             var dataEnumerator = GetDataForChannelFromPoint(rChan, out var speed, info.MarkerSample + 1);
@@ -1377,7 +1377,7 @@ namespace ManagementLayerNS
         {
             var record = GetRecord(rChan.Record);
             if (record == null) return null;
-            var chanInfo = record.GetChannelInfo(rChan.Channel, ObjectCreationE.Open_CreateE);
+            var chanInfo = record.GetChannelInfo(rChan.Channel, ObjectCreationE.Open_ExistingE);
             if (chanInfo == null) return null;
             return chanInfo.ChannelUnits;
         }
@@ -1387,7 +1387,7 @@ namespace ManagementLayerNS
             var record = GetRecord(rChan.Record);
 
             // Record is not checked for null before use.
-            var chanInfo = record.GetChannelInfo(rChan.Channel, ObjectCreationE.Open_CreateE);
+            var chanInfo = record.GetChannelInfo(rChan.Channel, ObjectCreationE.Open_ExistingE);
             if (chanInfo == null) return null;
             return chanInfo;
         }
@@ -1410,7 +1410,7 @@ namespace ManagementLayerNS
                 return;
             }
 
-            var chanInfo = record.GetChannelInfo(rChan.Channel, ObjectCreationE.Open_CreateE);
+            var chanInfo = record.GetChannelInfo(rChan.Channel, ObjectCreationE.Open_ExistingE);
             if (chanInfo == null)
             {
                 DebugAssertError.Assert0(@"Assert0()");

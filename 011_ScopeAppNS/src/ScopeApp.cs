@@ -2048,13 +2048,14 @@ namespace ScopeAppNS
 
         private void setUpToolStripMenuItem_DropDownOpening(object sender, EventArgs e)
         {
-            // Holding Shift while opening Setup toggles the debug menu and shows channel setup.
+            // Holding Shift while opening Setup toggles the debug and macros menus and shows channel setup.
             bool test = ((ModifierKeys & Keys.Shift) == Keys.Shift);
 
             if (sender is ToolStripDropDownItem && test)
             {
                 debugMenuToolStripMenuItem.Visible = !debugMenuToolStripMenuItem.Visible;
                 debugMenuToolStripMenuItem.Enabled = debugMenuToolStripMenuItem.Visible;
+                macrosToolStripMenuItem.Visible = !macrosToolStripMenuItem.Visible;
                 channelSetupToolStripMenuItem.Visible = true;
             }
         }
@@ -2713,11 +2714,13 @@ namespace ScopeAppNS
             // 
             resources.ApplyResources(this.addToDataPadToolStripMenuItem, "addToDataPadToolStripMenuItem");
             this.addToDataPadToolStripMenuItem.Name = "addToDataPadToolStripMenuItem";
+            this.addToDataPadToolStripMenuItem.Click += new System.EventHandler(this.addToDataPadToolStripMenuItem_Click);
             // 
             // dataPadToolStripMenuItem
             // 
             resources.ApplyResources(this.dataPadToolStripMenuItem, "dataPadToolStripMenuItem");
             this.dataPadToolStripMenuItem.Name = "dataPadToolStripMenuItem";
+            this.dataPadToolStripMenuItem.Click += new System.EventHandler(this.dataPadToolStripMenuItem_Click);
             // 
             // settingsViewerToolStripMenuItem
             // 

@@ -127,7 +127,7 @@ public class ChannelPanelTests
     }
 
     [Fact]
-    public void TheAverageOfTheOverlaidSweepsIsDrawnAndTurningOverlayOffStillDrawsTheSweep()
+    public void TheAverageOfTheOverlaidSweepsIsDrawnTurningOverlayOffStillDrawsTheSweepAndASetBackgroundIsSubtracted()
     {
         RecordLive();
         var scope = (IScopeQuickSetSettings)ObjectFactoryBank.CreateInstance(GUID_ID.Guid_ScopeSettings);
@@ -140,8 +140,32 @@ public class ChannelPanelTests
         Assert.Equal(overlaid.Average(r => r[at]), OnUi(() => average.Points[at].YValues[0]), 4);
 
         scope.SetParameters(ScopeSettings_QuickSetKey.OverLayMode, OverLayMode.OverLayOff, QuickFlags.kQuickNotSetOptionFlag);
-        float[] shown = OnUi(() => { mCharts.RELoadData(RecordVChannelIndex.Default); return Row(0).GetChart().Series["ActiveResponseSeries"].Points.Select(p => (float)p.YValues[0]).ToArray(); });
+        Func<float[]> drawn = () => OnUi(() => { mCharts.RELoadData(RecordVChannelIndex.Default); return Row(0).GetChart().Series["ActiveResponseSeries"].Points.Select(p => (float)p.YValues[0]).ToArray(); });
+        float[] shown = drawn();
         ScopeQuickSetSettings.Helper_AverageEnabled = false;
         Assert.Equal(mStored, shown);
+
+        // Subtract Background and Set Background on a scan at 2000/s, as the Display menu writes them: the sweep on view
+        // is drawn minus it point by point, and raw again after Don't Subtract Background, or after Clear Background.
+        var graph = mBackEnd.Layer.GetManagementObjectCollection().Graph;
+        RecordIndex onView = graph.CurrentRecordIndex();
+        mBackEnd.RecordOneSweep(500, 13);
+        float[] background = Stored(mBackEnd.Layer.GetRecord(graph.CurrentRecordIndex()));
+        scope.SetParameters(ScopeSettings_QuickSetKey.SubtractionPageEnabled, true, QuickFlags.kQuickNotSetOptionFlag);
+        scope.SetParameters(ScopeSettings_QuickSetKey.SubtractionPageValue, graph.CurrentRecordIndex(), QuickFlags.kQuickNotSetOptionFlag);
+        try
+        {
+            graph.SetCurrentRecord(onView, false);
+            Assert.Equal(mStored.Zip(background, (v, b) => Math.Round(v - b, 4)), drawn().Select(v => Math.Round(v, 4)));
+            scope.SetParameters(ScopeSettings_QuickSetKey.SubtractionPageEnabled, false, QuickFlags.kQuickNotSetOptionFlag);
+            Assert.Equal(mStored, drawn());
+            scope.SetParameters(ScopeSettings_QuickSetKey.SubtractionPageEnabled, true, QuickFlags.kQuickNotSetOptionFlag);
+            scope.SetParameters(ScopeSettings_QuickSetKey.SubtractionPageValue, RecordIndex.UnSetRecord, QuickFlags.kQuickNotSetOptionFlag);
+            Assert.Equal(mStored, drawn());
+        }
+        finally
+        {
+            scope.SetParameters(ScopeSettings_QuickSetKey.SubtractionPageEnabled, false, QuickFlags.kQuickNotSetOptionFlag);
+        }
     }
 }

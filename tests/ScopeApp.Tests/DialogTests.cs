@@ -31,7 +31,7 @@ public class DialogTests
     private static T Control<T>(Form dialog, string name) => (T)dialog.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
 
     [Fact]
-    public void RangePickedInChannelSetupReachesTheChannelSettingsAndTheRecorder()
+    public void RangeAndSamplesPickedInChannelSetupReachTheChannelSettingsAndTheRecorder()
     {
         var collection = mBackEnd.Layer.GetManagementObjectCollection();
         var device = collection.IeCorderLayer.DeviceInterfaceI();
@@ -44,12 +44,14 @@ public class DialogTests
         settings.SetChannelEnabled(new HardwareClientChannelIndex(0), true);
         settings.SetChannelEnabled(input2, false);
         settings.SetChannelEnabled(input3, true);
+        mBackEnd.SetSweep(12, 1000);
         try
         {
             using (var dialog = new ChannelSettings(collection.RunningSettings, collection, null))
             {
                 var range = (DataGridViewComboBoxCell)Control<DataGridView>(dialog, "channelDataGridView").Rows[1].Cells[3];
                 range.Value = ((string[])range.DataSource).Last();
+                Control<NumericUpDown>(dialog, "samplesNumericUpDown").Text = "500";
             }
         }
         finally
@@ -57,6 +59,11 @@ public class DialogTests
             settings.SetChannelEnabled(input2, wasOn);
         }
         Assert.True(settings.GetGainValue(input3) == smallest);
+
+        // The 500 samples typed in over 1000 at 1000/s make a 500-sample scan.
+        mBackEnd.RecordOneSweep(0);
+        var record = mBackEnd.Layer.GetRecord(new RecordIndex(mBackEnd.Layer.TotalNumberOfRecords() - 1));
+        Assert.Equal(500, record.GetHardWareChannelData(new HardwareClientChannelIndex(0), ObjectCreationE.Open_ExistingE).GetFloatEnumerator(null, 0, RecordVChannelIndex.Default).TotalNumberOfSamples());
 
         // The recorder's sine on input 3 now spans 80 % of the new range.
         var values = new ConcurrentQueue<double>();

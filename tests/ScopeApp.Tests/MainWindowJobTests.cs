@@ -5,8 +5,10 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using InterfaceFactoryNS;
+using InterfaceFactoryNS.CommonTypes;
 using InterfaceFactoryNS.QuickSetSettings;
 using InterfaceFactoryNS.Settings;
+using ManagementLayerNS.Channel_Management;
 using ManagementLayerNS.UserInterface.Dialogs;
 using ManagementLayerNS.UserInterface.Windows;
 using Xunit;
@@ -91,7 +93,7 @@ public class MainWindowJobTests : IDisposable
     }
 
     [Fact]
-    public void AGraticuleHiddenInDisplaySettingsLeavesTheChartsWithoutGridLines()
+    public void AGraticuleHiddenAndThreeChannelsSetInDisplaySettingsHoldOnTheChartsTheDialogAndTheNextScan()
     {
         var window = Open(200);
         var settings = ObjectFactoryBank.CreateInstance(GUID_ID.Guid_DisplaySettings) as QuickSet_DisplaySettings;
@@ -106,6 +108,7 @@ public class MainWindowJobTests : IDisposable
         {
             if (!(dialog is DisplaySettings_Sweeps)) return false;
             Find<RadioButton>(dialog, "Graticule_RadioButton_Hide").PerformClick();
+            Find<NumericUpDown>(dialog, "channelsPicker").Value = 3;
             Find<Button>(dialog, "OKButton").PerformClick();
             return true;
         };
@@ -116,10 +119,27 @@ public class MainWindowJobTests : IDisposable
             // The charts redraw when the window's message about it comes round.
             for (int i = 0; i < 50 && grids().Any(on => on); i++) System.Threading.Thread.Sleep(100);
             Assert.Equal(new[] { false, false, false, false }, grids());
+
+            // The scan on view keeps its 4 channels, redrawn; the dialog opened again still shows 3, and the next scan records 3.
+            decimal shown = 0;
+            window.Answer = dialog =>
+            {
+                if (!(dialog is DisplaySettings_Sweeps)) return false;
+                shown = Find<NumericUpDown>(dialog, "channelsPicker").Value;
+                Find<Button>(dialog, "OKButton").PerformClick();
+                return true;
+            };
+            window.Run("DisplaySettingToolStripMenuItem_Click", null, EventArgs.Empty);
+            Assert.Equal(3, shown);
+            var file = window.Collection.StoragetLayer;
+            window.Run("StartStripButton_Click", null, EventArgs.Empty);
+            for (int i = 0; i < 100 && (file.TotalNumberOfRecords() < 2 || window.Collection.RunningSettings.HardwareStateE != HardwareStateE.ReadyE); i++) System.Threading.Thread.Sleep(100);
+            Assert.Equal(3, file.TotalNumberOfChannelForRecord(new RecordIndex(1)));
         }
         finally
         {
             settings.SetParameters(QuickSetDisplaySettingsKey.Graticule_Show, true, QuickFlags.KOptimization_NoUI_Update);
+            new ChannelCoordinator(window.Collection, RecordIndex.DefaultSettingsRecord).SetChannelCountTo(4);
             window.Close();
         }
     }

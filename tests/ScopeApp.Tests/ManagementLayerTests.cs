@@ -78,12 +78,12 @@ public class BackEndFixture : IDisposable
         coordinator.SetSpeedAndTimeForAllChannels(time);
     }
 
-    /// <summary>Records one sweep from the recorder at 1000 samples/s (speed index 12) unless told, as the Start button does.</summary>
+    /// <summary>Records one sweep from the recorder at 1000 samples/s (speed index 12) unless told, as the Start button does; 0 samples keeps the sweep as set.</summary>
     public void RecordOneSweep(int samples, short speedIndex = 12)
     {
         Trigger_Settings.Helper_TriggerMode = Trigger_Settings.TriggerMode_RangeType.UserEvent;
         Trigger_Settings.Helper_SamplingMode = Trigger_Settings.SamplingMode.Single;
-        SetSweep(speedIndex, samples);
+        if (samples > 0) SetSweep(speedIndex, samples);
         Layer.SetUpRecordsForRecording(true);
         new Thread(Layer.StartSampling) { IsBackground = true }.Start();
         var settings = Layer.RunningSettings;

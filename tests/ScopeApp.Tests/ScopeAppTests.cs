@@ -38,7 +38,13 @@ public class MainWindow
     public void OnUi(Action action) => mBackEnd.Form.Invoke(action);
 
     /// <summary>Runs one of the window's own methods (a menu handler, say) as the user's click would.</summary>
-    public object Run(string method, params object[] args)
+    public object Run(string method, params object[] args) =>
+        Answering(() => typeof(ScopeApp).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(App, args));
+
+    /// <summary>Clicks one of the window's menu items.</summary>
+    public void Click(string item) => Answering(() => { ((ToolStripItem)Member(item)).PerformClick(); return null; });
+
+    private object Answering(Func<object> action)
     {
         object result = null;
         OnUi(() =>
@@ -61,7 +67,7 @@ public class MainWindow
             };
             try
             {
-                result = typeof(ScopeApp).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(App, args);
+                result = action();
             }
             finally
             {

@@ -58,6 +58,17 @@ public class WindowJobTests : IDisposable
 
     private static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 
+    /// <summary>Opens the Setup menu with Shift held (in the key state Mono's X11 keyboard keeps), as the user shows or hides the Debug and Macros menus.</summary>
+    private static void OpenSetupHoldingShift(MainWindow window) => window.OnUi(() =>
+    {
+        var driver = typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUI").GetField("driver", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        var keyboard = driver.GetType().GetField("Keyboard", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        byte[] keys = Field<byte[]>(keyboard, "key_state_table");
+        keys[(int)Keys.ShiftKey] = 0x80;
+        try { ((ToolStripMenuItem)window.Member("setUpToolStripMenuItem")).ShowDropDown(); }
+        finally { keys[(int)Keys.ShiftKey] = 0; }
+    });
+
     /// <summary>
     /// The main window with a file of one recorded 500-sample sweep open and 0.1 s to 0.2 s selected on inputs 1 and 2;
     /// <paramref name="selected"/> holds the samples of each input in the selection.
@@ -81,7 +92,7 @@ public class WindowJobTests : IDisposable
     }
 
     [Fact]
-    public void TheSelectionAddedToTheDataPadIsARowOfItsMeanAndColumnSetupRecalculatesIt()
+    public void TheSelectionAddedToTheDataPadIsARowOfItsMeanColumnSetupRecalculatesItAndSelectChannelAddsTheWholeScanFromTheDebugMenu()
     {
         var window = SweepWindow(out float[][] selected);
         window.Run("add2DataPad_Click", null, EventArgs.Empty);
@@ -111,7 +122,34 @@ public class WindowJobTests : IDisposable
             return true;
         };
         window.Run("toolStripDataPad_Click", null, EventArgs.Empty);
+
+        // Chart right-click > Select Channel selects the whole 0.5 s scan; Debug > Add to DataPad adds it, and Debug > DataPad shows both rows.
+        window.OnUi(() =>
+        {
+            var row = (ChannelPannel)((ChartTableLayoutPanel)window.Member("ChartTableLayoutPanel")).GetControlFromPosition(0, 0);
+            var menu = new ContextMenu { Tag = new MouseEventArgs(MouseButtons.Right, 1, 100, 10, 0) };
+            menu.MenuItems.Add("Select Channel");
+            typeof(GraphPannelView).GetMethod("SelectChannel", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Field<GraphPannelView>(row, "chartView1"), new object[] { menu.MenuItems[0], EventArgs.Empty });
+        });
+        double[] span = null;
+        for (int i = 0; i < 50 && (span == null || Math.Round(span[1], 6) != 0.5); i++, System.Threading.Thread.Sleep(100))
+            window.OnUi(() => { var s = ((ChartTableLayoutPanel)window.Member("ChartTableLayoutPanel")).GetSelections(); span = new[] { s.SelectionStart.Seconds, s.SelectionEnd.Seconds }; });
+        Assert.Equal(new[] { 0, 0.5 }, span.Select(t => Math.Round(t, 6)));
+        OpenSetupHoldingShift(window);
+        window.Click("addToDataPadToolStripMenuItem");
+        int shown = -1;
+        window.Answer = f =>
+        {
+            if (!(f is DataPadMainWindow pad)) return false;
+            var grid = pad.Controls.OfType<DataGridView>().Single();
+            if (grid.RowCount < 2 && ++waits < 100) return true;
+            shown = grid.RowCount;
+            pad.Close();
+            return true;
+        };
+        window.Click("dataPadToolStripMenuItem");
         window.Close();
+        Assert.Equal(2, shown);
         Assert.Equal(selected[0].Average(), double.Parse(rows[0][0], CultureInfo.InvariantCulture), 3);
         Assert.Equal("", rows[0][1]);
         Assert.Equal(selected[0].Average(), double.Parse(rows[1][0], CultureInfo.InvariantCulture), 3);
@@ -214,12 +252,18 @@ public class WindowJobTests : IDisposable
     }
 
     [Fact]
-    public void ACommandTypedInTheMacroEditorRunsAndAMalformedOneIsReportedInItsLog()
+    public void TheMacroEditorIsReachedFromTheMacrosMenuRunsACommandTypedInAndReportsAMalformedOneInItsLog()
     {
         var window = SweepWindow(out _);
         string file = Path.Combine(Path.GetTempPath(), "macro editor.edswp");
         File.Delete(file);
-        window.Run("macroEditorToolStripMenuItem_Click", null, EventArgs.Empty);
+        var macros = (ToolStripMenuItem)window.Member("macrosToolStripMenuItem");
+        bool[] available = new bool[2];
+        window.OnUi(() => available[0] = macros.Available);
+        OpenSetupHoldingShift(window);
+        window.OnUi(() => available[1] = macros.Available);
+        Assert.Equal(new[] { false, true }, available);
+        window.Click("macroEditorToolStripMenuItem");
         string[] log = null;
         window.OnUi(() =>
         {

@@ -444,7 +444,7 @@ namespace ManagementLayerNS.Channel_Management
         /// <summary>
         /// Select all of the channels, of the running Setting
         /// </summary>
-        public SelectionV2C SelectAll(int start, int end)
+        public SelectionV2C SelectAll(double start, double end)
         {
             SelectionV2C selected = null;
 
@@ -459,7 +459,7 @@ namespace ManagementLayerNS.Channel_Management
 
                     if (selected == null)
                     {
-                        // The first valid channel creates the selection with the sample range;
+                        // The first valid channel creates the selection with the range in seconds;
                         // later channels are added by index only. Returns null when no channel is
                         // valid.
                         selected = new SelectionV2C(new SelectionV2C(rIndex, start, end));

@@ -84,7 +84,7 @@ namespace ManagementLayerNS.Channel_Management
 
         // Return the parameter set based on the passed in channel number.
         ChannelSettings Setting(HardwareClientChannelIndex hChan);
-        SelectionV2C SelectAll(int start, int end);
+        SelectionV2C SelectAll(double start, double end);
 
 
     }

@@ -22,11 +22,7 @@ namespace InterfaceFactoryNS.QuickSetSettings.NeedWork
 
         AverageEnabled,
 
-        DefaultSpeed,
-
-        AvgAUX_Target_Enabled,
-
-        AvgAUX_Target_RecordNumber
+        DefaultSpeed
 
     }
 

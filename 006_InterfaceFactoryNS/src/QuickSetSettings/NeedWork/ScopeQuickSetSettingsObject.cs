@@ -44,8 +44,6 @@ namespace InterfaceFactoryNS.QuickSetSettings.NeedWork
             mSettingsList.Add(new DataMType<int>(-1, ScopeSettings_QuickSetKey.MarkerSample));
             mSettingsList.Add(new DataMType<bool>(false, ScopeSettings_QuickSetKey.AverageEnabled));
             mSettingsList.Add(new DataMType<ECorderSpeed>(new ECorderSpeed(), ScopeSettings_QuickSetKey.DefaultSpeed));
-            mSettingsList.Add(new DataMType<bool>(false, ScopeSettings_QuickSetKey.AvgAUX_Target_Enabled));
-            mSettingsList.Add(new DataMType<int>(RecordIndex.UnSetRecord.Value, ScopeSettings_QuickSetKey.AvgAUX_Target_RecordNumber));
         }
 
         public override GUID_ID.MyGuid GUIDForClass()
@@ -60,7 +58,7 @@ namespace InterfaceFactoryNS.QuickSetSettings.NeedWork
 
         protected override ScopeSettings_QuickCode FindParameters(ScopeSettings_QuickCode code, QuickSetModeE mode, bool ignoringFailure = false)
         {
-            bool record = code.Command == ScopeSettings_QuickSetKey.SubtractionPageValue || code.Command == ScopeSettings_QuickSetKey.AvgAUX_Target_RecordNumber;
+            bool record = code.Command == ScopeSettings_QuickSetKey.SubtractionPageValue;
             if (code.Value is RecordIndex index)
                 code.Value = index.Value;
             var found = base.FindParameters(code, mode, ignoringFailure);

@@ -778,7 +778,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
 
                 InterfaceFactoryNS.ObjectFactoryBank.CreateInstance(GUID_ID.Guid_ScopeSettings, -99);
 
-                bool getAvgData = ((QuickSetCode<ScopeSettings_QuickSetKey>)mScopeQuickSetSettings.GetParameters(ScopeSettings_QuickSetKey.AvgAUX_Target_Enabled)).GetBool();
+                bool getAvgData = ((QuickSetCode<ScopeSettings_QuickSetKey>)mScopeQuickSetSettings.GetParameters(ScopeSettings_QuickSetKey.SubtractionPageEnabled)).GetBool();
 
                 RecordIndex _extraRecordToAverage = RecordIndex.UnSetRecord;
                 IDataEnumeratorTemplateV2<float> fooDataSource = null;
@@ -786,7 +786,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
                 int foodecimation = 1;
                 if (getAvgData)
                 {
-                    _extraRecordToAverage = ((QuickSetCode<ScopeSettings_QuickSetKey>)mScopeQuickSetSettings.GetParameters(ScopeSettings_QuickSetKey.AvgAUX_Target_RecordNumber)).GetRecordIndex();
+                    _extraRecordToAverage = ((QuickSetCode<ScopeSettings_QuickSetKey>)mScopeQuickSetSettings.GetParameters(ScopeSettings_QuickSetKey.SubtractionPageValue)).GetRecordIndex();
                 }
 
                 RecordVChannelIndex peakFoundChannel = new RecordVChannelIndex(RecordIndex.UnSetRecord, VirtualChannelIndex.UnSetChannel,0);

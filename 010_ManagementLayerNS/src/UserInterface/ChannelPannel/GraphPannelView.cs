@@ -695,13 +695,14 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
 
             RecordVChannelIndex channelIndex = ChannelControllerBase.RChannel;
 
-            int noDataPoints = ChannelControllerBase.GetChart().Series[ChannelControllerBase.GetSeriesName(ChannelPannelBase.SeriesNameE.ActiveResponseSeries)].Points.Count;
-            // Selects the whole active series, from 0 to its point count. The time-axis panel asks
+            RecordedInformationFull recorded = ChannelControllerBase.ManagementObjectCollection.StoragetLayer.GetHardwareRecordedInfo(channelIndex);
+            double scanSeconds = recorded == null ? 0 : recorded.NumberOfSamples * recorded.SamplingSpeed.SampleIntervalInSeconds;
+            // Selects the whole scan, from 0 s to its length in seconds. The time-axis panel asks
             // the channel coordinator for the selection instead.
-            SelectionV2C selection = new SelectionV2C(new SelectionV2C(channelIndex, 0, noDataPoints));
+            SelectionV2C selection = new SelectionV2C(new SelectionV2C(channelIndex, 0, scanSeconds));
             if (AmITimeAxis)
             {
-                selection = ((ChannelCoordinatorI)new ChannelCoordinator(ChannelControllerBase.ManagementObjectCollection, ChannelControllerBase.RChannel.Record)).SelectAll(0, noDataPoints);
+                selection = ((ChannelCoordinatorI)new ChannelCoordinator(ChannelControllerBase.ManagementObjectCollection, ChannelControllerBase.RChannel.Record)).SelectAll(0, scanSeconds);
             }
 
 

@@ -252,6 +252,7 @@ namespace ManagementLayerNS.UserInterface.Windows
             this.samplesNumericUpDown.Name = "samplesNumericUpDown";
             this.samplesNumericUpDown.Size = new System.Drawing.Size(85, 20);
             this.samplesNumericUpDown.TabIndex = 22;
+            this.samplesNumericUpDown.TextChanged += new System.EventHandler(this.SamplesTextBox_TextChanged);
             // 
             // timeNumericUpDown
             // 
@@ -259,6 +260,7 @@ namespace ManagementLayerNS.UserInterface.Windows
             this.timeNumericUpDown.Name = "timeNumericUpDown";
             this.timeNumericUpDown.Size = new System.Drawing.Size(85, 20);
             this.timeNumericUpDown.TabIndex = 23;
+            this.timeNumericUpDown.TextChanged += new System.EventHandler(this.TimeTextBox_TextChanged);
             // 
             // ChannelSettings
             // 

@@ -67,10 +67,12 @@ namespace ManagementLayerNS.UserInterface.Windows
             mChannelCoordinator.SaveHardWareSettingsOnOpening();
             
             // Set before GridSetup: NumericUpDown.Value throws ArgumentOutOfRangeException outside
-            // Minimum..Maximum, and the default Maximum of 100 would reject any sample count above
-            // 100. Range here is 1 to 1,000,000.
+            // Minimum..Maximum, and the default Maximum of 100 would reject any sample count or
+            // sweep time above 100. Range here is 1 to 1,000,000 samples, and up to the time those
+            // take at the slowest speed (0.1 samples/s).
             samplesNumericUpDown.Minimum = decimal.One;
             samplesNumericUpDown.Maximum = 1000000;
+            timeNumericUpDown.Maximum = 10000000;
 
             GridSetup();
 
