@@ -924,6 +924,8 @@ namespace DataStore
                 }
 
             }
+            // A new, empty file has nothing to save.
+            this.mHasAllDataBeenSaved = true;
             return true;
         }
         public void CloseFile()

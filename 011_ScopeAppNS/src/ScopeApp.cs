@@ -883,6 +883,7 @@ namespace ScopeAppNS
         private ToolStripMenuItem fileToolStripMenuItem;
         private ToolStripMenuItem newToolStripMenuItem;
         private ToolStripMenuItem openToolStripMenuItem;
+        private RecentsToolStripMenuItem recentsToolStripMenuItem1;
         private ToolStripSeparator toolStripSeparator;
         private ToolStripMenuItem saveToolStripMenuItem;
         private ToolStripMenuItem saveAsToolStripMenuItem;
@@ -2138,8 +2139,8 @@ namespace ScopeAppNS
 
         /// <summary>
         /// Offers recovery when the saved buffer path points to a non-empty file. It returns true
-        /// once the user has gone through recovery, even if loading failed. In most paths it
-        /// deletes the old buffer and sets a new location.
+        /// once the user has gone through recovery, even if loading failed. It deletes the old
+        /// buffer (unless the user keeps one that failed to load) and sets a new location.
         /// </summary>
         bool AUTOSAVE_CheckForTempFile_On_Saveup()
         {
@@ -2168,13 +2169,12 @@ namespace ScopeAppNS
                                     string title = saveFileDialogClover.Title;
                                     saveFileDialogClover.Title = "Save Recovered Data File";
 
-                                    // Declining to choose a target deletes the buffer and returns
-                                    // at once.
+                                    // Declining to choose a target deletes the buffer and sets up
+                                    // a new one below.
                                     if (saveFileDialogClover.ShowDialog() != DialogResult.OK)
                                     {
-                                        AUTOSAVE_cleanUp();
                                         saveFileDialogClover.Title = title;
-                                        return false;
+                                        break;
                                     }
 
                                     saveFileDialogClover.Title = title;
@@ -2287,6 +2287,7 @@ namespace ScopeAppNS
             this.fileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.newToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.openToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.recentsToolStripMenuItem1 = new RecentsToolStripMenuItem();
             this.toolStripSeparator = new System.Windows.Forms.ToolStripSeparator();
             this.saveToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.saveAsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -2416,6 +2417,7 @@ namespace ScopeAppNS
             this.fileToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.newToolStripMenuItem,
             this.openToolStripMenuItem,
+            this.recentsToolStripMenuItem1,
             this.toolStripSeparator,
             this.saveToolStripMenuItem,
             this.saveAsToolStripMenuItem,
@@ -2440,6 +2442,12 @@ namespace ScopeAppNS
             resources.ApplyResources(this.openToolStripMenuItem, "openToolStripMenuItem");
             this.openToolStripMenuItem.Name = "openToolStripMenuItem";
             this.openToolStripMenuItem.Click += new System.EventHandler(this.openToolStripMenuItem_Click);
+            // 
+            // recentsToolStripMenuItem1
+            // 
+            resources.ApplyResources(this.recentsToolStripMenuItem1, "recentsToolStripMenuItem1");
+            this.recentsToolStripMenuItem1.Name = "recentsToolStripMenuItem1";
+            this.recentsToolStripMenuItem1.ItemClick += new System.EventHandler(this.recentsToolStripMenuItem1_ItemClick);
             // 
             // toolStripSeparator
             // 
@@ -3186,13 +3194,13 @@ namespace ScopeAppNS
         }
 
         /// <summary>
-        /// Example: "my file's.edswp" becomes "my%20file%27s.edswp". EscapeUriString leaves the
-        /// apostrophe, so it is replaced by hand.
+        /// Example: "my file's (2).edswp" becomes "my%20file%27s%20%282%29.edswp". EscapeUriString leaves the
+        /// apostrophe and parentheses, so they are replaced by hand.
         /// </summary>
         static string EscapeForCommand(string file)
         {
-            // the file name is placed inside a quoted macro command, so a quote must not end the string
-            return Uri.EscapeUriString(file).Replace("'", "%27");
+            // the file name is placed inside a quoted macro command in parentheses, so a quote or parenthesis must not end it
+            return Uri.EscapeUriString(file).Replace("'", "%27").Replace("(", "%28").Replace(")", "%29");
         }
 
         /// <summary>
@@ -3480,7 +3488,7 @@ namespace ScopeAppNS
 
         /// <summary>
         /// The welcome-center choices are saved however the dialog closes. A blank-file action that
-        /// names a file opens that file.
+        /// names a file opens that file; New file starts a new file as File > New does.
         /// </summary>
         void MenuItem_Help_Welcome_Click(object sender, EventArgs e)
         {
@@ -3501,6 +3509,10 @@ namespace ScopeAppNS
             else if (wc_.LoadFile == WelcomeCenter.ActionE.OpenFile)
             {
                 openToolStripMenuItem_Click(this, null);
+            }
+            else if (wc_.DialogResult == DialogResult.OK)
+            {
+                newToolStripButton_Click(this, null);
             }
         }
 

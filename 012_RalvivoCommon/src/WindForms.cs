@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing.Imaging;
+using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -22,18 +23,55 @@ namespace RalvivoCommon.WindForms
         }
     }
 
-    /// <summary>The most recently used files, newest first.</summary>
+    /// <summary>
+    /// Menu item listing the most recently used files, newest first, as the user names them. Clicking one raises
+    /// ItemClick with that file's item as the sender. The list is kept in a small file in the user's local
+    /// application data, so it lasts from one start to the next.
+    /// </summary>
     public class RecentsToolStripMenuItem : ToolStripMenuItem
     {
         public const int MaxItems = 8;
-        public static readonly List<string> RecentFiles = new List<string>();
+        private static event EventHandler RecentFilesChanged;
 
+        public event EventHandler ItemClick;
+
+        private static string StoreFile => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), Application.ProductName, "RecentFiles.txt");
+
+        private static List<string> RecentFiles => File.Exists(StoreFile) ? new List<string>(File.ReadAllLines(StoreFile)) : new List<string>();
+
+        public RecentsToolStripMenuItem()
+        {
+            RecentFilesChanged += ListRecentFiles;
+            ListRecentFiles(null, EventArgs.Empty);
+        }
+
+        /// <summary>The callers hand in the name escaped for the file command; the list keeps it unescaped.</summary>
         public static void AddRecentItem(string file)
         {
-            RecentFiles.Remove(file);
-            RecentFiles.Insert(0, file);
-            if (RecentFiles.Count > MaxItems)
-                RecentFiles.RemoveAt(MaxItems);
+            file = Uri.UnescapeDataString(file);
+            List<string> files = RecentFiles;
+            files.Remove(file);
+            files.Insert(0, file);
+            if (files.Count > MaxItems)
+                files.RemoveAt(MaxItems);
+            Directory.CreateDirectory(Path.GetDirectoryName(StoreFile));
+            File.WriteAllLines(StoreFile, files);
+            RecentFilesChanged?.Invoke(null, EventArgs.Empty);
+        }
+
+        private void ListRecentFiles(object sender, EventArgs e)
+        {
+            DropDownItems.Clear();
+            foreach (string file in RecentFiles)
+                DropDownItems.Add(file, null, (item, args) => ItemClick?.Invoke(item, args));
+            Enabled = DropDownItems.Count > 0;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                RecentFilesChanged -= ListRecentFiles;
+            base.Dispose(disposing);
         }
     }
 }

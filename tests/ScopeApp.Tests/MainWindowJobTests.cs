@@ -133,15 +133,21 @@ public class MainWindowJobTests : IDisposable
         {
             WindowJobTests.AppSettings["ShowWelcomeCenterOnStartUp"] = false;
             mBackEnd.Layer.NewFile(false);
+            // Samples one sweep in the window and returns its autosave buffer once written.
+            Func<MainWindow, FileInfo> sample = window =>
+            {
+                var buffer = new FileInfo((string)WindowJobTests.AppSettings["AutoSaveLocation"]);
+                Assert.Equal(0, buffer.Length);
+                Trigger_Settings.Helper_TriggerMode = Trigger_Settings.TriggerMode_RangeType.UserEvent;
+                Trigger_Settings.Helper_SamplingMode = Trigger_Settings.SamplingMode.Single;
+                mBackEnd.SetSweep(12, 300);
+                window.Run("StartStripButton_Click", null, EventArgs.Empty);
+                for (int i = 0; i < 100 && buffer.Length == 0; i++, buffer.Refresh()) System.Threading.Thread.Sleep(100);
+                Assert.True(buffer.Length > 0);
+                return buffer;
+            };
             var first = new MainWindow(mBackEnd);
-            var buffer = new FileInfo((string)WindowJobTests.AppSettings["AutoSaveLocation"]);
-            Assert.Equal(0, buffer.Length);
-            Trigger_Settings.Helper_TriggerMode = Trigger_Settings.TriggerMode_RangeType.UserEvent;
-            Trigger_Settings.Helper_SamplingMode = Trigger_Settings.SamplingMode.Single;
-            mBackEnd.SetSweep(12, 300);
-            first.Run("StartStripButton_Click", null, EventArgs.Empty);
-            for (int i = 0; i < 100 && buffer.Length == 0; i++, buffer.Refresh()) System.Threading.Thread.Sleep(100);
-            Assert.True(buffer.Length > 0);
+            var buffer = sample(first);
 
             // As after a crash, the next start finds the buffer: recover it, saved as the picked file.
             var questions = new System.Collections.Generic.List<string>();
@@ -163,12 +169,25 @@ public class MainWindowJobTests : IDisposable
             Assert.True(File.Exists(recovered));
             buffer.Refresh();
             Assert.False(buffer.Exists);
-            // A fresh, empty buffer waits for the next sampling.
-            Assert.Equal(0, new FileInfo((string)WindowJobTests.AppSettings["AutoSaveLocation"]).Length);
-            second.Close();
             first.Close();
+            // A fresh, empty buffer waits for the next sampling.
+            buffer = sample(second);
+            second.Close();
+
+            // Recovery cancelled in the file dialog: the buffer is deleted and the next scan is autosaved.
+            var third = new MainWindow(mBackEnd, "", dialog =>
+            {
+                if (dialog.Text.EndsWith("Data Recovery")) dialog.DialogResult = DialogResult.Yes;
+                else if (dialog.Text == "Save Recovered Data File") Descendants(dialog).OfType<Button>().Single(c => c.Text == "Cancel").PerformClick();
+                else return false;
+                return true;
+            });
+            buffer.Refresh();
+            Assert.False(buffer.Exists);
+            sample(third);
+            third.Close();
         }, "AutoSaveLocation", "ShowWelcomeCenterOnStartUp");
     }
 
-    private static System.Collections.Generic.IEnumerable<Control> Descendants(Control c) => c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(Descendants(k)));
+    internal static System.Collections.Generic.IEnumerable<Control> Descendants(Control c) => c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(Descendants(k)));
 }

@@ -104,7 +104,7 @@ public class BackEndFixture : IDisposable
     /// <summary>A file command as the main window builds it.</summary>
     public static string Command(string name, string file)
     {
-        return "result = Command." + name + "('" + Uri.EscapeUriString(file).Replace("'", "%27") + "')";
+        return "result = Command." + name + "('" + Uri.EscapeUriString(file).Replace("'", "%27").Replace("(", "%28").Replace(")", "%29") + "')";
     }
 
     public void Dispose()

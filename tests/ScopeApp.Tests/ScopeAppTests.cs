@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -41,6 +42,13 @@ public class MainWindow
     public object Run(string method, params object[] args)
     {
         object result = null;
+        Run(() => result = typeof(ScopeApp).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(App, args));
+        return result;
+    }
+
+    /// <summary>Runs the action (a click on a menu item, say) on the UI thread, answering the dialogs it shows.</summary>
+    public void Run(Action action)
+    {
         OnUi(() =>
         {
             var timer = new Timer { Interval = 100, Enabled = true };
@@ -61,14 +69,13 @@ public class MainWindow
             };
             try
             {
-                result = typeof(ScopeApp).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(App, args);
+                action();
             }
             finally
             {
                 timer.Dispose();
             }
         });
-        return result;
     }
 
     /// <summary>Disposes the window and its Zoom and XY windows, and takes their handlers off the notification centre, as the program's exit does.</summary>
@@ -100,16 +107,34 @@ public class ScopeAppTests
         mBackEnd = backEnd;
     }
 
+    /// <summary>Types the file name into the name box of the file dialog titled <paramref name="title"/> and clicks its button.</summary>
+    private static bool TypeFileName(Form dialog, string title, string file, string button)
+    {
+        if (dialog.Text != title) return false;
+        MainWindowJobTests.Descendants(dialog).OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+        MainWindowJobTests.Descendants(dialog).OfType<Button>().Single(c => c.Text == button).PerformClick();
+        return true;
+    }
+
     [Fact]
     public void StartUpConnectsTheRecorderMakesANewFileAndOpensTheFileNamedOnTheCommandLine()
     {
         mBackEnd.Layer.NewFile(false);
         mBackEnd.RecordOneSweep(50);
         string file = mBackEnd.SaveAndStartNewFile("command line.edswp");
+        string run = Path.Combine(Path.GetTempPath(), "run (2).edswp");
+        File.Delete(run);
 
-        // Opening the file asks whether to save the new empty file first: no.
-        var window = new MainWindow(mBackEnd, file);
+        // Opening the file after the start-up's new, empty file asks nothing.
+        var shown = new List<string>();
+        Func<Form, bool> messages = dialog =>
+        {
+            if (dialog.GetType().Name.Contains("MessageBox")) shown.Add(WindowJobTests.MessageText(dialog));
+            return false;
+        };
+        var window = new MainWindow(mBackEnd, file, messages);
 
+        Assert.DoesNotContain("Do you want to save your changes?", shown);
         Assert.Equal(file, window.Collection.StoragetLayer.CurrentFileName());
         Assert.Equal(1, window.Collection.StoragetLayer.TotalNumberOfRecords());
         window.OnUi(() =>
@@ -118,6 +143,32 @@ public class ScopeAppTests
             Assert.True(((ToolStripMenuItem)window.Member("channelSetupToolStripMenuItem")).Enabled);
             Assert.Equal("USB Recorder (simulated)", ((ToolStripItem)window.Member("ECorderSelectionDropDownButton")).Text.Trim());
         });
+
+        // Save As, New and Open of a name with parentheses: the name goes whole through the file commands.
+        shown.Clear();
+        window.Answer = dialog => TypeFileName(dialog, "Save As", run, "Save") || messages(dialog);
+        window.Run("SaveAsToolStripMenuItem_Click", null, EventArgs.Empty);
+        window.OnUi(() => Assert.EndsWith("run (2).edswp", window.App.Text));
+        Assert.True(File.Exists(run));
+        window.Run("newToolStripButton_Click", null, EventArgs.Empty);
+        Assert.Equal(0, window.Collection.StoragetLayer.TotalNumberOfRecords());
+        window.Answer = dialog => TypeFileName(dialog, "Open", run, "Open") || messages(dialog);
+        window.Run("openToolStripMenuItem_Click", null, EventArgs.Empty);
+        Assert.Equal(run, window.Collection.StoragetLayer.CurrentFileName());
+        Assert.Equal(1, window.Collection.StoragetLayer.TotalNumberOfRecords());
+        Assert.Equal(new[] { "Do you want to keep the current settings for your new file ?" }, shown);
         window.Close();
+
+        // The next start lists the recent files in the File menu, newest first; picking one opens it.
+        var next = new MainWindow(mBackEnd, file);
+        next.Run(() =>
+        {
+            var recents = ((ToolStripMenuItem)next.Member("fileToolStripMenuItem")).DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == "&Recent Files");
+            Assert.Equal(new[] { file, run }, recents.DropDownItems.Cast<ToolStripItem>().Take(2).Select(i => i.Text));
+            recents.DropDownItems[1].PerformClick();
+        });
+        Assert.Equal(run, next.Collection.StoragetLayer.CurrentFileName());
+        next.OnUi(() => Assert.EndsWith("run (2).edswp", next.App.Text));
+        next.Close();
     }
 }

@@ -54,7 +54,7 @@ public class WindowJobTests : IDisposable
     }
 
     /// <summary>The text of a message box (Mono's message box form draws it).</summary>
-    private static string MessageText(Form box) => Field<string>(box, "msgbox_text");
+    internal static string MessageText(Form box) => Field<string>(box, "msgbox_text");
 
     private static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 
@@ -162,6 +162,16 @@ public class WindowJobTests : IDisposable
             Assert.Equal(home, AppSettings["WelcomeCenterProjectHome"]);
         }, "ShowWelcomeCenterOnStartUp", "WelcomeCenterProjectHome");
         Assert.Equal(picked, window.Collection.StoragetLayer.CurrentFileName());
+        Assert.Equal(1, window.Collection.StoragetLayer.TotalNumberOfRecords());
+        // New file starts a new file through the program's New, whose settings question gets No.
+        window.Answer = f =>
+        {
+            if (!(f is WelcomeCenter)) return false;
+            f.Controls.OfType<Button>().Single(b => b.Text == "New file").PerformClick();
+            return true;
+        };
+        window.Run("MenuItem_Help_Welcome_Click", null, EventArgs.Empty);
+        Assert.Equal(0, window.Collection.StoragetLayer.TotalNumberOfRecords());
 
         // The manual, folders and reporting tool are Windows programs that are not installed here.
         var shown = new List<string>();
