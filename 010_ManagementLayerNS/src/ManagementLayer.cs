@@ -692,16 +692,19 @@ namespace ManagementLayerNS
                 }
 
                 // After a load, every channel in the default settings record is forced to the
-                // default speed.
+                // default speed; analysis mode has no channel settings (null) and keeps the file's.
                 var ctrl = new ChannelCoordinator(GetManagementObjectCollection(),
                     RecordIndex.DefaultSettingsRecord);
                 var defaultSpeed = ScopeQuickSetSettings.Helper_DefaultSpeed;
                 var ecorder = ctrl.GetSpeedAndTimeForAllChannels();
-                ecorder.SpeedIndex = (short)defaultSpeed.SpeedIndex();
-                // Forces the speed to count as changed, so it is applied even when it already
-                // matches the loaded value.
-                ecorder.SpeedIndexForceDirty();
-                ctrl.SetSpeedAndTimeForAllChannels(ecorder);
+                if (ecorder != null)
+                {
+                    ecorder.SpeedIndex = (short)defaultSpeed.SpeedIndex();
+                    // Forces the speed to count as changed, so it is applied even when it already
+                    // matches the loaded value.
+                    ecorder.SpeedIndexForceDirty();
+                    ctrl.SetSpeedAndTimeForAllChannels(ecorder);
+                }
                 // Files whose extension contains "edswpset" are settings files. Loading one does
                 // not replace the current document name.
                 if (Path.GetExtension(fileName).Contains("edswpset") == false)

@@ -120,4 +120,45 @@ public class ScopeAppTests
         });
         window.Close();
     }
+
+    [Fact]
+    public void AnalysisModePickedInTheDeviceListShowsTheChannelsWithStartOffAndFileOpenShowsASavedFile()
+    {
+        mBackEnd.Layer.NewFile(false);
+        mBackEnd.RecordOneSweep(50);
+        string file = mBackEnd.SaveAndStartNewFile("analysis mode.edswp");
+
+        var window = new MainWindow(mBackEnd, "", dialog =>
+        {
+            if (dialog is DeviceSelector) ((Button)dialog.Controls.Find("AnalysisMode", true)[0]).PerformClick();
+            else if (dialog is ManagementLayerNS.UserInterface.HelpMenu.WelcomeCenter) dialog.Close();
+            else if (dialog.Text == "Open")
+            {
+                Descendants(dialog).OfType<ComboBox>().Single(c => c.Text == "").Text = file;
+                Descendants(dialog).OfType<Button>().Single(c => c.Text == "Open").PerformClick();
+            }
+            else return false;
+            return true;
+        });
+        string[] Scans()
+        {
+            System.Threading.Thread.Sleep(500);   // the window updates itself 35 ms after a change
+            string[] rows = null;
+            window.OnUi(() => rows = ((DataGridView)window.Member("sweepsDataGridView")).Rows.Cast<DataGridViewRow>().Select(r => r.Cells[r.Cells.Count - 1].Value as string).ToArray());
+            return rows;
+        }
+        Assert.Equal(new[] { "Next Scan" }, Scans());
+        window.OnUi(() =>
+        {
+            Assert.False(((ToolStripItem)window.Member("StartStripButton")).Enabled);
+            Assert.Equal(new[] { "Channel 1", "Channel 2", "Channel 3", "Channel 4" }, Descendants((Control)window.Member("ChartTableLayoutPanel")).OfType<TextBox>().Select(t => t.Text));
+        });
+        window.Run("openToolStripMenuItem_Click", null, EventArgs.Empty);
+        Assert.Equal(file, window.Collection.StoragetLayer.CurrentFileName());
+        Assert.Equal(new[] { "Scan 1", "Next Scan" }, Scans());
+        window.OnUi(() => Assert.False(((ToolStripItem)window.Member("StartStripButton")).Enabled));
+        window.Close();
+    }
+
+    private static System.Collections.Generic.IEnumerable<Control> Descendants(Control c) => c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(Descendants(k)));
 }

@@ -43,8 +43,10 @@ namespace ManagementLayerNS.Channel_Management
             if (mHardWareSamplingTools == null)
             {
                 // Created on first use so the device's maximum input rate is read only once; later
-                // calls reuse this instance even if the device interface changes.
-                mHardWareSamplingTools = new HardWareSamplingTools(mManagementObject.IeCorderLayer.DeviceInterfaceI().SamplingInterface.MaxSamplePerSecondsIn());
+                // calls reuse this instance even if the device interface changes. Analysis mode
+                // samples nothing, so every speed a file may hold is listed.
+                SamplingI sampling = mManagementObject.IeCorderLayer.DeviceInterfaceI().SamplingInterface;
+                mHardWareSamplingTools = new HardWareSamplingTools(sampling?.MaxSamplePerSecondsIn() ?? ECorderSpeed.SpeedFromIndex((short)(ECorderSpeed.NumSpeedIndexEntries() - 1)));
             }
 
             return mHardWareSamplingTools;
