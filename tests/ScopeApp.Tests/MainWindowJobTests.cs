@@ -59,10 +59,10 @@ public class MainWindowJobTests : IDisposable
         window.Run("CopyToolStripMenuItem_Click", null, EventArgs.Empty);
         string[] lines = ClipboardText(window).Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
 
-        // Input 1 is the stand-in's sine, input 2 its pulse train; times count from 0 in 1 ms steps.
+        // Input 1 is the stand-in's sine, input 2 its peaks' 0.08 V baseline; times count from 0 in 1 ms steps.
         Assert.Equal(201, lines.Length);
         Assert.Equal("Scan Page\tTime(s)\tChannel 1\tChannel 2\tChannel 3\tChannel 4", lines[0]);
-        Assert.Equal("1\t0.000\t0\t0.8\t0\t0.8", lines[1]);
+        Assert.Equal("1\t0.000\t0\t0.08\t0\t0.08", lines[1]);
         Assert.StartsWith("1\t0.199\t", lines[200]);
 
         window.Run("CopyImageStripMenuItem_Click", null, EventArgs.Empty);
@@ -72,11 +72,11 @@ public class MainWindowJobTests : IDisposable
     }
 
     [Fact]
-    public void CopyPeaksAndCopyAllPeaksTableTheSinePeaksOfTheCurrentScan()
+    public void CopyPeaksAndCopyAllPeaksTableThePeaksOfTheCurrentScan()
     {
-        // 2.5 s at 4000 samples/s: the 1 Hz sine on input 1 tops at 0.25 s and 1.25 s, the 2 Hz one on input 3 every 0.5 s
-        // from 0.125 s; the last top is still falling when the scan ends. The pulse trains have no peaks.
-        var window = Open(10000, 14);
+        // 2 s at 4000 samples/s: inputs 2 and 4 have a Gaussian peak (sigma 30 ms, 0.8 V over a flat baseline) in the
+        // middle of each 1 s and 0.5 s period, at 0.5 s and 1.5 s, and every 0.5 s from 0.25 s.
+        var window = Open(8000, 14);
         window.Run("CopyPeaksToolStripMenuItem_Click", null, EventArgs.Empty);
         string peaks = ClipboardText(window);
         window.Run("CopyAllPeaksToolStripMenuItem_Click", null, EventArgs.Empty);
@@ -84,10 +84,16 @@ public class MainWindowJobTests : IDisposable
         window.Close();
         var rows = peaks.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).Select(l => l.Split('\t')).ToArray();
         Assert.Equal("Channel\tRun\tPeak Name\ttR(min)\tA (V.s)\tH (V)\tAmount", string.Join("\t", rows[0]));
-        Assert.Equal(new[] { "1 0.00", "1 0.02", "3 0.00", "3 0.01", "3 0.02", "3 0.03", "3 0.04" }, rows.Skip(1).Select(r => r[0] + " " + r[3]));
         Assert.All(rows.Skip(1), r => Assert.Equal("  1 run_1_peak_", r[1] + " " + r[2].Substring(0, 11)));
-        // Heights stand above a baseline fitted under the troughs, so at least the sine's 1.6 V swing.
-        Assert.All(rows.Skip(1), r => Assert.InRange(double.Parse(r[5], CultureInfo.InvariantCulture), 1.6, 10));
+        var found = rows.Skip(1).Where(r => r[0] == "2" || r[0] == "4").ToArray();
+        double[] seconds = { 0.5, 1.5, 0.25, 0.75, 1.25, 1.75 };
+        Assert.Equal(new[] { "2", "2", "4", "4", "4", "4" }, found.Select(r => r[0]));
+        for (int i = 0; i < seconds.Length; i++)
+        {
+            Assert.InRange(double.Parse(found[i][3], CultureInfo.InvariantCulture), seconds[i] / 60 - 0.005, seconds[i] / 60 + 0.005);
+            Assert.Equal("0.060", found[i][4]);   // 0.8 V x 30 ms x sqrt(2 pi)
+            Assert.Equal("0.800", found[i][5]);
+        }
     }
 
     [Fact]

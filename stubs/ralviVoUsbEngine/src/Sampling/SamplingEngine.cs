@@ -13,8 +13,9 @@ namespace ralviVoUsbEngine.Sampling
 {
     /// <summary>
     /// Simulated acquisition. A worker thread sends SamplingStartedE, then every 20 ms the samples due on each
-    /// enabled channel at that channel's speed (even channels a sine, odd channels a pulse train, at 80 % of the
-    /// channel's range), one DataReceivedE per channel, and SamplingStopedE once stopped.
+    /// enabled channel at that channel's speed (even channels a sine, odd channels a Gaussian peak in the middle of each
+    /// period on a flat baseline a tenth of its height; sine and peak 80 % of the channel's range high), one
+    /// DataReceivedE per channel, and SamplingStopedE once stopped.
     /// </summary>
     public class SamplingEngine : SamplingI
     {
@@ -88,10 +89,14 @@ namespace ralviVoUsbEngine.Sampling
 
         public void Frontend_Update_RealTimeSettings(HardwareClientChannelIndex mHardwareChan) { }
 
+        /// <summary>The width (standard deviation) of the odd channels' peaks, in seconds.</summary>
+        private const double PeakSigma = 0.03;
+
+        /// <summary>Channels 0 and 1 have a period of 1 s, channels 2 and 3 of 0.5 s, and so on.</summary>
         private static double Wave(int chan, double t)
         {
-            double f = 1 + chan / 2;
-            return chan % 2 == 0 ? Math.Sin(2 * Math.PI * f * t) : (f * t % 1 < 0.2 ? 1 : 0);
+            double f = 1 + chan / 2, x = (f * t % 1 - 0.5) / f / PeakSigma;
+            return chan % 2 == 0 ? Math.Sin(2 * Math.PI * f * t) : 0.1 + Math.Exp(-x * x / 2);
         }
 
         private void Work(Run run, DataReceived_CallBack callBack, bool[] on, double[] sps, double[] amp)
