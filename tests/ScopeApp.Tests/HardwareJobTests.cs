@@ -27,8 +27,8 @@ public class HardwareJobTests
         RuntimeHelpers.RunClassConstructor(typeof(DeviceTests).TypeHandle);   // starts the C4D stand-in
     }
 
-    /// <summary>A back end on the C4D picked from the start-up device list; the USB back end gets its inputs back after.</summary>
-    private void WithC4D(Action<ManagementLayer> job)
+    /// <summary>A back end on the device picked from the start-up device list; the USB back end gets its inputs back after.</summary>
+    private void WithDevice(string device, Action<ManagementLayer> job)
     {
         var layer = new ManagementLayer(mBackEnd.Form);
         try
@@ -41,7 +41,7 @@ public class HardwareJobTests
                     if (dialog == null) return;
                     timer.Stop();
                     var list = (ListBox)dialog.Controls.Find("DeviceList", true)[0];
-                    list.SelectedIndex = list.Items.Cast<string>().ToList().FindIndex(n => n.Contains("C4D"));
+                    list.SelectedIndex = list.Items.Cast<string>().ToList().FindIndex(n => n.Contains(device));
                     dialog.AcceptButton.PerformClick();
                 };
                 mBackEnd.Form.Invoke(new Action(timer.Start));
@@ -115,7 +115,7 @@ public class HardwareJobTests
     [Fact]
     public void TheC4DChosenAtStartUpIsZeroedInItsInputAmplifierAndRecordsZeroedReadings()
     {
-        WithC4D(layer =>
+        WithDevice("C4D", layer =>
         {
             string live = null;
             decimal zeroed = 0, reopened = -1;
@@ -146,6 +146,46 @@ public class HardwareJobTests
             Assert.Equal(30, readings.Length);
             Assert.All(readings, v => Assert.InRange(v, -0.05, 0.05));
         });
+    }
+
+    [Fact]
+    public void ThePotentiostatDialogOpenedFromItsChannelAppliesThePotentialThatTheInputThenReadsAndRecords()
+    {
+        var stim = OutPut_StimularSettings.GetStimSettings;
+        var before = stim.GetCurrentState();
+        try
+        {
+            WithDevice("Potentiostat", layer =>
+            {
+                string standby = null, live = null;
+                // In stand-by no cell is connected; the dummy cell at 0.5 V, kept as the baseline, passes its current.
+                OnUi(() => InputAmplifier(layer, 0), dialog =>
+                {
+                    Assert.IsType<ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier.Potentiostat_InputAmplifier>(dialog);
+                    string reading = Find<Label>(dialog, "currentValueLabel").Text;
+                    if (standby == null)
+                    {
+                        if (!reading.EndsWith(" V")) return false;   // no reading yet
+                        standby = reading;
+                        Find<RadioButton>(dialog, "dummyRadioButton").PerformClick();
+                        Find<NumericUpDown>(Find<Control>(dialog, "appliedPot_SliderAndTextField"), "MyNumberBox").Value = 0.5m;
+                        Find<CheckBox>(dialog, "BaseLine_Set_CheckBox").Checked = true;
+                        return false;
+                    }
+                    if (reading == standby) return false;
+                    live = reading;
+                    Find<Button>(dialog, "OKButton").PerformClick();
+                    return true;
+                });
+                Assert.Equal("0.000 V", standby);
+                Assert.Equal("0.500 V", live);
+                Assert.All(RecordSweep(layer, 12, 100), v => Assert.Equal(0.5, v, 3));
+            });
+        }
+        finally
+        {
+            stim.PlayBackState(before);
+        }
     }
 
     [Fact]

@@ -7,6 +7,7 @@ using InterfaceFactoryNS.HardWare;
 using InterfaceFactoryNS.QuickSetSettings;
 using InterfaceFactoryNS.Settings;
 using RalvivoCommon;
+using ralviVoUsbEngine.Device.FrontEnds.Potentiostat;
 
 namespace ralviVoUsbEngine.Device
 {
@@ -32,16 +33,37 @@ namespace ralviVoUsbEngine.Device
         public override void UpdateOutPutFrontEnd() { }
     }
 
-    /// <summary>The stimulator output; it keeps what it is told, there is no real output here.</summary>
+    /// <summary>
+    /// The stimulator output; it keeps what it is told, there is no real output here. On the recorder with a
+    /// potentiostat it drives the potentiostat's applied potential, which takes each level it is sent.
+    /// </summary>
     public class StimulatorOutput : OutPutInterfaceI
     {
-        private readonly RecorderCapabilities mCapabilities = new RecorderCapabilities(FrontEndType.eCorderOutPut);
+        private readonly DriverCapabilities mCapabilities;
+        private readonly PotentiostatFrontEnd mPotentiostat;
         private bool mActive;
 
+        public StimulatorOutput(PotentiostatFrontEnd potentiostat = null)
+        {
+            mPotentiostat = potentiostat;
+            mCapabilities = potentiostat == null ? (DriverCapabilities)new RecorderCapabilities(FrontEndType.eCorderOutPut) : new PotentiostatOutPut();
+        }
+
         public List<GainValue> Analog_OutPut_Gains() => mCapabilities.AvailableGains.ToList();
-        public bool Analog_OutPut_Update_VoltageAndGain() => true;
         public OutPut_StimularSettings Analog_StimulatorSettings() => OutPut_StimularSettings.GetStimSettings;
-        public void Analog_Update_StimulatorSettings(StimulatorFlagsE flag) => mActive = flag == StimulatorFlagsE.StimulateNow;
+
+        public bool Analog_OutPut_Update_VoltageAndGain()
+        {
+            mPotentiostat?.Apply(OutPut_StimularSettings.GetStimSettings);
+            return true;
+        }
+
+        public void Analog_Update_StimulatorSettings(StimulatorFlagsE flag)
+        {
+            mActive = flag == StimulatorFlagsE.StimulateNow;
+            mPotentiostat?.Apply(OutPut_StimularSettings.GetStimSettings);
+        }
+
         public bool Analog_Stimulator_Active() => mActive;
         public void Analog_Stimulator_Update_RealTime() { }
         public void UpdateFrontEnd() { }

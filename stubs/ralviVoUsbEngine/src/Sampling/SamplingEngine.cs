@@ -8,6 +8,7 @@ using InterfaceFactoryNS.CommonTypes;
 using InterfaceFactoryNS.HardWare;
 using InterfaceFactoryNS.Settings;
 using RalvivoCommon;
+using ralviVoUsbEngine.Device.FrontEnds.Potentiostat;
 
 namespace ralviVoUsbEngine.Sampling
 {
@@ -15,7 +16,7 @@ namespace ralviVoUsbEngine.Sampling
     /// Simulated acquisition. A worker thread sends SamplingStartedE, then every 20 ms the samples due on each
     /// enabled channel at that channel's speed (even channels a sine, odd channels a Gaussian peak in the middle of each
     /// period on a flat baseline a tenth of its height; sine and peak 80 % of the channel's range high), one
-    /// DataReceivedE per channel, and SamplingStopedE once stopped.
+    /// DataReceivedE per channel, and SamplingStopedE once stopped. A potentiostat's input gives its reading.
     /// </summary>
     public class SamplingEngine : SamplingI
     {
@@ -23,15 +24,20 @@ namespace ralviVoUsbEngine.Sampling
 
         private readonly int mChannels;
         private readonly bool[] mEnabled;
+        private readonly PotentiostatFrontEnd mPotentiostat;
         private DataReceived_CallBack mCallBack;
         private Run mRun;
         private Thread mThread;
 
-        public SamplingEngine(int channels)
+        public SamplingEngine(int channels, PotentiostatFrontEnd potentiostat = null)
         {
             mChannels = channels;
             mEnabled = new bool[channels];
+            mPotentiostat = potentiostat;
         }
+
+        /// <summary>Whether a run is going (from the start until it is told to stop).</summary>
+        public bool Sampling => mRun != null && !mRun.Stop;
 
         public int MaxSamplePerSecondsIn() => 100000;
 
@@ -69,6 +75,7 @@ namespace ralviVoUsbEngine.Sampling
                 sps[c] = Math.Min((s?.Speed ?? new ECorderSpeed()).SamplesPerSecond, MaxSamplePerSecondsIn());
                 amp[c] = 0.8 * ralviVoGains.GainFromIndex(s?.GetUIGain() ?? GainValue.Gain_10v);
             }
+            mPotentiostat?.Update();
             var run = mRun = new Run();
             var callBack = mCallBack;
             mThread = new Thread(() => Work(run, callBack, on, sps, amp)) { IsBackground = true, Name = "USB recorder (simulated)" };
@@ -85,9 +92,13 @@ namespace ralviVoUsbEngine.Sampling
             if (run != null) run.Stop = true;
         }
 
-        public void Frontend_Update(HardwareClientChannelIndex mHardwareChan, bool sampling) { }
+        /// <summary>Sends the channel's settings to its front end; only a potentiostat has settings to take.</summary>
+        public void Frontend_Update(HardwareClientChannelIndex mHardwareChan, bool sampling)
+        {
+            if (mHardwareChan.Value == mPotentiostat?.Channel.Value) mPotentiostat.Update();
+        }
 
-        public void Frontend_Update_RealTimeSettings(HardwareClientChannelIndex mHardwareChan) { }
+        public void Frontend_Update_RealTimeSettings(HardwareClientChannelIndex mHardwareChan) => Frontend_Update(mHardwareChan, true);
 
         /// <summary>The width (standard deviation) of the odd channels' peaks, in seconds.</summary>
         private const double PeakSigma = 0.03;
@@ -114,7 +125,7 @@ namespace ralviVoUsbEngine.Sampling
                     if (!on[c] || due <= sent[c]) continue;
                     var values = new double[due - sent[c]];
                     for (int i = 0; i < values.Length; i++)
-                        values[i] = amp[c] * Wave(c, (sent[c] + i) / sps[c]);
+                        values[i] = c == mPotentiostat?.Channel.Value ? mPotentiostat.Reading() : amp[c] * Wave(c, (sent[c] + i) / sps[c]);
                     sent[c] = due;
                     callBack(CallBackType.DataReceivedE, new DataReceivedEventArgs { Chan = c, Values = values, Time = now });
                 }
