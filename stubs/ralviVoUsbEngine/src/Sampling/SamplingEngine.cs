@@ -8,13 +8,15 @@ using InterfaceFactoryNS.CommonTypes;
 using InterfaceFactoryNS.HardWare;
 using InterfaceFactoryNS.Settings;
 using RalvivoCommon;
+using ralviVoUsbEngine.Device.FrontEnds.Potentiostat;
 
 namespace ralviVoUsbEngine.Sampling
 {
     /// <summary>
     /// Simulated acquisition. A worker thread sends SamplingStartedE, then every 20 ms the samples due on each
-    /// enabled channel at that channel's speed (even channels a sine, odd channels a pulse train, at 80 % of the
-    /// channel's range), one DataReceivedE per channel, and SamplingStopedE once stopped.
+    /// enabled channel at that channel's speed (even channels a sine, odd channels a Gaussian peak in the middle of each
+    /// period on a flat baseline a tenth of its height; sine and peak 80 % of the channel's range high), one
+    /// DataReceivedE per channel, and SamplingStopedE once stopped. A potentiostat's input gives its reading.
     /// </summary>
     public class SamplingEngine : SamplingI
     {
@@ -22,15 +24,20 @@ namespace ralviVoUsbEngine.Sampling
 
         private readonly int mChannels;
         private readonly bool[] mEnabled;
+        private readonly PotentiostatFrontEnd mPotentiostat;
         private DataReceived_CallBack mCallBack;
         private Run mRun;
         private Thread mThread;
 
-        public SamplingEngine(int channels)
+        public SamplingEngine(int channels, PotentiostatFrontEnd potentiostat = null)
         {
             mChannels = channels;
             mEnabled = new bool[channels];
+            mPotentiostat = potentiostat;
         }
+
+        /// <summary>Whether a run is going (from the start until it is told to stop).</summary>
+        public bool Sampling => mRun != null && !mRun.Stop;
 
         public int MaxSamplePerSecondsIn() => 100000;
 
@@ -68,6 +75,7 @@ namespace ralviVoUsbEngine.Sampling
                 sps[c] = Math.Min((s?.Speed ?? new ECorderSpeed()).SamplesPerSecond, MaxSamplePerSecondsIn());
                 amp[c] = 0.8 * ralviVoGains.GainFromIndex(s?.GetUIGain() ?? GainValue.Gain_10v);
             }
+            mPotentiostat?.Update();
             var run = mRun = new Run();
             var callBack = mCallBack;
             mThread = new Thread(() => Work(run, callBack, on, sps, amp)) { IsBackground = true, Name = "USB recorder (simulated)" };
@@ -84,14 +92,22 @@ namespace ralviVoUsbEngine.Sampling
             if (run != null) run.Stop = true;
         }
 
-        public void Frontend_Update(HardwareClientChannelIndex mHardwareChan, bool sampling) { }
+        /// <summary>Sends the channel's settings to its front end; only a potentiostat has settings to take.</summary>
+        public void Frontend_Update(HardwareClientChannelIndex mHardwareChan, bool sampling)
+        {
+            if (mHardwareChan.Value == mPotentiostat?.Channel.Value) mPotentiostat.Update();
+        }
 
-        public void Frontend_Update_RealTimeSettings(HardwareClientChannelIndex mHardwareChan) { }
+        public void Frontend_Update_RealTimeSettings(HardwareClientChannelIndex mHardwareChan) => Frontend_Update(mHardwareChan, true);
 
+        /// <summary>The width (standard deviation) of the odd channels' peaks, in seconds.</summary>
+        private const double PeakSigma = 0.03;
+
+        /// <summary>Channels 0 and 1 have a period of 1 s, channels 2 and 3 of 0.5 s, and so on.</summary>
         private static double Wave(int chan, double t)
         {
-            double f = 1 + chan / 2;
-            return chan % 2 == 0 ? Math.Sin(2 * Math.PI * f * t) : (f * t % 1 < 0.2 ? 1 : 0);
+            double f = 1 + chan / 2, x = (f * t % 1 - 0.5) / f / PeakSigma;
+            return chan % 2 == 0 ? Math.Sin(2 * Math.PI * f * t) : 0.1 + Math.Exp(-x * x / 2);
         }
 
         private void Work(Run run, DataReceived_CallBack callBack, bool[] on, double[] sps, double[] amp)
@@ -109,7 +125,7 @@ namespace ralviVoUsbEngine.Sampling
                     if (!on[c] || due <= sent[c]) continue;
                     var values = new double[due - sent[c]];
                     for (int i = 0; i < values.Length; i++)
-                        values[i] = amp[c] * Wave(c, (sent[c] + i) / sps[c]);
+                        values[i] = c == mPotentiostat?.Channel.Value ? mPotentiostat.Reading() : amp[c] * Wave(c, (sent[c] + i) / sps[c]);
                     sent[c] = due;
                     callBack(CallBackType.DataReceivedE, new DataReceivedEventArgs { Chan = c, Values = values, Time = now });
                 }
