@@ -1238,6 +1238,7 @@ namespace ScopeAppNS
                     UpDateMainUI();
                     break;
                 case MessageId.FileLoaded:
+                case MessageId.NewRecordAddE:
                     UpDateMainUI();
                     RELoadData(RecordVChannelIndex.Default);
                     break;
@@ -1320,6 +1321,10 @@ namespace ScopeAppNS
 
                 case MessageId.AddCommentE:
                     addCommentToolStripMenuItem_Click(null, null);
+                    break;
+
+                case MessageId.GraphInvalidE:
+                    RELoadDataMain();
                     break;
 
                 case MessageId.SettingsChangedE:
@@ -1716,18 +1721,21 @@ namespace ScopeAppNS
             bool dontSubtractBackground = (bool)dontSubtractBackgroundToolStripMenuItem.Tag;
             mScopeQuickSetSettings.SetParameters(ScopeSettings_QuickSetKey.SubtractionPageEnabled, !dontSubtractBackground, QuickFlags.kQuickNotSetOptionFlag);
             SetupScopeMenus();
+            UpdateSweepsView();
         }
 
         void setBackgroundToolStripMenuItem_Click(object sender, EventArgs e)
         {
             mScopeQuickSetSettings.SetParameters(ScopeSettings_QuickSetKey.SubtractionPageValue, CurrentSweepsRecord(), QuickFlags.kQuickNotSetOptionFlag);
             SetupScopeMenus();
+            UpdateSweepsView();
         }
 
         void clearBackgroundToolStripMenuItem_Click(object sender, EventArgs e)
         {
             mScopeQuickSetSettings.SetParameters(ScopeSettings_QuickSetKey.SubtractionPageValue, RecordIndex.UnSetRecord, QuickFlags.kQuickNotSetOptionFlag);
             SetupScopeMenus();
+            UpdateSweepsView();
         }
 
         void recentsToolStripMenuItem1_ItemClick(object sender, EventArgs e)
@@ -3848,6 +3856,7 @@ namespace ScopeAppNS
             {
                 mScopeQuickSetSettings.SetParameters(ScopeSettings_QuickSetKey.OverLayMode, OverLayMode.OverLayOff, QuickFlags.kQuickNotSetOptionFlag);
             }
+            UpdateSweepsView();
         }
 
         void selectAllScans(object sender, EventArgs e)
@@ -4088,6 +4097,7 @@ namespace ScopeAppNS
             _mManagementObjectCollection.StoragetLayer.GetRecord(currentRecordIdx).ScanSettings.ScanVisable = false;
             needsUpdateSweepsDataGrid = true;
             SweepsUpdateDataGrid();
+            UpdateSweepsView();
         }
 
         private void MouseEventHandler_UnHideAllSweeps(object sender, EventArgs e)
@@ -4100,6 +4110,7 @@ namespace ScopeAppNS
             }
             needsUpdateSweepsDataGrid = true;
             SweepsUpdateDataGrid();
+            UpdateSweepsView();
         }
 
         /// <summary>

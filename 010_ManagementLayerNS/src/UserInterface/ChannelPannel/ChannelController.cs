@@ -283,6 +283,8 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
                 this.mTimeLayoutPanel.RowCount = this.mTimeLayoutPanel.RowStyles.Count;
                 this.mTimeLayoutPanel.Dock = DockStyle.Fill;
             }
+            // A new panel gets its named chart area at once, before any record is drawn in it.
+            pbase.SetUpGraph();
         }
               
 
@@ -459,12 +461,12 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
         }
 
         /// <summary>
-        /// On a global hardware update, pushes channel information from the default settings record
+        /// On a global hardware update or new channel settings, pushes channel information from the default settings record
         /// to each panel, for as many channels as the current record has.
         /// </summary>
         private void HardWareSettingHaveChangedEvent(object sender, EventMessageV2 e)
         {
-            if (e.MessageId == InterfaceFactoryNS.MessageId.SettingsChangedE)
+            if (e.MessageId == InterfaceFactoryNS.MessageId.SettingsChangedE || e.MessageId == InterfaceFactoryNS.MessageId.ChannelCountChangedE)
             {
                 ChannelCoordinatorI chan = null;
                 chan = new ChannelCoordinator(mManagementObjectCollection, RecordIndex.DefaultSettingsRecord);

@@ -371,7 +371,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
                 // instead. The return keeps the delegate from being invoked.
                 if (mUpdateGraphDelegate == null)
                 {
-                    EventMessageV2 UpdateCurrentEntry = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ChartViewE, RalvivoThreadsV2.CurrentThread, MessageId.GraphInvalidE);
+                    EventMessageV2 UpdateCurrentEntry = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE, RalvivoThreadsV2.CurrentThread, MessageId.GraphInvalidE);
                     NotificationCenterV2.GetNc().RegisterEvent(UpdateCurrentEntry);
                     return;
                 }
@@ -416,7 +416,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
                 globals.CalculationString = arithmeticUI.Expression;
                     
                 // Posts an update so the graph redraws with the new calculation.
-                EventMessageV2 UpdateCurrentEntry = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ChartViewE, RalvivoThreadsV2.CurrentThread, MessageId.GraphInvalidE);
+                EventMessageV2 UpdateCurrentEntry = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE, RalvivoThreadsV2.CurrentThread, MessageId.GraphInvalidE);
                 NotificationCenterV2.GetNc().RegisterEvent(UpdateCurrentEntry);
             }
         }
@@ -445,7 +445,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
 
                 // The redraw is posted for any valid pick, even when no hardware channel accepted
                 // the gain.
-                EventMessageV2 UpdateCurrentEntry = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ChartViewE, RalvivoThreadsV2.CurrentThread, MessageId.GraphInvalidE);
+                EventMessageV2 UpdateCurrentEntry = new EventMessageV2(ClassId.ManagementLayerE, ClassId.ManagementLayerE, RalvivoThreadsV2.CurrentThread, MessageId.GraphInvalidE);
                 NotificationCenterV2.GetNc().RegisterEvent(UpdateCurrentEntry);
 
             }

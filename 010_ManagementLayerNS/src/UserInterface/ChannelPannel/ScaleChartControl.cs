@@ -152,7 +152,7 @@ public partial class ScaleChartControl : UserControl
             return;
         if (mUpdateGraphDelegate == null)
         {
-            var tMessage = new EventMessageV2(ClassId.ChartViewE, ClassId.PowerLabMessageE,
+            var tMessage = new EventMessageV2(ClassId.ChartViewE, ClassId.ManagementLayerE,
                                              RalvivoThreadsV2.MainThread, MessageId.GraphInvalidE, PayLoadType.None, null);
             NotificationCenterV2.GetNc().RegisterEvent(tMessage);
         }

@@ -237,7 +237,7 @@ namespace ManagementLayerNS.UserInterface.Windows
             EventMessageV2 m = new EventMessageV2
                 (
                     sender: ClassId.ManagementLayerE,
-                    receiver: ClassId.ManagementLayerE,
+                    receiver: ClassId.EveryOneE,
                     nMt: RalvivoThreadsV2.MainThread,
                     messageId: MessageId.ChannelCountChangedE,
                     payLoadT: PayLoadType.None,
@@ -247,7 +247,7 @@ namespace ManagementLayerNS.UserInterface.Windows
                 );
 
             // OK writes no settings itself. They were applied while editing, so this message only
-            // tells Management that new settings exist.
+            // tells everyone (the main window and the charts) that new settings exist.
             NotificationCenterV2.GetNc().RegisterEvent(m);
             this.Close();
         }

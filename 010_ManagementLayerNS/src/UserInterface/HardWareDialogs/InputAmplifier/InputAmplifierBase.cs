@@ -194,7 +194,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
                     RecordVChannelIndex chan = new RecordVChannelIndex(RecordIndex.DefaultSettingsRecord, v.GetChanAtIndex(vCount), 0);
                     this.mManagementObject.GetDocumentQuickSet.SetUnitsForVirtualChannel(chan, this.GetChannelUnits());
                     EventMessageV2 msg = new EventMessageV2(ClassId.PowerLabMessageE, // send to the frontend
-                                           ClassId.PowerLabMessageE,
+                                           ClassId.ManagementLayerE,
                                            RalvivoThreadsV2.CurrentThread,
                                            MessageId.GraphInvalidE,
                                            PayLoadType.RecordChannel,
