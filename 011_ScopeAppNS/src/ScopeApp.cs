@@ -1696,7 +1696,7 @@ namespace ScopeAppNS
 
                 if (backgroundRecord != (RecordIndex)RecordIndex.UnSetRecord.Value)
                 {
-                    setBackgroundToolStripMenuItem.Text = "Set &Background(Currently Scan " + backgroundRecord.Value.ToString() + ")";
+                    setBackgroundToolStripMenuItem.Text = "Set &Background(Currently Scan " + (backgroundRecord.Value + 1).ToString() + ")";
                     clearBackgroundToolStripMenuItem.Enabled = true;
                 }
                 else

@@ -45,19 +45,31 @@ public class DialogTests
         settings.SetChannelEnabled(input2, false);
         settings.SetChannelEnabled(input3, true);
         mBackEnd.SetSweep(12, 1000);
+        var window = new MainWindow(mBackEnd, mBackEnd.SaveAndStartNewFile("channel setup.edswp"));
+        string shown = null;
         try
         {
-            using (var dialog = new ChannelSettings(collection.RunningSettings, collection, null))
+            // Setup > Channel Setup: input 1 to 2 V, input 3 to its smallest range, 500 samples; OK.
+            window.Click("channelSetupToolStripMenuItem");
+            window.OnUi(() =>
             {
-                var range = (DataGridViewComboBoxCell)Control<DataGridView>(dialog, "channelDataGridView").Rows[1].Cells[3];
+                var dialog = Application.OpenForms.OfType<ChannelSettings>().Single();
+                var grid = Control<DataGridView>(dialog, "channelDataGridView");
+                grid.Rows[0].Cells[3].Value = "2 V";
+                var range = (DataGridViewComboBoxCell)grid.Rows[1].Cells[3];
                 range.Value = ((string[])range.DataSource).Last();
                 Control<NumericUpDown>(dialog, "samplesNumericUpDown").Text = "500";
-            }
+                Control<Button>(dialog, "OKButton").PerformClick();
+            });
+            // Input 1's chart panel shows its new range at once.
+            window.WaitFor(() => (shown = window.Row(0).GetChannelControl().Controls.Find("DropDownList", true)[0].Text) == "2 V");
         }
         finally
         {
             settings.SetChannelEnabled(input2, wasOn);
+            window.Close();
         }
+        Assert.Equal("2 V", shown);
         Assert.True(settings.GetGainValue(input3) == smallest);
 
         // The 500 samples typed in over 1000 at 1000/s make a 500-sample scan.
@@ -79,6 +91,7 @@ public class DialogTests
         Thread.Sleep(100);
         double volts = ralviVoGains.GainFromIndex(smallest);
         Assert.InRange(values.Max(), 0.6 * volts, 0.8 * volts + 1e-9);
+        mBackEnd.Layer.NewFile(false);   // back to the 1 V ranges
     }
 
     [Fact]

@@ -1,9 +1,11 @@
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using System.Windows.Forms.DataVisualization.Charting;
 using InterfaceFactoryNS;
 using InterfaceFactoryNS.CommonTypes;
 using InterfaceFactoryNS.Interfaces;
@@ -77,32 +79,74 @@ public class HardWareDialogTests
     }
 
     [Fact]
-    public void TwoPointUnitConversionChangesTheValuesShownForTheChannel()
+    public void AFormulaTwoPointUnitConversionAndSetScalePickedFromAChannelsMenusShowOnItsChartAtOnce()
     {
         mBackEnd.SetSweep(12, 100);
-        var rChan = new RecordVChannelIndex(RecordSweep(), new VirtualChannelIndex(0), 0);
-        IVirtualUnits before = Collection.StoragetLayer.GetUnits(rChan).CloneVMe();
-        float[] volts = Shown(rChan);
+        RecordIndex scan = RecordSweep();
+        var rChan = new RecordVChannelIndex(scan, new VirtualChannelIndex(0), 0);
+        float[] volts = Shown(rChan), input2 = Shown(new RecordVChannelIndex(scan, new VirtualChannelIndex(1), 0));
+        var window = new MainWindow(mBackEnd, mBackEnd.SaveAndStartNewFile("channel menus.edswp"));
+        var storage = window.Collection.StoragetLayer;
+        IVirtualUnits before = storage.GetUnits(rChan).CloneVMe();
+        var row = window.Row(0);
+        Func<float[]> drawn = () => row.GetChart().Series["ActiveResponseSeries"].Points.Select(p => (float)p.YValues[0]).ToArray();
+        Func<float[], bool> drawing = expected => drawn().Length == expected.Length && drawn().Zip(expected, (d, e) => Math.Abs(d - e)).All(d => d < 1e-3);
         try
         {
-            // 0 V reads 100 and 1 V reads 300.
-            using (var dialog = new UnitConversion(Collection, rChan))
+            // Arithmetic: the formula, enabled, is drawn for input 1 at once; disabled, the input is drawn again.
+            foreach (bool enabled in new[] { true, false })
             {
-                dialog.Show();
+                window.Answer = dialog =>
+                {
+                    if (!(dialog is Arithmetic.ArithmeticUI_Debug formula)) return false;
+                    formula.Expression = "Channel1 + 2 * Channel2";
+                    formula.EnabledExpression = enabled;
+                    Control<Button>(dialog, "okButton").PerformClick();
+                    return true;
+                };
+                window.Pick(row.GetChannelControl(), "Arithmetic_EventHandler");
+                float[] expected = enabled ? volts.Zip(input2, (a, b) => a + 2 * b).ToArray() : volts;
+                window.WaitFor(() => drawing(expected));
+                window.OnUi(() => Assert.True(drawing(expected)));
+            }
+
+            // Units Conversion: 0 V reads 100 and 1 V reads 300.
+            window.Answer = dialog =>
+            {
+                if (!(dialog is UnitConversion)) return false;
                 Control<TextBox>(dialog, "textBoxPointA").Text = "0";
                 Control<TextBox>(dialog, "textBoxmDiff1").Text = "100";
                 Control<TextBox>(dialog, "textBoxPointB").Text = "1";
                 Control<TextBox>(dialog, "textBoxmDiff2").Text = "300";
                 Control<Button>(dialog, "OnUnits").PerformClick();
                 Control<Button>(dialog, "OKButton").PerformClick();
-            }
-            float[] shown = Shown(rChan);
-            Assert.Equal(volts.Length, shown.Length);
-            Assert.All(volts.Zip(shown, (v, s) => s - (100 + 200 * v)), d => Assert.InRange(d, -1e-3, 1e-3));
+                return true;
+            };
+            window.Pick(row.GetChannelControl(), "UnitsConversion_EventHandler");
+            float[] converted = volts.Select(v => 100 + 200 * v).ToArray();
+            window.WaitFor(() => drawing(converted));
+            window.OnUi(() => Assert.True(drawing(converted)));
+
+            // Set Scale from the chart's scale menu, in the new units.
+            window.Answer = dialog =>
+            {
+                if (!(dialog is SetScale)) return false;
+                var limits = dialog.Controls.OfType<NumericUpDown>().ToArray();
+                limits[0].Value = 300;
+                limits[1].Value = 50;
+                ((Button)dialog.AcceptButton).PerformClick();
+                return true;
+            };
+            window.Pick(row.ScaleChartControl(), "SetScalePicked");
+            Func<Axis> y = () => row.GetChart().ChartAreas[0].AxisY;   // the chart's area is made anew at each redraw
+            window.WaitFor(() => Math.Abs(y().Maximum - 300) < 1e-3 && Math.Abs(y().Minimum - 50) < 1e-3);
+            window.OnUi(() => { Assert.Equal(50, y().Minimum, 3); Assert.Equal(300, y().Maximum, 3); });
         }
         finally
         {
-            Collection.StoragetLayer.SetAllUnits(rChan.Channel, before);
+            storage.GetMasterDataStore().GlobalSettingForChannels.ChannelGlobalSetting(rChan.Channel).CalculationEnabled = false;
+            storage.SetAllUnits(rChan.Channel, before);
+            window.Close();
         }
     }
 }

@@ -189,13 +189,15 @@ public class HardwareJobTests
     }
 
     [Fact]
-    public void TheRecorderInputAmplifierShowsTheLiveValueAndItsRangeIsTheRangeRecorded()
+    public void TheRecorderInputAmplifierShowsTheLiveValueAndItsRangeIsTheRangeShownAndRecorded()
     {
         var layer = mBackEnd.Layer;
-        string live = "", was = null;
+        string live = "", was = null, shown = null;
+        var window = OpenMainWindow();
         try
         {
-            OnUi(() => InputAmplifier(layer, 0), dialog =>
+            // Opened from input 1's chart panel, as its Input Amplifier item does.
+            window.Answer = dialog =>
             {
                 live = Find<Label>(dialog, "currentValueLabel").Text;
                 if (live == "" || live == "0.000 V") return false;   // the live sine
@@ -204,13 +206,17 @@ public class HardwareJobTests
                 range.SelectedIndex = range.Items.IndexOf("2 V");
                 Find<Button>(dialog, "OKButton").PerformClick();
                 return true;
-            });
+            };
+            window.Pick(window.Row(0).GetChannelControl(), "InputAmplifierButton_Click");
+            window.WaitFor(() => (shown = Find<ComboBox>(window.Row(0), "DropDownList").Text) == "2 V");
             Assert.Matches(@"^-?0\.\d{3} V$", live);   // within the 1 V range
             Assert.Equal("1 V", was);
+            Assert.Equal("2 V", shown);   // the panel's range box, at once
             Assert.InRange(RecordSweep(layer, 12, 300).Max(), 1.5, 1.61);   // the recorder's 80 % sine, now of 2 V
         }
         finally
         {
+            window.Close();
             layer.NewFile(false);   // back to the 1 V range
         }
     }

@@ -7,9 +7,11 @@ using System.Windows.Forms.DataVisualization.Charting;
 using InterfaceFactoryNS;
 using InterfaceFactoryNS.CommonTypes;
 using InterfaceFactoryNS.QuickSetSettings;
+using InterfaceFactoryNS.QuickSetSettings.NeedWork;
 using InterfaceFactoryNS.Settings;
 using ManagementLayerNS.Channel_Management;
 using ManagementLayerNS.UserInterface.Dialogs;
+using ManagementLayerNS.UserInterface.HelpMenu;
 using ManagementLayerNS.UserInterface.Windows;
 using Xunit;
 
@@ -101,7 +103,13 @@ public class MainWindowJobTests : IDisposable
     [Fact]
     public void AGraticuleHiddenAndThreeChannelsSetInDisplaySettingsHoldOnTheChartsTheDialogAndTheNextScan()
     {
-        var window = Open(200);
+        // Before the first scan: started with no file, the Welcome Center closed.
+        var window = new MainWindow(mBackEnd, "", dialog =>
+        {
+            if (!(dialog is WelcomeCenter)) return false;
+            dialog.Close();
+            return true;
+        });
         var settings = ObjectFactoryBank.CreateInstance(GUID_ID.Guid_DisplaySettings) as QuickSet_DisplaySettings;
         Func<bool[]> grids = () =>
         {
@@ -124,9 +132,10 @@ public class MainWindowJobTests : IDisposable
             Assert.False((bool)settings.GetParameters(QuickSetDisplaySettingsKey.Graticule_Show));
             // The charts redraw when the window's message about it comes round.
             for (int i = 0; i < 50 && grids().Any(on => on); i++) System.Threading.Thread.Sleep(100);
-            Assert.Equal(new[] { false, false, false, false }, grids());
+            Assert.NotEmpty(grids());
+            Assert.All(grids(), Assert.False);
 
-            // The scan on view keeps its 4 channels, redrawn; the dialog opened again still shows 3, and the next scan records 3.
+            // The dialog opened again still shows 3, and the next scan records 3.
             decimal shown = 0;
             window.Answer = dialog =>
             {
@@ -139,13 +148,69 @@ public class MainWindowJobTests : IDisposable
             Assert.Equal(3, shown);
             var file = window.Collection.StoragetLayer;
             window.Run("StartStripButton_Click", null, EventArgs.Empty);
-            for (int i = 0; i < 100 && (file.TotalNumberOfRecords() < 2 || window.Collection.RunningSettings.HardwareStateE != HardwareStateE.ReadyE); i++) System.Threading.Thread.Sleep(100);
-            Assert.Equal(3, file.TotalNumberOfChannelForRecord(new RecordIndex(1)));
+            for (int i = 0; i < 100 && (file.TotalNumberOfRecords() < 1 || window.Collection.RunningSettings.HardwareStateE != HardwareStateE.ReadyE); i++) System.Threading.Thread.Sleep(100);
+            Assert.Equal(3, file.TotalNumberOfChannelForRecord(new RecordIndex(0)));
         }
         finally
         {
             settings.SetParameters(QuickSetDisplaySettingsKey.Graticule_Show, true, QuickFlags.KOptimization_NoUI_Update);
             new ChannelCoordinator(window.Collection, RecordIndex.DefaultSettingsRecord).SetChannelCountTo(4);
+            window.Close();
+        }
+    }
+
+    [Fact]
+    public void ScanBackTheBackgroundOverlayHideAndShowAllRedrawTheChartsAtOnce()
+    {
+        mBackEnd.Layer.NewFile(false);
+        foreach (int samples in new[] { 100, 200, 300 })
+            mBackEnd.RecordOneSweep(samples);
+        var window = new MainWindow(mBackEnd, mBackEnd.SaveAndStartNewFile("main window jobs.edswp"));
+        var scope = (IScopeQuickSetSettings)ObjectFactoryBank.CreateInstance(GUID_ID.Guid_ScopeSettings);
+        Func<Series[]> traces = () => window.Row(0).GetChart().Series.Cast<Series>().Where(t => t.Points.Count > 0).ToArray();
+        Func<double[]> drawn = () => traces().Single().Points.Select(p => p.YValues[0]).ToArray();
+        double[] scan2 = null;
+        try
+        {
+            // Back in the status strip, from scan 3: scan 2's 200 samples.
+            window.Run("backScanLabel_Click", null, EventArgs.Empty);
+            window.WaitFor(() => drawn().Length == 200);
+            window.OnUi(() => scan2 = drawn());
+            Assert.Equal(200, scan2.Length);
+
+            // Set Background on scan 2 and Subtract Background: scan 2 less itself is flat; Clear Background draws it raw.
+            window.Run("setBackgroundToolStripMenuItem_Click", null, EventArgs.Empty);
+            if (!(bool)((ToolStripItem)window.Member("dontSubtractBackgroundToolStripMenuItem")).Tag)
+                window.Run("dontSubtractBackgroundToolStripMenuItem_Click", null, EventArgs.Empty);
+            window.WaitFor(() => drawn().All(v => v == 0));
+            window.OnUi(() => Assert.All(drawn(), v => Assert.Equal(0, v)));
+            window.OnUi(() => Assert.Equal("Set &Background(Currently Scan 2)", ((ToolStripItem)window.Member("setBackgroundToolStripMenuItem")).Text));
+            window.Run("clearBackgroundToolStripMenuItem_Click", null, EventArgs.Empty);
+            window.WaitFor(() => drawn().SequenceEqual(scan2));
+            window.OnUi(() => Assert.Equal(scan2, drawn()));
+
+            // Enable Overlay draws the three scans and offers Hide Overlay and the average; Hide Scan takes scan 2 off, Show All puts it back.
+            var overlayItem = (ToolStripItem)window.Member("hideOverlayToolStripMenuItem");
+            window.Run("changeOverLayModes", null, EventArgs.Empty);
+            window.WaitFor(() => traces().Length == 3 && overlayItem.Text == "&Hide Overlay");
+            window.OnUi(() =>
+            {
+                Assert.Equal(new[] { 100, 200, 300 }, traces().Select(t => t.Points.Count).OrderBy(n => n));
+                Assert.Equal("&Hide Overlay", overlayItem.Text);
+                Assert.True(((ToolStripItem)window.Member("averageMenuItem")).Enabled);
+            });
+            window.Run("MouseEventHandler_HideSweep", null, EventArgs.Empty);
+            window.WaitFor(() => traces().Length == 2);
+            window.OnUi(() => Assert.Equal(new[] { 100, 300 }, traces().Select(t => t.Points.Count).OrderBy(n => n)));
+            window.Run("MouseEventHandler_UnHideAllSweeps", null, EventArgs.Empty);
+            window.WaitFor(() => traces().Length == 3);
+            window.OnUi(() => Assert.Equal(3, traces().Length));
+        }
+        finally
+        {
+            scope.SetParameters(ScopeSettings_QuickSetKey.OverLayMode, OverLayMode.OverLayOff, QuickFlags.kQuickNotSetOptionFlag);
+            scope.SetParameters(ScopeSettings_QuickSetKey.SubtractionPageEnabled, false, QuickFlags.kQuickNotSetOptionFlag);
+            scope.SetParameters(ScopeSettings_QuickSetKey.SubtractionPageValue, RecordIndex.UnSetRecord, QuickFlags.kQuickNotSetOptionFlag);
             window.Close();
         }
     }

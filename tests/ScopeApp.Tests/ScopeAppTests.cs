@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using HardWareInterface.Window;
 using InterfaceFactoryNS;
 using ManagementLayerNS;
+using ManagementLayerNS.UserInterface.ChannelPannel;
 using ScopeAppNS;
 using Xunit;
 
@@ -47,6 +48,29 @@ public class MainWindow
 
     /// <summary>Runs the action (a click on a menu item, say) on the UI thread, answering the dialogs it shows.</summary>
     public void Run(Action action) => Answering(() => { action(); return null; });
+
+    /// <summary>Chart row <paramref name="i"/> of the window.</summary>
+    public ChannelPannel Row(int i)
+    {
+        ChannelPannel row = null;
+        OnUi(() => row = (ChannelPannel)((ChartTableLayoutPanel)Member("ChartTableLayoutPanel")).GetControlFromPosition(0, i));
+        return row;
+    }
+
+    /// <summary>Picks the item of a chart row's menu that runs <paramref name="handler"/> of <paramref name="owner"/>.</summary>
+    public void Pick(object owner, string handler) =>
+        Run(() => owner.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, new object[] { null, EventArgs.Empty }));
+
+    /// <summary>Waits (at most 5 s) until what the window shows passes <paramref name="shown"/>, read on its UI thread.</summary>
+    public void WaitFor(Func<bool> shown)
+    {
+        bool done = false;
+        for (int i = 0; i < 50 && !done; i++)
+        {
+            OnUi(() => done = shown());
+            if (!done) System.Threading.Thread.Sleep(100);
+        }
+    }
 
     private object Answering(Func<object> action)
     {
