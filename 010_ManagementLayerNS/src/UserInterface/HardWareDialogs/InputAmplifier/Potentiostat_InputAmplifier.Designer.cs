@@ -620,7 +620,9 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
       this.currentValueLabel.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
       this.currentValueLabel.Location = new System.Drawing.Point(299, 8);
       this.currentValueLabel.Name = "currentValueLabel";
-      this.currentValueLabel.Size = new System.Drawing.Size(123, 13);
+      // 17 rather than 13: Mono draws a label's text only in whole lines, and its 8.25 pt line is taller than 13 px, so
+      // the reading was left blank (this dialog scales by Dpi, not by Font like InputAmplifier, whose label grows to 14).
+      this.currentValueLabel.Size = new System.Drawing.Size(123, 17);
       this.currentValueLabel.TabIndex = 28;
       this.currentValueLabel.Text = "0";
       this.currentValueLabel.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
