@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using InterfaceFactoryNS;
 using InterfaceFactoryNS.CommonTypes;
+using InterfaceFactoryNS.Interfaces;
 using InterfaceFactoryNS.QuickSetSettings;
 using InterfaceFactoryNS.Settings;
 using ManagementLayerNS.Channel_Management;
@@ -141,6 +142,11 @@ public class MainWindowJobTests : IDisposable
             window.Run("StartStripButton_Click", null, EventArgs.Empty);
             for (int i = 0; i < 100 && (file.TotalNumberOfRecords() < 2 || window.Collection.RunningSettings.HardwareStateE != HardwareStateE.ReadyE); i++) System.Threading.Thread.Sleep(100);
             Assert.Equal(3, file.TotalNumberOfChannelForRecord(new RecordIndex(1)));
+            // Each of the 3 holds the scan's 200 samples, channel 1 too (its On box stays ticked).
+            IRecord record = file.GetRecord(new RecordIndex(1));
+            Func<long[]> samples = () => Enumerable.Range(0, 3).Select(v => record.GetHardWareChannelData(record.GetChannelInfo(new VirtualChannelIndex(v), ObjectCreationE.Open_ExistingE).HardWareChannelNumber, ObjectCreationE.Open_ExistingE)?.GetFloatEnumerator(null, 0, RecordVChannelIndex.Default).TotalNumberOfSamples() ?? 0).ToArray();
+            for (int i = 0; i < 50 && samples().Any(n => n < 200); i++) System.Threading.Thread.Sleep(100);
+            Assert.Equal(new long[] { 200, 200, 200 }, samples());
         }
         finally
         {

@@ -394,7 +394,9 @@ namespace ManagementLayerNS.UserInterface.Windows
             (theRow.Cells[UnitsIndexID] as DataGridViewButtonCell).Value = chanInfo.UnitsName;
         }
         SettingUpGrid = false;
-        channelDataGridView.EndEdit();
+        // Nothing was edited: the edit Mono began on row 1 before its On value was set holds
+        // false, and committing it (EndEdit) would switch channel 1 off.
+        channelDataGridView.CancelEdit();
     }
 
     /// <summary>
