@@ -260,8 +260,8 @@ public class HardwareJobTests
                 closedWhileSampling |= was && !open && sampling;   // the trigger came, not the end of the sweep
                 sampled |= sampling;
             }
-            Assert.True(shownWhileSampling);
-            Assert.True(closedWhileSampling);
+            Assert.True(shownWhileSampling, "shown while sampling");
+            Assert.True(closedWhileSampling, "closed while sampling");
             Assert.False(open);
             Assert.Equal(HardwareStateE.ReadyE, settings.HardwareStateE);
             var data = layer.GetRecord(new RecordIndex(0)).GetHardWareChannelData(new HardwareClientChannelIndex(0), ObjectCreationE.Open_ExistingE);

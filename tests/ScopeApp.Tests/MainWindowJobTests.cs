@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using InterfaceFactoryNS;
 using InterfaceFactoryNS.CommonTypes;
+using InterfaceFactoryNS.Interfaces;
 using InterfaceFactoryNS.QuickSetSettings;
 using InterfaceFactoryNS.QuickSetSettings.NeedWork;
 using InterfaceFactoryNS.Settings;
@@ -150,6 +151,12 @@ public class MainWindowJobTests : IDisposable
             window.Run("StartStripButton_Click", null, EventArgs.Empty);
             for (int i = 0; i < 100 && (file.TotalNumberOfRecords() < 1 || window.Collection.RunningSettings.HardwareStateE != HardwareStateE.ReadyE); i++) System.Threading.Thread.Sleep(100);
             Assert.Equal(3, file.TotalNumberOfChannelForRecord(new RecordIndex(0)));
+            // Each of the 3 holds the scan's samples, channel 1 too (its On box stays ticked).
+            IRecord record = file.GetRecord(new RecordIndex(0));
+            Func<long[]> samples = () => Enumerable.Range(0, 3).Select(v => record.GetHardWareChannelData(record.GetChannelInfo(new VirtualChannelIndex(v), ObjectCreationE.Open_ExistingE).HardWareChannelNumber, ObjectCreationE.Open_ExistingE)?.GetFloatEnumerator(null, 0, RecordVChannelIndex.Default).TotalNumberOfSamples() ?? 0).ToArray();
+            for (int i = 0; i < 50 && (samples().Min() == 0 || samples().Distinct().Count() > 1); i++) System.Threading.Thread.Sleep(100);
+            Assert.True(samples()[0] > 0);
+            Assert.Equal(new[] { samples()[0], samples()[0] }, samples().Skip(1));
         }
         finally
         {

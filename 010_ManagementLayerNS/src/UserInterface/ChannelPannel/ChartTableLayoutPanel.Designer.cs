@@ -288,7 +288,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
                 InterfaceFactoryNS.EventMessageV2 newEvent = new InterfaceFactoryNS.EventMessageV2(
                     InterfaceFactoryNS.ClassId.ManagementLayerE,
                     InterfaceFactoryNS.ClassId.ChartViewE,
-                    InterfaceFactoryNS.RalvivoThreadsV2.CurrentThread,
+                    InterfaceFactoryNS.RalvivoThreadsV2.MainThread,
                     InterfaceFactoryNS.MessageId.SelectionChangedE,
                     InterfaceFactoryNS.PayLoadType.Selection,
                     mCurrentSelection,
