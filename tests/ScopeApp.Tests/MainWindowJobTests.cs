@@ -132,7 +132,7 @@ public class MainWindowJobTests : IDisposable
             window.Run("DisplaySettingToolStripMenuItem_Click", null, EventArgs.Empty);
             Assert.False((bool)settings.GetParameters(QuickSetDisplaySettingsKey.Graticule_Show));
             // The charts redraw when the window's message about it comes round.
-            for (int i = 0; i < 50 && grids().Any(on => on); i++) System.Threading.Thread.Sleep(100);
+            window.WaitFor(() => !grids().Any(on => on));
             Assert.NotEmpty(grids());
             Assert.All(grids(), Assert.False);
 
@@ -154,7 +154,7 @@ public class MainWindowJobTests : IDisposable
             // Each of the 3 holds the scan's samples, channel 1 too (its On box stays ticked).
             IRecord record = file.GetRecord(new RecordIndex(0));
             Func<long[]> samples = () => Enumerable.Range(0, 3).Select(v => record.GetHardWareChannelData(record.GetChannelInfo(new VirtualChannelIndex(v), ObjectCreationE.Open_ExistingE).HardWareChannelNumber, ObjectCreationE.Open_ExistingE)?.GetFloatEnumerator(null, 0, RecordVChannelIndex.Default).TotalNumberOfSamples() ?? 0).ToArray();
-            for (int i = 0; i < 50 && (samples().Min() == 0 || samples().Distinct().Count() > 1); i++) System.Threading.Thread.Sleep(100);
+            window.WaitFor(() => samples().Min() > 0 && samples().Distinct().Count() == 1);
             Assert.True(samples()[0] > 0);
             Assert.Equal(new[] { samples()[0], samples()[0] }, samples().Skip(1));
         }

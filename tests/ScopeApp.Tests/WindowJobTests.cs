@@ -124,16 +124,20 @@ public class WindowJobTests : IDisposable
         window.Run("toolStripDataPad_Click", null, EventArgs.Empty);
 
         // Chart right-click > Select Channel selects the whole 0.5 s scan; Debug > Add to DataPad adds it, and Debug > DataPad shows both rows.
+        var row = window.Row(0);
         window.OnUi(() =>
         {
-            var row = (ChannelPannel)((ChartTableLayoutPanel)window.Member("ChartTableLayoutPanel")).GetControlFromPosition(0, 0);
             var menu = new ContextMenu { Tag = new MouseEventArgs(MouseButtons.Right, 1, 100, 10, 0) };
             menu.MenuItems.Add("Select Channel");
             typeof(GraphPannelView).GetMethod("SelectChannel", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Field<GraphPannelView>(row, "chartView1"), new object[] { menu.MenuItems[0], EventArgs.Empty });
         });
         double[] span = null;
-        for (int i = 0; i < 50 && (span == null || Math.Round(span[1], 6) != 0.5); i++, System.Threading.Thread.Sleep(100))
-            window.OnUi(() => { var s = ((ChartTableLayoutPanel)window.Member("ChartTableLayoutPanel")).GetSelections(); span = new[] { s.SelectionStart.Seconds, s.SelectionEnd.Seconds }; });
+        window.WaitFor(() =>
+        {
+            var s = ((ChartTableLayoutPanel)window.Member("ChartTableLayoutPanel")).GetSelections();
+            span = new[] { s.SelectionStart.Seconds, s.SelectionEnd.Seconds };
+            return Math.Round(span[1], 6) == 0.5;
+        });
         Assert.Equal(new[] { 0, 0.5 }, span.Select(t => Math.Round(t, 6)));
         OpenSetupHoldingShift(window);
         window.Click("addToDataPadToolStripMenuItem");
@@ -336,12 +340,9 @@ public class WindowJobTests : IDisposable
     public void TheChartsScaleMenuOffersTheEnglishStringsTheProgramShips()
     {
         var window = SweepWindow(out _);
+        var row = window.Row(0);
         string[] shown = null;
-        window.OnUi(() =>
-        {
-            var row = (ChannelPannel)((ChartTableLayoutPanel)window.Member("ChartTableLayoutPanel")).GetControlFromPosition(0, 0);
-            shown = new[] { "Unipolar", "Bipolar", "SetScale", "UnitConversion" }.Select(f => Field<string>(row.ScaleChartControl(), f)).ToArray();
-        });
+        window.OnUi(() => shown = new[] { "Unipolar", "Bipolar", "SetScale", "UnitConversion" }.Select(f => Field<string>(row.ScaleChartControl(), f)).ToArray());
         window.Close();
         var english = new ResourceManager("ScopeAppNS.Properties.Resources", typeof(ScopeApp).Assembly);
         Assert.Equal(new[] { "Unipolar", "Bipolar", "Set_Scale", "Unit_Conversion" }.Select(k => english.GetString("Channel_ScaleControl_" + k)), shown);
