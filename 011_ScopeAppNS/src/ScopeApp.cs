@@ -3469,6 +3469,7 @@ namespace ScopeAppNS
                     break;
             }
             _mManagementObjectCollection.StoragetLayer.NewFile(useLastSettings);
+            UpdateAppName();
         }
 
         void exitToolStripMenuItem_Click(object sender, EventArgs e)

@@ -49,7 +49,8 @@ public class DialogTests
         string shown = null;
         try
         {
-            // Setup > Channel Setup: input 1 to 2 V, input 3 to its smallest range, 500 samples; OK.
+            // Setup > Channel Setup: input 1 to 2 V, input 3 to its smallest range, 2 s, then 1500 samples; OK.
+            window.WaitFor(() => ((ToolStripItem)window.Member("channelSetupToolStripMenuItem")).Enabled);   // once the start-up's new file is shown
             window.Click("channelSetupToolStripMenuItem");
             window.OnUi(() =>
             {
@@ -58,7 +59,20 @@ public class DialogTests
                 grid.Rows[0].Cells[3].Value = "2 V";
                 var range = (DataGridViewComboBoxCell)grid.Rows[1].Cells[3];
                 range.Value = ((string[])range.DataSource).Last();
-                Control<NumericUpDown>(dialog, "samplesNumericUpDown").Text = "500";
+                // Typed as the keyboard does: the text selected, one keystroke a digit, then Tab validates it. 2 s at 1000/s is 2000 samples; 1500 samples take 1.5 s.
+                var time = Control<NumericUpDown>(dialog, "timeNumericUpDown");
+                var samples = Control<NumericUpDown>(dialog, "samplesNumericUpDown");
+                void Type(NumericUpDown box, string text)
+                {
+                    var keys = box.Controls.OfType<TextBox>().Single();
+                    keys.SelectAll();
+                    foreach (char key in text) keys.SelectedText = key.ToString();
+                    typeof(NumericUpDown).GetMethod("ValidateEditText", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, null);
+                }
+                Type(time, "2");
+                Assert.Equal(2000, samples.Value);
+                Type(samples, "1500");
+                Assert.Equal(1.5m, time.Value);
                 Control<Button>(dialog, "OKButton").PerformClick();
             });
             // Input 1's chart panel shows its new range at once.
@@ -72,10 +86,10 @@ public class DialogTests
         Assert.Equal("2 V", shown);
         Assert.True(settings.GetGainValue(input3) == smallest);
 
-        // The 500 samples typed in over 1000 at 1000/s make a 500-sample scan.
+        // The 1500 samples typed in make a 1500-sample scan.
         mBackEnd.RecordOneSweep(0);
         var record = mBackEnd.Layer.GetRecord(new RecordIndex(mBackEnd.Layer.TotalNumberOfRecords() - 1));
-        Assert.Equal(500, record.GetHardWareChannelData(new HardwareClientChannelIndex(0), ObjectCreationE.Open_ExistingE).GetFloatEnumerator(null, 0, RecordVChannelIndex.Default).TotalNumberOfSamples());
+        Assert.Equal(1500, record.GetHardWareChannelData(new HardwareClientChannelIndex(0), ObjectCreationE.Open_ExistingE).GetFloatEnumerator(null, 0, RecordVChannelIndex.Default).TotalNumberOfSamples());
 
         // The recorder's sine on input 3 now spans 80 % of the new range.
         var values = new ConcurrentQueue<double>();

@@ -179,6 +179,7 @@ public class ScopeAppTests
         Assert.True(File.Exists(run));
         window.Run("newToolStripButton_Click", null, EventArgs.Empty);
         Assert.Equal(0, window.Collection.StoragetLayer.TotalNumberOfRecords());
+        window.OnUi(() => Assert.Equal(ScopeApp.AppAndVersionString(), window.App.Text.TrimEnd()));
         window.Answer = dialog => TypeFileName(dialog, "Open", run, "Open") || messages(dialog);
         window.Run("openToolStripMenuItem_Click", null, EventArgs.Empty);
         Assert.Equal(run, window.Collection.StoragetLayer.CurrentFileName());

@@ -214,6 +214,7 @@ public class WindowJobTests : IDisposable
         };
         window.Run("MenuItem_Help_Welcome_Click", null, EventArgs.Empty);
         Assert.Equal(0, window.Collection.StoragetLayer.TotalNumberOfRecords());
+        window.OnUi(() => Assert.Equal(ScopeApp.AppAndVersionString(), window.App.Text.TrimEnd()));
 
         // The manual, folders and reporting tool are Windows programs that are not installed here.
         var shown = new List<string>();

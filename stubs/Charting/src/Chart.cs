@@ -61,8 +61,9 @@ namespace System.Windows.Forms.DataVisualization.Charting
             return (f <= 1 ? 1 : f <= 2 ? 2 : f <= 5 ? 5 : 10) * e;
         }
 
-        /// <summary>Nice step for about count intervals; date axes step in whole seconds and their multiples.</summary>
-        internal double AutoStep(double count) { double u = IsDate ? 86400 : 1; return Nice((vMax - vMin) * u / Math.Max(1, count)) / u; }
+        /// <summary>Nice step for about count intervals; date axes step in whole seconds and their multiples.
+        /// A nice step over twice the raw one (5 for 2.25) is taken down to 2, so at least half the intervals stay.</summary>
+        internal double AutoStep(double count) { double u = IsDate ? 86400 : 1, raw = (vMax - vMin) * u / Math.Max(1, count), s = Nice(raw); return (s > 2 * raw ? s * 0.4 : s) / u; }
 
         /// <summary>Sets the automatic and shown range from the data range lo..hi (lo > hi: no data).</summary>
         internal void Range(double lo, double hi)

@@ -252,7 +252,7 @@ namespace ManagementLayerNS.UserInterface.Windows
             this.samplesNumericUpDown.Name = "samplesNumericUpDown";
             this.samplesNumericUpDown.Size = new System.Drawing.Size(85, 20);
             this.samplesNumericUpDown.TabIndex = 22;
-            this.samplesNumericUpDown.TextChanged += new System.EventHandler(this.SamplesTextBox_TextChanged);
+            this.samplesNumericUpDown.ValueChanged += new System.EventHandler(this.SamplesTextBox_TextChanged);
             // 
             // timeNumericUpDown
             // 
@@ -260,7 +260,7 @@ namespace ManagementLayerNS.UserInterface.Windows
             this.timeNumericUpDown.Name = "timeNumericUpDown";
             this.timeNumericUpDown.Size = new System.Drawing.Size(85, 20);
             this.timeNumericUpDown.TabIndex = 23;
-            this.timeNumericUpDown.TextChanged += new System.EventHandler(this.TimeTextBox_TextChanged);
+            this.timeNumericUpDown.ValueChanged += new System.EventHandler(this.TimeTextBox_TextChanged);
             // 
             // ChannelSettings
             // 
