@@ -148,6 +148,7 @@ public class MainWindowJobTests : IDisposable
             window.Run("DisplaySettingToolStripMenuItem_Click", null, EventArgs.Empty);
             Assert.Equal(3, shown);
             var file = window.Collection.StoragetLayer;
+            mBackEnd.SetSweep(12, 200);   // 0.2 s at 1000/s: the scan is over before the window closes
             window.Run("StartStripButton_Click", null, EventArgs.Empty);
             for (int i = 0; i < 100 && (file.TotalNumberOfRecords() < 1 || window.Collection.RunningSettings.HardwareStateE != HardwareStateE.ReadyE); i++) System.Threading.Thread.Sleep(100);
             Assert.Equal(3, file.TotalNumberOfChannelForRecord(new RecordIndex(0)));
