@@ -50,7 +50,7 @@ public class DialogTests
         try
         {
             // Setup > Channel Setup: input 1 to 2 V, input 3 to its smallest range, 2 s, then 1500 samples; OK.
-            window.WaitFor(() => ((ToolStripItem)window.Member("channelSetupToolStripMenuItem")).Enabled);   // once the start-up's new file is shown
+            window.WaitFor(() => ((ToolStripItem)window.Member("channelSetupToolStripMenuItem")).Enabled);   // the menus follow 35 ms after start-up
             window.Click("channelSetupToolStripMenuItem");
             window.OnUi(() =>
             {

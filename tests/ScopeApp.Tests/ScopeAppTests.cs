@@ -164,6 +164,7 @@ public class ScopeAppTests
         Assert.DoesNotContain("Do you want to save your changes?", shown);
         Assert.Equal(file, window.Collection.StoragetLayer.CurrentFileName());
         Assert.Equal(1, window.Collection.StoragetLayer.TotalNumberOfRecords());
+        window.WaitFor(() => ((ToolStripMenuItem)window.Member("channelSetupToolStripMenuItem")).Enabled);   // the menus follow 35 ms after start-up
         window.OnUi(() =>
         {
             Assert.EndsWith("command line.edswp", window.App.Text);
