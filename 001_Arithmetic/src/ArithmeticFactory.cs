@@ -65,7 +65,7 @@ namespace Arithmetic
         public static ArithmeticFactory Instance => instance;
 
         /// <summary>
-        /// Invokes the static Load of every type in the assembly that implements
+        /// Invokes the static Load, for Single, of every type in the assembly that implements
         /// LoadMyArithmeticConstructorI. This forces each type's static constructor to register its
         /// factory entry.
         /// </summary>
@@ -82,7 +82,7 @@ namespace Arithmetic
 
                 if (interfaces.Contains(interfaceType))
                 {
-                    interfaceType.MakeGenericType(_type).GetMethod("Load", BindingFlags.Public | BindingFlags.Static |
+                    _type.MakeGenericType(typeof(Single)).GetMethod("Load", BindingFlags.Public | BindingFlags.Static |
                                                                            BindingFlags.FlattenHierarchy).Invoke(null, null);
            
                 }
