@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Arithmetic.RPN;
 using InterfaceFactoryNS.CommonTypes;
 using InterfaceFactoryNS.Interfaces;
@@ -86,7 +87,7 @@ namespace Arithmetic
                     float value;
                     // A number that fails to parse is asserted on and dropped, so no value is
                     // pushed for it and later operators see one operand fewer.
-                    if (!float.TryParse(Tokens[Index].Content, out value))
+                    if (!float.TryParse(Tokens[Index].Content, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value))
                     {
                         DebugAssert.Assert();
                     }
