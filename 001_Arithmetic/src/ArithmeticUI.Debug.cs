@@ -44,8 +44,8 @@ namespace Arithmetic
         private readonly List<char> digits = new List<char>() { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9', '.' };
 
         /// <summary>
-        /// These are fields, not locals, so whatever one call of ExpressionEvaluator leaves on them
-        /// is still there at the next call.
+        /// These are fields, not locals, so ExpressionEvaluator clears them at the start of each
+        /// call.
         /// </summary>
         private readonly Stack<char> operatorStack = new Stack<char>();
         private readonly Stack<double> numberStack = new Stack<double>();
@@ -70,6 +70,9 @@ namespace Arithmetic
         /// </summary>
         public string ExpressionEvaluator(string exp)
         {
+            operatorStack.Clear();
+            numberStack.Clear();
+            numBuilder.Clear();
             for (int i = 0; i < exp.Length; i++)
             {
                 if (operators.Contains(exp[i]))
@@ -82,7 +85,7 @@ namespace Arithmetic
                     while (i != exp.Length && digits.Contains(exp[i]))
                         numBuilder.Append(exp[i++]);
 
-                    numberStack.Push(Convert.ToDouble(numBuilder.ToString()));
+                    numberStack.Push(Convert.ToDouble(numBuilder.ToString(), CultureInfo.InvariantCulture));
                     numBuilder.Clear();
                     // The inner loop stops one past the number, so stepping back keeps the for
                     // increment from skipping that character.
