@@ -16,6 +16,8 @@ namespace Arithmetic
     {
         EntryDataStoreI mDataStore;
         double[] testValues;
+        IDataEnumeratorTemplateV2<float> mLastEnum;
+        long mStartPos;
 
         const int testNumber = 25;
         const int loop = 4;
@@ -49,14 +51,15 @@ namespace Arithmetic
 
         public void Reset()
         {
-            this.GetEnumerator.Reset();
+            if (mLastEnum != null)
+                mLastEnum.Reset();
         }
 
         //----------------------------------------------------------------------------
 
         public void StartLocation(long pos)
         {
-            this.GetEnumerator.JumpTo(pos);
+            mStartPos = pos;
         }
 
         //----------------------------------------------------------------------------
@@ -90,7 +93,7 @@ namespace Arithmetic
 
         public IDataEnumeratorTemplateV2<float> GetEnumerator
         {
-            // Each read fetches the last record and asks for an enumerator from offset 0 again. It
+            // Each read fetches the last record and asks for an enumerator from the start location again. It
             // returns null when the store has no record.
             get
             {
@@ -105,6 +108,9 @@ namespace Arithmetic
                 var dataManager = record.GetHardWareChannelData(hData, ObjectCreationE.Open_CreateE);
 
                 var dataEnum = dataManager.GetFloatEnumerator(null, 0, RecordVChannelIndex.Default);
+                if (dataEnum != null && mStartPos != 0)
+                    dataEnum.JumpTo(mStartPos);
+                mLastEnum = dataEnum;
                 return dataEnum;
             }
         }
