@@ -113,8 +113,14 @@ namespace Arithmetic
 
                 if (value.IsDynamic)
                 {
-                    // Adding the same variable name twice throws, because Dictionary.Add rejects
-                    // duplicate keys.
+                    // A variable name that appears again reuses the node already recorded for it,
+                    // so every occurrence is updated together.
+                    IArithmeticBase existing;
+                    if (tokens.Variables.TryGetValue(token.Content, out existing))
+                    {
+                        tokens.Values.Enqueue(existing);
+                        continue;
+                    }
                     tokens.Variables.Add(token.Content, value);
                 }
                 tokens.Values.Enqueue(value);
