@@ -29,7 +29,7 @@ namespace Arithmetic.RPN
             if (this.Count < 1)
                 throw new ArgumentNullException();
             var obj = this.items.Last();
-            this.items.Remove(obj);
+            this.items.RemoveAt(this.items.Count - 1);
             return obj;
         }
     }
