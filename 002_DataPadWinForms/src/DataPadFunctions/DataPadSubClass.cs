@@ -164,8 +164,8 @@ namespace DataPadWinForms.DataPadFunctions
         {
             string[] s = new string[3];
             FunctionBase f = functions.GetFunction(ClassID, FunctionID);
-            // f is not null-checked; an unknown ClassID/FunctionID pair throws here.
-            if (f.ClassID == ClassBase.ClassIDE.OFF_ID)
+            // An unknown ClassID/FunctionID pair is shown as OFF.
+            if ((f == null) || (f.ClassID == ClassBase.ClassIDE.OFF_ID))
             {
                 s[0] = "OFF";
                 s[1] = "";
