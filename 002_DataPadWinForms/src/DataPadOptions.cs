@@ -130,7 +130,7 @@ namespace DataPadWinForms {
         private bool CheckClass(int index) {
             // Returns false for a negative index or a class with no functions, which would leave
             // nothing to list or select.
-            if ((mDataPadNS.DataPadFunctions.ClassList.Count < index) ||
+            if ((mDataPadNS.DataPadFunctions.ClassList.Count <= index) ||
                 (index < 0) ||
                 (mDataPadNS.DataPadFunctions.ClassList[index].FunctionCount < 1)) {
                 return false;
