@@ -253,6 +253,7 @@ namespace C4DSerialLib
                         controller.AddToBuffer("Try again....................n");
                         controller.Disconnect();
                         controller = new Controller();
+                        chanList = null;
                     }
 
                     if (chanList != null && chanList.SerialChannelCount > 0)
