@@ -81,8 +81,17 @@ namespace InterfaceFactoryNS.Interfaces
 
         public override T GetSampleV2(long index)
         { // the checking is done in the sub classes - using the '[]' will require checking to be here should not impact operation
-            // Reads Current at the cursor, so the index argument is ignored.
-            return (T)Convert.ChangeType(Current, typeof(T));
+            // Moves the cursor to index, reads Current there, then restores the cursor.
+            var saved = position;
+            position = index;
+            try
+            {
+                return (T)Convert.ChangeType(Current, typeof(T));
+            }
+            finally
+            {
+                position = saved;
+            }
         }
 
         public override Object Current
