@@ -87,7 +87,7 @@ namespace InterfaceFactoryNS.QuickSetSettings
         ///<summary>Initializes to mDefault value</summary>
         public void Reset()
         {
-            mCurrentValue = mDefaultValue;
+            SetValue(mDefaultValue);
         }
 
         private Object DeepCopyObject(Object object2Clone)
