@@ -337,9 +337,9 @@ namespace InterfaceFactoryNS.QuickSetSettings
         public ushort GetUInt16()
         {
             bool worked;
-            // Unboxing straight to ushort throws InvalidCastException when the boxed result is an
-            // int, as it is in the failure path of GetNumberType.
-            ushort convert = (ushort)GetNumberType(typeof(ushort), out worked);
+            // The result is kept boxed, since the failure path of GetNumberType returns a boxed
+            // int rather than a ushort.
+            object convert = GetNumberType(typeof(ushort), out worked);
 
             if (mValue.GetType().IsGenericType)
                 return (mValue as IDataMType).GetUInt16();
