@@ -455,7 +455,7 @@ namespace InterfaceFactoryNS.QuickSetSettings
                 bool typeMatch = foundObject.GetType() == quickSetCode.Value.GetType();
                 if (!typeMatch)
                 {
-                    typeMatch = foundObject.GetType().GetGenericTypeDefinition() == typeof(DataMType<>) ;
+                    typeMatch = foundObject.GetType().IsGenericType && foundObject.GetType().GetGenericTypeDefinition() == typeof(DataMType<>) ;
                 }
                 if (typeMatch)
                     return true;
