@@ -230,6 +230,7 @@ namespace DataStore.DataBlock
                 return false;
             }
             mDataBlock.Add(dataBlock);
+            TotalNumberOfSamplesCached = -1;
             _rwLocker.ExitWriteLock();
             return true;
         }
@@ -574,11 +575,11 @@ namespace DataStore.DataBlock
         {
             if (file.AreWeWriting == true)
             {
-                _rwLocker.EnterWriteLock();
+                _rwLocker.EnterReadLock();
             }
             else
             {
-                _rwLocker.EnterReadLock();
+                _rwLocker.EnterWriteLock();
                 // Loading replaces blocks, so the cached total is cleared.
                 TotalNumberOfSamplesCached = -1;   
             }
@@ -595,7 +596,7 @@ namespace DataStore.DataBlock
                     IDataBlock temp = CreateNewBlock(mDataType.Value);
                     temp.ImportOrExportDataWithVersion(file);
                     // When loading, blocks past the current count are appended and blocks within
-                    // it are replaced. Existing blocks beyond the loaded count stay in the list.
+                    // it are replaced. Existing blocks beyond the loaded count are removed after the loop.
                     if (i >= mDataBlock.Count)
                     {
                         mDataBlock.Add(temp);
@@ -606,15 +607,19 @@ namespace DataStore.DataBlock
                     }
                 }
             }
+            if (file.AreWeWriting == false && mDataBlock.Count > numberOfDataBlocks)
+            {
+                mDataBlock.RemoveRange(numberOfDataBlocks, mDataBlock.Count - numberOfDataBlocks);
+            }
             HardwareUnits.ImportOrExportDataWithVersion(file); 
 
             if (file.AreWeWriting == true)
             {
-                _rwLocker.ExitWriteLock();
+                _rwLocker.ExitReadLock();
             }
             else
             {
-                _rwLocker.ExitReadLock();
+                _rwLocker.ExitWriteLock();
             }
             return true;
         }
