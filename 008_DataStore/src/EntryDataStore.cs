@@ -253,8 +253,8 @@ namespace DataStore
                     {
                         RawDataLayout.ChannelLayout channel = layout.CurrentRecordLayout[record].Channels[chan];
                         channel.RecordChannel = new RecordVChannelIndex(record, chanList.GetChanAtIndex(chan));
-                        // A channel with no hardware data gets a null enumerator and speed -1, and
-                        // the text export later reads that enumerator without a check.
+                        // A channel with no hardware data gets a null enumerator and speed -1, which
+                        // the text export has to allow for.
                         channel.Channel = this.GetDataForChannel(new RecordVChannelIndex(record, chanList.GetChanAtIndex(chan)), DataReturnType.DataPlusUnits, out channel.mSpeed, channel.mStartPoint);
                     }
                 }
@@ -273,8 +273,8 @@ namespace DataStore
                         channel = record.GetHardWareChannelData(chanInfo.HardWareChannelNumber, ObjectCreationE.Open_ExistingE);
                     }
                 }
-                // Throws if the channel has no hardware data block, as channel stays null then.
-                return channel.RecordStartTime;
+                // A channel with no hardware data block has no start time of its own.
+                return channel != null ? channel.RecordStartTime : DateTime.MinValue;
             }
 
             protected override bool ImportOrExportTextV2(ITxtAccessEQ file)
@@ -314,7 +314,7 @@ namespace DataStore
                             #region Header information.
                             // The row count is the first channel's sample count; the others are
                             // read in step with it.
-                            long lc = array[0].Channel.TotalNumberOfSamples();
+                            long lc = array[0].Channel != null ? array[0].Channel.TotalNumberOfSamples() : 0;
                             if (myRecordSLayoutI.HeaderColumn)
                             {
                                 file.TxtCommentWithSpace("Scan");
@@ -364,7 +364,8 @@ namespace DataStore
                                     {
                                         // The mask is indexed by virtual channel number, matching
                                         // the "Channel n" header columns that count from 1.
-                                        if (myRecordSLayoutI.ChannelArrary[(int)channelLayout.RecordChannel.Channel.Value])
+                                        int maskIndex = (int)channelLayout.RecordChannel.Channel.Value;
+                                        if (maskIndex < myRecordSLayoutI.ChannelArrary.Length && myRecordSLayoutI.ChannelArrary[maskIndex])
                                         {
                                             if (write)
                                             {
