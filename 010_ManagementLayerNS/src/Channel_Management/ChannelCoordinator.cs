@@ -361,7 +361,7 @@ namespace ManagementLayerNS.Channel_Management
 
             if (mManagementObject.IeCorderLayer != null && mManagementObject.IeCorderLayer.HardWareSelector != null && mManagementObject.IeCorderLayer.RunningSettings != null)
             {
-                deviceInfo = mManagementObject.IeCorderLayer.HardWareSelector.GetDeviceInterface().ConnectedDevice;
+                deviceInfo = mManagementObject.IeCorderLayer.HardWareSelector.GetDeviceInterface()?.ConnectedDevice;
             }
             else
             {
