@@ -90,12 +90,11 @@ namespace ManagementLayerNS
         }
 
         /// <summary>
-        /// mRunCmd is shared with RunCommand, so a second call before the thread reads it can
-        /// change which macro runs.
+        /// Each thread runs the macro passed to its own call.
         /// </summary>
         public void RunOnThreadMacro(string macroToRun)
         {
-            var t1 = new System.Threading.Thread(Runread);
+            var t1 = new System.Threading.Thread(() => Runread(macroToRun));
             mRunCmd = macroToRun;
             t1.Start();
         }
@@ -118,9 +117,9 @@ namespace ManagementLayerNS
         /// <summary>
         /// Only failures are reported; success produces no output.
         /// </summary>
-        private void Runread()
+        private void Runread(string macroToRun)
         {
-            var macroResult = RunScript(mRunCmd);
+            var macroResult = RunScript(macroToRun);
             if (!macroResult.MacroSuccessed)
             {
                 ErrorDectected(macroResult.Error);
@@ -161,7 +160,7 @@ namespace ManagementLayerNS
        /// <summary>
        /// The file name is the text between the first parentheses, then between the first pair of
        /// single quotes, URL-unescaped. For example "result = Command.OpenFile('a%20b.dat')" gives
-       /// "a b.dat". Input without both parentheses and quotes throws IndexOutOfRangeException.
+       /// "a b.dat". Input without both parentheses and quotes gives a failed result.
        /// </summary>
        private  MacroResult   RunScript(string code)
         {
@@ -171,7 +170,13 @@ namespace ManagementLayerNS
                 // Late-bound call, so a missing CloverCommands method throws
                 // RuntimeBinderException when the call runs.
                 dynamic commands = cloverCommands;
-                string fileName = Uri.UnescapeDataString(code.Split('(', ')')[1].Split('\'', '\'')[1]);
+                string[] args = code.Split('(', ')');
+                string[] quoted = args.Length > 1 ? args[1].Split('\'', '\'') : new string[0];
+                if (quoted.Length < 2)
+                {
+                    return new MacroResult("Macro argument not found");
+                }
+                string fileName = Uri.UnescapeDataString(quoted[1]);
                 if (code.Contains("result = Command.OpenFile("))
                 {
                     result = commands.OpenFile(fileName);
