@@ -1216,7 +1216,7 @@ namespace ManagementLayerNS
                 // The result code is not checked. The speed comes from the channel's hardware
                 // block.
                 GetHardWareData(rChan, out var record, out var chanData, out var hChannel);
-                speed = hChannel.SamplingSpeed;
+                speed = hChannel?.SamplingSpeed ?? speed;
                 return _myCalculationsManager.GetEnumerator();
             }
 
@@ -1319,6 +1319,8 @@ namespace ManagementLayerNS
 
             // 1 based measured from start point (1 based), read one too see if the Sample is valid,bad interface 
             var dataEnumerator = GetDataForChannelFromPoint(rChan, out var speed, info.MarkerSample + 1);
+            if (dataEnumerator == null)
+                return false;
             // Marker time is the sample number times the interval. Example: sample 250 at 0.001 s
             // is 0.25 s.
             yValue = dataEnumerator.GetSampleV2(info.MarkerSample);
