@@ -151,11 +151,13 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
             }
             else if (mouseAction == MouseAction.Add2Selection)
             {
-                ChartTableLayoutPanel.AddExtraChannelSelection(RChannel.Channel);
+                if (ChartTableLayoutPanel != null)
+                    ChartTableLayoutPanel.AddExtraChannelSelection(RChannel.Channel);
             }
             else if (mouseAction == MouseAction.ReDrawSelection)
             {
-                ChartTableLayoutPanel.UpdateSelectionSelections(RChannel.Channel,false);
+                if (ChartTableLayoutPanel != null)
+                    ChartTableLayoutPanel.UpdateSelectionSelections(RChannel.Channel,false);
             }
             else if (mouseAction == MouseAction.SelectionMade)
             {
@@ -163,7 +165,8 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
                 // The selection spans the X values at press and release. It is handed to the
                 // shared layout so all channels can show it.
                 SelectionV2C selnew = new SelectionV2C(RChannel, s.DownXPointValue, s.UpXPointValue);
-                ChartTableLayoutPanel.SetSelections(selnew);
+                if (ChartTableLayoutPanel != null)
+                    ChartTableLayoutPanel.SetSelections(selnew);
             }
             else
                 base.MouseMovedDelegate(mouseAction, newLocation);
