@@ -775,8 +775,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
         /// </summary>
         private void SetUpNewGraph()
         {
-            // SetUpNewGraphCommon calls SuspendLayout again, but this method resumes layout only
-            // once.
+            // SetUpNewGraphCommon calls SuspendLayout again, so this method resumes layout twice.
             SuspendLayout();
 
             Chart chart = SetUpNewGraphCommon();
@@ -822,6 +821,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
                 if (channe != null)
                     UpdateChannel(channe);
             }
+            ResumeLayout();
             ResumeLayout();
         }
 
@@ -1289,9 +1289,10 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
                 DBug.AssertException(IssueLevelE.AssertException, except);
             }
 
-            // This resume also runs when the loop threw and the in-try resume calls were skipped,
-            // so the series is never left suspended after an exception.
+            // These resumes also run when the loop threw and the in-try resume calls were skipped,
+            // so neither the series nor the series collection is left suspended after an exception.
             chart.Series[seriesName].Points.ResumeUpdates();
+            chart.Series.ResumeUpdates();
             return totalTimeUsed;
         }
 
