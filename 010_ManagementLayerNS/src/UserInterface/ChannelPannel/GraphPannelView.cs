@@ -660,7 +660,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
                 {
                     if ((points.Points.Count == i + 1) || (i == 0))
                     {
-                        index2 = i;
+                        index2 = decimation * i;
                         break;
                     }
 
