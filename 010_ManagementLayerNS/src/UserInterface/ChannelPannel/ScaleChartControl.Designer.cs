@@ -30,15 +30,15 @@ partial class ScaleChartControl
         this.tableLayoutPanel1.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
         this.tableLayoutPanel1.ColumnCount = 1;
         this.tableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
-        this.tableLayoutPanel1.Controls.Add(this.IncreaseButton, 0, 1);
-        this.tableLayoutPanel1.Controls.Add(this.DecreaseButton, 0, 2);
+        this.tableLayoutPanel1.Controls.Add(this.IncreaseButton, 0, 2);
+        this.tableLayoutPanel1.Controls.Add(this.DecreaseButton, 0, 3);
         this.tableLayoutPanel1.Controls.Add(this.orientedTextLabel1, 0, 1);
         this.tableLayoutPanel1.Controls.Add(this.MenuButton, 0, 0);
         this.tableLayoutPanel1.Dock = System.Windows.Forms.DockStyle.Fill;
         this.tableLayoutPanel1.Location = new System.Drawing.Point(0, 0);
         this.tableLayoutPanel1.Margin = new System.Windows.Forms.Padding(0);
         this.tableLayoutPanel1.Name = "tableLayoutPanel1";
-        this.tableLayoutPanel1.RowCount = 3;
+        this.tableLayoutPanel1.RowCount = 4;
         this.tableLayoutPanel1.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 40F));
         this.tableLayoutPanel1.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 100F));
         this.tableLayoutPanel1.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 20F));
