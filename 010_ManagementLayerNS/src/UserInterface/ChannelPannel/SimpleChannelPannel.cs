@@ -39,8 +39,10 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
 
         public void SetStorageInPutAmp(IManagementObjectCollection storage, RecordVChannelIndex rchan, IVirtualUnits units, DisplayModeE diaplayMode)
         {
-            SetStorage(storage, rchan, diaplayMode);
+            UpdateChannelState(MouseMovedDelegate, storage, units, rchan, null, diaplayMode);
+            chartView1.SetCallBack(MouseMovedDelegate, this);
             partScaleChartControl1.SetUnits(this, diaplayMode);
+            partScaleChartControl1.UseCallBackInsteadofNotificationCenter(UpdateGraph);
         }
 
         public void UpdateDisplayMode(DisplayModeE diaplayMode)
