@@ -49,6 +49,7 @@ namespace ManagementLayerNS.UserInterface.Controls
             MyLabel.Text = LabelName;
 
             TrackBarSetup();
+            MyNumberBox.ValueChanged += new System.EventHandler(NumberBox_ValueChanged);
         }
 
         /// <summary>
