@@ -176,7 +176,8 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
                 FrontEndPanel.Controls.Add(new ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier.InputAmp_ecorder(
                     this.mEDAQDevice, mHardwareChan, UpdateHardWare, this.mManagementObject));
             }
-            mEDAQDevice.HardwareCapabilitiesInterface.InputAnalogCount();
+            if (mEDAQDevice != null)
+                mEDAQDevice.HardwareCapabilitiesInterface.InputAnalogCount();
 
             //// Buttons to go right, and left are disabled of we are at the limits.
             GoLeftButton.Enabled = !mHardWareChannelArray.FirstHardWareChannel(mHardwareChan);
