@@ -48,6 +48,7 @@ namespace ManagementLayerNS.UserInterface.Windows
 	private bool UpdatingGraticule;
 	private bool General_CheckBoxSetup;
     private bool _SettingUpGrid;
+    private bool mChannelSettingsPlayedBack;
 	
 	
 
@@ -437,7 +438,7 @@ namespace ManagementLayerNS.UserInterface.Windows
 
             // A single click opens the combo list. The current cell must be set first so that
             // BeginEdit creates the editing control on this cell.
-            if ((e.ColumnIndex == DataSourceID) || (ColourID == e.ColumnIndex) || (StyleID == e.ColumnIndex))
+            if (((e.ColumnIndex == DataSourceID) || (ColourID == e.ColumnIndex) || (StyleID == e.ColumnIndex)) && (e.RowIndex >= 0))
             {
                 DataGridViewComboBoxCell cell = (DataGridViewComboBoxCell)channelDataGridView[e.ColumnIndex, e.RowIndex];
                 channelDataGridView.CurrentCell = cell; // Must set current cell or wrong item gets focus...
@@ -638,6 +639,13 @@ namespace ManagementLayerNS.UserInterface.Windows
 		if ((mSavedSate != null) && (DialogResult != DialogResult.OK))
                 mDisplaySetting.PlayBackState(mSavedSate);
 
+        // Channel settings are restored too, unless Cancel has already done so.
+        if ((DialogResult != DialogResult.OK) && (mChannelCoordinator != null) && !mChannelSettingsPlayedBack)
+        {
+            mChannelCoordinator.PlayBackGlobalChannelSettings();
+            mChannelSettingsPlayedBack = true;
+        }
+
         // Other listeners learn of a channel-count change only on OK, with the new count as the
         // payload.
         if ((DialogResult == DialogResult.OK) && (mStartTotalVirtualChan != mChannelCoordinator.GetRecordInfo.ChannelCount()))
@@ -669,6 +677,7 @@ namespace ManagementLayerNS.UserInterface.Windows
         // Channel settings are restored here. OnFormClosing then restores the display settings and
         // the channel count.
         mChannelCoordinator.PlayBackGlobalChannelSettings();
+        mChannelSettingsPlayedBack = true;
 		this.Close();
 	}
 
