@@ -423,14 +423,14 @@ namespace ManagementLayerNS.UserInterface.Windows
         rightSeries.MarkerStyle = showPointsCheckBox.Checked ? MarkerStyle.Circle : MarkerStyle.None;
         rightSeries.Points.Clear();
         rightSeries.ChartType = GetLineType();
-        rightSeries.MarkerColor = rightSeries.ChartType == SeriesChartType.Point ? LeftColor() : Color.Green;
+        rightSeries.MarkerColor = rightSeries.ChartType == SeriesChartType.Point ? RightColor() : Color.Green;
       }
       if (leftSeries is object)
       {
         leftSeries.MarkerStyle = showPointsCheckBox.Checked ? MarkerStyle.Circle : MarkerStyle.None;
         leftSeries.Points.Clear();
         leftSeries.ChartType = GetLineType();
-        leftSeries.MarkerColor = leftSeries.ChartType == SeriesChartType.Point ? RightColor() : Color.Green;
+        leftSeries.MarkerColor = leftSeries.ChartType == SeriesChartType.Point ? LeftColor() : Color.Green;
       }
 
       //-- Plot Data -------------------------------------------
