@@ -203,7 +203,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
                 ModeComboBox.Items.Add(OutPut_StimularSettings.ModeStrings[i]);
 
             int index = (int)mMode;
-            if (ModeComboBox.Items.Count < index || (index) < 0)
+            if (ModeComboBox.Items.Count <= index || (index) < 0)
             {
                 DebugAssertError.Assert0EventMessage(EventE.UserInterfaceE, IssueLevelE.WarningE, "Stimulator::SetUp_BaseMode tried to set/get a bad index.");
             }
