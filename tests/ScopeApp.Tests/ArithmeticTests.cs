@@ -16,6 +16,12 @@ public class ArithmeticTests
         Assert.Equal(100, samples.TotalNumberOfSamples());
         Assert.Equal(23.5f, samples.GetSampleAndMove());
         Assert.Equal(25.5f, samples.GetSampleAndMove());
+
+        // A variable used twice is one value; the operands pop in their own order.
+        var twice = new CalculationsManager<float>("T - 2 * T");
+        Assert.True(twice.Build());
+        twice.UpdateVariables("T", 3);
+        Assert.Equal("-3", twice.Calulcation());
     }
 
     [Fact]

@@ -59,6 +59,9 @@ public class DataStoreTests
         Assert.Equal("Pressure", loaded.GlobalSettingForChannels.ChannelGlobalSetting(new VirtualChannelIndex(1)).ChannelNames);
         Assert.Equal(1, loaded.NumberOfRecords);
         Assert.Equal(ch0.Select(v => (float)v), Samples(loaded, 0));
+        // A long scan's chart reads it in means of 5 samples: 0, 0.5, 1, 1.5 and 2 give 1.
+        var data = loaded.GetRecord(0).GetHardWareChannelData(new HardwareClientChannelIndex(0), ObjectCreationE.Open_ExistingE);
+        Assert.Equal(1f, new EnumeratorDecimation(data.GetFloatEnumerator(null, 0, RecordVChannelIndex.Default), 5).GetSample(0));
         Assert.Equal(new float[] { -1, 2.25f, 3 }, Samples(loaded, 1));
         Assert.Equal(new HardwareClientChannelIndex(1), loaded.GetRecord(0).GetChannelInfo(new VirtualChannelIndex(1), ObjectCreationE.Open_ExistingE).HardWareChannelNumber);
         Assert.Equal("First scan", loaded.GetRecord(0).ScanSettings.PageName);

@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using InterfaceFactoryNS;
@@ -136,17 +137,26 @@ public class MainWindowJobTests : IDisposable
             Assert.NotEmpty(grids());
             Assert.All(grids(), Assert.False);
 
-            // The dialog opened again still shows 3, and the next scan records 3.
+            // The dialog opened again still shows 3, and the next scan records 3. A click on the
+            // Colour header opens nothing, and a name typed there is put back when the title bar closes it.
             decimal shown = 0;
+            Exception headerClick = null;
+            var channels = new ChannelCoordinator(window.Collection, RecordIndex.DefaultSettingsRecord);
+            string name = channels.GlobalChannelSettings(new VirtualChannelIndex(0)).ChannelNames;
             window.Answer = dialog =>
             {
                 if (!(dialog is DisplaySettings_Sweeps)) return false;
                 shown = Find<NumericUpDown>(dialog, "channelsPicker").Value;
-                Find<Button>(dialog, "OKButton").PerformClick();
+                var grid = Find<DataGridView>(dialog, "channelDataGridView");
+                headerClick = Record.Exception(() => dialog.GetType().GetMethod("channelDataGridView_CellClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { grid, new DataGridViewCellEventArgs(4, -1) }));
+                grid[2, 0].Value = "Renamed";
+                dialog.Close();
                 return true;
             };
             window.Run("DisplaySettingToolStripMenuItem_Click", null, EventArgs.Empty);
             Assert.Equal(3, shown);
+            Assert.Null(headerClick);
+            Assert.Equal(name, channels.GlobalChannelSettings(new VirtualChannelIndex(0)).ChannelNames);
             var file = window.Collection.StoragetLayer;
             mBackEnd.SetSweep(12, 200);   // 0.2 s at 1000/s: the scan is over before the window closes
             window.Run("StartStripButton_Click", null, EventArgs.Empty);

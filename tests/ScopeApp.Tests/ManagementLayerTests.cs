@@ -173,6 +173,8 @@ public class ManagementLayerTests : IDisposable
         Assert.Equal(file, Layer.CurrentFileName());
         Assert.Equal(50, Samples(Layer.GetRecord(new RecordIndex(0)), 0).Length);
         Assert.Equal(second, Samples(Layer.GetRecord(new RecordIndex(1)), 0));
+        // A command with no argument fails rather than throwing.
+        Assert.False(macros.RunCommand("result = Command.Beep", out error));
     }
 
     [Fact]
