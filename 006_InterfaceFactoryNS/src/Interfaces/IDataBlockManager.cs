@@ -53,6 +53,6 @@ namespace InterfaceFactoryNS.Interfaces
         /// </summary>
         void SamplesRead(long read);
         long UnReadCount { get; }
-        bool IsEmpty { get; }
+        bool HasUnreadSamples { get; }
     }
 }

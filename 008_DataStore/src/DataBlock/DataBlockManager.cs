@@ -286,7 +286,7 @@ namespace DataStore.DataBlock
             }
 
             // The loop keeps filling blocks, opening a new one each time the current block fills.
-            while(samples.IsEmpty == true)
+            while(samples.HasUnreadSamples == true)
             {
                 if(lastBlock.DataStoreFull)
                 {

@@ -53,9 +53,9 @@ namespace DataStore.DataBlock
         }
 
         /// <summary>
-        /// This is true while samples are still unread, not when the buffer is empty.
+        /// True while samples are still unread.
         /// </summary>
-        public bool IsEmpty { get { return (_mReadCounter != mNewData.Length); } }
+        public bool HasUnreadSamples { get { return (_mReadCounter != mNewData.Length); } }
 
         /// <summary>
         /// Returns the sample buffer and the range that can be read next
