@@ -95,7 +95,7 @@ namespace Arithmetic
                     {
                         // Parsed as float and cast through object, so this only succeeds when T is
                         // float; any other T throws an invalid cast at this point.
-                        Values.Enqueue(new Constant<T>((T) (object) value));
+                        Values.Push(new Constant<T>((T) (object) value));
                     }
                     Index++;
                     continue;

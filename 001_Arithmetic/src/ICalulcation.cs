@@ -95,7 +95,7 @@ namespace Arithmetic
 
                 if (value.AmIAVirtualChannel)
                 {
-                    tokens.Values.Enqueue(value);
+                    tokens.Values.Push(value);
                     continue;
                 }
 
@@ -118,12 +118,12 @@ namespace Arithmetic
                     IArithmeticBase existing;
                     if (tokens.Variables.TryGetValue(token.Content, out existing))
                     {
-                        tokens.Values.Enqueue(existing);
+                        tokens.Values.Push(existing);
                         continue;
                     }
                     tokens.Variables.Add(token.Content, value);
                 }
-                tokens.Values.Enqueue(value);
+                tokens.Values.Push(value);
                 continue;
 
             }

@@ -37,21 +37,21 @@ namespace C4DSerialLib
         /// Matching ignores case; an unknown string falls back to Normal and logs at high level
         /// instead of throwing.
         /// </summary>
-        public void DetectHeadType(string sysGainHeadExist)
+        public void DetectHeadType(string headTypeName)
         {
-            if (sysGainHeadExist.Equals(Head_ET128, System.StringComparison.CurrentCultureIgnoreCase))
+            if (headTypeName.Equals(Head_ET128, System.StringComparison.CurrentCultureIgnoreCase))
             {
                 ChannelType = HeadType.ET128;
             }
-            else if (sysGainHeadExist.Equals(Head_EA010, System.StringComparison.CurrentCultureIgnoreCase))
+            else if (headTypeName.Equals(Head_EA010, System.StringComparison.CurrentCultureIgnoreCase))
             {
                 ChannelType = HeadType.EA010;
             }
-            else if (sysGainHeadExist.Equals(Head_EA025, System.StringComparison.CurrentCultureIgnoreCase))
+            else if (headTypeName.Equals(Head_EA025, System.StringComparison.CurrentCultureIgnoreCase))
             {
                 ChannelType = HeadType.EA025;
             }
-            else if (sysGainHeadExist.Equals(Head_Normal, System.StringComparison.CurrentCultureIgnoreCase))
+            else if (headTypeName.Equals(Head_Normal, System.StringComparison.CurrentCultureIgnoreCase))
             {
                 ChannelType = HeadType.Normal;
             }

@@ -218,9 +218,9 @@ namespace HardWareSettings
         }
 
         // Setter/Getter ACCoupling
-        public void SetACCouplingEnabled(HardwareClientChannelIndex channel, bool antiAliasOn)
+        public void SetACCouplingEnabled(HardwareClientChannelIndex channel, bool acCouplingOn)
         {
-            GetSettings(channel).SetParameters(QuickSetHardWareKey.ACCouplingEnabled, antiAliasOn);
+            GetSettings(channel).SetParameters(QuickSetHardWareKey.ACCouplingEnabled, acCouplingOn);
         }
 
         public bool GetACCouplingEnabled(HardwareClientChannelIndex channel)
@@ -280,18 +280,18 @@ namespace HardWareSettings
             return (ulong)(GetSettings(channel).GetParameters(QuickSetHardWareKey.C4D_OffSetPercent, false));
         }
        
-        public void C4D_SetFilterFreqencyIndex(HardwareClientChannelIndex channel, uint offset)
+        public void C4D_SetFilterFreqencyIndex(HardwareClientChannelIndex channel, uint frequencyIndex)
         {
-            GetSettings(channel).SetParameters(QuickSetHardWareKey.FilterFreqValue, offset);
+            GetSettings(channel).SetParameters(QuickSetHardWareKey.FilterFreqValue, frequencyIndex);
         }
         public uint C4D_GetFilterFreqencyIndex(HardwareClientChannelIndex channel)
         {
             return (uint)(GetSettings(channel).GetParameters(QuickSetHardWareKey.FilterFreqValue, false));
         }       
 
-        public void C4D_SetExcitationAmplitudPercent(HardwareClientChannelIndex channel, float offset)
+        public void C4D_SetExcitationAmplitudPercent(HardwareClientChannelIndex channel, float amplitudePercent)
         {
-            GetSettings(channel).SetParameters(QuickSetHardWareKey.C4D_ExcitationAmplitudePercent, offset);
+            GetSettings(channel).SetParameters(QuickSetHardWareKey.C4D_ExcitationAmplitudePercent, amplitudePercent);
         }
         public float C4D_GetExcitationAmplitudePercent(HardwareClientChannelIndex channel)
         {
@@ -299,18 +299,18 @@ namespace HardWareSettings
         }
      
         // ExcitationFrequencyValue:
-        public void C4D_SetExcitationFrequencyValue(HardwareClientChannelIndex channel, float offset)
+        public void C4D_SetExcitationFrequencyValue(HardwareClientChannelIndex channel, float frequency)
         {
-            GetSettings(channel).SetParameters(QuickSetHardWareKey.C4D_ExcitationFrequencyValue, offset);
+            GetSettings(channel).SetParameters(QuickSetHardWareKey.C4D_ExcitationFrequencyValue, frequency);
         }
         public float C4D_GetExcitationFrequencyValue(HardwareClientChannelIndex channel)
         {
             return (float)(GetSettings(channel).GetParameters(QuickSetHardWareKey.C4D_ExcitationFrequencyValue, false));
         }
         // Gain
-        public void C4D_SetHeadStageGainEnabled(HardwareClientChannelIndex channel, bool offset)
+        public void C4D_SetHeadStageGainEnabled(HardwareClientChannelIndex channel, bool enabled)
         {
-            GetSettings(channel).SetParameters(QuickSetHardWareKey.C4D_HeadStageGainEnabled, offset);
+            GetSettings(channel).SetParameters(QuickSetHardWareKey.C4D_HeadStageGainEnabled, enabled);
         }
         public bool C4D_GetHeadStageGainEnabled(HardwareClientChannelIndex channel)
         {

@@ -262,16 +262,16 @@ namespace DataStore
             UInt32 uspersample = block.SamplingSpeed.usPerSample;
             timespan = new TimeSpan(uspersample * 10);
             System.Globalization.CultureInfo ci = System.Globalization.CultureInfo.InvariantCulture;
-            bool firstTime = false;
+            bool startSet = false;
             if (mTableDataPoints != null)
             {
                 
                 foreach (var x in enumerator2)
                 {
           
-                    if (!firstTime)
+                    if (!startSet)
                     {
-                        firstTime = true;
+                        startSet = true;
                         start = startDataTime;
                     }
 

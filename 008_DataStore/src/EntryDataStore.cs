@@ -809,10 +809,10 @@ namespace DataStore
                     // end-of-data marker written on save ends loading here.
                     while (notEnd && guidCheck == SettingsBlockMarker)
                     {
-                        long FilePosition;
+                        long blockSize;
                         ushort FileSettingsVersionPtr;
                         string pGUIDOutPtr;
-                        FileManagementBase.PeakAtFile(this.mFileAccessEQ, out FilePosition, out FileSettingsVersionPtr, out pGUIDOutPtr);
+                        FileManagementBase.PeakAtFile(this.mFileAccessEQ, out blockSize, out FileSettingsVersionPtr, out pGUIDOutPtr);
 
                         foreach (IFileManagementBase tempObj in array)
                         {

@@ -115,7 +115,7 @@ namespace LanguageSupportNS
         /// Inverse of MenuIndex2DiskIndex. For an unsupported language it returns the position of
         /// the nearest enabled language before it, or -1 when there is none.
         /// </summary>
-        public int DiskIndex2MenuIndex(int menuIdex)
+        public int DiskIndex2MenuIndex(int diskIndex)
         {
             var count = -1;
 
@@ -126,7 +126,7 @@ namespace LanguageSupportNS
                     count++;
                 }
 
-                if (a == menuIdex)
+                if (a == diskIndex)
                 {
                     return count;
                 }

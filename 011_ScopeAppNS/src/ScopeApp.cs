@@ -327,7 +327,7 @@ namespace ScopeAppNS
             int count = 0;                      // sequent - incrementing counter for points using postive/negative deriv1.
 
             double d1;
-            double smooth = 0;
+            double prevSlope = 0;
             List<int> starts = new List<int>();
 
             // extra code for the sweeps_pro, ignore very noisy signals. noisy signals give many false positive peaks
@@ -367,9 +367,9 @@ namespace ScopeAppNS
                     d1 /= merge;
                 }
 
-                // Both this stride's slope and the previous stride's slope (held in smooth) must
+                // Both this stride's slope and the previous stride's slope (held in prevSlope) must
                 // point in the peak direction for the run to grow.
-                if (isPos ? ((d1 > 0) && (smooth > 0)) : ((d1 < 0) && (smooth < 0))) // detecting a peak count all the points toward the peak , count. 
+                if (isPos ? ((d1 > 0) && (prevSlope > 0)) : ((d1 < 0) && (prevSlope < 0))) // detecting a peak count all the points toward the peak , count. 
                     ++count;
                 else
                 {
@@ -397,8 +397,7 @@ namespace ScopeAppNS
                     }
                 }
 
-                // smooth holds the previous stride's slope, not smoothed data.
-                smooth = d1;                                // d1 may be deriv1[idx], or an avg of deriv1[idx] and some other points. 
+                prevSlope = d1;                                // d1 may be deriv1[idx], or an avg of deriv1[idx] and some other points. 
             }
 
             return starts;
@@ -1679,10 +1678,10 @@ namespace ScopeAppNS
         void SetupScopeMenus()
         {
 
-            bool dontSubtractBackground = ((QuickSetCode<ScopeSettings_QuickSetKey>)mScopeQuickSetSettings.GetParameters(ScopeSettings_QuickSetKey.SubtractionPageEnabled)).GetBool();
+            bool subtractionEnabled = ((QuickSetCode<ScopeSettings_QuickSetKey>)mScopeQuickSetSettings.GetParameters(ScopeSettings_QuickSetKey.SubtractionPageEnabled)).GetBool();
 
-            dontSubtractBackgroundToolStripMenuItem.Text = dontSubtractBackground ? "&Don't Subtract Background" : "&Subtract Background";
-            dontSubtractBackgroundToolStripMenuItem.Tag = dontSubtractBackground;
+            dontSubtractBackgroundToolStripMenuItem.Text = subtractionEnabled ? "&Don't Subtract Background" : "&Subtract Background";
+            dontSubtractBackgroundToolStripMenuItem.Tag = subtractionEnabled;
 
             if (CurrentSweepsRecord() == RecordIndex.UnSetRecord)
             {
@@ -1718,8 +1717,8 @@ namespace ScopeAppNS
         void dontSubtractBackgroundToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // A null Tag would throw here. SetupScopeMenus sets it on every main UI refresh.
-            bool dontSubtractBackground = (bool)dontSubtractBackgroundToolStripMenuItem.Tag;
-            mScopeQuickSetSettings.SetParameters(ScopeSettings_QuickSetKey.SubtractionPageEnabled, !dontSubtractBackground, QuickFlags.kQuickNotSetOptionFlag);
+            bool subtractionEnabled = (bool)dontSubtractBackgroundToolStripMenuItem.Tag;
+            mScopeQuickSetSettings.SetParameters(ScopeSettings_QuickSetKey.SubtractionPageEnabled, !subtractionEnabled, QuickFlags.kQuickNotSetOptionFlag);
             SetupScopeMenus();
             UpdateSweepsView();
         }
@@ -3904,7 +3903,7 @@ namespace ScopeAppNS
 
             this.sweepsDataGridList.Clear();
             IScopeQuickSetSettings mScopeQuickSettings = ObjectFactoryBank.CreateInstance(GUID_ID.Guid_ScopeSettings) as IScopeQuickSetSettings;
-            bool dontSubtractBackground = (bool)(QuickSetCode<ScopeSettings_QuickSetKey>)mScopeQuickSettings.GetParameters(ScopeSettings_QuickSetKey.SubtractionPageEnabled);
+            bool subtractionEnabled = (bool)(QuickSetCode<ScopeSettings_QuickSetKey>)mScopeQuickSettings.GetParameters(ScopeSettings_QuickSetKey.SubtractionPageEnabled);
             RecordIndex bg = ((QuickSetCode<ScopeSettings_QuickSetKey>)mScopeQuickSettings.GetParameters(ScopeSettings_QuickSetKey.SubtractionPageValue)).GetRecordIndex();
 
             for (int idx = 0; idx < numberOfRecords; idx++)
@@ -3920,7 +3919,7 @@ namespace ScopeAppNS
                     {
                         // The "(background)" label appears only with overlay on and the background
                         // flag set.
-                        if (dontSubtractBackground && currentRecordIdx == bg)
+                        if (subtractionEnabled && currentRecordIdx == bg)
                         {
                             title += " (background)";
                         }

@@ -16,7 +16,7 @@ namespace Arithmetic.RPN
             this.items = new List<T>();
         }
 
-        public void Enqueue(T item)
+        public void Push(T item)
         {
             this.items.Add(item);
         }

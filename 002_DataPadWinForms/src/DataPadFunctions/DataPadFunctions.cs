@@ -320,8 +320,8 @@ namespace DataPadWinForms.DataPadFunctions
         {
 
             // This is a plain sum of the values with no step width; an empty sequence gives 0.
-            double avg = data.DataSource.GridValues(data).AsParallel().Sum();
-            return ReturnValue(data, avg);
+            double sum = data.DataSource.GridValues(data).AsParallel().Sum();
+            return ReturnValue(data, sum);
         }
     }
     sealed class NumberofPoints : Statistics_Functions
@@ -333,8 +333,8 @@ namespace DataPadWinForms.DataPadFunctions
         {
 
             // Count of values returned for the channel, widened to double for CalculatedValue.
-            double avg = data.DataSource.GridValues(data).AsParallel().Count();
-            return ReturnValue(data, avg);
+            double count = data.DataSource.GridValues(data).AsParallel().Count();
+            return ReturnValue(data, count);
         }
     }
     sealed class Statistics_MaximunValue : Statistics_Functions
@@ -345,8 +345,8 @@ namespace DataPadWinForms.DataPadFunctions
         public override CalculatedValue Calculate(Data2Add2DataPad data)
         {
 
-            double avg = data.DataSource.GridValues(data).AsParallel().Max();
-            return ReturnValue(data, avg);
+            double max = data.DataSource.GridValues(data).AsParallel().Max();
+            return ReturnValue(data, max);
         }
     }
     sealed class Statistics_MinimumValue : Statistics_Functions
@@ -356,8 +356,8 @@ namespace DataPadWinForms.DataPadFunctions
         { }
         public override CalculatedValue Calculate(Data2Add2DataPad data)
         {
-            double avg = data.DataSource.GridValues(data).AsParallel().Min();
-            return ReturnValue(data, avg);
+            double min = data.DataSource.GridValues(data).AsParallel().Min();
+            return ReturnValue(data, min);
         }
     }
 

@@ -54,12 +54,11 @@ namespace InterfaceFactoryNS.CommonTypes
 			get { return this.value == (short)HareWareChannelsE.kDigStatusIndexE; }
 		}
 		/// <summary>
-		/// Adds one to a zero-based index, so 0 becomes 1. The parameter name does not describe the
-		/// value it takes.
+		/// Adds one to a zero-based index, so 0 becomes 1.
 		/// </summary>
-		public static int Base0to1(int base1)
+		public static int Base0to1(int base0)
 		{
-			return base1 + 1;
+			return base0 + 1;
 		}
 		public bool AreWeConnected()
 		{
@@ -441,11 +440,11 @@ namespace InterfaceFactoryNS.CommonTypes
 		{
 		}
 		/// <summary>
-		/// index is used as a mask, not a bit position, so BitSet(4) tests bit 2.
+		/// mask is a mask, not a bit position, so BitSet(4) tests bit 2.
 		/// </summary>
-		public bool BitSet(int index)
+		public bool BitSet(int mask)
 		{
-			return (this.Value & index) > 0;
+			return (this.Value & mask) > 0;
 		}
 	}
 

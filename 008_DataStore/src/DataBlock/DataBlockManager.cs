@@ -52,9 +52,9 @@ namespace DataStore.DataBlock
             : this(Interfaces.DataStoreTypeE.FloatDataTypeE, hwChan, new ECorderSpeed(-1), new HardWareUnits())
         {
         }
-        MyCache writeCache = new MyCache();
-
         MyCache readCache = new MyCache();
+
+        MyCache writeCache = new MyCache();
 
         ReaderWriterLockSlim _rwLocker = new ReaderWriterLockSlim(LockRecursionPolicy.SupportsRecursion);
 
@@ -332,7 +332,7 @@ namespace DataStore.DataBlock
                 return AddData(samples); 
             }
 
-            foreach (var sample in samples.GetFloatSamples(1000, out var index, out var count))
+            foreach (var sample in samples.GetFloatSamples(1000, out var start, out var end))
             {
                 UpdateSample(_mAvgSampleCounter, (float)sample, _mAvgloop);
                 _mAvgSampleCounter++;
@@ -348,21 +348,21 @@ namespace DataStore.DataBlock
             int iCurrentBlock = 0;
 
             bool bFlag = false;
-            if (readCache.CheckIndex(index) == false)
-                readCache.Cache_Reset();
+            if (writeCache.CheckIndex(index) == false)
+                writeCache.Cache_Reset();
             try
             {
                 _rwLocker.EnterReadLock();
                 {
                 
-                    if (readCache.CheckIndex(index))
+                    if (writeCache.CheckIndex(index))
                     {
-                        mlTotalSamples = readCache.CacheLastTotalSample;
-                        iCurrentBlock = readCache.CacheLastBlock;
+                        mlTotalSamples = writeCache.CacheLastTotalSample;
+                        iCurrentBlock = writeCache.CacheLastBlock;
                     }
                     else
                     {
-                        readCache.Cache_Reset();
+                        writeCache.Cache_Reset();
                     }
                     while (iCurrentBlock < mDataBlock.Count)
                     {
@@ -372,9 +372,9 @@ namespace DataStore.DataBlock
                             // The cache is updated only when the block start differs from the
                             // cached start. When a lookup begins inside block 0 its start equals
                             // the reset value of 0, so that lookup leaves the cache unset.
-                            if (mlTotalSamples != readCache.CacheLastTotalSample)
+                            if (mlTotalSamples != writeCache.CacheLastTotalSample)
                             {
-                                readCache.UpdateCache(
+                                writeCache.UpdateCache(
                                 index,
                                 iCurrentBlock,
                                 mlTotalSamples,
@@ -403,7 +403,7 @@ namespace DataStore.DataBlock
                     return;
 
                 DebugAssertError.Assert0("Data point not found:" + index.ToString());
-                readCache.Cache_Reset();
+                writeCache.Cache_Reset();
             }
             finally
             {
@@ -436,15 +436,15 @@ namespace DataStore.DataBlock
                 {
                     // Starting from the cached block skips the blocks before it. Otherwise the
                     // walk starts at block 0.
-                    if (writeCache.CacheLowerRange != MyCache.CacheNotSet &&
-                        index >= writeCache.CacheLowerRange && index < writeCache.CacheUperRange)
+                    if (readCache.CacheLowerRange != MyCache.CacheNotSet &&
+                        index >= readCache.CacheLowerRange && index < readCache.CacheUperRange)
                     {
-                        mlTotalSamples = writeCache.CacheLastTotalSample;
-                        iCurrentBlock = writeCache.CacheLastBlock;
+                        mlTotalSamples = readCache.CacheLastTotalSample;
+                        iCurrentBlock = readCache.CacheLastBlock;
                     }
                     else
                     {
-                        writeCache.Cache_Reset();
+                        readCache.Cache_Reset();
                     }
 
                     while (iCurrentBlock < mDataBlock.Count)
@@ -452,7 +452,7 @@ namespace DataStore.DataBlock
                         IDataBlock mDBlock = mDataBlock[iCurrentBlock];
                         if (index < (mDBlock.SampleCount + mlTotalSamples))
                         {
-                            writeCache.UpdateCache(
+                            readCache.UpdateCache(
                                 index,
                                 iCurrentBlock,
                                 mlTotalSamples,
@@ -473,7 +473,7 @@ namespace DataStore.DataBlock
                     if (bFlag == false)
                     {
                         DebugAssertError.Assert0("Data point not found:" + index.ToString());
-                        writeCache.Cache_Reset();
+                        readCache.Cache_Reset();
                         value = float.NaN;
                         // An index past the last sample throws, even after the assert.
                         throw new ArgumentException("No samples to get", "GetSample");
@@ -522,14 +522,14 @@ namespace DataStore.DataBlock
                 _rwLocker.EnterReadLock();  
                 try
                 {
-                    if (writeCache.CheckIndex(index))
+                    if (readCache.CheckIndex(index))
                     {
-                        totalSamples = writeCache.CacheLastTotalSample;
-                        iCurrentBlock = writeCache.CacheLastBlock;
+                        totalSamples = readCache.CacheLastTotalSample;
+                        iCurrentBlock = readCache.CacheLastBlock;
                     }
                     else
                     {
-                        writeCache.Cache_Reset();
+                        readCache.Cache_Reset();
                     }
 
                     while (iCurrentBlock < mDataBlock.Count)
@@ -537,7 +537,7 @@ namespace DataStore.DataBlock
                         returnValue = mDataBlock[iCurrentBlock];
                         if (index < (returnValue.SampleCount + totalSamples))
                         {
-                            writeCache.UpdateCache(
+                            readCache.UpdateCache(
                                 index,
                                 iCurrentBlock,
                                 totalSamples,
@@ -556,7 +556,7 @@ namespace DataStore.DataBlock
                     if (bFlag == false)
                     {
                         DebugAssertError.Assert0("Data point not found:" + index.ToString());
-                        writeCache.Cache_Reset();
+                        readCache.Cache_Reset();
                         throw new ArgumentException("No samples to get", "GetSample");
                     }
                 }

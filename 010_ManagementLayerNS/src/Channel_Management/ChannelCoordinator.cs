@@ -510,8 +510,7 @@ namespace ManagementLayerNS.Channel_Management
             ECorderSpeed tmpSpeed = new ECorderSpeed();
 
             allSpeedsTheSame = true;
-            // Despite its name, this becomes true once the first connected channel has been seen.
-            bool firstTime = false;
+            bool firstChannelSeen = false;
 
             for (int count = 0; count < array.VirtualChannelCount(); count++)
             {
@@ -529,9 +528,9 @@ namespace ManagementLayerNS.Channel_Management
 
                             //==========================================
                             //check if all the speeds are at the same rate
-                            if (!firstTime)
+                            if (!firstChannelSeen)
                             {
-                                firstTime = true;
+                                firstChannelSeen = true;
                                 tmpSpeed = setting.GetSpeed(data.HardWareChannelNumber);
                                 vChan = i;
                             }

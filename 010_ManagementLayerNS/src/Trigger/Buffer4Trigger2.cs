@@ -72,7 +72,7 @@ namespace ManagementLayerNS.Trigger
         public void NewDataAdded(DataReceivedEventArgs data,bool lookingForTrigger)
         {
             bool complete;
-            bool noBuffers;
+            bool anyBufferFound;
             lock (NewDatalocker)
             {
                 var hcci = new HardwareClientChannelIndex(data.Chan);
@@ -103,19 +103,19 @@ namespace ManagementLayerNS.Trigger
             // This check runs outside the lock. The sweep counts as complete only when every
             // analog buffer that exists has sent exactly RunSampleSizeNeeded samples to the graph.
             complete = true;
-            noBuffers = false;
+            anyBufferFound = false;
             foreach (var inputBuffer in _analogInput)
             {
                 if (inputBuffer != null)
                 {
-                    noBuffers = true; // At least 1 buffer was checked
+                    anyBufferFound = true; // At least 1 buffer was checked
                     if (inputBuffer.SweepSamplesSent2Graph != TriggerDetector.RunSampleSizeNeeded)
                         complete = false;
                 }
             }
-            // noBuffers turns true once any analog buffer exists. With no analog buffers, the
+            // anyBufferFound turns true once any analog buffer exists. With no analog buffers, the
             // sweep is never reported complete, even if digital data arrived.
-            if (!noBuffers)
+            if (!anyBufferFound)
                 complete = false;
             TriggerDetector.Update_trigger_state(complete);
         }

@@ -149,15 +149,14 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
                     mTimeToolStripLabel.Text = myTime.ToString(StringFormats.DateTimeSecond);
                 }
 
-                // Despite its name, the flag is true when at least one panel reports true. The
-                // layout cursor is reset only when no panel reports true.
-                bool hasNoCursor = false;
+                // The layout cursor is reset only when no panel reports true.
+                bool anyCursorSet = false;
                 // monitorChartArray is built by SetupDefaultChannelHeights. Mouse events that
                 // arrive before any channel setup would find it null.
                 foreach (var x in monitorChartArray)
-                    hasNoCursor = x.SetCursorPostion(newLocation.MyPoints) || hasNoCursor;
+                    anyCursorSet = x.SetCursorPostion(newLocation.MyPoints) || anyCursorSet;
 
-                if (!hasNoCursor)
+                if (!anyCursorSet)
                     mChartTableLayoutPanel.MyResetCursor();
 
                 mChartTableLayoutPanel.MouseMoved(newLocation.MyPoints);
@@ -780,15 +779,15 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
 
                 InterfaceFactoryNS.ObjectFactoryBank.CreateInstance(GUID_ID.Guid_ScopeSettings, -99);
 
-                bool getAvgData = ((QuickSetCode<ScopeSettings_QuickSetKey>)mScopeQuickSetSettings.GetParameters(ScopeSettings_QuickSetKey.SubtractionPageEnabled)).GetBool();
+                bool subtractBackground = ((QuickSetCode<ScopeSettings_QuickSetKey>)mScopeQuickSetSettings.GetParameters(ScopeSettings_QuickSetKey.SubtractionPageEnabled)).GetBool();
 
-                RecordIndex _extraRecordToAverage = RecordIndex.UnSetRecord;
+                RecordIndex backgroundRecord = RecordIndex.UnSetRecord;
                 IDataEnumeratorTemplateV2<float> fooDataSource = null;
                 ECorderSpeed fooSpeed = null;
                 int foodecimation = 1;
-                if (getAvgData)
+                if (subtractBackground)
                 {
-                    _extraRecordToAverage = ((QuickSetCode<ScopeSettings_QuickSetKey>)mScopeQuickSetSettings.GetParameters(ScopeSettings_QuickSetKey.SubtractionPageValue)).GetRecordIndex();
+                    backgroundRecord = ((QuickSetCode<ScopeSettings_QuickSetKey>)mScopeQuickSetSettings.GetParameters(ScopeSettings_QuickSetKey.SubtractionPageValue)).GetRecordIndex();
                 }
 
                 RecordVChannelIndex peakFoundChannel = new RecordVChannelIndex(RecordIndex.UnSetRecord, VirtualChannelIndex.UnSetChannel,0);
@@ -814,9 +813,9 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
                     }
 
                     ChannelMarkerInfo channelMarkerInfo = new ChannelMarkerInfo(tChan);
-                    if (getAvgData && _extraRecordToAverage != RecordIndex.UnSetRecord)
+                    if (subtractBackground && backgroundRecord != RecordIndex.UnSetRecord)
                     {
-                        fooDataSource = this.getDecimationAndDataSource(_extraRecordToAverage, tChan, samplesPlaned, out fooSpeed, out foodecimation);
+                        fooDataSource = this.getDecimationAndDataSource(backgroundRecord, tChan, samplesPlaned, out fooSpeed, out foodecimation);
                     }
                     
                     for (int record = overalyIndex; record < totalNumberOfRecords; record++)

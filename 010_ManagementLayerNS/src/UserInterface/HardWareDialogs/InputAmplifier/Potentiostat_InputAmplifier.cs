@@ -717,7 +717,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
 
       // Raw values 0..4000 map linearly onto 0..max ohms. With max = 1000, raw 2000 gives 500
       // ohms.
-      return ((float)raw) * max / maxOhms;
+      return ((float)raw) * max / maxRaw;
     }
 
     private ushort ohm2Raw(float value)
@@ -725,10 +725,10 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
       float max = PotentiostatCapabilities.MaxiR_Range(mInputAmp_Potentiostat.Settings.GetGainValue(mHardwareChan));
       // This is the inverse of ohms; the cast truncates the fraction. With max = 1000, 500.9 ohms
       // gives raw 2003.
-      return (ushort)(value * maxOhms / max);
+      return (ushort)(value * maxRaw / max);
     }
 
-    private const int maxOhms = 4000;
+    private const int maxRaw = 4000;
 
     /// <summary>
     /// The value is converted by ohm2Raw, so it is treated as ohms.
