@@ -56,14 +56,12 @@ namespace DataPadWinForms
         {
             // A string[] is stored directly as object[] through array covariance, so storing a
             // non-string element into DataPoints later throws ArrayTypeMismatchException.
-            object[] d = data;
-            DataPoints = d;
+            DataPoints = data;
         }
 
         public void UpdateDataString(string[] data)
         {
-            object[] d = data;
-            DataPoints = d;
+            DataPoints = data;
         }
 
         public object[] DataPoints { get; set; }

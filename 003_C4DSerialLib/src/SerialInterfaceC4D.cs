@@ -415,9 +415,7 @@ namespace C4DSerialLib
 
             lock (mSerialBlocker)
             {
-                var valt = (double)amp;
-
-                ver = new Excite(chanPlus(channel), chanList.MoreThanOneChannel, valt);
+                ver = new Excite(chanPlus(channel), chanList.MoreThanOneChannel, amp);
                 controller.SetCommand(ref ver, out mCommandsWorking);
                 CheckstatusOK();
             }
@@ -569,9 +567,7 @@ namespace C4DSerialLib
 
             lock (mSerialBlocker)
             {
-                var valt = gain;
-
-                ver = new HeadGain(chanPlus(channel), chanList.MoreThanOneChannel, valt);
+                ver = new HeadGain(chanPlus(channel), chanList.MoreThanOneChannel, gain);
 
                 controller.SetCommand(ref ver, out mCommandsWorking).ProcessReplyBoolean();
                 CheckstatusOK();

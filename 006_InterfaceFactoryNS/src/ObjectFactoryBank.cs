@@ -86,7 +86,7 @@ namespace InterfaceFactoryNS
             Guid guideID = GetGuidId(classID.Guid, id); // we just add it in reverse order
             if (_dict.ContainsKey(guideID))
             {
-                return (IQuickSetBaseInterface)_dict[guideID];
+                return _dict[guideID];
             }
             return null;
         }
@@ -100,7 +100,7 @@ namespace InterfaceFactoryNS
             Guid guidei = GetGuidId(classID.Guid, id); // we just add it in reverse order
             if (_dict.ContainsKey(guidei))
             {
-                return (IQuickSetBaseInterface)_dict[guidei];
+                return _dict[guidei];
             }
 
             // if there is no saved settings we are going to create it now

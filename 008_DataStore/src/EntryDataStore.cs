@@ -175,7 +175,7 @@ namespace DataStore
                 {
                     for (var record = 0; record < mEntry.NumberOfRecords; record++)
                     {
-                        ((IFileManagementBase)mEntry.GetRecord(record)).ImportOrExportDataWithVersion(file);
+                        mEntry.GetRecord(record).ImportOrExportDataWithVersion(file);
                     }
                 }
                 else
@@ -185,7 +185,7 @@ namespace DataStore
                     for (long record = 0; record < mNumberOfRecords; record++)
                     {
                         RecordIndex index;
-                        ((IFileManagementBase)mEntry.CreateNewRecord(out index, RecordCreateMode.LoadingE)).ImportOrExportDataWithVersion(file);
+                        mEntry.CreateNewRecord(out index, RecordCreateMode.LoadingE).ImportOrExportDataWithVersion(file);
                     }
                 }
                 return true;
@@ -767,7 +767,7 @@ namespace DataStore
                 List<IFileManagementBase> array = settingsOnly ? this.SaveOSettingsbjectList() : this.SaveObjectList();
                 if (writing)
                 {
-                    ((FileAccessEQ)this.mFileAccessEQ).UnloadedSettings = UnloadedSettings;
+                    this.mFileAccessEQ.UnloadedSettings = UnloadedSettings;
                     foreach (IFileManagementBase tempObj in array)
                     {
                         if (tempObj != null)
@@ -801,7 +801,7 @@ namespace DataStore
                 }
                 else
                 {
-                    ((FileAccessEQ)this.mFileAccessEQ).UnloadedSettings = new List<byte[]>();
+                    this.mFileAccessEQ.UnloadedSettings = new List<byte[]>();
                     uint guidCheck;
                     bool notEnd = this.mFileAccessEQ.Marker_Next(out guidCheck);
                     // Each settings block is read only while the next marker is the settings
@@ -835,7 +835,7 @@ namespace DataStore
                         }
                         notEnd = this.mFileAccessEQ.Marker_Next(out guidCheck);
                     }
-                    UnloadedSettings = ((FileAccessEQ)this.mFileAccessEQ).UnloadedSettings;
+                    UnloadedSettings = this.mFileAccessEQ.UnloadedSettings;
                 }
                 // Reached only when every block went through, so the flag means the last load or
                 // save finished in full.

@@ -52,7 +52,7 @@ namespace DataStore
                 CommonTypes.HardwareClientChannelIndex hw =
                     CommonTypes.HardwareClientChannelIndex.HWChannelNotConnected;
 
-                if (ralviVoDevice != null && (int)i < ralviVoDevice.HardwareCapabilitiesInterface.InputAnalogCount())
+                if (ralviVoDevice != null && i < ralviVoDevice.HardwareCapabilitiesInterface.InputAnalogCount())
                 {
                     hw = new CommonTypes.HardwareClientChannelIndex(i);
                 }
@@ -181,7 +181,7 @@ namespace DataStore
                     CommonTypes.HardwareClientChannelIndex hw =
                         CommonTypes.HardwareClientChannelIndex.HWChannelNotConnected;
 
-                    if (ralviVoDevice != null && (int)i < ralviVoDevice.HardwareCapabilitiesInterface.InputAnalogCount())
+                    if (ralviVoDevice != null && i < ralviVoDevice.HardwareCapabilitiesInterface.InputAnalogCount())
                     {
                         hw = new CommonTypes.HardwareClientChannelIndex(i);
                     }
@@ -414,7 +414,7 @@ namespace DataStore
                 {
                     if (data == null)
                         continue;
-                    (data as IFileManagementBase).ImportOrExportDataWithVersion(file);
+                    data.ImportOrExportDataWithVersion(file);
                 }
             }
             else
@@ -426,7 +426,7 @@ namespace DataStore
                     IDataBlockManager newb = new DataBlock.DataBlockManager(CommonTypes.HardwareClientChannelIndex.HWChannelNotConnected);
                     if (newb != null)
                     {
-                        if ((newb as IFileManagementBase).ImportOrExportDataWithVersion(file))
+                        if (newb.ImportOrExportDataWithVersion(file))
                         {
                             if (newb.HardWareChannelNumber.Valid())
                             {

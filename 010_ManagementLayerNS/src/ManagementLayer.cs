@@ -699,7 +699,7 @@ namespace ManagementLayerNS
                 var ecorder = ctrl.GetSpeedAndTimeForAllChannels();
                 if (ecorder != null)
                 {
-                    ecorder.SpeedIndex = (short)defaultSpeed.SpeedIndex();
+                    ecorder.SpeedIndex = defaultSpeed.SpeedIndex();
                     // Forces the speed to count as changed, so it is applied even when it already
                     // matches the loaded value.
                     ecorder.SpeedIndexForceDirty();
@@ -1585,8 +1585,7 @@ namespace ManagementLayerNS
 
         public RecordedInformationFull GetHardwareRecordedInfo(RecordVChannelIndex rChannel)
         {
-            var dummyefs = GetHardwareRecordedInfo(rChannel, out var _, out var _, out var _);
-            return dummyefs;
+            return GetHardwareRecordedInfo(rChannel, out var _, out var _, out var _);
         }  
 
         public bool HasAllDataBeenSaved()

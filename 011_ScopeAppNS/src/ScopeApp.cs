@@ -137,7 +137,7 @@ namespace ScopeAppNS
 
             // For an even width the extra point goes to the trailing side (i). Example: points 4
             // gives i 2 and j 1, so the window is k-2..k+1.
-            j = i = (Int32)((points - 1) / 2);
+            j = i = (points - 1) / 2;
             if (i + j + 1 != points)    // ( i + j + 1) != points, then round up
                 ++i;
 
@@ -462,7 +462,7 @@ namespace ScopeAppNS
             // The height is taken from smooth, so RawVolts ends up holding a smoothed value.
             peakHeightVoltage = smooth[starts[starts_idx]];
 
-            for (int idx = (int)starts[starts_idx] + sequentNeeded; idx < end; idx += merge)
+            for (int idx = starts[starts_idx] + sequentNeeded; idx < end; idx += merge)
             {
                 dv = smooth[idx];
 
@@ -513,7 +513,7 @@ namespace ScopeAppNS
                             // and idx 340 give End 337.
                             if (++endswithErrorCounter > 2)
                             {
-                                MarkPeak(ref peaks, (int)starts[starts_idx], idx, merge, channel, run, starts_idx, counterGTheightVlotage, time, peakHeightVoltage);
+                                MarkPeak(ref peaks, starts[starts_idx], idx, merge, channel, run, starts_idx, counterGTheightVlotage, time, peakHeightVoltage);
                                 return;
                             }
                         }
@@ -524,7 +524,7 @@ namespace ScopeAppNS
             // The slope never turned before the data ran out, so the peak is closed near the end.
             // Example: 1000 smoothed points with merge 1 give End 994.
             if (state == S.Wait1stGoNeg)
-                MarkPeak(ref peaks, (int)starts[starts_idx], endWhenErrorIteratorIncreases - 1, merge, channel, run, starts_idx, counterGTheightVlotage,
+                MarkPeak(ref peaks, starts[starts_idx], endWhenErrorIteratorIncreases - 1, merge, channel, run, starts_idx, counterGTheightVlotage,
                     time, peakHeightVoltage);
         }
 
@@ -635,7 +635,7 @@ namespace ScopeAppNS
 
             for (int chanIdx = 0; chanIdx < chanCount; chanIdx++)
             {
-                var enumerator = (IDataEnumeratorTemplateV2<float>)dataEnumrators[chanIdx];
+                var enumerator = dataEnumrators[chanIdx];
                 if (enumerator != null)
                 {
                     long samples = enumerator.TotalNumberOfSamples();
@@ -756,7 +756,7 @@ namespace ScopeAppNS
 
             for (int chanIdx = 0; chanIdx < chanCount; chanIdx++)
             {
-                var enumerator = (IDataEnumeratorTemplateV2<float>)dataEnumrators[chanIdx];
+                var enumerator = dataEnumrators[chanIdx];
                 if (enumerator != null)
                 {
                     long samples = enumerator.TotalNumberOfSamples();
@@ -1846,7 +1846,7 @@ namespace ScopeAppNS
                 }
 
                 int c = 0;
-                var enumerator = (IDataEnumeratorTemplateV2<float>)dataEnumrators[0];
+                var enumerator = dataEnumrators[0];
                 if (enumerator != null)
                 {
                     long samples = enumerator.TotalNumberOfSamples();
@@ -1932,7 +1932,7 @@ namespace ScopeAppNS
 
             if (device != null)
             {
-                hardWareDetails = ((ConnectedDeviceInfoI)device).DeviceHardwareDetails();
+                hardWareDetails = device.DeviceHardwareDetails();
             }
 
             if (hardWareDetails == null)

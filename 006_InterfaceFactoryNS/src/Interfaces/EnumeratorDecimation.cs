@@ -22,7 +22,7 @@ namespace InterfaceFactoryNS.Interfaces
 
         public EnumeratorDecimation(IDataEnumeratorTemplateV2<float> data, Int32 decimation)
         {
-            mEnumData = (InterfaceFactoryNS.Interfaces.IDataEnumeratorTemplateV2<float>)data;
+            mEnumData = data;
             mDecimation = decimation;
         }
 

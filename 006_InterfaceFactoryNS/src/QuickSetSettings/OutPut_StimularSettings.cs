@@ -33,7 +33,7 @@ namespace InterfaceFactoryNS.QuickSetSettings
             /// KStimOutput1 to KStimOutputLast never reaches it.
             /// </summary>
             KDigOutput = -1,                            // -1 Digital Output channel
-            KStimOutput1 = (int)0,               // Stim 1
+            KStimOutput1 = 0,               // Stim 1
             /// <summary>
             /// With only one stimulator output, the last channel is the same as the first, 0.
             /// </summary>

@@ -165,7 +165,7 @@ namespace InterfaceFactoryNS.QuickSetSettings
         public static Int16 Helper_SamplingSweepRuns
         {
             // The result is cast to Int16 after GetInt16, so the stored entry must hold an Int16.
-            get => (Int16)Settings.GetParameters(QSTriggerSettingsKey.SamplingSweepRuns).GetInt16();
+            get => Settings.GetParameters(QSTriggerSettingsKey.SamplingSweepRuns).GetInt16();
             set => Settings.SetParameters(QSTriggerSettingsKey.SamplingSweepRuns, value);
         }
 
@@ -173,7 +173,7 @@ namespace InterfaceFactoryNS.QuickSetSettings
         {
             // The stored entry must hold a float, matching the DataMType<float> added in the
             // constructor.
-            get => (float)Settings.GetParameters(QSTriggerSettingsKey.SamplingDelayMilSecondsBetweenSweeps).GetFloat32();
+            get => Settings.GetParameters(QSTriggerSettingsKey.SamplingDelayMilSecondsBetweenSweeps).GetFloat32();
             set => Settings.SetParameters(QSTriggerSettingsKey.SamplingDelayMilSecondsBetweenSweeps, value);
         }
         
@@ -192,7 +192,7 @@ namespace InterfaceFactoryNS.QuickSetSettings
 
         public static Int16 Helper_TriggerMarkerChannel
         {
-            get => (Int16)Settings.GetParameters(QSTriggerSettingsKey.TriggerMarkerChannel).GetInt16();
+            get => Settings.GetParameters(QSTriggerSettingsKey.TriggerMarkerChannel).GetInt16();
             set => Settings.SetParameters(QSTriggerSettingsKey.TriggerMarkerChannel, value);
         }
 

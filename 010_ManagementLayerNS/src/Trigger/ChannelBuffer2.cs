@@ -126,7 +126,7 @@ namespace ManagementLayerNS.Trigger
                 // The detector updates the start sample through a ref argument, so the value is
                 // read, passed in and written back for every sample.
                 long dataBits = _mTriggerDetector.TriggerStartSample;
-                Boolean d = _mTriggerDetector.DigitalTrigger.ProcessNextDigitalSample(BufferSampleCountG, (UInt16) u, looking, ref dataBits);
+                Boolean d = _mTriggerDetector.DigitalTrigger.ProcessNextDigitalSample(BufferSampleCountG, u, looking, ref dataBits);
                 _mTriggerDetector.TriggerStartSample = dataBits;
                 AddSData((T) Convert.ChangeType(d, typeof(T)), false);
             }

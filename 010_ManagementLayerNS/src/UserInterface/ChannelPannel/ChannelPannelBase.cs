@@ -659,7 +659,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
         {
             var displatSettings = ObjectFactoryBank.CreateInstance(GUID_ID.Guid_DisplaySettings) as QuickSet_DisplaySettings;
             var param = displatSettings.GetParameters(QuickSetDisplaySettingsKey.Sampling_ChartScrollMode);
-            mYChartSampleMode = (ChartSampleE)(int)param.GetENUM();            
+            mYChartSampleMode = (ChartSampleE)param.GetENUM();            
             IVirtualUnits units = ChannelUnits;            
 
             ResetGraph();

@@ -168,7 +168,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
         {
             IStorage isto = this.mChartParent.ManagementObjectCollection.StoragetLayer;
 
-            IVirtualUnits ImyUnits = (IVirtualUnits)isto.GetUnits(this.mChartParent.RChannel);
+            IVirtualUnits ImyUnits = isto.GetUnits(this.mChartParent.RChannel);
 
             // NaN means there is no reading, so the label is cleared instead of showing "NaN V".
             if (Double.IsNaN(v))

@@ -223,8 +223,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
         /// </summary>
         private void TimerStart_Click(object sender, EventArgs e)
         {
-            bool enabled = timer1.Enabled;
-            timer1.Enabled = !enabled;
+            timer1.Enabled = !timer1.Enabled;
             TimerStart.Text = (timer1.Enabled) ? "Stop" : "Start"; 
         }
 

@@ -671,7 +671,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
         /// </summary>
         public void BaseLine_ValueChangedCallBack(float newPercent)
         {
-            mCurrentOutPutGain = ((OutPut_StimularSettings)mSettings).GetParameters(QSStimulatorKey.Base_Range_OutPutRange).GetGain();
+            mCurrentOutPutGain = mSettings.GetParameters(QSStimulatorKey.Base_Range_OutPutRange).GetGain();
             float gain = (float)mCurrentOutPutGain.GainDoubleValue();
             mSettings.SetParameters(QSStimulatorKey.Base_Range_BaseLinePercent, newPercent / gain);
             SettingUpdated(UpdateE.LiveUpdateE, "BaseLine changed");
@@ -683,7 +683,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
         /// </summary>
         public void Amplitude_ValueChangedCallBack(float newPercent)
         {
-            mCurrentOutPutGain = ((OutPut_StimularSettings)mSettings).GetParameters(QSStimulatorKey.Base_Range_OutPutRange).GetGain();
+            mCurrentOutPutGain = mSettings.GetParameters(QSStimulatorKey.Base_Range_OutPutRange).GetGain();
             float gain = (float)mCurrentOutPutGain.GainDoubleValue();
             mSettings.SetParameters(QSStimulatorKey.Base_Range_AmplitudePercent, newPercent / gain);
             Ramp_UpdateSlopeText();

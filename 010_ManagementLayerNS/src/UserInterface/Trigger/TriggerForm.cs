@@ -174,7 +174,7 @@ namespace ManagementLayerNS.UserInterface.Trigger
                 {
                     // A stored channel beyond the current channel count falls back to the first
                     // channel.
-                    short selChannel = (short)triggerSettings.GetParameters(QSTriggerSettingsKey.TriggerChannelMode, false).GetInt16();
+                    short selChannel = triggerSettings.GetParameters(QSTriggerSettingsKey.TriggerChannelMode, false).GetInt16();
                     if (selChannel >= totalChannelCount)
                     {
                         selChannel = 0;
@@ -348,7 +348,7 @@ namespace ManagementLayerNS.UserInterface.Trigger
                     triggerSecondTimerUserControllabel2.Visible = true;
                 }
 
-                TimeSpan timeSpan = (TimeSpan)triggerSettings.GetParameters(QSTriggerSettingsKey.Time_InternalTimer, false).GetTimeSpan();
+                TimeSpan timeSpan = triggerSettings.GetParameters(QSTriggerSettingsKey.Time_InternalTimer, false).GetTimeSpan();
 
                 triggerMilSecondTimerUserControl.Value = (decimal)timeSpan.Milliseconds;
                 // Splits the duration into whole seconds and the millisecond remainder: 75.3 s
@@ -369,7 +369,7 @@ namespace ManagementLayerNS.UserInterface.Trigger
         {
             // The stored trigger channel is read as a virtual channel of the default settings
             // record.
-            short chan = (short)triggerSettings.GetParameters(QSTriggerSettingsKey.TriggerChannelMode, false).GetInt16();
+            short chan = triggerSettings.GetParameters(QSTriggerSettingsKey.TriggerChannelMode, false).GetInt16();
             var recVChan = new RecordVChannelIndex(RecordIndex.DefaultSettingsRecord, new VirtualChannelIndex(chan));
             var units = mManagementObject.GetDocumentQuickSet.GetUnitsForVirtualChannel(recVChan);
             // Without units for the selected channel, the trigger level is neither loaded nor
@@ -477,7 +477,7 @@ namespace ManagementLayerNS.UserInterface.Trigger
                 // Stored as -1 for Off, otherwise a zero-based input. The list position is the
                 // value plus one, so a stored 2 selects "Input channel 3". A value beyond the
                 // hardware count falls back to Off.
-                short currVal = (short)triggerSettings.GetParameters(QSTriggerSettingsKey.TriggerMarkerChannel, false).GetInt16();
+                short currVal = triggerSettings.GetParameters(QSTriggerSettingsKey.TriggerMarkerChannel, false).GetInt16();
                 if (currVal >= hardWaretotalChannelCount)
                 {
                     currVal = -1;
@@ -574,7 +574,7 @@ namespace ManagementLayerNS.UserInterface.Trigger
                     Trigger_Settings.Helper_SamplingMode = (Trigger_Settings.SamplingMode)selectedSamplingMode;
                 }
 
-                Trigger_Settings.Helper_SamplingSweepRuns = (short)decimal.ToInt16(samplingSampleUpDown.Value);
+                Trigger_Settings.Helper_SamplingSweepRuns = decimal.ToInt16(samplingSampleUpDown.Value);
                 // decimal.ToInt16 holds the delay, since its maximum of 10000 ms is within short
                 // range.
                 Trigger_Settings.Helper_SamplingDelaymilSecondsBetweenSweeps = (float)decimal.ToInt16(samplingDelayupDown.Value);

@@ -507,8 +507,7 @@ namespace ManagementLayerNS.UserInterface.Windows
       }
 
       //..............................................
-      double maxTime = newSelectionA.SelectionStart.Seconds;
-      StartTime = maxTime;
+      StartTime = newSelectionA.SelectionStart.Seconds;
       // Shared by both FillData calls through ref, so the X axis finally spans the points of both
       // curves.
       float minX = float.MaxValue;

@@ -56,7 +56,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
             // which controls are used.
             this.mHardWareType = device.ConnectedDevice.AreWeSerial()? HardWareDevicePortInfo.HardWareE.Serial :   HardWareDevicePortInfo.HardWareE.USB;
             InitializeComponent();
-            Boolean mainsSupported = ((ConnectedDeviceInfoI)device).DeviceHardwareDetails().MainsSupported;
+            Boolean mainsSupported = device.DeviceHardwareDetails().MainsSupported;
             mSettings = HardWareSettings.ChannelSettings.GetC4DSettings();
             // The version selects the offset percent/raw conversion, so it must be read before
             // SetUpControls runs.
@@ -187,16 +187,14 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
                 //redisplay all things that are off set based.
                 ulong offSetRaw = mSettings.C4D_GetSetOffSetRawValue(mHardwareChan);
                 float point = C4DFrontEndHelper.GetPercentFromOffSet(mVersion, offSetRaw);
-                decimal dPoint = new decimal(point);
-                mOffSetUpDown.Value = dPoint;
+                mOffSetUpDown.Value = new decimal(point);
             }
             else
             {
                 // The serial zero returns the new offset already as a percent, so no
                 // raw-to-percent conversion is done here.
                 double point = frontEnds_Serial_Devices.FrontEnd_Zero_Device(mHardwareChan);
-                decimal dPoint = new decimal(point);
-                mOffSetUpDown.Value = dPoint;
+                mOffSetUpDown.Value = new decimal(point);
             }
 
             // ZeroCompleted is only sent when the update before zeroing reported changes.

@@ -113,7 +113,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs.InputAmplifier
             string units = "?";
             if (chanUnits != null && chanUnits.BaseUnits != null)
             {
-                ((IUnitsBase)chanUnits.BaseUnits).GetScaleAndOffset(out scale, out offset);
+                chanUnits.BaseUnits.GetScaleAndOffset(out scale, out offset);
                 units = chanUnits.BaseUnits.UnitsName;
             }
 
