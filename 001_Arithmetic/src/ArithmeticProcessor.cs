@@ -118,8 +118,8 @@ namespace Arithmetic
 
         public DataSourcesDemo()
         {
-          myDataTestChannel = new DataTestChannel[16];  
-          for (int i = 0; i < 16; i++)
+          myDataTestChannel = new DataTestChannel[ArithmeticCommon.ChannelCount];  
+          for (int i = 0; i < ArithmeticCommon.ChannelCount; i++)
               myDataTestChannel[i] = new DataTestChannel("Channel"+(i+1).ToString(), i);
         }
 
@@ -129,13 +129,13 @@ namespace Arithmetic
         public VirtualChannelIndex VChannel => new VirtualChannelIndex(0);
         public void ResetDataSource()
         {
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < ArithmeticCommon.ChannelCount; i++)
                 myDataTestChannel[i].Reset();
         }
 
         public void StartPostion(long pos)
         {
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < ArithmeticCommon.ChannelCount; i++)
                 myDataTestChannel[i].StartLocation(pos);
         }
         

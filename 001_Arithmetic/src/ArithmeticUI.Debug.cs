@@ -55,7 +55,7 @@ namespace Arithmetic
         {
             InitializeComponent();
             channelComboBox.Items.Clear();
-            for (int c = 0; c < 16; c++)
+            for (int c = 0; c < ArithmeticCommon.ChannelCount; c++)
                 channelComboBox.Items.Add("Channel" + (c + 1));
 
             functionsComboBox.Items.Clear();

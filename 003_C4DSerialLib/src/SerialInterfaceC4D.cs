@@ -265,7 +265,7 @@ namespace C4DSerialLib
                             "Version:" + ver);
                         // Head-type info is only requested when the version is 19 or higher. Below
                         // that, DeviceMode keeps whatever value DeviceSelected set.
-                        if (ver >= 19)
+                        if (ver >= C4DTools.Version_SysGainAdded)
                         {
                             this.ver = new HInfoChan();
                             (controller.GetCommand(ref this.ver, out mCommandsWorking) as
@@ -329,7 +329,7 @@ namespace C4DSerialLib
             {
                 mResult = 0;
                 if (!CheckstatusOK())
-                    return -9999;
+                    return C4DTools.InValid;
                 try
                 {
                     // Convert back
@@ -485,7 +485,7 @@ namespace C4DSerialLib
             {
                 // For a get command, the -9999 passed here is only a placeholder in the
                 // constructor.
-                ver = new Frequency(-9999);
+                ver = new Frequency(C4DTools.InValid);
                 return controller.GetCommand(ref ver, out mCommandsWorking).ProcessReplyDouble();
             }
         }
@@ -516,7 +516,7 @@ namespace C4DSerialLib
 
             lock (mSerialBlocker)
             {
-                ver = new ScaleAnalogOut(-9999);
+                ver = new ScaleAnalogOut(C4DTools.InValid);
                 return controller.GetCommand(ref ver, out mCommandsWorking).ProcessReplyDouble();
             }
         }

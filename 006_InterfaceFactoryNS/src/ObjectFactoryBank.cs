@@ -42,7 +42,7 @@ namespace InterfaceFactoryNS
         /// </summary>
         public static Guid GetGuidId(Guid guid, int objectID)
         {
-            if (objectID != -99) // -99 is the GLOBAL - default -0 Id BUT if it is there is no modification of the GUID
+            if (objectID != ObjectValueNotUsed) // -99 is the GLOBAL - default -0 Id BUT if it is there is no modification of the GUID
             {
                 byte[] bytes = guid.ToByteArray();
                 int length = bytes.Length;

@@ -556,7 +556,7 @@ namespace DataStore
         }
         private void SetUpDataStore4NewFile()
         {
-            DebugAssertError.Assert((ObjectFactoryBank.CreateInstance(GUID_ID.Guid_ScopeSettings, -99) as IScopeQuickSetSettings) != null);
+            DebugAssertError.Assert((ObjectFactoryBank.CreateInstance(GUID_ID.Guid_ScopeSettings, GUID_ID.ObjectValueNotUsed) as IScopeQuickSetSettings) != null);
 
             mFileAccessEQ = null;
 

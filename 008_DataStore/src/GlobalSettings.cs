@@ -77,7 +77,7 @@ namespace DataStore
             file.DataList<string>(file, ref mCustomUnits);
 
             // Compatibility with earlier files
-            Int16 q = 8;
+            Int16 q = TotalChannels;
             // A channel count of 8 is kept in the file layout; on read the value is discarded, so
             // stored channel counts have no effect.
             file.Data16(ref q);

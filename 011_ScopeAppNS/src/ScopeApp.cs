@@ -387,7 +387,7 @@ namespace ScopeAppNS
                     // Normal rule: more than 7 strides, with the current slope at least
                     // deriv1Needed. When the segment check failed, more than 14 strides are needed
                     // and the slope size is not tested.
-                    if ((passCkeck ? ((count > 7) && (isPos ? (d1 >= deriv1Needed) : (d1 <= -deriv1Needed))) : ((count > 14))))
+                    if ((passCkeck ? ((count > sequentNeeded) && (isPos ? (d1 >= deriv1Needed) : (d1 <= -deriv1Needed))) : ((count > 14))))
                     {
                         // count is strting to be greater than sequentNeeded 7 ( counted points on peak ) and 1st derivative passed out test deriv1Needed (0.0003), true. 
                         fPossiblePeak = true;

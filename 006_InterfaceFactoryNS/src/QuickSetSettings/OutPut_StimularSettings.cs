@@ -141,7 +141,7 @@ namespace InterfaceFactoryNS.QuickSetSettings
         /// NullReferenceException.
         /// </summary>
         public static OutPut_StimularSettings GetStimSettings
-            => HardwareChannelManager.SetTypeForChan(new HardwareClientChannelIndex(0), FrontEndType.eCorderOutPut, 0) as OutPut_StimularSettings;
+            => HardwareChannelManager.SetTypeForChan(HardwareClientChannelIndex.StimulatorFirstChannel, FrontEndType.eCorderOutPut, 0) as OutPut_StimularSettings;
 
         public static StimulatorModeE Helper_Stimulator_StimulatorMode
         {

@@ -47,11 +47,8 @@ namespace InterfaceFactoryNS.QuickSetSettings
             return GUID_ID.Guid_GlobalScanSetting;
         }
 
-        /// <summary>
-        /// -99 matches GUID_ID.ObjectValueNotUsed.
-        /// </summary>
         public GlobalScanSetting()
-            : base(-99)
+            : base(GUID_ID.ObjectValueNotUsed)
         {
             mSettingsList.Add(new DataMType<int>(NotSelected,
                 QuickSetGlobalScanSettingKey.CurrentActiveRecord));

@@ -41,7 +41,7 @@ namespace InterfaceFactoryNS.Settings
             InputAmplifierChannelSelection = HardwareClientChannelIndex.HWChannelNotConnected;
             // Gets or creates the shared global scope settings, so all RecordingSettings use one
             // object.
-            mScopeQuickSetSettings = ObjectFactoryBank.CreateInstance(Guid_ScopeSettings, -99) as IScopeQuickSetSettings;
+            mScopeQuickSetSettings = ObjectFactoryBank.CreateInstance(Guid_ScopeSettings, ObjectValueNotUsed) as IScopeQuickSetSettings;
         }
 
         public void NewFile()
@@ -142,13 +142,13 @@ namespace InterfaceFactoryNS.Settings
         {
             get
             {
-                GlobalScanSettingI globalScan = ObjectFactoryBank.CreateInstance(Guid_GlobalScanSetting, -99) as GlobalScanSettingI;
+                GlobalScanSettingI globalScan = ObjectFactoryBank.CreateInstance(Guid_GlobalScanSetting, ObjectValueNotUsed) as GlobalScanSettingI;
                 DebugAssertError.Assert(globalScan != null);
                 return new CommonTypes.RecordIndex((int)globalScan.GetParameters(QuickSetGlobalScanSettingKey.CurrentActiveRecord));
             }
             set
             {
-                GlobalScanSettingI globalScan = ObjectFactoryBank.CreateInstance(Guid_GlobalScanSetting, -99) as GlobalScanSettingI;
+                GlobalScanSettingI globalScan = ObjectFactoryBank.CreateInstance(Guid_GlobalScanSetting, ObjectValueNotUsed) as GlobalScanSettingI;
                 DebugAssertError.Assert(globalScan != null);
                 globalScan.SetParameters(QuickSetGlobalScanSettingKey.CurrentActiveRecord, value.Value); 
             }
@@ -192,7 +192,7 @@ namespace InterfaceFactoryNS.Settings
         /// </summary>
         public bool TimeMode_FromStartOfBlock()
         {
-            QuickSet_DisplaySettings dispSetting = ObjectFactoryBank.CreateInstance(Guid_DisplaySettings, -99) as QuickSet_DisplaySettings;
+            QuickSet_DisplaySettings dispSetting = ObjectFactoryBank.CreateInstance(Guid_DisplaySettings, ObjectValueNotUsed) as QuickSet_DisplaySettings;
             if (dispSetting.GetParameters(QuickSetDisplaySettingsKey.Time_Format).GetENUM() == 0)
             {
                 return true;

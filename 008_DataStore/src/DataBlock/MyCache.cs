@@ -16,11 +16,11 @@ class MyCache
     public long CacheUperRange { get; private set; }
     public void Cache_Reset()
     {
-        CacheLastSample = -1;
-        CacheLastBlock = -1;
+        CacheLastSample = CacheNotSet;
+        CacheLastBlock = CacheNotSet;
         CacheLastTotalSample = 0;
-        CacheLowerRange = -1;
-        CacheUperRange = -1;
+        CacheLowerRange = CacheNotSet;
+        CacheUperRange = CacheNotSet;
     }
     /// <summary>
     /// lowerRange is the first global index of the block and uperRange is one past its last, e.g. a
@@ -44,7 +44,7 @@ class MyCache
     {
         // The range is half-open: lower bound included, upper excluded. A reset cache (lower -1)
         // never matches.
-        if (CacheLowerRange != -1 && index >= CacheLowerRange && index < CacheUperRange)
+        if (CacheLowerRange != CacheNotSet && index >= CacheLowerRange && index < CacheUperRange)
             return true;
         return false;
     }

@@ -774,7 +774,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
         private float UpdatePulse_Duration_Max(float currentFreq, float maxFreq)
         {
             float durMax = MaxDuration(maxFreq);
-            float targedDuration = 1f / (currentFreq) * 1e3f;
+            float targedDuration = 1f / (currentFreq) * s2ms;
             if (targedDuration > durMax)
             {
                 targedDuration = durMax;
@@ -789,7 +789,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
         /// </summary>
         private float MaxDuration(float maxFreq)
         {
-            float durMax = 1e3f * (1f / maxFreq - .5e-3f);
+            float durMax = s2ms * (1f / maxFreq - .5e-3f);
             if (durMax < 10e3f)
             {
                 return durMax;
@@ -828,7 +828,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
         /// </summary>
         public void RangeSlider2_ValueChangedCallBack(float msTime)
         {
-            float newFreq = (1f / (msTime / 1e3f));
+            float newFreq = (1f / (msTime / s2ms));
             mSettings.SetParameters(QSStimulatorKey.Pulse_Duration, newFreq);
         }
 
