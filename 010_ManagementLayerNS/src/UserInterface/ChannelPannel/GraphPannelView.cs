@@ -43,7 +43,6 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
             }
        }
 
-        // Bug 14453 13/03-2019
         private class HitTestCache
         {
             /// <summary>
@@ -82,7 +81,6 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
         /// stored by another.
         /// </summary>
         private readonly HitTestCache mHitTestCache = new HitTestCache();
-        // Bug 14453 13/03-2019
 
         private bool mSubscribed = true;
 
@@ -130,14 +128,12 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
 
             try
             {
-                // Bug 14453 13/03-2019
 
                 if (!mHitTestCache.Exist(me.X, me.Y, out result))
                 {
                     result = cloverChart.HitTest(me.X, me.Y);
                     mHitTestCache.Update(me.X, me.Y, result);
                 }
-                // Bug 14453 13/03-2019
             }
             catch
             {
@@ -240,13 +236,11 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
             HitTestResult OialTest = new HitTestResult();
             try
             {
-                // Bug 14453 13/03-2019
                 if (!mHitTestCache.Exist(e.X, e.Y, out OialTest))
                 {
                     OialTest = cloverChart.HitTest(e.X, e.Y);
                     mHitTestCache.Update(e.X, e.Y, OialTest);
                 }
-                // Bug 14453 13/03-2019
             }
             catch
             {
@@ -279,10 +273,8 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
 
                     double valRange = (GetChartArea.AxisY.Maximum - GetChartArea.AxisY.Minimum) / 10;
 
-                    // Bug 13891 15/01-2019
                     double maxP = GetChartArea.AxisY.Maximum + diff;
                     double minP = GetChartArea.AxisY.Minimum + diff;
-                    // Bug 13891 15/01-2019
 
                     if (ChannelControllerBase != null)
                     {
@@ -1098,7 +1090,6 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
                 return;
             }
 
-            // Bug14136
             var list = ChannelControllerBase.ManagementObjectCollection.StoragetLayer.GetMasterDataStore().CommentsSettingsList;
             
             if (list.NumberOfCommentsForChannelRecord(ChannelControllerBase.RChannel) < 1)
@@ -1110,7 +1101,6 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
             {
                 this.Comment(comment);
             }
-            // Bug 14136
 
         }
 
