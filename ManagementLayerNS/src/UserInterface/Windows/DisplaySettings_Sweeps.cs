@@ -48,7 +48,6 @@ namespace ManagementLayerNS.UserInterface.Windows
 	private bool UpdatingGraticule;
 	private bool General_CheckBoxSetup;
     private bool _SettingUpGrid;
-    private bool mChannelSettingsPlayedBack;
 	
 	
 
@@ -634,17 +633,12 @@ namespace ManagementLayerNS.UserInterface.Windows
 	{
 		base.OnFormClosing(e);
 
-		// Any close other than OK, including Cancel and the title bar, restores the display
-		// settings snapshot.
+		// Any close other than OK, including Cancel and the title bar, restores the channel
+		// settings and the display settings snapshot.
+		if (DialogResult != DialogResult.OK)
+                mChannelCoordinator.PlayBackGlobalChannelSettings();
 		if ((mSavedSate != null) && (DialogResult != DialogResult.OK))
                 mDisplaySetting.PlayBackState(mSavedSate);
-
-        // Channel settings are restored too, unless Cancel has already done so.
-        if ((DialogResult != DialogResult.OK) && (mChannelCoordinator != null) && !mChannelSettingsPlayedBack)
-        {
-            mChannelCoordinator.PlayBackGlobalChannelSettings();
-            mChannelSettingsPlayedBack = true;
-        }
 
         // Other listeners learn of a channel-count change only on OK, with the new count as the
         // payload.
@@ -674,10 +668,7 @@ namespace ManagementLayerNS.UserInterface.Windows
 	private void Cancel2Button_Click(object sender, EventArgs e)
 	{
 		this.DialogResult = DialogResult.Cancel;
-        // Channel settings are restored here. OnFormClosing then restores the display settings and
-        // the channel count.
-        mChannelCoordinator.PlayBackGlobalChannelSettings();
-        mChannelSettingsPlayedBack = true;
+        // OnFormClosing restores the channel settings, the display settings and the channel count.
 		this.Close();
 	}
 
