@@ -95,7 +95,6 @@ namespace ManagementLayerNS
         public void RunOnThreadMacro(string macroToRun)
         {
             var t1 = new System.Threading.Thread(() => Runread(macroToRun));
-            mRunCmd = macroToRun;
             t1.Start();
         }
         /// <summary>
