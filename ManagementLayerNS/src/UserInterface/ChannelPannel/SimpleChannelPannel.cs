@@ -26,22 +26,19 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
 
         public void SetStorage(IManagementObjectCollection storage, RecordVChannelIndex rchan, DisplayModeE diaplayMode)
         {
-            // Null units and a null layout panel, so selections made here stay local to this
-            // panel.
-            UpdateChannelState(MouseMovedDelegate, storage, null, rchan, null, diaplayMode);
+            // Null units.
+            SetStorageInPutAmp(storage, rchan, null, diaplayMode);
+        }
+
+        public void SetStorageInPutAmp(IManagementObjectCollection storage, RecordVChannelIndex rchan, IVirtualUnits units, DisplayModeE diaplayMode)
+        {
+            // A null layout panel, so selections made here stay local to this panel.
+            UpdateChannelState(MouseMovedDelegate, storage, units, rchan, null, diaplayMode);
 
             chartView1.SetCallBack(MouseMovedDelegate, this);
             partScaleChartControl1.SetUnits(this, diaplayMode);
             // Scale changes call UpdateGraph directly instead of going through the notification
             // center.
-            partScaleChartControl1.UseCallBackInsteadofNotificationCenter(UpdateGraph);
-        }
-
-        public void SetStorageInPutAmp(IManagementObjectCollection storage, RecordVChannelIndex rchan, IVirtualUnits units, DisplayModeE diaplayMode)
-        {
-            UpdateChannelState(MouseMovedDelegate, storage, units, rchan, null, diaplayMode);
-            chartView1.SetCallBack(MouseMovedDelegate, this);
-            partScaleChartControl1.SetUnits(this, diaplayMode);
             partScaleChartControl1.UseCallBackInsteadofNotificationCenter(UpdateGraph);
         }
 
