@@ -30,7 +30,7 @@ namespace InterfaceFactoryNS.CommonTypes
 
         public override GUID_ID.MyGuid GUIDForClass()
         {
-            return GUID_ID.Guid_Block_Units;
+            return GUID_ID.Guid_Block_CommentsSettings;
         }
 
         /// <summary>
