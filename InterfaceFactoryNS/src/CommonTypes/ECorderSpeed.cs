@@ -10,10 +10,10 @@ namespace InterfaceFactoryNS.CommonTypes
 	public class ECorderSpeed : IConvertible, IComparable, ICloneable
 	{
 		/// <summary>
-		/// These are positions in SpeedIndexLookup, but position 7 holds 20 samples per second and
+		/// These are positions in SpeedIndexLookup: position 12 holds 1000 samples per second and
 		/// position 9 holds 100. The default speed is Speed1000Index.
 		/// </summary>
-		public const short Speed1000Index=7;  
+		public const short Speed1000Index=12;  
 		public const short Speed100Index=9;   
 
 		//This is a preparation to change the speed type of double to some ECorder Speed class
