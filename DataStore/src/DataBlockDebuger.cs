@@ -128,7 +128,8 @@ namespace DataStore
             }
 
             // Columns are added one at a time. Rows are created on the first pass, and each cell
-            // is taken by column position, so row lists must follow _names order.
+            // is taken by column position, so row lists must follow _names order. A channel with
+            // no channel info has only its index cell, and its other cells stay empty.
             for (int i = 0; i < _names.Count; i++)
             {
                 string cname = _names[i];
@@ -136,7 +137,7 @@ namespace DataStore
                 while (dt.Rows.Count < mTableData.Count) dt.Rows.Add();
                 for (int r = 0; r < mTableData.Count; r++)
                 {
-                    dt.Rows[r][i] = mTableData[r][i];
+                    if (i < mTableData[r].Count) dt.Rows[r][i] = mTableData[r][i];
                 }
             }
 
@@ -309,7 +310,8 @@ namespace DataStore
             if (dataGridView1.SelectedRows.Count < 1) return;
             int index = dataGridView1.SelectedRows[0].Index;
             int channel;
-            if (!Int32.TryParse(mTableData[index][0].ToString(), out channel)) return;
+            // Cell 1 is the row's hardware channel; a row with no channel info has none.
+            if (!Int32.TryParse(mTableData[index].ElementAtOrDefault(1)?.ToString(), out channel)) return;
 
             HardwareClientChannelIndex channelIndex = new HardwareClientChannelIndex(channel);
 

@@ -104,4 +104,29 @@ public class DataStoreTests
         Assert.Contains(lines, l => l.StartsWith("Channel 1\tChannel 2"));
         Assert.Equal(new[] { "1.5000\t10.0000", "2.5000\t20.0000", "3.5000\t30.0000" }, lines.Skip(lines.Length - 3).Select(l => l.TrimEnd()));
     }
+
+    [Fact]
+    public void DataBlocksWindowListsTheChannelsAndLoadsTheSamplesOfTheRowsHardwareChannel()
+    {
+        // Virtual channel 0 reads hardware channel 1 and virtual channel 1 reads hardware channel 0.
+        var store = NewStore();
+        IRecord record = store.CreateNewRecord(out _, RecordCreateMode.NormalE);
+        foreach (var (v, hw, value) in new[] { (0, 1, 7.5), (1, 0, -1.0) })
+        {
+            var hwIndex = new HardwareClientChannelIndex(hw);
+            record.CreateNewChannel(null, new VirtualChannelIndex(v), hwIndex);
+            record.GetHardWareChannelData(hwIndex, ObjectCreationE.Open_CreateE).AddData(new NewSamples(hwIndex, new[] { value, value }));
+        }
+        T Field<T>(object o, string name) => (T)o.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(o);
+        using (var window = new DataBlockDebuger(store))
+        {
+            window.Show();
+            var grid = Field<System.Windows.Forms.DataGridView>(window, "dataGridView1");
+            Assert.Equal(new[] { "0", "1" }, grid.Rows[0].Cells.Cast<System.Windows.Forms.DataGridViewCell>().Take(2).Select(c => c.Value.ToString()));
+            grid.Rows[0].Selected = true;
+            Field<System.Windows.Forms.Button>(window, "LoadDataButton").PerformClick();
+            var points = Field<System.Windows.Forms.DataGridView>(window, "DataPointsGridView");
+            Assert.Equal("7.5", points.Rows[0].Cells[4].Value.ToString());
+        }
+    }
 }
