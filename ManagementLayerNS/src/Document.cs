@@ -91,8 +91,8 @@ namespace ManagementLayerNS
             vChan.ChannelUnits = units;
         }
         /// <summary>
-        /// The returned value is marked DontApplyToAll, so passing it back to SetScaleValue
-        /// unchanged spreads it to every record.
+        /// The returned value is marked Current, so passing it back to SetScaleValue unchanged
+        /// changes only its own record.
         /// </summary>
         public ChannelScaleValue GetScaleValue(RecordVChannelIndex rChan)
         {
@@ -145,9 +145,8 @@ namespace ManagementLayerNS
             val.MaxVScale = scale.MaxValue;
         }
         /// <summary>
-        /// Despite the names, ApplyToAll changes only the given record, while any other ApplyTo
-        /// value writes the same channel in the default settings record and then in every record
-        /// 0..TotalNumberOfRecords-1.
+        /// Current changes only the given record, while AllAndNew writes the same channel in the
+        /// default settings record and then in every record 0..TotalNumberOfRecords-1.
         /// </summary>
         public void SetScaleValue(RecordVChannelIndex rChan, object value)
         {
@@ -157,7 +156,7 @@ namespace ManagementLayerNS
                 DebugAssertError.Assert0();
                 return;
             }
-            if (scale.ApplyTo == ChannelScaleValue.ApplyToE.AllAndNew)
+            if (scale.ApplyTo == ChannelScaleValue.ApplyToE.Current)
             {
                 ApplyScale(rChan, scale);
                 return;
