@@ -110,20 +110,28 @@ public class HardWareDialogTests
                 window.OnUi(() => Assert.True(drawing(expected)));
             }
 
-            // Units Conversion: 0 V reads 100 and 1 V reads 300.
+            // Units Conversion, in a locale with a decimal comma (the boxes are written with a point): OK with two
+            // equal points is refused; then 0 V reads 100 and 0.5 V reads 300.
+            bool refused = false;
             window.Answer = dialog =>
             {
                 if (!(dialog is UnitConversion)) return false;
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
                 Control<TextBox>(dialog, "textBoxPointA").Text = "0";
                 Control<TextBox>(dialog, "textBoxmDiff1").Text = "100";
-                Control<TextBox>(dialog, "textBoxPointB").Text = "1";
+                Control<TextBox>(dialog, "textBoxPointB").Text = "0";
                 Control<TextBox>(dialog, "textBoxmDiff2").Text = "300";
                 Control<Button>(dialog, "OnUnits").PerformClick();
                 Control<Button>(dialog, "OKButton").PerformClick();
+                refused = dialog.DialogResult == DialogResult.None;
+                Control<TextBox>(dialog, "textBoxPointB").Text = "0.5";
+                Control<Button>(dialog, "OKButton").PerformClick();
+                CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
                 return true;
             };
             window.Pick(row.GetChannelControl(), "UnitsConversion_EventHandler");
-            float[] converted = volts.Select(v => 100 + 200 * v).ToArray();
+            Assert.True(refused);
+            float[] converted = volts.Select(v => 100 + 400 * v).ToArray();
             window.WaitFor(() => drawing(converted));
             window.OnUi(() => Assert.True(drawing(converted)));
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.Windows.Forms;
 using RalvivoCommon;
 using InterfaceFactoryNS.CommonTypes;
@@ -265,10 +266,10 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
         bool SaveSettings()
         {
             float point1 = 0, point2 = 0, mDiff1 = 0, mDiff2 = 0;
-            if (!float.TryParse(textBoxPointA.Text, out point1) ||
-                !float.TryParse(textBoxPointB.Text, out point2) ||
-                !float.TryParse(textBoxmDiff1.Text, out mDiff1) ||
-                !float.TryParse(textBoxmDiff2.Text, out mDiff2))
+            if (!float.TryParse(textBoxPointA.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out point1) ||
+                !float.TryParse(textBoxPointB.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out point2) ||
+                !float.TryParse(textBoxmDiff1.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out mDiff1) ||
+                !float.TryParse(textBoxmDiff2.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out mDiff2))
             {
                 return false;
             }
@@ -502,16 +503,16 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
         {
             float point1 = 0, point2 = 0, mDiff1 = 0, mDiff2 = 0;
             // Boxes are parsed in order and only the first failing one is marked.
-            bool test = float.TryParse(textBoxPointA.Text, out point1);
+            bool test = float.TryParse(textBoxPointA.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out point1);
             if (!test)
                 return ErrorFound(textBoxPointA, errorMessageE.InvalidE);
-            test = test && float.TryParse(textBoxPointB.Text, out point2);
+            test = test && float.TryParse(textBoxPointB.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out point2);
             if (!test)
                 return ErrorFound(textBoxPointB, errorMessageE.InvalidE);
-            test = test && float.TryParse(textBoxmDiff1.Text, out mDiff1);
+            test = test && float.TryParse(textBoxmDiff1.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out mDiff1);
             if (!test)
                 return ErrorFound(textBoxmDiff1, errorMessageE.InvalidE);
-            test = test && float.TryParse(textBoxmDiff2.Text, out mDiff2);
+            test = test && float.TryParse(textBoxmDiff2.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out mDiff2);
             if (!test)
                 return ErrorFound(textBoxmDiff2, errorMessageE.InvalidE);
             // Both boxes are marked, the second through errorProvider2.
@@ -545,6 +546,8 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
 
         private void OKButton_Click(object sender, EventArgs e)//Called when OK button is clicked
         {
+            if (!CheckValues())
+                return;
             SaveSettings();
             //store the units to storage
             mStorage.StoragetLayer.GetUnits(mRecordIndex);
@@ -652,7 +655,7 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
         bool CheckValuesForTextBoxs(TextBox box, float oldValue, out float newValue)
         {
             float nValue;
-            var test = float.TryParse(box.Text, out nValue);
+            var test = float.TryParse(box.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out nValue);
             if (!test)
                 box.Text = oldValue.ToString(System.Globalization.CultureInfo.InvariantCulture);
             newValue = nValue;
