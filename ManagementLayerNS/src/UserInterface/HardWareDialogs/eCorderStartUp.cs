@@ -132,6 +132,8 @@ namespace ManagementLayerNS.UserInterface.HardWareDialogs
             // Did user pick open a hardware or program has come across when scanning for hardware;
             if (eventMessage.pEvents == PowerLabUpdateEvent.PowerLabSetUpDoneE)
             {
+                // ShowDialog cleared the result the constructor set, so it is set again here.
+                DialogResult = DialogResult.OK;
                 CloseDialog();
             }
         }
