@@ -239,6 +239,8 @@ public class HardwareJobTests
                 Find<Button>(dialog, "closeButton").PerformClick();
                 return true;
             };
+            // Stored in a mode that the dialog's list does not offer, the dialog still opens.
+            Trigger_Settings.Helper_SamplingMode = Trigger_Settings.SamplingMode.Superimpose;
             window.Run("triggerToolStripMenuItem_Click", null, EventArgs.Empty);
             Assert.Equal(Trigger_Settings.TriggerMode_RangeType.ChannelTrigger, Trigger_Settings.Helper_TriggerMode);
 

@@ -528,8 +528,9 @@ namespace ManagementLayerNS.UserInterface.Trigger
                 }
 
                 // The list position equals the SamplingMode value, so the four strings must stay
-                // in enum order.
-                modeComboBox.SelectedIndex = (int)mode;
+                // in enum order. A stored mode the list does not offer selects nothing, and saving
+                // then keeps it.
+                modeComboBox.SelectedIndex = (int)mode < strModes.Length ? (int)mode : -1;
 
                 // set up number of sweeps spin box
                 samplingSampleUpDown.Minimum = NumberOfSweepsMin;
