@@ -300,7 +300,7 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
 
                 sb.AppendLine(Panel_LanguageSupport.GetString("Channel_info_Hardware_Invert", "Invert") + " " + (info.ChannelHardWareInfo.InvertEnabled ? "On" : "Off")); 
                 sb.AppendLine(Panel_LanguageSupport.GetString("Channel_info_Hardware_MainsFilter", "Mains Filter") + " " + (info.ChannelHardWareInfo.MainsFilter ? "On" : "Off")); 
-                sb.AppendLine(Panel_LanguageSupport.GetString("Channel_info_Hardware_Coupling_Mode", "Coupling Mode") + "= " + (info.ChannelHardWareInfo.CouplingMode == CouplingModeE.differential ? "Single-ended" : "Differential")); 
+                sb.AppendLine(Panel_LanguageSupport.GetString("Channel_info_Hardware_Coupling_Mode", "Coupling Mode") + "= " + (info.ChannelHardWareInfo.CouplingMode == CouplingModeE.differential ? "Differential" : "Single-ended")); 
 
                 toolTip1.SetToolTip(this.pictureBox1, sb.ToString());
             }
