@@ -145,15 +145,17 @@ public class DialogTests
                 record.GetHardWareChannelData(hw, ObjectCreationE.Open_CreateE).AddData(new NewSamples(hw, new double[] { 10 * r + c, 10 * r + c + 0.5 }));
             }
         }
+        store.GetRecord(1).CreateNewChannel(null, new VirtualChannelIndex(4), new HardwareClientChannelIndex(1));   // scan 2 has a fifth channel
         RecordSLayoutI layout = store.GetExportList();
 
-        // Opened on scan 1, the user picks scan 2 alone, its first channel, no time column, commas.
+        // Opened on scan 1, the user picks scan 2 alone (its five channels are listed), its first channel, no time column, commas.
         using (var dialog = new ExportText(layout, new RecordIndex(0), null))
         {
             dialog.Show();
             Application.DoEvents();
             Control<RadioButton>(dialog, "currentRadioButton").Checked = true;
             Control<ComboBox>(dialog, "RecordComboBox").SelectedIndex = 1;
+            Assert.Equal(5, Control<CheckedListBox>(dialog, "checkedListBox1").Items.Count);
             Control<Button>(dialog, "noneButton").PerformClick();
             Control<CheckedListBox>(dialog, "checkedListBox1").SetItemChecked(0, true);
             Control<CheckBox>(dialog, "timeCheckBox").Checked = false;

@@ -207,7 +207,8 @@ namespace ManagementLayerNS.UserInterface.Dialogs
     }
 
     /// <summary>
-    /// Both radio buttons use this handler, so one switch rebuilds the list twice.
+    /// Both radio buttons use this handler, so one switch rebuilds the list twice. A scan picked in
+    /// the record list rebuilds it too.
     /// </summary>
     private void currentRadioButton_CheckedChanged(object sender, EventArgs e)
     {
@@ -394,6 +395,7 @@ namespace ManagementLayerNS.UserInterface.Dialogs
       RecordComboBox.Name = "RecordComboBox";
       RecordComboBox.Size = new Size(121, 21);
       RecordComboBox.TabIndex = 14;
+      RecordComboBox.SelectedIndexChanged += currentRadioButton_CheckedChanged;
       // groupBox2
       groupBox2.Controls.Add(headerCheckBox);
       groupBox2.Controls.Add(timeCheckBox);
