@@ -299,7 +299,7 @@ namespace ManagementLayerNS.UserInterface.Windows
             {
                 if (e.RowIndex < 0) { return; }
                 
-                if (mapIndex2HardWareChannel.Count < e.RowIndex)
+                if (mapIndex2HardWareChannel.Count <= e.RowIndex)
                 {
                     DebugAssertError.Assert0($"Assert0()");
                     return;
