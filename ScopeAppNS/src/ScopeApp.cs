@@ -529,7 +529,8 @@ namespace ScopeAppNS
         }
 
         /// <summary>
-        /// Hands each start, in order, to Find1peak. Peaks come out in the order of their starts.
+        /// Hands each start, in order, to Find1peak, but for starts inside the last peak found. Peaks
+        /// come out in the order of their starts.
         /// </summary>
         static List<Peak_s> ProcessPossibleStarts(List<int> starts, double[] deriv1, double[] smooth, int merge, int channel, int run, bool isPos)
         {
@@ -542,6 +543,8 @@ namespace ScopeAppNS
                 if (starts[starts_idx] >= peak_start_marker || starts_idx == 0)
                 {
                     Find1peak(starts, ref peaks, starts_idx, deriv1, smooth, merge, channel, run, isPos);
+                    if (peaks.Count > 0)
+                        peak_start_marker = peaks[peaks.Count - 1].End;
                 }
             }
             return peaks;
@@ -3214,8 +3217,8 @@ namespace ScopeAppNS
         }
 
         /// <summary>
-        /// Returns false only on Cancel. Yes saves and then returns true, and No discards the
-        /// changes and returns true.
+        /// Returns false on Cancel. Yes saves and returns whether the data is now saved, so a Save
+        /// As cancelled or failed returns false; No discards the changes and returns true.
         /// </summary>
         bool CheckIfThereAreFileChanges()
         {
@@ -3228,6 +3231,7 @@ namespace ScopeAppNS
                     if (result == DialogResult.Yes)
                     {
                         saveToolStripMenuItem_Click(null, null);
+                        return _mManagementObjectCollection.ManagementLayer.HasAllDataBeenSaved();
                     }
                 }
                 else
@@ -4140,11 +4144,12 @@ namespace ScopeAppNS
                 var hit = sweepsDataGridView.HitTest(e.X, e.Y);
                 if (hit.RowIndex >= 0)
                 {
-                    // if the row under the cursor is not the current row, map the current row
+                    // if the row under the cursor is not the current row, make it the current row
                     if (sweepsDataGridView.CurrentRow == null || sweepsDataGridView.CurrentRow.Index != hit.RowIndex)
                     {
                         sweepsDataGridView.ClearSelection();
                         sweepsDataGridView.Rows[hit.RowIndex].Selected = true;
+                        sweepsDataGridView.CurrentCell = sweepsDataGridView.Rows[hit.RowIndex].Cells[0];
                     }
                 }
 

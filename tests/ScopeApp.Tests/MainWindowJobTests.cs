@@ -100,6 +100,14 @@ public class MainWindowJobTests : IDisposable
             Assert.Equal("0.060", found[i][4]);   // 0.8 V x 30 ms x sqrt(2 pi)
             Assert.Equal("0.800", found[i][5]);
         }
+
+        // Two possible starts on one rise (a noisy rise gives them) make one peak, not two overlapping ones.
+        double[] smooth = Enumerable.Range(0, 500).Select(i => Math.Exp(-Math.Pow((i - 150) / 20.0, 2)) + Math.Exp(-Math.Pow((i - 330) / 20.0, 2))).ToArray();
+        double[] deriv1 = smooth.Zip(smooth.Skip(1), (a, b) => b - a).ToArray();
+        var starts = new System.Collections.Generic.List<int> { 100, 110 };
+        var onePeak = (System.Collections.IList)typeof(ScopeAppNS.ScopeApp).GetMethod("ProcessPossibleStarts", BindingFlags.NonPublic | BindingFlags.Static)
+            .Invoke(null, new object[] { starts, deriv1, smooth, 1, 1, 1, true });
+        Assert.Equal(1, onePeak.Count);
     }
 
     [Fact]
@@ -207,7 +215,8 @@ public class MainWindowJobTests : IDisposable
             window.WaitFor(() => drawn().SequenceEqual(scan2));
             window.OnUi(() => Assert.Equal(scan2, drawn()));
 
-            // Enable Overlay draws the three scans and offers Hide Overlay and the average; Hide Scan takes scan 2 off, Show All puts it back.
+            // Enable Overlay draws the three scans and offers Hide Overlay and the average; Hide Scan, picked on scan 1's row while
+            // scan 2 is current, takes scan 1 off, Show All puts it back.
             var overlayItem = (ToolStripItem)window.Member("hideOverlayToolStripMenuItem");
             window.Run("changeOverLayModes", null, EventArgs.Empty);
             window.WaitFor(() => traces().Length == 3 && overlayItem.Text == "&Hide Overlay");
@@ -217,9 +226,26 @@ public class MainWindowJobTests : IDisposable
                 Assert.Equal("&Hide Overlay", overlayItem.Text);
                 Assert.True(((ToolStripItem)window.Member("averageMenuItem")).Enabled);
             });
-            window.Run("MouseEventHandler_HideSweep", null, EventArgs.Empty);
+            var scans = (DataGridView)window.Member("sweepsDataGridView");
+            window.Run(() =>
+            {
+                // Under Mono the menu runs a loop of its own: a timer finds the menu's window and picks Hide Scan.
+                var pick = new Timer { Interval = 100, Enabled = true };
+                pick.Tick += (s, e) =>
+                {
+                    var windows = (System.Collections.Hashtable)typeof(Form).Assembly.GetType("System.Windows.Forms.Hwnd").GetField("windows", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                    var popup = windows.Keys.Cast<IntPtr>().Select(Control.FromHandle).FirstOrDefault(c => c?.GetType().Name == "PopUpWindow");
+                    if (popup == null) return;
+                    pick.Dispose();
+                    var menu = (ContextMenu)popup.GetType().GetField("menu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(popup);
+                    menu.GetType().GetMethod("Hide", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(menu, null);
+                    menu.MenuItems.Cast<MenuItem>().Single(i => i.Text == "Hide Scan").PerformClick();
+                };
+                var scan1 = scans.GetCellDisplayRectangle(1, 0, false);
+                window.App.GetType().GetMethod("sweepsDataGridView_MouseClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.App, new object[] { scans, new MouseEventArgs(MouseButtons.Right, 1, scan1.X + 5, scan1.Y + 5, 0) });
+            });
             window.WaitFor(() => traces().Length == 2);
-            window.OnUi(() => Assert.Equal(new[] { 100, 300 }, traces().Select(t => t.Points.Count).OrderBy(n => n)));
+            window.OnUi(() => Assert.Equal(new[] { 200, 300 }, traces().Select(t => t.Points.Count).OrderBy(n => n)));
             window.Run("MouseEventHandler_UnHideAllSweeps", null, EventArgs.Empty);
             window.WaitFor(() => traces().Length == 3);
             window.OnUi(() => Assert.Equal(3, traces().Length));
@@ -278,6 +304,16 @@ public class MainWindowJobTests : IDisposable
             Assert.True(File.Exists(recovered));
             buffer.Refresh();
             Assert.False(buffer.Exists);
+            // New with the scan unsaved: Yes to save it, then Cancel in Save As, keeps the scan.
+            first.Answer = dialog =>
+            {
+                if (dialog.GetType().Name.Contains("MessageBox")) dialog.DialogResult = DialogResult.Yes;
+                else if (dialog.Text == "Save As") Descendants(dialog).OfType<Button>().Single(c => c.Text == "Cancel").PerformClick();
+                else return false;
+                return true;
+            };
+            first.Run("newToolStripButton_Click", null, EventArgs.Empty);
+            Assert.Equal(1, first.Collection.StoragetLayer.TotalNumberOfRecords());
             first.Close();
             // A fresh, empty buffer waits for the next sampling.
             buffer = sample(second);
