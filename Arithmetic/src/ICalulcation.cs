@@ -474,7 +474,11 @@ namespace Arithmetic
             Value = value;
         }
 
-        public override T Calulcation => mData.GetSampleAndMove();
+        /// <summary>
+        /// An instance made by the factory, as for "Enumerators()" in a formula, has no data and
+        /// gives Value, as Constant's does.
+        /// </summary>
+        public override T Calulcation => mData != null ? mData.GetSampleAndMove() : Value;
 
     }
 
