@@ -697,9 +697,9 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
                             int newPoints = this.mTimePannel.NumberOfPointsAdded();
                             // In average mode the time axis is rebuilt from the hardware's
                             // averaged sample counter rather than extended by the number of new
-                            // points. The counter is read without the null check used just above.
+                            // points, when the channel has hardware data.
                             if (InterfaceFactoryNS.QuickSetSettings.Trigger_Settings.Helper_SamplingMode == InterfaceFactoryNS.QuickSetSettings.Trigger_Settings.SamplingMode.Average &&
-                                hardWareChannelData.AvgSampleCounter != 0)
+                                hardWareChannelData != null && hardWareChannelData.AvgSampleCounter != 0)
                             {
                                 newPoints = (int)hardWareChannelData.AvgSampleCounter;
                                 this.mTimePannel.SetUpGraph();
@@ -949,8 +949,8 @@ namespace ManagementLayerNS.UserInterface.ChannelPannel
                         int newPoints = this.mTimePannel.NumberOfPointsAdded();
                         // In average mode the time panel is rebuilt, and its data starts at the
                         // averaged sample count rather than at the number of points already
-                        // plotted.
-                        if (InterfaceFactoryNS.QuickSetSettings.Trigger_Settings.Helper_SamplingMode == InterfaceFactoryNS.QuickSetSettings.Trigger_Settings.SamplingMode.Average)
+                        // plotted, when the channel has hardware data.
+                        if (InterfaceFactoryNS.QuickSetSettings.Trigger_Settings.Helper_SamplingMode == InterfaceFactoryNS.QuickSetSettings.Trigger_Settings.SamplingMode.Average && hardWareChannelData != null)
                         {
                             newPoints = (int)hardWareChannelData.AvgSampleCounter;
                             this.mTimePannel.SetUpGraph();
