@@ -289,6 +289,7 @@ public class HardwareJobTests
         float Percent(QSStimulatorKey key) => stim.GetParameters(key).GetFloat32();
         try
         {
+            window.WaitFor(() => ((ToolStripMenuItem)window.Member("stimulatorConstantOutputToolStripMenuItem")).Enabled);   // the menus follow 35 ms after start-up
             Assert.True(((ToolStripMenuItem)window.Member("stimulatorConstantOutputToolStripMenuItem")).Enabled);
             Assert.Equal(2, stim.GetParameters(QSStimulatorKey.Base_Range_OutPutRange).GetGain().GainDoubleValue());
             window.Answer = dialog =>
