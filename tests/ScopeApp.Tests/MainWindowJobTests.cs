@@ -107,7 +107,7 @@ public class MainWindowJobTests : IDisposable
         var starts = new System.Collections.Generic.List<int> { 100, 110 };
         var onePeak = (System.Collections.IList)typeof(ScopeAppNS.ScopeApp).GetMethod("ProcessPossibleStarts", BindingFlags.NonPublic | BindingFlags.Static)
             .Invoke(null, new object[] { starts, deriv1, smooth, 1, 1, 1, true });
-        Assert.Equal(1, onePeak.Count);
+        Assert.Single(onePeak);
     }
 
     [Fact]
