@@ -117,15 +117,14 @@ public class DataStoreTests
             record.CreateNewChannel(null, new VirtualChannelIndex(v), hwIndex);
             record.GetHardWareChannelData(hwIndex, ObjectCreationE.Open_CreateE).AddData(new NewSamples(hwIndex, new[] { value, value }));
         }
-        T Field<T>(object o, string name) => (T)o.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(o);
         using (var window = new DataBlockDebuger(store))
         {
             window.Show();
-            var grid = Field<System.Windows.Forms.DataGridView>(window, "dataGridView1");
+            var grid = WindowJobTests.Field<System.Windows.Forms.DataGridView>(window, "dataGridView1");
             Assert.Equal(new[] { "0", "1" }, grid.Rows[0].Cells.Cast<System.Windows.Forms.DataGridViewCell>().Take(2).Select(c => c.Value.ToString()));
             grid.Rows[0].Selected = true;
-            Field<System.Windows.Forms.Button>(window, "LoadDataButton").PerformClick();
-            var points = Field<System.Windows.Forms.DataGridView>(window, "DataPointsGridView");
+            WindowJobTests.Field<System.Windows.Forms.Button>(window, "LoadDataButton").PerformClick();
+            var points = WindowJobTests.Field<System.Windows.Forms.DataGridView>(window, "DataPointsGridView");
             Assert.Equal("7.5", points.Rows[0].Cells[4].Value.ToString());
         }
     }

@@ -56,7 +56,7 @@ public class WindowJobTests : IDisposable
     /// <summary>The text of a message box (Mono's message box form draws it).</summary>
     internal static string MessageText(Form box) => Field<string>(box, "msgbox_text");
 
-    private static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+    internal static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 
     /// <summary>Opens the Setup menu with Shift held (in the key state Mono's X11 keyboard keeps), as the user shows or hides the Debug and Macros menus.</summary>
     private static void OpenSetupHoldingShift(MainWindow window) => window.OnUi(() =>
