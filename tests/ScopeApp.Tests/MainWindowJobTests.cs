@@ -227,7 +227,8 @@ public class MainWindowJobTests : IDisposable
                 Assert.True(((ToolStripItem)window.Member("averageMenuItem")).Enabled);
             });
             var scans = (DataGridView)window.Member("sweepsDataGridView");
-            window.Run(() =>
+            var scan1 = System.Drawing.Rectangle.Empty;
+            window.OnUi(() =>
             {
                 // Under Mono the menu runs a loop of its own: a timer finds the menu's window and picks Hide Scan.
                 var pick = new Timer { Interval = 100, Enabled = true };
@@ -241,9 +242,9 @@ public class MainWindowJobTests : IDisposable
                     menu.GetType().GetMethod("Hide", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(menu, null);
                     menu.MenuItems.Cast<MenuItem>().Single(i => i.Text == "Hide Scan").PerformClick();
                 };
-                var scan1 = scans.GetCellDisplayRectangle(1, 0, false);
-                window.App.GetType().GetMethod("sweepsDataGridView_MouseClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.App, new object[] { scans, new MouseEventArgs(MouseButtons.Right, 1, scan1.X + 5, scan1.Y + 5, 0) });
+                scan1 = scans.GetCellDisplayRectangle(1, 0, false);
             });
+            window.Run("sweepsDataGridView_MouseClick", scans, new MouseEventArgs(MouseButtons.Right, 1, scan1.X + 5, scan1.Y + 5, 0));
             window.WaitFor(() => traces().Length == 2);
             window.OnUi(() => Assert.Equal(new[] { 200, 300 }, traces().Select(t => t.Points.Count).OrderBy(n => n)));
             window.Run("MouseEventHandler_UnHideAllSweeps", null, EventArgs.Empty);
